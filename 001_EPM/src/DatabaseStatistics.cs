@@ -1,0 +1,15 @@
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using RalroRex;
+
+namespace EPM
+{
+    /// <summary>
+    /// Relationship type for a database and its Statistic record; it has no fields.
+    /// </summary>
+    public class DatabaseStatistics : xRelationship
+    {
+        public DatabaseStatistics() : base() { }
+    }
+}

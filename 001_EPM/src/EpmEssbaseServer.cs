@@ -1,0 +1,15 @@
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using RalroRex;
+
+namespace EPM
+{
+    /// <summary>
+    /// Relationship type for an application and its Essbase server; it has no fields.
+    /// </summary>
+    public class EpmEssbaseServer : xRelationship
+    {
+        public EpmEssbaseServer() : base() { }
+    }
+}

@@ -1,0 +1,16 @@
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using RalroRex;
+
+namespace EPM
+{
+    /// <summary>
+    /// Comparable link between a planning server and its ad hoc options.
+    /// </summary>
+    [CoreClassObject(IsComparable = true)]
+    public class PlanningServerAdhocOption : xRelationship
+    {
+        public PlanningServerAdhocOption() : base() { }
+    }
+}

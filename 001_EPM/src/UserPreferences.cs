@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using RalroRex;
+
+namespace EPM;
+
+/// <summary>
+/// This class carries no settings of its own and only satisfies the base type.
+/// </summary>
+public class UserPreferences : RalroRex.xObject
+{
+    public override IList<xRelationship> GetRelationshipsWithCustomSerialisationRules()
+    {
+        throw new System.NotSupportedException();
+    }
+}

@@ -1,0 +1,77 @@
+using EPM;
+using Hyperion.Contracts;
+using Hyperion.Exception;
+using Hyperion.Helpers.Files;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using Hyperion.Mappers.Calculation_Manager.Planning;
+using System;
+
+namespace Hyperion.Mappers.Calculation_Manager
+{
+
+    public class EpmCalculationManagerMapper : BaseMapper<FileReader, List<CalculationManagerBusinessRule>>
+    {
+    
+        public EpmCalculationManagerMapper(GenerationContext context) : base(context, null)
+        {
+        }
+
+        public override List<CalculationManagerBusinessRule> Map(FileReader from)
+        {
+
+            // Each subfolder name must match a planning server named "HP-" plus that name,
+            // ignoring case. The first folder with no match ends the whole loop, so later folders
+            // are not read.
+            var directories = Directory.GetDirectories(from.PathToProcess);
+            foreach (var directory in directories)
+            {
+                var info = new DirectoryInfo(directory).Name;
+                var plan = Context.Model.GetObjects<PlanningServer>().FirstOrDefault(x => x.Name.Equals($"HP-{info}", System.StringComparison.InvariantCultureIgnoreCase));
+                if (plan == null)
+                {
+                    break;
+                }
+                var planningApplications = plan.GetRelationshipsTargetOfType<PlanningApplication>();
+                // Brackets are stripped from application names before comparing, so an application
+                // named "[X]" matches a server named "X".
+                var planningApplication = planningApplications.FirstOrDefault(x => x.Name.Replace("[", "").Replace("]", "").Equals(plan.Name, System.StringComparison.InvariantCultureIgnoreCase));
+
+                if (planningApplication != null)
+                {
+                    Context.UniqueName.Push(plan.Name);
+
+                    var path = $"{from.PathToProcess}\\{info}";
+                    var planTypesToProcess = Directory.GetDirectories(path);
+                    var map = new EpmPlanningRulesMapper(Context);
+                    // A plan type folder is only read when a plan type of the same name, ignoring
+                    // case, exists under the application.
+                    foreach (var planType in planTypesToProcess)
+                    {
+                        var planInfo = new DirectoryInfo(planType).Name;
+                        var plans = planningApplication.GetRelationshipsTargetOfType<PlanType>();
+                        var currentPlan = plans.FirstOrDefault(x => x.Name.Equals(planInfo, System.StringComparison.InvariantCultureIgnoreCase));
+                        if (currentPlan != null)
+                        {
+                            var rules = map.Map(new FileReader($"{path}\\{planInfo}"));
+                            Context.UniqueName.Push(currentPlan.Name);
+
+                            // Rules are attached to the plan type in the model; the method's own
+                            // return value is always an empty list.
+                            rules.ForEach(x => ObjectHelper.Add(currentPlan, new PlanTypeCalculationManagerBusinessRule(), x));
+
+                            Context.UniqueName.Pop();
+
+                        }
+                    }
+                    Context.UniqueName.Pop();
+                }
+               
+            }
+
+            return new List<CalculationManagerBusinessRule>();
+           
+        }
+    }
+}

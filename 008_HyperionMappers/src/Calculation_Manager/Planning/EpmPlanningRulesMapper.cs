@@ -1,0 +1,151 @@
+using EPM;
+using Hyperion.Contracts;
+using Hyperion.Exception;
+using Hyperion.Helpers.Files;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Linq;
+using System;
+
+namespace Hyperion.Mappers.Calculation_Manager.Planning
+{
+    public class EpmPlanningRulesMapper : BaseMapper<FileReader, List<CalculationManagerBusinessRule>>
+    {
+
+        public EpmPlanningRulesMapper(GenerationContext context) : base(context, null)
+        {
+        }
+
+        public override List<CalculationManagerBusinessRule> Map(FileReader from)
+        {
+            var objs = new List<CalculationManagerBusinessRule>();
+            // Rules are read from a "Rules" subfolder; without it the result is an empty list.
+            var directory = from.PathToProcess + "\\Rules";
+
+            if (Directory.Exists(directory))
+            {
+                var files = Directory.GetFiles(directory);
+                foreach (var file in files)
+                {
+                    try
+                    {
+                        var serializer = new XmlSerializer(typeof(CalculationManagerBusinessRule));
+                        // The "\\?\" prefix gives the full path in extended-length form, so paths
+                        // longer than the usual limit can be opened.
+                        XmlReader reader = XmlReader.Create(new StreamReader(@"\\?\" + $"{file}"));
+                        var deserializeForm = (CalculationManagerBusinessRule)serializer.Deserialize(reader);
+
+                        // The rule's file name without extension is pushed before Flatten, so
+                        // every child's unique name starts with the rule's unique name.
+                        Context.UniqueName.Push(System.IO.Path.GetFileNameWithoutExtension(file));
+                        deserializeForm.Context = Context.Model;
+                        deserializeForm.Flatten(Context.UniqueName);
+
+                        // A script takes its order from its parent's id, whether the parent is a
+                        // component or a rule; scripts whose parent id has no recorded order keep
+                        // their order.
+                        var scriptsWithParentLoopingIdOrConditionalId = deserializeForm.DfsGetChildrenOfType<Script>(Order.Undefined).ToList();
+                        foreach (var script in scriptsWithParentLoopingIdOrConditionalId)
+                        {
+                            if (script.Parent.LogicalName.Equals("EPM.Component"))
+                            {
+                                var component = (Component)script.Parent;
+                                if (deserializeForm.ScriptOrderByParentId.ContainsKey(component.ComponentId))
+                                    script.Order = deserializeForm.ScriptOrderByParentId[component.ComponentId];
+                            }
+                            else if (script.Parent.LogicalName.Equals("EPM.CalculationManagerRule"))
+                            {
+                                var calculationManagerRule = (CalculationManagerRule)script.Parent;
+                                if (deserializeForm.ScriptOrderByParentId.ContainsKey(calculationManagerRule.CalculationManagerRuleId))
+                                    script.Order = deserializeForm.ScriptOrderByParentId[calculationManagerRule.CalculationManagerRuleId];
+                            }
+                        }
+
+                        //Apply Order as it was in the XML
+                        var components = deserializeForm.DfsGetChildrenOfType<Component>(Order.Undefined).ToList();
+                        foreach (var component in components)
+                        {
+                            if (deserializeForm.ComponentOrderById.ContainsKey(component.ComponentId))
+                                component.Order = deserializeForm.ComponentOrderById[component.ComponentId];
+                        }
+
+                        var variableReferences = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariableReference>(Order.Undefined).ToList();
+                        foreach (var calculationManagerVariableReference in variableReferences)
+                        {
+                            if (deserializeForm.CalculationManagerVariableReferenceOrderById.ContainsKey(calculationManagerVariableReference.CalculationManagerVariableReferenceId))
+                                calculationManagerVariableReference.Order = deserializeForm.CalculationManagerVariableReferenceOrderById[calculationManagerVariableReference.CalculationManagerVariableReferenceId];
+                        }
+
+                        var variables = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariable>(Order.Undefined).ToList();
+                        foreach (var calculationManagerVariable in variables)
+                        {
+                            if (deserializeForm.CalculationManagerVariableOrderById.ContainsKey(calculationManagerVariable.CalculationManagerVariableId))
+                                calculationManagerVariable.Order = deserializeForm.CalculationManagerVariableOrderById[calculationManagerVariable.CalculationManagerVariableId];
+                        }
+
+                        // Get the looping objects
+                        var loopObjs = deserializeForm.DfsGetChildrenOfType<Loop>(Order.Undefined, true).ToList();
+                        var count = 1;
+                        while (deserializeForm.LoopOrder.Count > 0)
+                        {
+                            var thisLoopUniqueNameAfterRule = deserializeForm.LoopOrder.Dequeue();
+                            // Unlike statements and ifs, a loop name with no matching object makes
+                            // First() throw and stops the whole mapping.
+                            var loop = loopObjs.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisLoopUniqueNameAfterRule}")).First();
+                            loop.Order = count;
+                            count = count + 1;
+                        }
+
+                        // Get the statement objects
+                        var statementObjs = deserializeForm.DfsGetChildrenOfType<Statement>(Order.Undefined, true).ToList();
+                        // Names with no matching statement are skipped and do not use up a number,
+                        // so orders stay consecutive, e.g. queue A, B, C where B is missing gives
+                        // A 1 and C 2.
+                        count = 1;
+                        while (deserializeForm.StatementOrder.Count > 0)
+                        {
+                            var thisStatementUniqueNameAfterRule = deserializeForm.StatementOrder.Dequeue();
+                            if (statementObjs.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisStatementUniqueNameAfterRule}")).Any())
+                            {
+                                var statement = statementObjs.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisStatementUniqueNameAfterRule}")).First();
+                                statement.Order = count;
+                                count = count + 1;
+                            }
+                        }
+
+                        // Get the if statement objects
+                        var ifObj = deserializeForm.DfsGetChildrenOfType<If>(Order.Undefined, true).ToList();
+                        count = 1;
+                        while (deserializeForm.IfOrder.Count > 0)
+                        {
+                            var thisIfUniqueNameAfterRule = deserializeForm.IfOrder.Dequeue();
+                            if (ifObj.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisIfUniqueNameAfterRule}")).Any())
+                            {
+                                var ifObject = ifObj.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisIfUniqueNameAfterRule}")).First();
+                                ifObject.Order = count;
+                                count = count + 1;
+                            }
+                        }
+
+                        objs.Add(deserializeForm);
+                        // Reached only on success; an exception leaves the rule's name on the
+                        // stack and rethrows.
+                        Context.UniqueName.Pop();
+
+                    }
+                    catch(System.Exception ex)
+                    {
+                        // Rethrowing with "throw ex" resets the stack trace to this line.
+                        throw ex;
+                    }
+                }
+
+            }
+            return objs;
+        }
+
+
+    }
+}

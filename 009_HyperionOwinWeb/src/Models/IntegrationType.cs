@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Hyperion.Owin.Web.Models
+{
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum IntegrationType
+    {
+        Local,
+        Cloud
+    }
+}

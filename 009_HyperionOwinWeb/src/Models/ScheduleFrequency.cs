@@ -1,0 +1,8 @@
+namespace Hyperion.Owin.Web.Models
+{
+    public enum ScheduleFrequency
+    {
+        Weekly,
+        Monthly
+    }
+}

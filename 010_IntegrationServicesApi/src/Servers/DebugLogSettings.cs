@@ -1,0 +1,10 @@
+namespace Integration.Services.Api.Servers
+{
+    /// <summary>
+    /// Debug log location.
+    /// </summary>
+    public class DebugLogSettings
+    {
+        public string LoggingDirectory { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using RalroRex.Common;
+
+namespace LogFileSearchAnalysisLib.Logstash
+{
+    public static class LogInterpreterFactory
+    {
+        public static ILogInterpreter GetForConnection(Fenletia.Connections.Connection c, IQDLogger logger)
+        {
+            // ConnectorType 0 reads files (from a package when UseQDPackage is true), 3 reads
+            // through the server API; any other value throws.
+            if (c.ConnectorType == 0)
+            {
+                if (c.UseQDPackage == true)
+                {
+                    return new LogPackageInterpreter(c, logger);
+                }
+                else
+                {
+                    return new LogFileInterpreter(c, logger);
+                }
+            }
+            else if (c.ConnectorType == 3)
+            {
+                return new LogApiInterpreter(c, logger);
+            }
+            else
+            {
+                throw new Exception("Unsupported connection type");
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Reflection.Emit;
+
+
+namespace RalroRex.Diagrams
+{
+    public class DiagramConfiguration
+    {
+        public DiagramConfiguration()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+
+namespace RalroRex
+{
+	public static class ListExtensions
+	{
+		public static List<xObject> ToBaseClass<T>(this IEnumerable<T> Source)
+		{
+			return Source.Cast<xObject>().ToList();
+		}
+
+		public static DataTable ConvertToDataTable<T>(this IList<T> data)
+		{
+			PropertyDescriptorCollection properties =
+				TypeDescriptor.GetProperties(typeof(T));
+			DataTable table = new DataTable();
+			foreach (PropertyDescriptor prop in properties)
+				table.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
+			foreach (T item in data)
+			{
+				DataRow row = table.NewRow();
+				foreach (PropertyDescriptor prop in properties)
+					row[prop.Name] = prop.GetValue(item) ?? DBNull.Value;
+				table.Rows.Add(row);
+			}
+			return table;
+		}
+	}
+}

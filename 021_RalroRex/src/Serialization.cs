@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace RalroRex
+{
+    internal class Serialization
+    {
+        public static string SerializeObject(object o)
+        {
+            try
+            {
+                // FromTypes returns one serializer per given type, so index 0 matches the object's
+                // runtime type.
+                XmlSerializer xsSubmit = XmlSerializer.FromTypes(new[] { o.GetType() })[0];
+                using (StringWriter sww = new StringWriter())
+                {
+                    xsSubmit.Serialize(sww, o);
+                    return sww.ToString();
+                }
+            }
+            catch (Exception e) { return ""; }
+        }
+
+        public static string XmlSerializeObject(object obj)
+        {
+            MemoryStream memStream = new MemoryStream();
+            XmlSerializer xs = XmlSerializer.FromTypes(new[] { obj.GetType() })[0];            
+            // The writer is neither flushed nor closed before the stream is read, so buffered
+            // output can be absent from the result.
+            XmlTextWriter xmlWriter = new XmlTextWriter(memStream, Encoding.UTF8);
+            xs.Serialize(xmlWriter, obj);
+            memStream = (MemoryStream)xmlWriter.BaseStream;
+            return (UTF8ByteArrayToString(memStream.ToArray()));
+        }        
+
+        public static T DeserializeObject<T>(string objString)
+        {
+            object o = null;
+            XmlSerializer xmlserializer = new XmlSerializer(typeof(T));
+
+            using (MemoryStream memStream = new MemoryStream(StringToUTF8ByteArray(objString)))
+            {               
+                XmlTextReader xmlReader = new XmlTextReader(memStream);
+                // A null resolver stops the reader from fetching external entities or DTDs.
+                xmlReader.XmlResolver = null;
+                o = xmlserializer.Deserialize(xmlReader);
+            }
+            
+            return (T)o;
+                        
+        }            
+
+        private static String UTF8ByteArrayToString(Byte[] characters)
+        {
+            UTF8Encoding encoding = new UTF8Encoding();
+            String constructedString = encoding.GetString(characters);
+            return (constructedString);
+        }
+        
+        private static Byte[] StringToUTF8ByteArray(String xmlString)
+        {
+            UTF8Encoding encoding = new UTF8Encoding();
+            Byte[] byteArray = encoding.GetBytes(xmlString);
+            return byteArray;
+        }
+
+        public static object DeserializeString(Type t, string s)
+        {
+            XmlSerializer xsSubmit = XmlSerializer.FromTypes(new[] { t })[0];
+            using (StringReader sr = new StringReader(s))
+            {
+                return xsSubmit.Deserialize(sr);
+            }
+        }
+
+        public static object XmlDeserializeString(Type t, string s)
+        {
+            try
+            {
+                XmlSerializer xmlserializer = new XmlSerializer(t);
+                XmlWriterSettings settings = new XmlWriterSettings();
+                settings.Indent = true;
+                // XmlReader.Create with a string treats it as a URI or path, not as XML content.
+                using (XmlReader xmlreader = XmlReader.Create(s))
+                {
+                    return xmlserializer.Deserialize(xmlreader);
+                }
+            }
+            catch (Exception e) {
+                // On failure this returns an empty string rather than null, so callers must check
+                // the type of the result.
+                return "";
+            }
+        }
+
+        public static string SerializeToString(object aObject)
+        {
+            return SerializeToString(aObject, null);
+        }
+
+        public static string SerializeToString(object aObject, Type[] extraTypes)
+        {
+            try
+            {
+                XmlSerializer serializer;
+                if (extraTypes == null)
+                    serializer = new XmlSerializer(aObject.GetType());
+                else
+                    serializer = new XmlSerializer(aObject.GetType(), extraTypes);
+
+                MemoryStream ms = new MemoryStream();
+                StreamReader sr = new StreamReader(ms);
+
+                XmlWriterSettings settings = new XmlWriterSettings();
+                // UTF8Encoding(false) leaves out the byte order mark, so the returned string does
+                // not begin with a BOM character.
+                settings.Encoding = new UTF8Encoding(false);
+                settings.ConformanceLevel = ConformanceLevel.Document;
+
+                XmlWriter writer = XmlWriter.Create(ms, settings);
+                serializer.Serialize(writer, aObject);
+                writer.Flush();
+                // Closing the writer before rewinding makes sure all output has reached the memory
+                // stream before it is read.
+                writer.Close();
+
+                ms.Position = 0;
+                return sr.ReadToEnd();
+            }
+            catch (Exception exc)
+            {
+                // On failure the exception text is returned in place of XML, so the result cannot
+                // be told apart by type alone.
+                return (exc.InnerException ?? exc).ToString();
+            }
+        }
+
+        public static object DeserializeFromString(string aMessage, Type aType)
+        {
+            return DeserializeFromString(aMessage, aType, null);
+        }
+
+
+        public static object DeserializeFromString(string aMessage, Type aType, Type[] extraTypes)
+        {
+            XmlSerializer serializer;
+            // A null extraTypes selects the single-type constructor; extra types allow derived
+            // types to be deserialized.
+            if (extraTypes == null)
+                serializer = new XmlSerializer(aType);
+            else
+                serializer = new XmlSerializer(aType, extraTypes);
+
+            StringReader tr = new StringReader(aMessage);
+            return serializer.Deserialize(tr);
+        }
+    }
+}
