@@ -23,10 +23,10 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                    ParentType: typeof(Database),
-                    RelationshipType: typeof(DatabaseCalculation),
-                    ChildType: typeof(Calculation),
-                    ChildID: this.ID
+                    sourceType: typeof(Database),
+                    relationshipType: typeof(DatabaseCalculation),
+                    targetType: typeof(Calculation),
+                    senderObject: this.ID
                     );
                 return (Database)rel?.Source;
             }
@@ -42,10 +42,10 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                    ParentType: typeof(Database),
-                    RelationshipType: typeof(DatabaseCalculation),
-                    ChildType: typeof(Calculation),
-                    ChildID: this.ID
+                    sourceType: typeof(Database),
+                    relationshipType: typeof(DatabaseCalculation),
+                    targetType: typeof(Calculation),
+                    senderObject: this.ID
                     );
                 return (Database)rel?.Source;
             }

@@ -9,7 +9,6 @@ using EPM;
 using RalroRex;
 using System.Reflection;
 using RalroRex.Hyperion.Extensions;
-using RalroRex.Exceptions;
 using RalroRex.Hyperion;
 using EPM.Enums;
 

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using RalroRex;
 using RalroRex.Hyperion;
-using RalroRex.Helper;
 
 namespace EPM
 {

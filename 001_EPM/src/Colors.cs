@@ -7,7 +7,7 @@ using System.Xml.Xsl;
 using System.Xml.Linq;
 using System.Xml.XPath;
 
-using DordaTix;
+using RalroRex.Hyperion;
 using RalroRex;
 
 namespace EPM

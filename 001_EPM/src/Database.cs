@@ -23,10 +23,10 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                ParentType: typeof(Application),
-                RelationshipType: typeof(ApplicationDatabase),
-                ChildType: this.GetType(),
-                ChildID: this.ID
+                sourceType: typeof(Application),
+                relationshipType: typeof(ApplicationDatabase),
+                targetType: this.GetType(),
+                senderObject: this.ID
                  );
                 return (Application)rel?.Source;
             }

@@ -22,10 +22,10 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                    ParentType: typeof(Outline),
-                    RelationshipType:typeof(OutlineDimension),
-                    ChildType:this.GetType(),
-                    ChildID:this.ID
+                    sourceType: typeof(Outline),
+                    relationshipType: typeof(OutlineDimension),
+                    targetType: this.GetType(),
+                    senderObject: this.ID
                     );
                 return (Outline)rel?.Source;
             }

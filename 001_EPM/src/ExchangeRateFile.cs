@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using System.Collections.Concurrent;
 using RalroRex;
-using EPMLib.Enums;
 
 namespace EPM
 {

@@ -7,6 +7,7 @@ using RalroRex.Hyperion;
 
 namespace EPM
 {
+    using Hyperion = RalroRex.Hyperion;
     /// <summary>
     /// Read from a loop element and looked up as a searchable, comparable object in its context.
     /// </summary>
@@ -24,10 +25,10 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                    ParentType: typeof(Statement),
-                    RelationshipType: typeof(StatementLoop),
-                    ChildType: this.GetType(),
-                    ChildID: this.ID
+                    sourceType: typeof(Statement),
+                    relationshipType: typeof(StatementLoop),
+                    targetType: this.GetType(),
+                    senderObject: this.ID
                     );
                 return (Statement)rel?.Source;
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using RalroRex;
 using RalroRex.Hyperion;
-using RalroRex.Hyperion.CSV;
 using System.Xml.Serialization;
 using CsvHelper.Configuration.Attributes;
 using EPMLib;

@@ -7,10 +7,10 @@ using System.Xml.Serialization;
 
 using RalroRex;
 
-using Hyperion = RalroRex.Hyperion;
 
 namespace EPM
 {
+    using Hyperion = RalroRex.Hyperion;
     /// <summary>
     /// Ad hoc grid options for one planning server. The class is comparable but not searchable,
     /// unlike the other option classes in this file.

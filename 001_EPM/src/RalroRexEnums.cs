@@ -42,7 +42,9 @@ namespace EPM
         ANCESTORS,
 
         [System.ComponentModel.Description("Ancestors Inclusive")]
-        IANCESTORS
+        IANCESTORS,
+
+        Default
     }
 
     /// <summary>
@@ -76,7 +78,9 @@ namespace EPM
         SL_DIMENSION,
 
         [System.ComponentModel.Description("EPM.PlanningForm")]
-        SL_FORM
+        SL_FORM,
+
+        SecurityObjectTypeUser
          
     }
 }

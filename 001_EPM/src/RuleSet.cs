@@ -7,6 +7,7 @@ using RalroRex.Hyperion;
 
 namespace EPM
 {
+    using Hyperion = RalroRex.Hyperion;
     /// <summary>
     /// Plain serialization shape with no stored data or parent lookup. The flatten attribute keys
     /// each rule set by its id attribute.

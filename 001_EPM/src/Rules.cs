@@ -5,6 +5,7 @@ using RalroRex.Hyperion;
 
 namespace EPM
 {
+    using Hyperion = RalroRex.Hyperion;
     [XmlRoot(ElementName="rules")]
     public class Rules
     {

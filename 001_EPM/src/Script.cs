@@ -23,16 +23,16 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                ParentType: typeof(Component),
-                RelationshipType: typeof(ComponentScript),
-                ChildType: this.GetType(),
-                ChildID: this.ID
+                sourceType: typeof(Component),
+                relationshipType: typeof(ComponentScript),
+                targetType: this.GetType(),
+                senderObject: this.ID
                 );
                 if (rel == null) rel = this.Context.Relationships.GetFirstByTypes(
-                ParentType: typeof(CalculationManagerRule),
-                RelationshipType: typeof(CalculationManagerRuleScript),
-                ChildType: this.GetType(),
-                ChildID: this.ID
+                sourceType: typeof(CalculationManagerRule),
+                relationshipType: typeof(CalculationManagerRuleScript),
+                targetType: this.GetType(),
+                senderObject: this.ID
                 );
                 return rel?.Source;
             }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using RalroRex;
 using EPM;
-using EPMLib.Enums;
 
 namespace EPM
 {

@@ -8,6 +8,7 @@ using RalroRex.Hyperion;
 
 namespace EPM
 {
+    using Hyperion = RalroRex.Hyperion;
     /// <summary>
     /// A statement can hang directly under a rule or inside a loop.
     /// </summary>
@@ -24,15 +25,15 @@ namespace EPM
             get
             {
                 xRelationship rel = this.Context.Relationships.GetFirstByTypes(
-                    ParentType: typeof(CalculationManagerRule),
-                    RelationshipType: typeof(CalculationManagerRuleStatement),
-                    ChildType: this.GetType(),
-                    ChildID: this.ID
+                    sourceType: typeof(CalculationManagerRule),
+                    relationshipType: typeof(CalculationManagerRuleStatement),
+                    targetType: this.GetType(),
+                    senderObject: this.ID
                     ) ?? this.Context.Relationships.GetFirstByTypes(
-                    ParentType: typeof(Loop),
-                    RelationshipType: typeof(LoopStatement),
-                    ChildType: this.GetType(),
-                    ChildID: this.ID
+                    sourceType: typeof(Loop),
+                    relationshipType: typeof(LoopStatement),
+                    targetType: this.GetType(),
+                    senderObject: this.ID
                     );
                 return rel?.Source;
             }

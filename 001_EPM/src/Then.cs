@@ -7,6 +7,7 @@ using RalroRex.Hyperion;
 
 namespace EPM
 {
+    using Hyperion = RalroRex.Hyperion;
     /// <summary>
     /// Holds the statements run when an if test holds.
     /// </summary>

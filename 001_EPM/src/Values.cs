@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 using RalroRex.Hyperion;
-using EPMLib.Enums;
-using xCompare;
 using RalroRex;
 
 namespace EPM

@@ -76,7 +76,7 @@ namespace EPM
         {
             // An exact enum name wins; "READWRITE" maps to Write; anything else is read-only. A
             // null mode throws.
-            get => Enum.TryParse<AccessMode>(AccessMode.ToUpper(), out var e) ? e
+            get => Enum.TryParse<EPM.Enums.AccessMode>(AccessMode.ToUpper(), true, out var e) ? e
                 : AccessMode.Equals("READWRITE", StringComparison.InvariantCultureIgnoreCase) 
                     ? EPM.Enums.AccessMode.Write
                     : EPM.Enums.AccessMode.Read;

@@ -103,4 +103,5 @@ namespace EPM
     /// </summary>
     public class PlanningDimensionPlanningDimensionSettings : xRelationship { }
     public class PlanningDimensionAlias : xRelationship { }
+    public class StandardDimensionDimensionPlanDetails : xRelationship { }
 }

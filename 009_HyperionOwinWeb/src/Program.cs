@@ -1,4 +1,4 @@
-using Hyperion.Owin.Web.Loggers;
+using Loggers;
 using System;
 using System.ServiceProcess;
 using RalroRex.Common;

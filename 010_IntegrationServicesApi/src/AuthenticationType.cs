@@ -20,6 +20,19 @@ namespace Integration.Services.Api
         /// <summary>
         /// Authentication mode used by the client.
         /// </summary>
-        CAM
+        CAM,
+        /// <summary>
+        /// Integrated Windows authentication through NTLM, the name the clients use for WIA.
+        /// </summary>
+        Ntlm = WIA,
+        /// <summary>
+        /// Windows login: with a user name it logs in like Basic, without one like Ntlm; the name
+        /// the clients use for Mixed.
+        /// </summary>
+        Windows = Mixed,
+        /// <summary>
+        /// The name the clients use for CAM.
+        /// </summary>
+        Cam = CAM
     }
 }

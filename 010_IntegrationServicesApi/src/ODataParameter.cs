@@ -44,7 +44,13 @@ namespace Integration.Services.Api
         /// $filter to filter the list on some condition like ?$filter=Level eq 1 to get the $top entities only First level element will return All leaf elements for an OData/MDX endpoint use of $skip and $top parameters for pagination of result set is highly recommended
         /// </summary>
         [Description("$filter")]
-        Filter
+        Filter,
+
+        /// <summary>
+        /// $orderby to sort the list on a property like ?$orderby=Name desc
+        /// </summary>
+        [Description("$orderby")]
+        orderby
     }
 
     /// <summary>

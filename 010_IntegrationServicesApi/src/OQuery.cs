@@ -65,6 +65,15 @@ namespace Integration.Services.Api
         }
 
         /// <summary>
+        /// Selects fields given by name, e.g. "Rules".
+        /// </summary>
+        public virtual T Select(string select)
+        {
+            Parameter(ODataParameter.Select, select);
+            return (T) this;
+        }
+
+        /// <summary>
         /// The cast throws InvalidCastException unless this instance really is a UT.
         /// </summary>
         public virtual UT Select<UT>(params U[] select) where UT : OQuery<T, U>

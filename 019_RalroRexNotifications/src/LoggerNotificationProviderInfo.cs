@@ -19,6 +19,14 @@ namespace RalroRex.Notifications
             string statusMessage;
             try
             {
+                // The hub (NotificationReportHub) hands over the update as ProgressReport's JSON.
+                if (obj is string json)
+                {
+                    if (!json.TrimStart().StartsWith("{")) return this.Update(json, NotificationType.INFO);
+                    var j = Newtonsoft.Json.Linq.JObject.Parse(json);
+                    NotificationType level;
+                    return this.Update((string)j["StatusMessage"], Enum.TryParse((string)j["StatusLevel"], true, out level) ? level : NotificationType.INFO);
+                }
                 PropertyInfo propertyInfo = obj.GetType().GetProperty("StatusMessage");
                 if (propertyInfo == null)
                 {
@@ -41,11 +49,13 @@ namespace RalroRex.Notifications
             switch (type)
             {
                 case NotificationType.INFO:
+                default:
                     {
                         this._logger.Info(statusUpdate);
                         break;
                     }
                 case NotificationType.WARNING:
+                case NotificationType.FINISHWITHWARNING:
                     {
                         this._logger.Warn(statusUpdate);
                         break;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using NLogger;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -1,11 +1,10 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using NLogger;
 using System;
 using System.Collections.Generic;
 
 namespace RalroRex {
-    public static class Json {
+    public static partial class Json {
         /// <summary>
         /// Applies settings from Contexts, then creates or updates Objects, then links
         /// Relationships. That order lets later sections depend on earlier ones. A null document or

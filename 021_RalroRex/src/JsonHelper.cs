@@ -65,6 +65,8 @@ namespace RalroRex
         /// <summary>
         /// Streams the file token by token rather than loading it whole; importer errors are
         /// collected and returned, while exceptions thrown here propagate to the caller.
+        /// When vObject is already parsed JSON (a JToken, as xTransport.FromQSonToObject returns
+        /// for a QSON file, whose text is not plain JSON) that token is walked instead of the file.
         /// </summary>
         public static System.Collections.Generic.List<Exception> JsonImport(dynamic vObject, xContext context, string filePath = "")
         {
@@ -72,53 +74,60 @@ namespace RalroRex
             var processStack = new Stack<string>();
             processStack.Push("StartOfProcessing@@##");
 
+            JToken parsed = vObject as JToken;
+            Stream fs = null;
+            TextReader tr = null;
+            JsonReader reader = null;
             try
             {
-                using (var fs = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                using (var bs = new BufferedStream(fs))
-                using (TextReader tr = new StreamReader(bs))
-                using (JsonTextReader reader = new JsonTextReader(tr))
+                if (parsed != null)
+                    reader = new JTokenReader(parsed);
+                else
                 {
-                    while (reader.Read())
+                    fs = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    tr = new StreamReader(new BufferedStream(fs));
+                    reader = new JsonTextReader(tr);
+                }
+
+                while (reader.Read())
+                {
+                    var type = reader.TokenType;
+                    var value = reader.Value != null ? reader.Value.ToString() : string.Empty;
+
+                    if (!string.IsNullOrWhiteSpace(value))
                     {
-                        var type = reader.TokenType;
-                        var value = reader.Value != null ? reader.Value.ToString() : string.Empty;
-
-                        if (!string.IsNullOrWhiteSpace(value))
+                        // Any token whose text matches a section name switches the current
+                        // section, including string values, not only property names.
+                        if (value.Equals("Contexts") || value.Equals("Objects") || value.Equals("Relationships"))
                         {
-                            // Any token whose text matches a section name switches the current
-                            // section, including string values, not only property names.
-                            if (value.Equals("Contexts") || value.Equals("Objects") || value.Equals("Relationships"))
-                            {
-                                // The stack always holds exactly one entry: the current section
-                                // replaces the previous one.
-                                processStack.Pop();
-                                processStack.Push(value);
-                            }
+                            // The stack always holds exactly one entry: the current section
+                            // replaces the previous one.
+                            processStack.Pop();
+                            processStack.Push(value);
                         }
+                    }
 
-                        // A section's objects are handled only while the stack holds a section
-                        // name; before the first section key it holds the start marker, so nothing
-                        // is imported.
-                        if ((processStack.Peek().Equals("Contexts") || processStack.Peek().Equals("Objects") || processStack.Peek().Equals("Relationships")) && type == JsonToken.StartObject)
+                    // A section's objects are handled only while the stack holds a section
+                    // name; before the first section key it holds the start marker, so nothing
+                    // is imported.
+                    if ((processStack.Peek().Equals("Contexts") || processStack.Peek().Equals("Objects") || processStack.Peek().Equals("Relationships")) && type == JsonToken.StartObject)
+                    {
+                        // JObject.Load consumes the whole object, so the reader resumes after
+                        // it and nested StartObject tokens inside it are never seen by this
+                        // loop.
+                        var jsonObject = JObject.Load(reader);
+                        dynamic vObjectVersion = JsonConvert.DeserializeObject(jsonObject.ToString());
+                        var logicalName = jsonObject["LogicalName"] == null ? string.Empty : jsonObject["LogicalName"].ToString();
+
+                        // Objects without a LogicalName are skipped silently and add no error.
+                        if (!string.IsNullOrWhiteSpace(logicalName))
                         {
-                            // JObject.Load consumes the whole object, so the reader resumes after
-                            // it and nested StartObject tokens inside it are never seen by this
-                            // loop.
-                            var jsonObject = JObject.Load(reader);
-                            dynamic vObjectVersion = JsonConvert.DeserializeObject(jsonObject.ToString());
-                            var logicalName = jsonObject["LogicalName"] == null ? string.Empty : jsonObject["LogicalName"].ToString();
-
-                            // Objects without a LogicalName are skipped silently and add no error.
-                            if (!string.IsNullOrWhiteSpace(logicalName))
-                            {
-                                if (processStack.Peek().Equals("Contexts"))
-                                    e.AddRange(JsonImport_Context(vObjectVersion, context));
-                                else if (processStack.Peek().Equals("Objects"))
-                                    e.AddRange(JsonImport_Objects(vObjectVersion, context));
-                                else if (processStack.Peek().Equals("Relationships"))
-                                    e.AddRange(JsonImport_Relationships(vObjectVersion, context));
-                            }
+                            if (processStack.Peek().Equals("Contexts"))
+                                e.AddRange(JsonImport_Context(vObjectVersion, context));
+                            else if (processStack.Peek().Equals("Objects"))
+                                e.AddRange(JsonImport_Objects(vObjectVersion, context));
+                            else if (processStack.Peek().Equals("Relationships"))
+                                e.AddRange(JsonImport_Relationships(vObjectVersion, context));
                         }
                     }
                 }
@@ -127,6 +136,12 @@ namespace RalroRex
             catch (OutOfMemoryException)
             {
                 throw;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                if (tr != null) tr.Dispose();
+                if (fs != null) fs.Dispose();
             }
         }
 

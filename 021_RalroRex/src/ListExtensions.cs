@@ -10,6 +10,14 @@ namespace RalroRex
 {
 	public static class ListExtensions
 	{
+		/// <summary>
+		/// Runs action on each item, in order (List.ForEach for any sequence).
+		/// </summary>
+		public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+		{
+			foreach (var item in source) action(item);
+		}
+
 		public static List<xObject> ToBaseClass<T>(this IEnumerable<T> Source)
 		{
 			return Source.Cast<xObject>().ToList();

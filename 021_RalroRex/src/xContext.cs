@@ -17,7 +17,6 @@ using System.Security.Cryptography;
 using System.Diagnostics;
 using System.Collections;
 
-using RalroRex.Reflection;
 using RalroRex.Data_Model.Collections;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

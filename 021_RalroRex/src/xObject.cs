@@ -9,7 +9,6 @@ using RalroRex.Diagrams;
 using System.Reflection;
 using RalroRex.Extensions;
 using System.IO;
-using RalroRex.Hyperion.Extensions;
 
 namespace RalroRex
 {
@@ -25,7 +24,14 @@ namespace RalroRex
         /// </summary>
         private xContext _context;
 
-        public abstract IList<xRelationship> GetRelationshipsWithCustomSerialisationRules();
+        /// <summary>
+        /// Relationships serialised by rules of the class's own (see HasCustomSerialisationRules);
+        /// none unless a class overrides it.
+        /// </summary>
+        public virtual IList<xRelationship> GetRelationshipsWithCustomSerialisationRules()
+        {
+            return new List<xRelationship>();
+        }
 
         /// <summary>
         /// Creates a new instance of the clas Xobject, sets the timestamp of the instantiation
@@ -123,6 +129,7 @@ namespace RalroRex
         /// </summary>
         [NonSearchable]
         [CoreDefault(Order = 7, IsComparable = false, IsSearchable = false)]
+        [System.Xml.Serialization.XmlIgnore]
         public Dictionary<string, string> Tags
         {
             get
@@ -206,9 +213,8 @@ namespace RalroRex
             if (this != null && o != null && t != null)
             {
 
-                // The relationship type must have a constructor taking the context, and this
-                // object needs a non-null Context for the ContextID line below.
-                r = (xRelationship)Activator.CreateInstance(t, this.Context);
+                // This object needs a non-null Context for the ContextID line below.
+                r = NewRelationship(t);
 
                 //Set the Source & Target
 
@@ -234,7 +240,7 @@ namespace RalroRex
             if (this != null && o != null && t != null)
             {
 
-                r = (xRelationship)Activator.CreateInstance(t, this.Context);
+                r = NewRelationship(t);
 
                 //Set the Source & Target
 
@@ -244,6 +250,25 @@ namespace RalroRex
                 r.UserDefined = UserDefined;
                 this.Context.Relationships.Add(r);
             }
+            return r;
+        }
+
+        /// <summary>
+        /// An instance of relationship type t made with its context constructor (TM1's take the
+        /// Model), or, for a type that has none, its parameterless one with Context set after.
+        /// </summary>
+        private xRelationship NewRelationship(Type t)
+        {
+            xRelationship r;
+            try
+            {
+                r = (xRelationship)Activator.CreateInstance(t, this.Context);
+            }
+            catch (MissingMethodException)
+            {
+                r = (xRelationship)Activator.CreateInstance(t);
+            }
+            if (r.Context == null) r.Context = this.Context;
             return r;
         }
 

@@ -165,6 +165,19 @@ namespace RalroRex
                     }
                 }
             }
+            else if (!(value is IXmlObject))
+            {
+                // A wrapper that is not an IXmlObject (such as a form's <displayOptions>) is not
+                // linked itself: its marked properties are flattened in its place, as for Skip.
+                foreach (var prop in value.GetType().GetProperties().Where(p => p.IsDefined(typeof(FlattenXmlAttribute), false)))
+                {
+                    var propAttribute = (FlattenXmlAttribute)prop.GetCustomAttributes(typeof(FlattenXmlAttribute), true)[0];
+                    if (propAttribute.Skip)
+                        GetPropertyReference(prop, process + "." + prop.Name).ToList().ForEach(x => Process(x.Item1, x.Item2, currentContext));
+                    else
+                        Process(process + "." + prop.Name, propAttribute, currentContext);
+                }
+            }
             else
             {
                 string typeName = "EPM." + GetType().Name + value.GetType().Name;

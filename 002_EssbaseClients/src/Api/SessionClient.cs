@@ -24,7 +24,7 @@ public class SessionClient
         var api = RestService.For<IEssbaseApi>(_url,
             new RefitSettings
             {
-                ContentSerializer = new JsonContentSerializer(
+                ContentSerializer = new NewtonsoftJsonContentSerializer(
                     new JsonSerializerSettings
                     {
                         ContractResolver = new CamelCasePropertyNamesContractResolver()
@@ -40,7 +40,7 @@ public class SessionClient
         var api = RestService.For<IEssbaseApi>(_url,
             new RefitSettings
             {
-                ContentSerializer = new JsonContentSerializer(
+                ContentSerializer = new NewtonsoftJsonContentSerializer(
                     new JsonSerializerSettings
                     {
                         ContractResolver = new CamelCasePropertyNamesContractResolver()

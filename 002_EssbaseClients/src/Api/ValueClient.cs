@@ -25,7 +25,7 @@ public class ValueClient
         var api = RestService.For<IEssbaseApi>(_url,
             new RefitSettings
             {
-                ContentSerializer = new JsonContentSerializer(
+                ContentSerializer = new NewtonsoftJsonContentSerializer(
                     new JsonSerializerSettings
                     {
                         ContractResolver = new CamelCasePropertyNamesContractResolver()
@@ -46,7 +46,7 @@ public class ValueClient
         var api = RestService.For<IEssbaseApi>(_url,
             new RefitSettings
             {
-                ContentSerializer = new JsonContentSerializer(
+                ContentSerializer = new NewtonsoftJsonContentSerializer(
                     new JsonSerializerSettings
                     {
                         ContractResolver = new CamelCasePropertyNamesContractResolver()

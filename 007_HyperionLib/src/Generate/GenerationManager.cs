@@ -1,4 +1,3 @@
-using EPM = Hyperion.Contracts.EPMLib;
 using System;
 using System.Linq;
 
@@ -23,7 +22,7 @@ namespace Hyperion.Lib.Generate
             _context = context;
         }
 
-        public EPM::Model Load()
+        public EPM.Model Load()
         {
             _context.Logger.Info($"Number of planning applications to process {_context.Configuration.PlanningApplications.Count}");
 
@@ -48,9 +47,9 @@ namespace Hyperion.Lib.Generate
                 // A server without a package skips the download, and its mapper then receives a
                 // null package.
                 if (essConfig.Package != null)
-                    new PackageManager(essConfig.Package, _context)
+                    essConfig.Package.ForEach(package => new PackageManager(package, _context)
                         .GetLifecycleManagerPackage()
-                        .ExtractZipToDirectory();
+                        .ExtractZipToDirectory());
 
                 var loginRequest = new EssClient.Models.LoginRequest
                 {
@@ -69,7 +68,7 @@ namespace Hyperion.Lib.Generate
                     _context.SessionId = sessionDetails.SessionId;
                     foreach (var obj in sessionDetails.Objects)
                     {
-                        var sessionMapper = new MapperServer.EssServerMapper(_context, essConfig.Package);
+                        var sessionMapper = new MapperServer.EssServerMapper(_context, essConfig.Package?.FirstOrDefault());
                         var server = sessionMapper.Map(obj);
                         _context.Model.AddObject(server, false);
                     }

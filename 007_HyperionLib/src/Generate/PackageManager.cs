@@ -16,6 +16,7 @@ using RalroRex;
 
 namespace Hyperion.Lib.Generate
 {
+    using Hyperion.Helpers.Files;
     public class PackageManager
     {
         private readonly PlanningConfiguration _config;
@@ -117,14 +118,14 @@ namespace Hyperion.Lib.Generate
                     var planningMapper = new EpmPlanningMapper(_context);
                     // Data is deferred: mapping runs only when the caller invokes the function,
                     // and again on each call.
-                    Data = () => planningMapper.Map(new FileReader(dir + "\\resource")).Cast<xObject>().ToList();
+                    Data = () => planningMapper.Map(new FileReader(Path.Combine(dir, "resource"))).Cast<xObject>().ToList();
                     break;
 
                 case var exportName when exportName.StartsWith("CALC"):
                     _context.Logger.Info("Found a Calc Manager Package");
                     Product = PlanningObjects.CalculationManager;
                     var calculationMapper = new EpmCalculationManagerMapper(_context);
-                    Data = () => calculationMapper.Map(new FileReader(dir + "\\resource\\Planning")).Cast<xObject>().ToList();
+                    Data = () => calculationMapper.Map(new FileReader(Path.Combine(dir, "resource", "Planning"))).Cast<xObject>().ToList();
                     break;
               
                 // Shared services and reporting packages leave Product at its previous value.

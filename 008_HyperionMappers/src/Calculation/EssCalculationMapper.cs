@@ -1,12 +1,12 @@
 using EPM;
 using Hyperion.Contracts;
-using Hyperion.Exception;
 using Hyperion.Helpers.Files;
 using System.Collections.Generic;
 using System.IO;
 
 namespace Hyperion.Mappers.Calculation
 {
+    using Hyperion.Helpers.Files;
     public class EssCalculationMapper : BaseMapper<FileReader, List<EPM.Calculation>>
     {
 
@@ -19,11 +19,11 @@ namespace Hyperion.Mappers.Calculation
             var calculations = new List<EPM.Calculation>();
 
             // With no "Calc scripts" folder the result is an empty list, not an error.
-            if (Directory.Exists($"{from.PathToProcess}\\Calc scripts"))
+            if (Directory.Exists(Path.Combine(from.PathToProcess, "Calc scripts")))
             {
                 // XML files are skipped; every other file becomes one calculation named after its
                 // file name with extension.
-                var files = from.GetFilePathsForDirectoryExceptType($"{from.PathToProcess}\\Calc scripts", "xml");
+                var files = from.GetFilePathsForDirectoryExceptType(Path.Combine(from.PathToProcess, "Calc scripts"), "xml");
                 foreach (var filepath in files)
                 {
                     var calculation = new EPM.Calculation();

@@ -1,6 +1,5 @@
 using EPM;
 using Hyperion.Contracts;
-using Hyperion.Exception;
 using Hyperion.Helpers.Files;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +9,7 @@ using System;
 
 namespace Hyperion.Mappers.Calculation_Manager
 {
+    using Hyperion.Helpers.Files;
 
     public class EpmCalculationManagerMapper : BaseMapper<FileReader, List<CalculationManagerBusinessRule>>
     {
@@ -42,7 +42,7 @@ namespace Hyperion.Mappers.Calculation_Manager
                 {
                     Context.UniqueName.Push(plan.Name);
 
-                    var path = $"{from.PathToProcess}\\{info}";
+                    var path = Path.Combine(from.PathToProcess, info);
                     var planTypesToProcess = Directory.GetDirectories(path);
                     var map = new EpmPlanningRulesMapper(Context);
                     // A plan type folder is only read when a plan type of the same name, ignoring
@@ -54,7 +54,7 @@ namespace Hyperion.Mappers.Calculation_Manager
                         var currentPlan = plans.FirstOrDefault(x => x.Name.Equals(planInfo, System.StringComparison.InvariantCultureIgnoreCase));
                         if (currentPlan != null)
                         {
-                            var rules = map.Map(new FileReader($"{path}\\{planInfo}"));
+                            var rules = map.Map(new FileReader(Path.Combine(path, planInfo)));
                             Context.UniqueName.Push(currentPlan.Name);
 
                             // Rules are attached to the plan type in the model; the method's own

@@ -16,11 +16,10 @@ namespace Hyperion.Mappers.Function
 
             for (int i = 0; i < from.Length; i++)
             {
-                // Stops at the first row whose fourth column is not "cdf" ignoring case; later
-                // rows are ignored even if they match.
+                // Rows whose fourth column is not "cdf" (ignoring case) are the macros' rows.
                 if (!from[i][3].ToLower().Equals("cdf"))
                 {
-                    break;
+                    continue;
                 }
 
                 var macro = new EPM.Function();

@@ -16,11 +16,10 @@ namespace Hyperion.Mappers.Macro
 
             for (int i = 0; i < from.Length; i++)
             {
-                // Stops at the first row whose fourth column is not "cdm" ignoring case, so later
-                // matching rows are never read.
+                // Rows whose fourth column is not "cdm" (ignoring case) are the functions' rows.
                 if (!from[i][3].ToLower().Equals("cdm"))
                 {
-                    break;
+                    continue;
                 }
 
                 var macro = new EPM.Macro();

@@ -11,6 +11,7 @@ using Hyperion.Mappers.Planning.Relational_Data;
 
 namespace Hyperion.Mappers.Planning
 {
+    using Hyperion.Helpers.Files;
     /// <summary>
     /// Builds a single planning server from an exported folder and hangs all the planning artifacts
     /// found there under it.
@@ -28,9 +29,9 @@ namespace Hyperion.Mappers.Planning
 
 
             EPM.PlanningServer planningServer = new PlanningServer();
-            var splitValues = fileProcesser.PathToProcess.Split('\\');
-            // The server name is the second-to-last backslash-separated segment of the path. For
-            // C:\exp\Srv1\App it is "Srv1". A path with no backslash throws here.
+            var splitValues = fileProcesser.PathToProcess.Split(Path.DirectorySeparatorChar);
+            // The server name is the second-to-last separator-separated segment of the path. For
+            // C:\exp\Srv1\App it is "Srv1". A path with no separator throws here.
             planningServer.Name = splitValues[splitValues.Length-2];
 
             Context.Logger.Info("Started Processing " + planningServer.Name);
@@ -65,8 +66,8 @@ namespace Hyperion.Mappers.Planning
                 GenerationHelper.Add(Context.Model, new EPM.PlanningServerApplicationPreferences(), planningServer, applicationSetting);
             }
 
-            var globalArtifactFilePath = fileProcesser.PathToProcess + @"\Global Artifacts";
-            var dimensionFilePath = globalArtifactFilePath + @"\Common Dimensions";
+            var globalArtifactFilePath = Path.Combine(fileProcesser.PathToProcess, "Global Artifacts");
+            var dimensionFilePath = Path.Combine(globalArtifactFilePath, "Common Dimensions");
             // Common dimensions are checked separately because their subfolder can be missing even
             // when Global Artifacts exists.
             if (Directory.Exists(dimensionFilePath))
@@ -117,7 +118,7 @@ namespace Hyperion.Mappers.Planning
             // compared case-insensitively, so it is never duplicated.
             if (((EPM.PlanningServer) planningServer).Data.Where(x => x.Key.Equals("UniqueName", StringComparison.InvariantCultureIgnoreCase)).Count() == 0)
             {
-                ((EPM.PlanningServer) planningServer).Data.Add(new RalroRex.xProperty("UniqueName", planningServer.UniqueName, typeof(string)));
+                ((EPM.PlanningServer) planningServer).SetData("UniqueName", planningServer.UniqueName, typeof(string));
             }
             
             planningServers.Add(planningServer);

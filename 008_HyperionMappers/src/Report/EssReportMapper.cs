@@ -6,6 +6,7 @@ using Hyperion.Helpers.Files;
 
 namespace Hyperion.Mappers.Report
 {
+    using Hyperion.Helpers.Files;
     /// <summary>
     /// Reads each non-XML file under "Report scripts" as a report holding the full file text.
     /// </summary>
@@ -18,9 +19,9 @@ namespace Hyperion.Mappers.Report
         public override List<EPM.Report> Map(FileReader from)
         {
             var reports = new List<EPM.Report>();
-            if (Directory.Exists(from.PathToProcess + "\\Report scripts"))
+            if (Directory.Exists(Path.Combine(from.PathToProcess, "Report scripts")))
             {
-                var filePaths = from.GetFilePathsForDirectoryExceptType($"{from.PathToProcess}\\Report scripts", "xml");
+                var filePaths = from.GetFilePathsForDirectoryExceptType(Path.Combine(from.PathToProcess, "Report scripts"), "xml");
 
                 foreach (var filePath in filePaths)
                 {

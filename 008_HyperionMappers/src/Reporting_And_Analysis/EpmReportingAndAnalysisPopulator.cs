@@ -1,3 +1,4 @@
+using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 using Hyperion.Contracts;
@@ -19,7 +20,7 @@ namespace Hyperion.Mappers.Reporting_And_Analysis
         {
             _context = context;
             _pathToProcess = pathToProcess;
-            _pathToListing = pathToProcess + "\\info\\listing.xml";
+            _pathToListing = Path.Combine(pathToProcess, "info", "listing.xml");
         }
 
         public List<RalroRex.xObject> Populate()
@@ -37,7 +38,7 @@ namespace Hyperion.Mappers.Reporting_And_Analysis
 
                     // The file path is built as resource\<path>\<id> (<name>).xml from the listing
                     // attributes.
-                    var fullPath = _pathToProcess + "\\resource\\" + node.GetAttribute("path") + "\\" + node.GetAttribute("id") + " (" + node.GetAttribute("name") + ").xml";
+                    var fullPath = Path.Combine(_pathToProcess, "resource") + Path.DirectorySeparatorChar + node.GetAttribute("path") + Path.DirectorySeparatorChar + node.GetAttribute("id") + " (" + node.GetAttribute("name") + ").xml";
 
 
                     var xmlDoc = new XmlDocument();

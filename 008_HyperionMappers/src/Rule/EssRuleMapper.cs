@@ -8,6 +8,7 @@ using Hyperion.Helpers.Files;
 
 namespace Hyperion.Mappers.Rule
 {
+    using Hyperion.Helpers.Files;
     /// <summary>
     /// Lists the files under the "Rule files" folder, skipping XML files, and records each one's
     /// name and content checksum.
@@ -22,9 +23,9 @@ namespace Hyperion.Mappers.Rule
         {
             var rules = new List<EPM.Rule>();
             // A missing folder gives an empty list rather than an error.
-            if (Directory.Exists(from.PathToProcess + "\\Rule files"))
+            if (Directory.Exists(Path.Combine(from.PathToProcess, "Rule files")))
             {
-                var filePaths = from.GetFilePathsForDirectoryExceptType($"{from.PathToProcess}\\Rule files", "xml");
+                var filePaths = from.GetFilePathsForDirectoryExceptType(Path.Combine(from.PathToProcess, "Rule files"), "xml");
 
                 foreach (var filePath in filePaths)
                 {

@@ -11,6 +11,7 @@ using Hyperion.Helpers;
 
 namespace Hyperion.Mappers.Shared_Services
 {
+    using Hyperion.Helpers.Files;
     public class EpmAssignedRoleMapper : BaseMapper<FileReader, List<AssignedRole>>
     {
         public EpmAssignedRoleMapper(GenerationContext context) : base(context)
@@ -24,7 +25,7 @@ namespace Hyperion.Mappers.Shared_Services
         public override List<AssignedRole> Map(FileReader from)
         {
             const string fileName = "Assigned Roles";
-            var path = $@"{from.PathToProcess}\{fileName}";
+            var path = Path.Combine(from.PathToProcess, fileName);
 
             if (Directory.Exists(path))
             {

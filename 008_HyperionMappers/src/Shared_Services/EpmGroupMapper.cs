@@ -12,6 +12,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Shared_Services
 {
+    using Hyperion.Helpers.Files;
     public class EpmGroupMapper : BaseMapper<FileReader, List<SecurityGroup>>
     {
         public EpmGroupMapper(GenerationContext context) : base(context)
@@ -24,7 +25,7 @@ namespace Hyperion.Mappers.Shared_Services
         /// </summary>
         public override List<SecurityGroup> Map(FileReader from)
         {
-            var path = $@"{from.PathToProcess}\Groups.csv";
+            var path = Path.Combine(from.PathToProcess, "Groups.csv");
             var skipFirstRow = 0;
 
             if (File.Exists(path))
@@ -76,7 +77,7 @@ namespace Hyperion.Mappers.Shared_Services
                                     // ignoring case.
                                     if (group.Data.Count(s => s.Key.Equals("UniqueName", StringComparison.InvariantCultureIgnoreCase)) == 0)
                                     {
-                                        group.Data.Add(new xProperty("UniqueName", group.UniqueName, typeof(string)));
+                                        group.SetData("UniqueName", group.UniqueName, typeof(string));
                                     }
                                     
                                     groups.Add(group);

@@ -1,3 +1,4 @@
+using System.IO;
 using Hyperion.Contracts;
 using Hyperion.Helpers.Files;
 using RalroRex;
@@ -7,6 +8,7 @@ using Hyperion.Helpers.Helpers;
 
 namespace Hyperion.Mappers.Shared_Services
 {
+    using Hyperion.Helpers.Files;
     public class EpmSharedServicesPopulator
     {
         private readonly GenerationContext _context;
@@ -24,7 +26,7 @@ namespace Hyperion.Mappers.Shared_Services
         /// </summary>
         public List<xObject> Populate()
         {
-            var reader = new FileReader(_pathToProcess + "\\resource\\Native Directory");
+            var reader = new FileReader(Path.Combine(_pathToProcess, "resource", "Native Directory"));
             var usersMapper = new EpmUserMapper(_context);
             var users = usersMapper.Map(reader);
 
@@ -41,7 +43,9 @@ namespace Hyperion.Mappers.Shared_Services
 
             foreach (var group in groups)
             {
-                _context.Model.AddObject(group, false);
+                // A group with user members is already in the model: the group mapper linked it.
+                if (_context.Model.Objects.GetByID(group.ID) == null)
+                    _context.Model.AddObject(group, false);
             }
 
 

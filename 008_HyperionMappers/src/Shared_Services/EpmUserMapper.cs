@@ -11,6 +11,7 @@ using System.Linq;
 
 namespace Hyperion.Mappers.Shared_Services
 {
+    using Hyperion.Helpers.Files;
     public class EpmUserMapper : BaseMapper<FileReader, List<SecurityUser>>
     {
         public EpmUserMapper(GenerationContext context) : base(context)
@@ -22,7 +23,7 @@ namespace Hyperion.Mappers.Shared_Services
         /// </summary>
         public override List<SecurityUser> Map(FileReader from)
         {
-            var path = $@"{from.PathToProcess}\Users.csv";
+            var path = Path.Combine(from.PathToProcess, "Users.csv");
             var skipFirstRow = 0;
             if (File.Exists(path))
             {
@@ -64,7 +65,7 @@ namespace Hyperion.Mappers.Shared_Services
                                     // matches it ignoring case, so an existing value is kept.
                                     if (user.Data.Count(s => s.Key.Equals("UniqueName", StringComparison.InvariantCultureIgnoreCase)) == 0)
                                     {
-                                        user.Data.Add(new xProperty("UniqueName", user.UniqueName, typeof(string)));
+                                        user.SetData("UniqueName", user.UniqueName, typeof(string));
                                     }
                                     outlines.Add(user);
                                     break;

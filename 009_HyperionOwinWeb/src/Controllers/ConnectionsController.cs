@@ -103,7 +103,7 @@ namespace Hyperion.Owin.Web.Controllers
 
             try
             {
-                if (planningAnalyticsConnection.ConnectionType == (int)ConnectionTypes.File)
+                if (planningAnalyticsConnection.ConnectionType == (int)PlanningAnalyticsConnectionType.File)
                 {
                     return Directory.Exists(planningAnalyticsConnection.ConfigurationDirectory);
                 }

@@ -411,7 +411,7 @@ namespace Hyperion.Owin.Web.Jobs
             {
                 try
                 {
-                    var interp = new Interpreter(Program.Logger, true);
+                    var interp = new DordaTix.Interpreters.Api.Interpreter(Program.Logger, true);
                     string decryptedPassword = "";
                     try
                     {

@@ -61,7 +61,7 @@ namespace Hyperion.Owin.Web.Jobs
             {
                 throw new Exception($"Logfile generation not supported for FenleTia Local connections.");
             }
-            else if (connection.PlanningAnalyticsConnection.ConnectionType != (int) ConnectionTypes.Rest)
+            else if (connection.PlanningAnalyticsConnection.ConnectionType != (int) Hyperion.Contracts.PlanningAnalyticsConnectionType.PlanningAnalytics)
             {
                 throw new Exception($"Logfile generation not supported for file based connections.");
             }

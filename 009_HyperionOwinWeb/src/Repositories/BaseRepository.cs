@@ -35,7 +35,7 @@ namespace Hyperion.Owin.Web.Repositories
 
 
 		}
-		public static SQLiteConnection DatabaseConnection()
+		public static System.Data.IDbConnection DatabaseConnection()
 		{
 			return new SQLiteConnection("Data Source=" + DatabaseLocation);
 		}

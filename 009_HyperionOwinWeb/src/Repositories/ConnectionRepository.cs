@@ -139,7 +139,7 @@ namespace Hyperion.Owin.Web.Repositories
             {
                 return false;
             }
-            else if (c.PlanningAnalyticsConnection != null && c.PlanningAnalyticsConnection.ConnectionType != Hyperion.Integration.Services.PlanningAnalytics.PlanningAnalyticsConnectionType.Local)
+            else if (c.PlanningAnalyticsConnection != null && c.PlanningAnalyticsConnection.ConnectionType != (int)PlanningAnalyticsConnectionType.PlanningAnalytics)
             {
                 return false;
             }

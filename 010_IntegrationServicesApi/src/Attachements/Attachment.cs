@@ -1,5 +1,3 @@
-using Integration.Services.Api.Accounts;
-
 namespace Integration.Services.Api.Attachements
 {
     /// <summary>

@@ -2,7 +2,6 @@ using Integration.Services.Api.Annotations;
 using Integration.Services.Api.Attribute;
 using Integration.Services.Api.Dimensions;
 using Integration.Services.Api.Localisations;
-using Integration.Services.Api.Rules;
 using Integration.Services.Api.Views;
 using Newtonsoft.Json;
 using System;

@@ -8,6 +8,7 @@ namespace Integration.Services.Api.Dimensions
         Name = 0,
         UniqueName = 1,
         AllLeavesHierarchyName = 2,
-        Attributes = 3
+        Attributes = 3,
+        Hierarchies = 4
     }
 }

@@ -1,4 +1,3 @@
-using Integration.Services.Api.Load;
 using System;
 
 namespace Integration.Services.Api.Documents

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace Integration.Services.Api.FailureReasons
 {
     /// <summary>
@@ -50,6 +52,49 @@ namespace Integration.Services.Api.FailureReasons
         HttpProtocolError = 30,
         ProxyError = 31,
         ExpiredFileAPIToken = 32,
-        QDUpdateProcessError = 33
+        QDUpdateProcessError = 33,
+        /// <summary>
+        /// Reasons the clients give for an unsuccessful response; the 017 interpreters recognise
+        /// them by the descriptions of the members further down.
+        /// </summary>
+        Other_Failures = 34,
+        Credential_Failures = 35,
+        Certificate_Failures = 36,
+        Network_Failures = 37,
+        Connection_Timeout = 38,
+        /// <summary>
+        /// Reasons of the documentation model; a description names the client reason it stands
+        /// for.
+        /// </summary>
+        [Description("Certificate_Failures")]
+        INVALIDCERT = 39,
+        [Description("Credential_Failures")]
+        UNAUTHORISED_OR_ACCESSDENIED = 40,
+        [Description("Network_Failures")]
+        PROTCOLVIOLATION = 41,
+        [Description("Connection_Timeout")]
+        PROXYSERVERERROR = 42,
+        UNEXPECTED = 43,
+        BADREQUEST = 44,
+        DOCUMENTATIONFAILED = 45,
+        TM1_PROCESS_REFRESH_FAILED = 46,
+        TM1_PROCESS_SECURITY_LOAD_FAILED = 47,
+        TM1_USERGROUP_REFRESH_FAILED = 48,
+        CannotLoadServerConfig = 49,
+        ApplicationsFailure = 50,
+        ChoreSecurityFailure = 51,
+        CubePropertyError = 52,
+        CubeSecurityError = 53,
+        FailedToLoadDimensionSecurity = 54,
+        FailedToConnectDefinitions = 55,
+        FAILED_TO_LOAD_CHORE_STATISTICS = 56,
+        FAILED_TO_LOAD_CUBE_STATISTICS = 57,
+        FAILED_TO_LOAD_DIMENSION_STATISTICS = 58,
+        FAILED_TO_LOAD_PROCESS_STATISTICS = 59,
+        FAILED_TO_LOAD_SERVER_STATISTICS = 60,
+        FileListNotFound = 61,
+        FilteredFileListNoFilesFound = 62,
+        JSON_STRUCTURAL_ERRORS = 63,
+        JSON_OUT_OF_MEMORY = 64
     }
 }

@@ -11,6 +11,11 @@ namespace Integration.Services.Api.Loggers
         Info,
         Debug,
         Unknown,
-        Off
+        Off,
+        /// <summary>
+        /// Levels read from server log files: WARN lines, and text matching no level.
+        /// </summary>
+        Warn,
+        All
     }
 }

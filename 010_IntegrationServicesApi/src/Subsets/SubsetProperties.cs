@@ -9,6 +9,8 @@ namespace Integration.Services.Api.Subsets
         UniqueName = 1,
         Expression = 2,
         Attributes = 3,
-        Hierarchy = 4
+        Hierarchy = 4,
+        MdxSetExpression = 5,
+        Filter = 6
     }
 }

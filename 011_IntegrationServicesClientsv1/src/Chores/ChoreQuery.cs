@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Integration.Services.Api;
 using Integration.Services.Api.Chores;
-using Integration.Services.Api.Internal;
 using Integration.Services.Clients.v1.Processes;
 
 namespace Integration.Services.Clients.v1.Chores

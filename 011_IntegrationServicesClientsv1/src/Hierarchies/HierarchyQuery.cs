@@ -60,6 +60,11 @@ namespace Integration.Services.Clients.v1.Hierarchies
             return this;
         }
 
+        public HierarchyQuery ExpandSubsets()
+        {
+            return ExpandSubsets(x => x);
+        }
+
         public HierarchyQuery ExpandLocalizedAttributes(Func<LocalizedAttributeQuery, LocalizedAttributeQuery> query)
         {
             var project = query(new LocalizedAttributeQuery());

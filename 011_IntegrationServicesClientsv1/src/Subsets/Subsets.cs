@@ -76,6 +76,11 @@ namespace Integration.Services.Clients.v1.Subsets
             Name = "tm1.NativeView/Columns/Subset";
         }
 
+        public new ViewColumnsQuery Select(params SubsetProperties[] select)
+        {
+            return Select<ViewColumnsQuery>(select);
+        }
+
         public ViewColumnsQuery ExpandHierarchy(System.Func<HierarchyQuery, HierarchyQuery> query)
         {
             var hq = query(new SingleHierarchyQuery());
@@ -94,6 +99,11 @@ namespace Integration.Services.Clients.v1.Subsets
             Name = "tm1.NativeView/Rows/Subset";
         }
 
+        public new ViewRowsQuery Select(params SubsetProperties[] select)
+        {
+            return Select<ViewRowsQuery>(select);
+        }
+
         public ViewRowsQuery ExpandHierarchy(System.Func<HierarchyQuery, HierarchyQuery> query)
         {
             var hq = query(new SingleHierarchyQuery());
@@ -110,6 +120,11 @@ namespace Integration.Services.Clients.v1.Subsets
         public ViewTitlesQuery()
         {
             Name = "tm1.NativeView/Titles/Subset";
+        }
+
+        public new ViewTitlesQuery Select(params SubsetProperties[] select)
+        {
+            return Select<ViewTitlesQuery>(select);
         }
 
         public ViewTitlesQuery ExpandHierarchy(System.Func<HierarchyQuery, HierarchyQuery> query)

@@ -18,9 +18,9 @@ namespace Integration.Services.Tests.Configuration
             var authentication = new AuthenticationDetails()
             {
                 Username = "Admin",
-                Password = "",
+                Password = Tm1Fixture.Password,
                 Type = AuthenticationType.Windows,
-                Url = "http://tm1-dev.example:8000/api/v1/"
+                Url = Tm1Fixture.Url
             };
             // A failed request throws before the null check, so the test errors instead of
             // reaching Assert.Fail.

@@ -21,9 +21,9 @@ namespace Integration.Services.Tests.Data
             var authentication = new AuthenticationDetails()
             {
                 Username = "Admin",
-                Password = "<password>",
+                Password = Tm1Fixture.Password,
                 Type = AuthenticationType.Windows,
-                Url = "https://tm1-training.example:5000/api/v1"
+                Url = Tm1Fixture.Url.TrimEnd('/')
             };
 
             var mdxview = new MDXView()

@@ -21,9 +21,9 @@ namespace Integration.Services.Tests.Dimensions
             var client = new DimensionClient(new AuthenticationDetails()
             {
                 Username = "Admin",
-                Password = String.Empty,
+                Password = Tm1Fixture.Password,
                 Type = AuthenticationType.Windows,
-                Url = "http://tm1-dev.example:8000/api/v1/"
+                Url = Tm1Fixture.Url
             });
 
             // Asks only for names and hierarchies, with each hierarchy's subsets expanded too.

@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using DordaTix.Kibana;
 
 namespace LogFileSearchAnalysisLib.Kibana
 {

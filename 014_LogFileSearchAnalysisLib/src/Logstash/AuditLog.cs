@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DordaTix.Logging;
 using Integration.Services.Clients;
 using Integration.Services.Api;
 using LogFileSearchAnalysisLib.Logstash.Clients;
@@ -13,7 +12,6 @@ using RalroRex.Data_Model.Repository.Connections;
 using RalroRex.Cache;
 using RalroRex.Common;
 using RalroRex;
-using static DordaTix.Enumerations;
 
 namespace LogFileSearchAnalysisLib.Logstash
 {

@@ -1,7 +1,6 @@
 using Integration.Services.Api.Messages;
 using Integration.Services.Clients.v1.Logs;
 using LogFileSearchAnalysisLib.Logstash.Clients;
-using DordaTix.Logging;
 using NorraNix.Helpers.DataAccess;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using System.Threading.Tasks;
 using RalroRex.Cache;
 using RalroRex.Common;
 using RalroRex.Data_Model.Repository.Connections;
-using static DordaTix.Enumerations;
 using Integration.Services.Api;
 
 namespace LogFileSearchAnalysisLib.Logstash

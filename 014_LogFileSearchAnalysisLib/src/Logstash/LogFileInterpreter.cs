@@ -14,6 +14,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using RalroRex.Cache;
 using RalroRex.Common;
+using IQDLogger = RalroRex.Common.IQDLogger;
 
 
 namespace LogFileSearchAnalysisLib.Logstash

@@ -12,6 +12,10 @@ namespace RalroRex
     {
         public bool AreEqual;
         public xComparisonResult Properties;
+        /// <summary>
+        /// Results of the children of the object compared, by type name (EPMCompare).
+        /// </summary>
+        public Dictionary<string, List<ComparisonResult>> Children;
         public Dictionary<string, Dictionary<string, ObjComparisonTuple>> Differences;
     }
 

@@ -6,18 +6,13 @@ using System.Threading.Tasks;
 using System.Runtime.Serialization.Json;
 using System.Xml.Serialization;
 using RalroRex;
-using RalroRex.Exceptions;
-using RalroRex.Comparison;
 using RalroRex.Diagrams;
 using DordaTix.Graphics;
 using Integration.Services.Api;
-using Integration.Services.Api.DataContracts;
-using xCompare;
 using System.Diagnostics;
 using FileReader;
 using DordaTix;
-using Integration.Services.Api.Models;
-using Interpreter;
+using static TM1.Interpreter;
 using System.Runtime.CompilerServices;
 
 namespace TM1
@@ -340,7 +335,7 @@ namespace TM1
                                     // add a flow; other processes feeding the cube are left out of
                                     // this diagram.
                                     if (this.Cubes.Any(x => x.ID.Equals(((xObject)CurrentProcess.DataSourceLocationRef).ID)))
-                                        TempDiagram.AddFlow((xObject)((IDataSource)CurrentProcess.DataSource is ViewDataSource ? ((IDataSourceLocation)CurrentProcess.DataSource).DataSourceLocation : (IDataSource)CurrentProcess.DataSource), (xObject)CurrentCube, (xRelationship)null, Style, "");
+                                        TempDiagram.AddFlow((xObject)((IProcessDataSource)CurrentProcess.DataSource is ViewDataSource ? ((IDataSourceLocation)CurrentProcess.DataSource).DataSourceLocation : (IProcessDataSource)CurrentProcess.DataSource), (xObject)CurrentCube, (xRelationship)null, Style, "");
                                 }
                             }
                         }
@@ -443,7 +438,7 @@ namespace TM1
                                 // Unlike BuildFlowDot, every process with a data source adds a
                                 // flow, including sources outside this application; a source with
                                 // a location is drawn from that location.
-                                TempDiagram.AddFlow((xObject)((CurrentProcess.DataSource is IDataSourceLocation) ? ((IDataSourceLocation)CurrentProcess.DataSource).DataSourceLocation : (IDataSource)CurrentProcess.DataSource),  CurrentCube   , (xRelationship)null, Style, "");
+                                TempDiagram.AddFlow((xObject)((CurrentProcess.DataSource is IDataSourceLocation) ? ((IDataSourceLocation)CurrentProcess.DataSource).DataSourceLocation : (IProcessDataSource)CurrentProcess.DataSource),  CurrentCube   , (xRelationship)null, Style, "");
                         }
                     }
                     disCntr += 1;

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenletia.Generic;
-using Fenletia.Reports;
-using Fenletia.Relationships;
-using Fenletia.Engines;
 using RalroRex;
 using Fenletia.Connections;
 

@@ -5,9 +5,6 @@ using System.Linq;
 using System.Web;
 using FileReader;
 using RalroRex;
-using Integration.Services.Api.Exceptions;
-using ZetaLongPaths;
-using FileHandler;
 
 
 namespace TM1

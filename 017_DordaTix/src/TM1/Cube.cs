@@ -778,7 +778,7 @@ namespace TM1
         /// </summary>
         /// <param name="SourceCube">the cube sending the feed</param>
         /// <param name="checkIfExists">true to make sure the relationship does not exist</param>
-        public void addSourceCube(Cube SourceCube, bool checkIfExists)
+        public void addSourceCube(Cube SourceCube, bool checkIfExists = true)
         {
             // The CubeSourceCube relationship is added to SourceCube, not to this cube. With
             // checkIfExists false the same link can be added more than once.
@@ -799,7 +799,7 @@ namespace TM1
         /// </summary>
         /// <param name="TargetCube">the cube receiving the feed</param>
         /// <param name="checkIfExists">true to make sure the relationship does not exist</param>
-        public void addTargetCube(Cube TargetCube, bool checkIfExists)
+        public void addTargetCube(Cube TargetCube, bool checkIfExists = true)
         {
             // With checkIfExists false, nothing stops duplicate CubeTargetCube links. Pass true
             // whenever the same pair may be added again.
@@ -822,7 +822,7 @@ namespace TM1
         /// </summary>
         /// <param name="TargetFeederCube">the cube receiving the feed</param>
         /// <param name="checkIfExists">true to make sure the relationship does not exist</param>
-        public void addTargetFeederCube(Cube TargetFeederCube, bool checkIfExists)
+        public void addTargetFeederCube(Cube TargetFeederCube, bool checkIfExists = true)
         {
             // A duplicate feeder link is avoided only when checkIfExists is true. The Distinct
             // calls in the feeder lists hide repeats from the diagrams.
@@ -844,7 +844,7 @@ namespace TM1
         /// </summary>
         /// <param name="TM1Rule">the rule to add</param>
         /// <param name="checkIfExists">true to make sure the relationship does not exist</param>
-        public void addRuleLookupTM1Rule(TM1Rule TM1Rule, bool checkIfExists)
+        public void addRuleLookupTM1Rule(TM1Rule TM1Rule, bool checkIfExists = true)
         {
             if (!checkIfExists)
             {
@@ -862,7 +862,7 @@ namespace TM1
         /// </summary>
         /// <param name="TM1Rule">the rule to add</param>
         /// <param name="checkIfExists">true to make sure the relationship does not exist</param>
-        public void addCubeTM1Rule(TM1Rule TM1Rule, bool checkIfExists)
+        public void addCubeTM1Rule(TM1Rule TM1Rule, bool checkIfExists = true)
         {
             if (!checkIfExists)
             {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Fenletia.Generic;
 using RalroRex;
-using Fenletia.Relationships;
 
 namespace TM1
 {

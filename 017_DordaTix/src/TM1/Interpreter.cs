@@ -454,9 +454,6 @@ namespace TM1
                             }
                         }
 
-                        // Together with the loop increment this skips a line, so every code line
-                        // must be followed by one extra line.
-                        LineNumber++; //The property can have another line after
                     }
                 }
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using RalroRex;
 using RalroRex.Common;
-using ZetaLongPaths;
 
 namespace TM1
 {
@@ -517,7 +516,7 @@ namespace TM1
                 // Quotes are stripped from the name before it is used in UniqueName and in log
                 // messages.
                 Name = Name.Replace("\"", "");
-                var uniDir = new ZlpDirectoryInfo(SourceFile.Path).FullName;
+                var uniDir = System.IO.Path.GetFullPath(SourceFile.Path).Replace(System.IO.Path.DirectorySeparatorChar, '\\');
                 // The cube name comes from the last folder of the path, for example "Sales}vues"
                 // gives "Sales". A '/' separator would not split this path.
                 var strLevels = uniDir.Split('\\');

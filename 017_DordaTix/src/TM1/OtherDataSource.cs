@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RalroRex;
-using Fenletia.Generic;
 using Fenletia.Connections;
-using Fenletia.Relationships;
 
 
 

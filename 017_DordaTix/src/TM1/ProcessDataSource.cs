@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using RalroRex;
-using RalroRex.DataAccess;
 using System.Collections.Generic;
 
 namespace TM1

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using RalroRex;
 using System.Collections.Generic;
-using RalroRex.Parser;
 
 namespace TM1
 {

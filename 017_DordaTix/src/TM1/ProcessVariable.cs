@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using RalroRex;
 using System.Linq;
-using RalroRex.Parser;
 
 namespace TM1
 {

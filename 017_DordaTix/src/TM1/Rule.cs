@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using RalroRex;
 using System.ComponentModel;
-using RalroRex.DataAccess;
 using System.Collections.Generic;
 using System.Linq;
 using FileReader;

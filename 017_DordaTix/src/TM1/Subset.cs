@@ -1,10 +1,10 @@
 using System;
+using FileReader;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using RalroRex;
-using ZetaLongPaths;
 
 namespace TM1
 {
@@ -207,7 +207,7 @@ namespace TM1
             Interpreter.ResultTree Tree = Interpreter.ParseFile(fCode, SourceFile.Lines, 0, rt);
             Tree.Root.ProcessNode(this);
 
-            string _Dirs = new ZlpDirectoryInfo(SourceFile.Path).FullName;
+            string _Dirs = System.IO.Path.GetFullPath(SourceFile.Path).Replace(System.IO.Path.DirectorySeparatorChar, '\\');
 
             // Only the last folder is used. "...\Region}subs" gives dimension "Region", and
             // "...\Region}subs2" also matches.

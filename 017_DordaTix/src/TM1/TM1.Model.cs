@@ -1,4 +1,3 @@
-using DordaTix.Core_Enums_Types;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -196,6 +195,13 @@ namespace TM1
         {
             get { return ValueInt("ChoreCount"); }
             set { SetData("ChoreCount", value); }
+        }
+
+        [CoreDefault(IsComparable = false)]
+        public int HashCodeVersion
+        {
+            get { return ValueInt("HashCodeVersion"); }
+            set { SetData("HashCodeVersion", value); }
         }
 
         [CoreDefault(IsComparable = false)]

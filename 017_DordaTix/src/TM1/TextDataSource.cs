@@ -1,14 +1,9 @@
 using FileReader;
 using Integration.Services.Api;
-using Integration.Services.Api.MethodArgs;
-using Integration.Services.Api.MethodResultArgs;
-using Integration.Services.Api.Transform;
-using Integration.Services.Clients.SQL;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using RalroRex;
-using ZetaLongPaths;
 
 namespace TM1
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RalroRex;
-using Fenletia.Generic;
-using Fenletia.Relationships;
 
 namespace TM1
 {

@@ -18,6 +18,8 @@ namespace TM1
 {
     public static class StringExtensions
     {
+        public static bool IsNullOrEmpty(this string value)
+        {return string.IsNullOrEmpty(value);}
         /// <summary>
         /// Collapses any run of whitespace, including tabs and line breaks, into one space; null
         /// input throws.

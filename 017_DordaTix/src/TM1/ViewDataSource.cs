@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using RalroRex;
-using Fenletia.Generic;
 
-using Fenletia.Engines;
 using Fenletia.Connections;
-using Fenletia.Relationships;
 
 
 namespace TM1

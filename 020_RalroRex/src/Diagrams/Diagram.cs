@@ -137,8 +137,8 @@ namespace RalroRex.Diagrams
         /// <param name="Style">The ElementStyle</param>
         /// <param name="NodeType">The SourceNodeType</param>
         /// <param name="TargetNodeType">The TargetNodeType</param>
-        /// <param name="IsInvalid">If this Node is invalid</param>
-        public ElementStyle SetStyle( ElementStyle Style, Type NodeType, Type TargetNodeType = null, bool IsInvalid = false )
+        /// <param name="isInvalid">If this Node is invalid</param>
+        public ElementStyle SetStyle( ElementStyle Style, Type NodeType, Type TargetNodeType = null, bool isInvalid = false )
         {
             if( NodeType != null )
             {
@@ -149,7 +149,7 @@ namespace RalroRex.Diagrams
                 }
                 else
                 {
-                    if( IsInvalid )
+                    if( isInvalid )
                         NodeStyles[NodeType.FullName + "_invalid"] = Style;
                     else
                         NodeStyles[NodeType.FullName] = Style;
@@ -302,7 +302,7 @@ namespace RalroRex.Diagrams
             return Clusters.Where( x => x.Name.Equals( Name, StringComparison.InvariantCultureIgnoreCase ) ).FirstOrDefault();
         }
 
-        public Flow AddFlow( xObject SourceNode, xObject TargetNode, xRelationship RelationshipFlow, ElementStyle Style = null, string GroupName = "" )
+        public Flow AddFlow( xObject SourceNode, xObject TargetNode, xRelationship RelationshipFlow = null, ElementStyle style = null, string styleLabel = "" )
         {
             if( SourceNode != null && TargetNode != null )
             {
@@ -310,7 +310,7 @@ namespace RalroRex.Diagrams
                 AddNode( dSource );
                 DiagramNode dTarget = new DiagramNode( TargetNode );
                 AddNode( dTarget );
-                Flow dFlow = new Flow( dSource, dTarget, RelationshipFlow ) { Diagram = this, GroupName = GroupName };
+                Flow dFlow = new Flow( dSource, dTarget, RelationshipFlow ) { Diagram = this, GroupName = styleLabel };
                 // The duplicate check uses the flow's own hash as the string key, so equality is
                 // decided by Flow.GetHashCode.
                 if( !_flows.ContainsKey( dFlow.GetHashCode() ) )
@@ -320,19 +320,19 @@ namespace RalroRex.Diagrams
                 }
                 // The style is applied even when the flow was a duplicate, but only to the new
                 // instance returned, not to the stored one.
-                if( Style != null )
-                    dFlow.ElementStyle = Style;
+                if( style != null )
+                    dFlow.ElementStyle = style;
                 return dFlow;
             }
             return null;
         }
 
-        public Flow AddFlow( DiagramNode SourceNode, DiagramNode TargetNode, xRelationship RelationshipFlow, ElementStyle Style, string GroupName = "" )
+        public Flow AddFlow( DiagramNode SourceNode, DiagramNode TargetNode, xRelationship RelationshipFlow = null, ElementStyle style = null, string styleLabel = "" )
         {
 
-            Flow dFlow = new Flow( SourceNode, TargetNode, RelationshipFlow ) { Diagram = this, GroupName = GroupName };
-            if( Style != null )
-                dFlow.ElementStyle = Style;
+            Flow dFlow = new Flow( SourceNode, TargetNode, RelationshipFlow ) { Diagram = this, GroupName = styleLabel };
+            if( style != null )
+                dFlow.ElementStyle = style;
             // Unlike the xObject overload, this returns null for a duplicate flow.
             if( !_flows.ContainsKey( dFlow.GetHashCode() ) )
             {
@@ -343,7 +343,7 @@ namespace RalroRex.Diagrams
             return null;
         }
 
-        public void AddFlowListToNode( IEnumerable<xObject> SourceNodes, DiagramNode TargetNode = null, xRelationship RelationshipFlow = null, string GroupName = "", ElementStyle Style = null )
+        public void AddFlowListToNode( IEnumerable<xObject> SourceNodes, DiagramNode TargetNode = null, xRelationship RelationshipFlow = null, string styleLabel = "", ElementStyle style = null )
         {
             int cnt = SourceNodes.Count();
             xObject sourceObj;
@@ -361,13 +361,13 @@ namespace RalroRex.Diagrams
                     {
                         DiagramNode dNode = new DiagramNode( sourceObj );
                         AddNode( dNode );
-                        dNode.AddFlow( tNode.Node, RelationshipFlow, Style, FlowCategory.ToFocusNode, GroupName );
+                        dNode.AddFlow( tNode.Node, RelationshipFlow, style, FlowCategory.ToFocusNode, styleLabel );
                     }
                 }
             }
         }
 
-        public void AddFlowNodeToList( IEnumerable<xObject> TargetNodes, DiagramNode SourceNode = null, xRelationship RelationshipFlow = null, string GroupName = "", ElementStyle Style = null )
+        public void AddFlowNodeToList( IEnumerable<xObject> TargetNodes, DiagramNode SourceNode = null, xRelationship RelationshipFlow = null, string styleLabel = "", ElementStyle style = null )
         {
             int cnt = TargetNodes.Count();
             for( int i = 0; i < cnt; i++ )
@@ -380,7 +380,7 @@ namespace RalroRex.Diagrams
                     AddNode( source );
                     DiagramNode node = new DiagramNode( TargetNodes.ElementAt( i ) );
                     AddNode( node );
-                    source.AddFlow( node.Node, RelationshipFlow, Style, FlowCategory.FromFocusNode, GroupName );
+                    source.AddFlow( node.Node, RelationshipFlow, style, FlowCategory.FromFocusNode, styleLabel );
                 }
             }
         }

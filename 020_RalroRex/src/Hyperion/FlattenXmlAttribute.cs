@@ -8,6 +8,7 @@ namespace RalroRex.Hyperion
         public string Property { get; set; }
         public bool Index { get; set; }
         public bool IgnoreImplicitContext { get; set; }
+        public bool ParentIsEmpty { get; set; }
 
         /// <summary>
         /// Override takes precedence over Property; with neither set the result is an empty string.
@@ -30,8 +31,9 @@ namespace RalroRex.Hyperion
 
         public string Override { get; set; }
 
-        public FlattenXmlAttribute(bool skip = false, string property = null, string name = null)
+        public FlattenXmlAttribute(bool skip = false, string property = null, string name = null, bool ParentIsEmpty = false)
         {
+            this.ParentIsEmpty = ParentIsEmpty;
             Skip = skip;
             Property = property;
             Override = name;

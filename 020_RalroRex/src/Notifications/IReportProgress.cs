@@ -1,4 +1,5 @@
 using System;
+using RalroRex.Common.Notifications;
 
 namespace RalroRex.Notifications
 {
@@ -9,6 +10,16 @@ namespace RalroRex.Notifications
         /// optional.
         /// </summary>
         void ProgressUpdate(String taskUniqueId, String taskName, String metric, Double value, NotificationType statusLevel, String statusMessage, Guid? connectionId = null, Guid? snapshotId = null);
+
+        /// <summary>
+        /// A step of the running task: metric and value (e.g. "%", 25), its level and a message.
+        /// </summary>
+        void StatusUpdate(String metric, Double value, NotificationType statusLevel, String statusMessage = "");
+
+        /// <summary>
+        /// A message with no measure; the metric and value of the last update are kept.
+        /// </summary>
+        void Notify(String statusMessage, NotificationType statusLevel = NotificationType.INFO);
     }
 
     public interface IReportStatus
@@ -16,17 +27,6 @@ namespace RalroRex.Notifications
         void StatusUpdate(String newStatus);
     }
 
-    /// <summary>
-    /// The order runs from task lifecycle states (START to FINISH) to severity levels (INFO to
-    /// FATAL).
-    /// </summary>
-    public enum NotificationType
-    {
-        START = 0,
-        PROGRESS = 1,
-        FINISH = 2,
-        INFO = 3,
-        WARN = 4,
-        FATAL = 5
-    }
+    // NotificationType is RalroRex.Common.Notifications.NotificationType (021), the one
+    // INotificationUpdateProvider takes.
 }

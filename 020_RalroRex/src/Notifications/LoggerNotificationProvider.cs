@@ -25,5 +25,23 @@ namespace RalroRex.Notifications
             return string.Empty;
         }
 
+        /// <summary>
+        /// Writes the update to the logger: warnings with Warn, FATAL/ERROR with Fatal, the rest
+        /// with Info.
+        /// </summary>
+        public string Update(string statusUpdate, NotificationType type)
+        {
+            if (_defaultLogger == null) return statusUpdate;
+            if (type == NotificationType.WARN || type == NotificationType.FINISHWITHWARNING) _defaultLogger.Warn(statusUpdate);
+            else if (type == NotificationType.FATAL) _defaultLogger.Fatal(statusUpdate);
+            else _defaultLogger.Info(statusUpdate);
+            return statusUpdate;
+        }
+
+        public string Update(object obj)
+        {
+            return obj == null ? null : Update(obj.ToString(), NotificationType.INFO);
+        }
+
     }
 }

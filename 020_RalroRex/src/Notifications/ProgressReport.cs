@@ -1,11 +1,36 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
+using RalroRex.Common.Notifications;
 
 namespace RalroRex.Notifications
 {
     public class ProgressReport : NotificationReportHub, IReportProgress
     {
+        public ProgressReport()
+        {
+        }
+
+        /// <summary>
+        /// Attaches each provider (e.g. LoggerNotificationProviderInfo), which then receives every
+        /// update.
+        /// </summary>
+        public ProgressReport(INotificationUpdateProvider[] providers)
+        {
+            if (providers != null)
+                foreach (var p in providers)
+                    if (p != null) attach(p);
+        }
+
+        public void StatusUpdate(string metric, double value, NotificationType statusLevel, string statusMessage = "")
+        {
+            ProgressUpdate(null, null, metric, value, statusLevel, statusMessage);
+        }
+
+        public void Notify(string statusMessage, NotificationType statusLevel = NotificationType.INFO)
+        {
+            ProgressUpdate(null, null, Metric, Value, statusLevel, statusMessage);
+        }
 
         public string TaskUniqueId { get; set; }
 

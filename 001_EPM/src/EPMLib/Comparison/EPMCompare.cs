@@ -113,7 +113,7 @@ namespace EPMLib.Comparison
                 // marked unequal.
                 result.AreEqual = false;
                 result.Properties.SourceObject = baseline;
-                result.Properties.ComparisonStatus = xCompareStatusObject.ADDED;
+                result.Properties.ComparisonStatus = xCompareStatusObject.Added;
             }
             else if (revised != null)
             {
@@ -121,7 +121,7 @@ namespace EPMLib.Comparison
                 // marked unequal.
                 result.AreEqual = false;
                 result.Properties.TargetObject = revised;
-                result.Properties.ComparisonStatus = xCompareStatusObject.REMOVED;
+                result.Properties.ComparisonStatus = xCompareStatusObject.Removed;
             }
 
             return result;

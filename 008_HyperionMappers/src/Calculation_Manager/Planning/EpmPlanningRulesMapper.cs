@@ -1,6 +1,5 @@
 using EPM;
 using Hyperion.Contracts;
-using Hyperion.Exception;
 using Hyperion.Helpers.Files;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +10,7 @@ using System;
 
 namespace Hyperion.Mappers.Calculation_Manager.Planning
 {
+    using Hyperion.Helpers.Files;
     public class EpmPlanningRulesMapper : BaseMapper<FileReader, List<CalculationManagerBusinessRule>>
     {
 
@@ -22,7 +22,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
         {
             var objs = new List<CalculationManagerBusinessRule>();
             // Rules are read from a "Rules" subfolder; without it the result is an empty list.
-            var directory = from.PathToProcess + "\\Rules";
+            var directory = Path.Combine(from.PathToProcess, "Rules");
 
             if (Directory.Exists(directory))
             {
@@ -34,7 +34,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         var serializer = new XmlSerializer(typeof(CalculationManagerBusinessRule));
                         // The "\\?\" prefix gives the full path in extended-length form, so paths
                         // longer than the usual limit can be opened.
-                        XmlReader reader = XmlReader.Create(new StreamReader(@"\\?\" + $"{file}"));
+                        XmlReader reader = XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? @"\\?\" : "") + $"{file}"));
                         var deserializeForm = (CalculationManagerBusinessRule)serializer.Deserialize(reader);
 
                         // The rule's file name without extension is pushed before Flatten, so
@@ -46,7 +46,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         // A script takes its order from its parent's id, whether the parent is a
                         // component or a rule; scripts whose parent id has no recorded order keep
                         // their order.
-                        var scriptsWithParentLoopingIdOrConditionalId = deserializeForm.DfsGetChildrenOfType<Script>(Order.Undefined).ToList();
+                        var scriptsWithParentLoopingIdOrConditionalId = deserializeForm.DfsGetChildrenOfType<Script>().ToList();
                         foreach (var script in scriptsWithParentLoopingIdOrConditionalId)
                         {
                             if (script.Parent.LogicalName.Equals("EPM.Component"))
@@ -64,21 +64,21 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         }
 
                         //Apply Order as it was in the XML
-                        var components = deserializeForm.DfsGetChildrenOfType<Component>(Order.Undefined).ToList();
+                        var components = deserializeForm.DfsGetChildrenOfType<Component>().ToList();
                         foreach (var component in components)
                         {
                             if (deserializeForm.ComponentOrderById.ContainsKey(component.ComponentId))
                                 component.Order = deserializeForm.ComponentOrderById[component.ComponentId];
                         }
 
-                        var variableReferences = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariableReference>(Order.Undefined).ToList();
+                        var variableReferences = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariableReference>().ToList();
                         foreach (var calculationManagerVariableReference in variableReferences)
                         {
                             if (deserializeForm.CalculationManagerVariableReferenceOrderById.ContainsKey(calculationManagerVariableReference.CalculationManagerVariableReferenceId))
                                 calculationManagerVariableReference.Order = deserializeForm.CalculationManagerVariableReferenceOrderById[calculationManagerVariableReference.CalculationManagerVariableReferenceId];
                         }
 
-                        var variables = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariable>(Order.Undefined).ToList();
+                        var variables = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariable>().ToList();
                         foreach (var calculationManagerVariable in variables)
                         {
                             if (deserializeForm.CalculationManagerVariableOrderById.ContainsKey(calculationManagerVariable.CalculationManagerVariableId))
@@ -86,7 +86,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         }
 
                         // Get the looping objects
-                        var loopObjs = deserializeForm.DfsGetChildrenOfType<Loop>(Order.Undefined, true).ToList();
+                        var loopObjs = deserializeForm.DfsGetChildrenOfType<Loop>(traverseChildrenOfSolution: true).ToList();
                         var count = 1;
                         while (deserializeForm.LoopOrder.Count > 0)
                         {
@@ -99,7 +99,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         }
 
                         // Get the statement objects
-                        var statementObjs = deserializeForm.DfsGetChildrenOfType<Statement>(Order.Undefined, true).ToList();
+                        var statementObjs = deserializeForm.DfsGetChildrenOfType<Statement>(traverseChildrenOfSolution: true).ToList();
                         // Names with no matching statement are skipped and do not use up a number,
                         // so orders stay consecutive, e.g. queue A, B, C where B is missing gives
                         // A 1 and C 2.
@@ -116,7 +116,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         }
 
                         // Get the if statement objects
-                        var ifObj = deserializeForm.DfsGetChildrenOfType<If>(Order.Undefined, true).ToList();
+                        var ifObj = deserializeForm.DfsGetChildrenOfType<If>(traverseChildrenOfSolution: true).ToList();
                         count = 1;
                         while (deserializeForm.IfOrder.Count > 0)
                         {

@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Configuration
 {
+    using Hyperion.Helpers.Files;
     public class EpmAdhocOptionsMapper : BaseMapper<FileReader, xObject>
     {
         public EpmAdhocOptionsMapper(GenerationContext context) : base(context)
@@ -20,8 +21,8 @@ namespace Hyperion.Mappers.Planning.Configuration
         {
             // Returns null when the folder or file is missing, or when no AdHocOption element is
             // present.
-            var configPath = $"{from.PathToProcess}\\Configuration\\Adhoc options.xml";
-            if (Directory.Exists($"{from.PathToProcess}\\Configuration") && System.IO.File.Exists(configPath))
+            var configPath = Path.Combine(from.PathToProcess, "Configuration", "Adhoc options.xml");
+            if (Directory.Exists(Path.Combine(from.PathToProcess, "Configuration")) && System.IO.File.Exists(configPath))
             {
                 var serializer = new XmlSerializer(typeof (AdHocOptions));
                 var result = (AdHocOptions) serializer.Deserialize(new XmlTextReader(configPath) { XmlResolver = null });

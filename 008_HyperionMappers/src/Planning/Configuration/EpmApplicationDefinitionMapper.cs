@@ -12,6 +12,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Configuration
 {
+    using Hyperion.Helpers.Files;
     public class EpmApplicationDefinitionMapper : BaseMapper<FileReader, PlanningApplication>
     {
         public EpmApplicationDefinitionMapper(GenerationContext context) : base(context)
@@ -24,12 +25,12 @@ namespace Hyperion.Mappers.Planning.Configuration
         /// </summary>
         public PlanningApplication Map(FileReader from, PlanningServer server)
         {
-            var path = $"{from.PathToProcess}\\Configuration\\Properties\\Application Definition.xpad";
-            var planTypePath = $"{from.PathToProcess}\\Plan Type";
+            var path = Path.Combine(from.PathToProcess, "Configuration", "Properties", "Application Definition.xpad");
+            var planTypePath = Path.Combine(from.PathToProcess, "Plan Type");
             var formMapper = new EpmPlanningFormsMapper(Context);
 
-            if (Directory.Exists($"{from.PathToProcess}\\Configuration") &&
-                Directory.Exists($"{from.PathToProcess}\\Configuration\\Properties") && System.IO.File.Exists(path))
+            if (Directory.Exists(Path.Combine(from.PathToProcess, "Configuration")) &&
+                Directory.Exists(Path.Combine(from.PathToProcess, "Configuration", "Properties")) && System.IO.File.Exists(path))
             {
                 var serializer = new XmlSerializer(typeof(PlanningApplication));
                 var result = (PlanningApplication)serializer.Deserialize(new XmlTextReader(path) { XmlResolver = null });
@@ -45,15 +46,15 @@ namespace Hyperion.Mappers.Planning.Configuration
                         // Plan name is pushed before forms and dimensions are mapped, so their
                         // unique names nest under it.
                         Context.UniqueName.Push(plan.Name);
-                        if (Directory.Exists(planTypePath + $"\\{plan.Name}"))
+                        if (Directory.Exists(Path.Combine(planTypePath, plan.Name)))
                         {
                             // Forms and dimensions are read only for plans that have a matching
                             // subfolder.
-                            var forms = formMapper.Map(new FileReader(planTypePath + $"\\{plan.Name}"));
+                            var forms = formMapper.Map(new FileReader(Path.Combine(planTypePath, plan.Name)));
                             forms.ForEach(x => GenerationHelper.Add(Context.Model, new DatabaseForm(), plan, x));
 
                             var dimMapper = new EpmStandardDimensionMapper(Context);
-                            var dims = dimMapper.Map(new FileReader(planTypePath + $"\\{plan.Name}"));
+                            var dims = dimMapper.Map(new FileReader(Path.Combine(planTypePath, plan.Name)));
 
                             // Dimensions are attached to the server, not to the plan.
                             dims?.ForEach(x => GenerationHelper.Add(Context.Model, new PlanningServerDimension(),
@@ -89,7 +90,7 @@ namespace Hyperion.Mappers.Planning.Configuration
                     Context.UniqueName.Push(plan.Name);
                     plan.UniqueName = Context.UniqueName.GetUniqueName();
                     app.Add(new PlanningApplicationPlanType(), plan);
-                    var forms = formMapper.Map(new FileReader(planTypePath + $"\\{plan.Name}"));
+                    var forms = formMapper.Map(new FileReader(Path.Combine(planTypePath, plan.Name)));
                     forms.ForEach(x => GenerationHelper.Add(Context.Model, new DatabaseForm(), plan, x));
                     Context.UniqueName.Pop();
 

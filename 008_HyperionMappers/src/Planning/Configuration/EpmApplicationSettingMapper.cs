@@ -9,6 +9,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Configuration
 {
+    using Hyperion.Helpers.Files;
     public class EpmApplicationSettingMapper : BaseMapper<FileReader, ApplicationPreferences>
     {
         public EpmApplicationSettingMapper(GenerationContext context) : base(context)
@@ -17,10 +18,10 @@ namespace Hyperion.Mappers.Planning.Configuration
 
         public override ApplicationPreferences Map(FileReader from)
         {
-            var path = $"{from.PathToProcess}\\Configuration\\Properties\\Application Settings.xml";
+            var path = Path.Combine(from.PathToProcess, "Configuration", "Properties", "Application Settings.xml");
 
-            if (Directory.Exists($"{from.PathToProcess}\\Configuration") &&
-                Directory.Exists($"{from.PathToProcess}\\Configuration\\Properties") && System.IO.File.Exists(path))
+            if (Directory.Exists(Path.Combine(from.PathToProcess, "Configuration")) &&
+                Directory.Exists(Path.Combine(from.PathToProcess, "Configuration", "Properties")) && System.IO.File.Exists(path))
             {
                 var serializer = new XmlSerializer(typeof (ApplicationPreferences));
                 var result = (ApplicationPreferences) serializer.Deserialize(new XmlTextReader(path) { XmlResolver = null });

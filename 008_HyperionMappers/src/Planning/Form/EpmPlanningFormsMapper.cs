@@ -11,6 +11,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Form
 {
+    using Hyperion.Helpers.Files;
     public class EpmPlanningFormsMapper : BaseMapper<FileReader, List<PlanningForm>>
     {
         public EpmPlanningFormsMapper(GenerationContext context) : base(context)
@@ -22,7 +23,7 @@ namespace Hyperion.Mappers.Planning.Form
             var forms = new List<PlanningForm>();
             // Unlike composite forms, a failing form file stops the whole mapping, since the catch
             // rethrows.
-            var locationPath = $"{from.PathToProcess}\\Data Forms";
+            var locationPath = Path.Combine(from.PathToProcess, "Data Forms");
             if (Directory.Exists(locationPath))
             {
                 var filePaths = from.GetFilePathsForDirectoryWithType(locationPath, "xml", true);
@@ -34,7 +35,7 @@ namespace Hyperion.Mappers.Planning.Form
                         var serializer = new XmlSerializer(typeof (PlanningForm));
                         // Extended-length path prefix, as for composite forms, to reach deeply
                         // nested form files.
-                        var result = XmlReader.Create(new StreamReader("\\\\?\\" + path));
+                        var result = XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? "\\\\?\\" : "") + path));
                         var planningForm = (PlanningForm) serializer.Deserialize(result);
 
                         Context.UniqueName.Push(planningForm.Name);

@@ -11,6 +11,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     public class EpmCompositeFormMapper : BaseMapper<FileReader, List<xObject>>
     {
         public EpmCompositeFormMapper(GenerationContext context) : base(context)
@@ -23,7 +24,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
             // Searches the folder with the extra true flag passed to the file helper; any file
             // that fails to read or deserialize is silently skipped, so the result may hold fewer
             // forms than there are files.
-            var locationPath = $"{from.PathToProcess}\\Composite Forms";
+            var locationPath = Path.Combine(from.PathToProcess, "Composite Forms");
             if (Directory.Exists(locationPath))
             {
                 var filePaths = from.GetFilePathsForDirectoryWithType(locationPath, "xml", true);
@@ -35,7 +36,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
                         var serializer = new XmlSerializer(typeof (CompositeForm));
                         // The "\\?\" prefix asks Windows for extended-length paths so deep folder
                         // trees past the classic path limit still open.
-                        var result = System.Xml.XmlReader.Create(new StreamReader("\\\\?\\" + path));
+                        var result = System.Xml.XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? "\\\\?\\" : "") + path));
                         var compositeForm = (CompositeForm) serializer.Deserialize(result);
 
                         Context.UniqueName.Push(compositeForm.Name);

@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     public class EpmCustomMenuMapper : BaseMapper<FileReader, List<Menu>>
     {
         public EpmCustomMenuMapper(GenerationContext context) : base(context)
@@ -20,7 +21,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
         {
             // Unlike composite forms, a file that fails to deserialize here throws and aborts the
             // whole mapping.
-            var locationPath = $"{from.PathToProcess}\\Custom Menus";
+            var locationPath = Path.Combine(from.PathToProcess, "Custom Menus");
             var menus = new List<Menu>();
             if (Directory.Exists(locationPath))
             {

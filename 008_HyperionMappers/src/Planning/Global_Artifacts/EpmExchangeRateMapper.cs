@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     public class EpmExchangeRateMapper : BaseMapper<FileReader, List<ExchangeRateFile>>
     {
         public EpmExchangeRateMapper(GenerationContext context) : base(context)
@@ -20,7 +21,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
         {
             // Each CSV file becomes one ExchangeRateFile named after the file without its
             // extension.
-            var locationPath = $"{from.PathToProcess}\\Exchange Rates";
+            var locationPath = Path.Combine(from.PathToProcess, "Exchange Rates");
             var exchangeRateFiles = new List<ExchangeRateFile>();
 
             if (Directory.Exists(locationPath))

@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     public class EpmSmartListMapper : BaseMapper<FileReader, List<SmartListFile>>
     {
         public EpmSmartListMapper(GenerationContext context) : base(context)
@@ -18,7 +19,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
 
         public override List<SmartListFile> Map(FileReader from)
         {
-            var locationPath = $"{from.PathToProcess}\\Smart Lists";
+            var locationPath = Path.Combine(from.PathToProcess, "Smart Lists");
             var smartListFiles = new List<SmartListFile>();
 
             if (Directory.Exists(locationPath))

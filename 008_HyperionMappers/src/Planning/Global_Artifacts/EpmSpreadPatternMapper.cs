@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     public class EpmSpreadPatternMapper : BaseMapper<FileReader, List<SpreadPattern>>
     {
         public EpmSpreadPatternMapper(GenerationContext context) : base(context)
@@ -18,7 +19,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
 
         public override List<SpreadPattern> Map(FileReader from)
         {
-            var locationPath = $"{from.PathToProcess}\\Spread Patterns";
+            var locationPath = Path.Combine(from.PathToProcess, "Spread Patterns");
             var spreadPatterns = new List<SpreadPattern>();
 
             if (Directory.Exists(locationPath))

@@ -12,6 +12,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     //#!--
     //#!-- HEADERBLOCK DIMENSION XML
     //#!--
@@ -30,7 +31,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
         public override List<PlanningDimension> Map(FileReader from)
         {
             var dict = new Dictionary<string, PlanningDimension>();
-            var locationPath = $"{from.PathToProcess}\\Standard Dimensions";
+            var locationPath = Path.Combine(from.PathToProcess, "Standard Dimensions");
 
             if (Directory.Exists(locationPath))
             {

@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Global_Artifacts
 {
+    using Hyperion.Helpers.Files;
     public class EpmSubstitutionVariableMapper : BaseMapper<FileReader, List<SubstitutionVariable>>
     {
         public EpmSubstitutionVariableMapper(GenerationContext context) : base(context)
@@ -20,7 +21,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
         {
             // Each XML file is first read as UnmappedSubstitutionVariable, then converted to a
             // SubstitutionVariable by MapToVariable before naming.
-            var locationPath = $"{from.PathToProcess}\\Substitution Variables";
+            var locationPath = Path.Combine(from.PathToProcess, "Substitution Variables");
             var vars = new List<SubstitutionVariable>();
             if (Directory.Exists(locationPath))
             {

@@ -9,6 +9,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Relational_Data
 {
+    using Hyperion.Helpers.Files;
     public class EpmSupportingDetailMapper : BaseMapper<FileReader, xObject>
     {
         public EpmSupportingDetailMapper(GenerationContext context) : base(context)
@@ -19,8 +20,8 @@ namespace Hyperion.Mappers.Planning.Relational_Data
         {
             // Reads the single supporting-detail file of the package; returns null when the folder
             // or file is absent, or when the file names no plan type.
-            var locationPath = $"{from.PathToProcess}\\Relational Data";
-            var path = $"{locationPath}\\Supporting Detail.xml";
+            var locationPath = Path.Combine(from.PathToProcess, "Relational Data");
+            var path = Path.Combine(locationPath, "Supporting Detail.xml");
 
             if (Directory.Exists(locationPath) && System.IO.File.Exists(path))
             {

@@ -10,6 +10,7 @@ using RalroRex;
 
 namespace Hyperion.Mappers.Planning.Relational_Data
 {
+    using Hyperion.Helpers.Files;
     public class EpmTextValuesMapper : BaseMapper<FileReader, List<Text>>
     {
         public EpmTextValuesMapper(GenerationContext context) : base(context)
@@ -21,8 +22,8 @@ namespace Hyperion.Mappers.Planning.Relational_Data
 
             // A missing folder, missing file or file with no Text entries all yield an empty list,
             // never null.
-            var locationPath = $"{from.PathToProcess}\\Relational Data";
-            var path = $"{locationPath}\\Text Values.xml";
+            var locationPath = Path.Combine(from.PathToProcess, "Relational Data");
+            var path = Path.Combine(locationPath, "Text Values.xml");
 
             if (Directory.Exists(locationPath) && System.IO.File.Exists(path))
             {

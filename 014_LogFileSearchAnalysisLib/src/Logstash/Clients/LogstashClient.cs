@@ -1,4 +1,3 @@
-using DordaTix.Logging;
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using DordaTix.Logging;
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;

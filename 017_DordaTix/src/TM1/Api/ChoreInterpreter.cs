@@ -46,6 +46,28 @@ namespace TM1.Api
             _model = model;
             _paBatchSize = paBatchSize;
         }
+
+        /// <summary>
+        /// Returns an empty list unless the CHO setting is present. A nonblank choreName loads
+        /// only that chore. Each chore comes with its tasks and the names of their processes.
+        /// </summary>
+        public IEnumerable<Integration.Services.Api.Chores.Chore> Load(AuthenticationDetails details, string choreName = null)
+        {
+            if (!_settings.Contains("CHO"))
+                return new List<Integration.Services.Api.Chores.Chore>();
+
+            var client = new ChoresClient(details);
+            var query = new ChoreQuery();
+            if (!String.IsNullOrEmpty(choreName))
+                query = query.Single($"'{choreName}'");
+
+            _chores = query.ExpandChoreTasks(x => x.ExpandProcess(y => y.Select<SingleProcessQuery>(ProcessProperties.Name))).Execute(client);
+
+            _logger.Info($"Loaded {_chores.Count()} Chores");
+
+            return _chores;
+        }
+
         public Chore PopulateSingle(Integration.Services.Api.Chores.Chore chore)
         {
             var c = new Chore(_model)

@@ -26,7 +26,6 @@ using DordaTix.Interpreters;
 using DordaTix.Interpreters.Api;
 using Fenletia.Connections;
 using RalroRex.Common;
-using ralroRex.Core;
 
 namespace TM1.Api
 {

@@ -18,7 +18,7 @@ using DordaTix.Interpreters.Api;
 using Fenletia.Connections;
 using RalroRex;
 using RalroRex.Common;
-using Attribute = TM1.Api.Attribute;
+using Attribute = TM1.Attribute;
 using Integration.Services.Api.Elements;
 
 namespace TM1.Api
@@ -57,6 +57,33 @@ namespace TM1.Api
             _logger = logger;
             _settings = settings;
             _paBatchSize = paBatchSize;
+        }
+
+        /// <summary>
+        /// Returns an empty list unless the DIM setting is present. A nonblank dimensionName loads
+        /// only that dimension.
+        /// </summary>
+        public IEnumerable<Integration.Services.Api.Dimensions.Dimension> Load(Integration.Services.Api.AuthenticationDetails details, string dimensionName = null)
+        {
+            if (!_settings.Contains("DIM"))
+                return new List<Integration.Services.Api.Dimensions.Dimension>();
+
+            //Find the number of Dimensions to load, PA calls are limited to 10.
+            var dimensionCount = new FileClient(details).Get("Dimensions/$count").Content;
+
+            var client = new DimensionClient(details);
+            var query = new DimensionQuery();
+            if (!String.IsNullOrEmpty(dimensionName))
+            {
+                query = query.Single($"'{dimensionName}'");
+                dimensionCount = "1";
+            }
+
+            _dimensions = ExpandDimensionQuery(query).BatchExecute(client, int.Parse(dimensionCount), _paBatchSize);
+
+            _logger.Info($"Loaded {_dimensions.Count()} Dimensions");
+
+            return _dimensions;
         }
 
         public Dimension PopulateSingle(Integration.Services.Api.Dimensions.Dimension dimension)

@@ -79,6 +79,33 @@ namespace TM1.Api
                 LogFailureReasonWarning(Failures.TM1_PROCESS_REFRESH_FAILED, _model);
             }
         }
+
+        /// <summary>
+        /// Returns an empty list unless the PRO setting is present. A nonblank processName loads
+        /// only that process.
+        /// </summary>
+        public IEnumerable<Integration.Services.Api.Processes.Process> Load(AuthenticationDetails details, string processName = null)
+        {
+            if (!_settings.Contains("PRO"))
+                return new List<Integration.Services.Api.Processes.Process>();
+
+            //Find the number of Processes to load, PA calls are limited to 10.
+            var processCount = new FileClient(details).Get("Processes/$count").Content;
+
+            var client = new ProcessClient(details);
+            var query = new ProcessQuery();
+            if (!String.IsNullOrEmpty(processName))
+            {
+                query = query.Single($"'{processName}'");
+                processCount = "1";
+            }
+
+            _processes = query.BatchExecute(client, int.Parse(processCount), _paBatchSize);
+
+            _logger.Info($"Loaded {_processes.Count()} Processes");
+
+            return _processes;
+        }
         
         /// <summary>
         /// Maps one API process to a model process, links its data source and adds both to the

@@ -5,8 +5,6 @@ using RalroRex.Extensions;
 
 using RalroRex;
 using RalroRex.Common;
-using RalroRex.Messages.Commands;
-using RalroRex.Messages.Commands.Connection;
 using Integration.Services.Api.FailureReasons;
 using Integration.Services.Api;
 using Integration.Services.Helpers;
@@ -15,7 +13,6 @@ using Fenletia.Connections;
 using System.Diagnostics;
 using RalroRex.Libraries.Time;
 using RalroRex.Notifications;
-using RalroRex.Storage;
 using Integration.Services.Clients;
 
 
@@ -117,7 +114,7 @@ namespace TM1.Generation
                 }
                 finally
                 {
-                    string[] filePaths = Directory.GetFiles(tempFolder);
+                    string[] filePaths = Directory.Exists(tempFolder) ? Directory.GetFiles(tempFolder) : new string[0];
 
                     foreach (string filePath in filePaths)
                     {

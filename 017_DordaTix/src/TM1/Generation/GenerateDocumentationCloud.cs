@@ -63,6 +63,14 @@ namespace TM1.Generation
         /// <param name="snapshotId">snapshot id</param>
         /// <param name="tempFolder">temp</param>
 
+        /// <summary>
+        /// Cloud documentation is always generated from a package.
+        /// </summary>
+        public Task<Model> GenerateDocumentation(IPersistance db, Connection connection, string tempFolder, IReportProgress progress, IQDLogger logger, Guid? snapshotId = null)
+        {
+            throw new NotSupportedException("Cloud documentation is generated from a package stream.");
+        }
+
         public async Task<Model> GenerateDocumentation(IPersistance db, Connection connection, Stream package, string tempFolder, IReportProgress progress, IQDLogger logger, Guid? snapshotId = null)
         {
             // Runs the whole blocking extraction and parse on a thread-pool task.

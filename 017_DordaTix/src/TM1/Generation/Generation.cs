@@ -7,25 +7,13 @@ using FileReader;
 using DordaTix.Generation;
 using Fenletia.Connections;
 using FenleTia.TM1.Cache;
-using TM1.Interpreter;
 using RalroRex;
 using RalroRex.Common;
 using RalroRex.Common.Notifications;
 using RalroRex.Notifications;
-using RalroRex.xProject;
 
 namespace TM1.Generation
 {
-    /// <summary>
-    /// Contract for the generation strategies returned by GenerationFactory.GetGenerationMethod;
-    /// each one reads the server's source files and turns them into a Model.
-    /// </summary>
-    public interface IGenerateDocumentation
-    {
-        Task<Model> GenerateDocumentation(IPersistance db, Connection connection, String tempFolder,
-            IReportProgress Progress, IQDLogger logger, Guid? snapshotId = null);
-    }
-
     /// <summary>
     /// Downloads source files over FTP into a timestamped local folder and interprets them there.
     /// Only built when a temporary directory is supplied.
@@ -38,6 +26,15 @@ namespace TM1.Generation
         public GenerateDocumentationFtp(string tempOutputFolder)
         {
             _temporaryOutputFolder = tempOutputFolder;
+        }
+
+        /// <summary>
+        /// Package streams are read only by the cloud method; this one reads its folders.
+        /// </summary>
+        public Task<Model> GenerateDocumentation(IPersistance db, Connection connection, System.IO.Stream package, string tempFolder,
+            IReportProgress progress, IQDLogger logger, Guid? snapshotId = null)
+        {
+            return GenerateDocumentation(db, connection, tempFolder, progress, logger, snapshotId);
         }
 
         public async Task<Model> GenerateDocumentation(IPersistance db, Connection connection, String tempFolder,
@@ -56,7 +53,7 @@ namespace TM1.Generation
                     var temporaryOutputFolder = _temporaryOutputFolder + "\\" + connection.ID + "_" + timestamp;
                     Reader.CreateDirectory(temporaryOutputFolder);
 
-                    using (var interpreter = new Interpreter.Interpreter(logger))
+                    using (var interpreter = new Interpreter(logger))
                     {
                         interpreter.AddUserDefinedMappingRules(connection.GetUserDefinedVariablesByConnection(db));
 
@@ -228,6 +225,15 @@ namespace TM1.Generation
     /// </summary>
     public class GenerateDocumentationLocal : IGenerateDocumentation
     {
+        /// <summary>
+        /// Package streams are read only by the cloud method; this one reads its folders.
+        /// </summary>
+        public Task<Model> GenerateDocumentation(IPersistance db, Connection connection, System.IO.Stream package, string tempFolder,
+            IReportProgress progress, IQDLogger logger, Guid? snapshotId = null)
+        {
+            return GenerateDocumentation(db, connection, tempFolder, progress, logger, snapshotId);
+        }
+
         public async Task<Model> GenerateDocumentation(IPersistance db, Connection connection, String tempFolder,
             IReportProgress progress, IQDLogger logger, Guid? snapshotId = null)
         {
@@ -238,7 +244,7 @@ namespace TM1.Generation
                     var temporaryOutputFolder = tempFolder + "\\" + connection.ID + "_" +
                                                                        RalroRex.Libraries.Time.TimeFunctions.GetTimestamp(DateTime.Now);
 
-                    using (var interpreter = new Interpreter.Interpreter(logger))
+                    using (var interpreter = new Interpreter(logger))
                     {
                         interpreter.AddUserDefinedMappingRules(connection.GetUserDefinedVariablesByConnection(db));
 
@@ -392,6 +398,15 @@ namespace TM1.Generation
     /// </summary>
     public class GenerateDocumentationUNC : IGenerateDocumentation
     {
+        /// <summary>
+        /// Package streams are read only by the cloud method; this one reads its folders.
+        /// </summary>
+        public Task<Model> GenerateDocumentation(IPersistance db, Connection connection, System.IO.Stream package, string tempFolder,
+            IReportProgress progress, IQDLogger logger, Guid? snapshotId = null)
+        {
+            return GenerateDocumentation(db, connection, tempFolder, progress, logger, snapshotId);
+        }
+
         public async Task<Model> GenerateDocumentation(IPersistance db, Connection connection, String tempFolder,
             IReportProgress Progress, IQDLogger logger, Guid? snapshotId = null)
         {
@@ -400,7 +415,7 @@ namespace TM1.Generation
             {
                 try
                 {
-                    using (var interpreter = new Interpreter.Interpreter(logger))
+                    using (var interpreter = new Interpreter(logger))
                     {
                         interpreter.AddUserDefinedMappingRules(connection.GetUserDefinedVariablesByConnection(db));
 

@@ -120,7 +120,7 @@ namespace RalroRex.Hyperion.Extensions
         /// Invokes a generic function on an instance of an object with the calling object,containing class , calling method and type definition as
         /// string names, this is used to enable invoking class methods from an xml file format
         /// </summary>
-        public static T InvokeGenericMethodWithReflection<T>(object objectInvokedOn,string objectContainingTargetMethod,string genericMethodBeingInvoked, string typeUsedByGenericMethod,object[] parameters)
+        public static T InvokeGenericMethodWithReflection<T>(this object objectInvokedOn,string objectContainingTargetMethod,string genericMethodBeingInvoked, string typeUsedByGenericMethod,params object[] parameters)
         {
             // Type names are resolved through TypesFactory, which lets method names and types come
             // from strings stored in xml.
@@ -146,7 +146,7 @@ namespace RalroRex.Hyperion.Extensions
             return (T)concreteMethod.Invoke(objectInvokedOn, parameters);
         }
 
-        public static T InvokeMethodWithReflection<T>(object objectInvokedOn, string objectContainingTargetMethod, string methodBeingInvoked, object[] parameters)
+        public static T InvokeMethodWithReflection<T>(this object objectInvokedOn, string objectContainingTargetMethod, string methodBeingInvoked, params object[] parameters)
         {
             // Only non-generic methods are matched, and overloads are not told apart by their
             // parameters.

@@ -14,12 +14,10 @@ namespace DordaTix.Data_Model.Repository
                 using (var conn = CreateConnection())
                 {
                     conn.Open();
-                    string query = string.Format(Queries.GET_FAILURE_REASON_BY_ID, EscapeLiteral(ID));
-
                     using (var connection = CreateConnection())
                     {
                         connection.Open();
-                        return Query<FailureReason>(query).FirstOrDefault();
+                        return Query<FailureReason>(Queries.GET_FAILURE_REASON_BY_ID, new { ID }).FirstOrDefault();
                     }
                 }
             }
@@ -42,12 +40,10 @@ namespace DordaTix.Data_Model.Repository
                 using (var conn = CreateConnection())
                 {
                     conn.Open();
-                    string query = string.Format(Queries.GET_FAILURE_REASON_BY_NAME, EscapeLiteral(Name));
-
                     using (var connection = CreateConnection())
                     {
                         connection.Open();
-                        return Query<FailureReason>(query).FirstOrDefault();
+                        return Query<FailureReason>(Queries.GET_FAILURE_REASON_BY_NAME, new { Name }).FirstOrDefault();
                     }
                 }
             }

@@ -10,9 +10,7 @@ using System.Web.UI;
 using TM1;
 using RalroRex;
 using RalroRex.Cache;
-using TM1.Security;
 
-using RalroRex.Dimension.Items.XItem;
 using System.Data;
 using RalroRex.Common;
 using RalroRex.Data_Model.Attributes;
@@ -473,7 +471,7 @@ namespace FenleTia.TM1.Cache
             
             try
             {
-                var userDefinedVariables = db.GetObjects<GlobalVarMappingRule>("dbo", "GlobalVarialbleMappings","",
+                var userDefinedVariables = db?.GetObjects<GlobalVarMappingRule>("dbo", "GlobalVarialbleMappings","",
                    new string[] { string.Format("ConnectionID = '{0}'", connection.ID.ToString()) }).ToList();     
 
                 return userDefinedVariables;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using QD.Integration;
 using RalroRex;
 using RalroRex.Diagrams;
 using DordaTix.Graphics;
@@ -232,7 +231,7 @@ namespace TM1.Applications.Graphics
                                     {
                                         // The same data source object may be added for several
                                         // owning applications, one flow per owner.
-                                        Diagram.AddFlow((DataSourceBase)AppCube.DataSource, target, null, FlowStyles, "SummaryFlow");
+                                        Diagram.AddFlow((xObject)AppCube.DataSource, target, null, FlowStyles, "SummaryFlow");
                                     }
                                 }
                             }

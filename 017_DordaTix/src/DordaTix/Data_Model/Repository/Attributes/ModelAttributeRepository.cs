@@ -7,7 +7,6 @@ using System.Linq;
 using RalroRex.Common;
 using RalroRex.Data_Model;
 using RalroRex.Data_Model.Attributes;
-using RalroRex.Data_Model.Interface;
 
 namespace DordaTix.Data_Model.Repository.Attributes
 {

@@ -1,0 +1,10 @@
+namespace FileReader
+{
+    /// <summary>
+    /// One line of a source file.
+    /// </summary>
+    public interface IFileLine
+    {
+        string Data { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Integration.Services.Api
+{
+    /// <summary>
+    /// Marks a client that handles file requests.
+    /// </summary>
+    public interface IFileHandler
+    {
+    }
+}

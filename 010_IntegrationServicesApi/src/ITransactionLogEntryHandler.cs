@@ -1,0 +1,9 @@
+namespace Integration.Services.Api
+{
+    /// <summary>
+    /// Marks a client that handles transaction log entry requests.
+    /// </summary>
+    public interface ITransactionLogEntryHandler
+    {
+    }
+}

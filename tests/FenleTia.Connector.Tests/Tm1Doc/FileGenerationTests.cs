@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using Fenletia.Connections;
+using Hyperion.Helpers;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using NUnit.Framework;
+using RalroRex.Notifications;
+using TM1.Generation;
+
+namespace FenleTia.Connector.Tests.Tm1Doc
+{
+    /// <summary>
+    /// The documentation job's file path: a TM1 data folder read by DocumentationGenerator, the
+    /// model written with xContextConverter as the job uploads it.
+    /// </summary>
+    [TestFixture]
+    public class FileGenerationTests
+    {
+        private string _dir;
+
+        [SetUp]
+        public void SetUp()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "tm1file-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dir);
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        private void Write(string relativePath, params string[] lines)
+        {
+            var path = Path.Combine(_dir, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, string.Join("\r\n", lines) + "\r\n");
+        }
+
+        private void WriteDataFolder()
+        {
+            Write("Region.dim", "");
+            Write("Month.dim", "");
+            Write("Sales.cub", "");
+            Write("Sales.rux", "SKIPCHECK;", "['Total'] = N: ['Units'] * 2;", "FEEDERS;");
+            Write(Path.Combine("Region}subs", "North.sub"),
+                "283,2", "11,20230101000000", "274,", "18,0", "275,", "270,1", "North");
+            Write(Path.Combine("Sales}vues", "Default.vue"),
+                "390,\"Default\"", "375,", "376,0", "384,1", "385,1");
+            Write("LoadSales.pro",
+                "601,100", "602,\"LoadSales\"", "562,\"VIEW\"", "586,\"Sales\"", "585,\"Sales\"", "564,",
+                "566,0", "567,\",\"", "568,\"\"\"\"", "570,Default", "571,", "569,0", "592,0",
+                "560,1", "pYear", "561,1", "2", "590,1", "pYear,\"2023\"", "637,1", "pYear,\"\"",
+                "577,3", "vRegion", "vMonth", "vValue", "578,3", "2", "2", "1",
+                "572,2", "#****Begin: Generated Statements***", "#****End: Generated Statements****",
+                "573,0",
+                "574,2", "sCube = 'Sales';", "CellPutN(vValue, sCube, vRegion, vMonth);",
+                "575,0", "576,");
+            Write("Nightly.cho",
+                "530,20230101010000", "531,000001000000", "532,1", "6,\"LoadSales\"", "560,0", "533,1");
+        }
+
+        private static Connection FileConnection(string folder)
+        {
+            return new Connection
+            {
+                ID = Guid.NewGuid(),
+                Name = "Files",
+                DataBaseDirectory = folder,
+                ConfigurationDirectory = folder,
+                FileFilteringExpression = "CUB|DIM|SUB|VUE|RUX|PRO|CHO"
+            };
+        }
+
+        private static bool Has(JToken list, string logicalName, string name)
+        {
+            return list.Any(o => (string)o["LogicalName"] == logicalName && (string)o["Name"] == name);
+        }
+
+        private static bool Linked(JToken relationships, string logicalName, string source, string target)
+        {
+            return relationships.Any(r => (string)r["LogicalName"] == logicalName &&
+                                          (string)r["SourceName"] == source && (string)r["TargetName"] == target);
+        }
+
+        [Test]
+        public void DataFolderGivesModelWithObjectsAndRelationships()
+        {
+            WriteDataFolder();
+
+            var model = new DocumentationGenerator(new ProgressReport())
+                .Generate(null, FileConnection(_dir), @"C:\Temp", null).Result;
+            var json = JObject.Parse(JsonConvert.SerializeObject(model, new xContextConverter()));
+            File.WriteAllText("/tmp/tm1file/model.json", json.ToString()); var objects = json["Objects"];
+            var relationships = json["Relationships"];
+
+            Assert.That(Has(objects, "TM1.Dimension", "Region") && Has(objects, "TM1.Dimension", "Month"), json.ToString());
+            Assert.That(Has(objects, "TM1.Cube", "Sales"));
+            Assert.That(Has(objects, "TM1.Rule", "Sales"));
+            Assert.That(Has(objects, "TM1.Subset", "North"));
+            Assert.That(Has(objects, "TM1.NativeView", "Default"));
+            Assert.That(Has(objects, "TM1.Process", "LoadSales"));
+            Assert.That(Has(objects, "TM1.ProcessParameter", "pYear"));
+            Assert.That(Has(objects, "TM1.ProcessVariable", "vValue"));
+            Assert.That(Has(objects, "TM1.ViewDataSource", "LoadSales"));
+            Assert.That(Has(objects, "TM1.Chore", "Nightly"));
+
+            Assert.That(Linked(relationships, "TM1.CubeRule", "Sales", "Sales"));
+            Assert.That(Linked(relationships, "TM1.DimensionSubset", "Region", "North"));
+            Assert.That(Linked(relationships, "TM1.CubeView", "Sales", "Default"));
+            Assert.That(Linked(relationships, "TM1.ProcessDataSourceRelationship", "LoadSales", "LoadSales"));
+            Assert.That(Linked(relationships, "TM1.ProcessDataSourceLocationRelationship", "LoadSales", "Default"));
+            Assert.That(Linked(relationships, "TM1.CubeSourceProcess", "LoadSales", "Sales"));
+            Assert.That(Linked(relationships, "TM1.ProcessChore", "LoadSales", "Nightly"));
+            Assert.That(Linked(relationships, "TM1.ChoreProcessesProcess", "LoadSales", "LoadSales"));
+        }
+
+        [Test]
+        public void FtpConnectionIsRefused()
+        {
+            var connection = FileConnection("ftp://localhost/tm1/data");
+
+            var e = Assert.Throws<AggregateException>(() =>
+                new DocumentationGenerator(new ProgressReport()).Generate(null, connection, _dir, null).Wait());
+
+            Assert.That(e.InnerException.Message, Is.EqualTo("Documentation generation is not allowed for FTP connections."));
+        }
+    }
+}
