@@ -194,14 +194,14 @@ namespace RalroRex
         }
 
         /// <summary>
-        /// Registers the relationship before recursing. The child gets this object's Context, and
-        /// any name part it contributes is pushed only for the child's own flattening and popped
-        /// again afterwards, so siblings see the original context.
+        /// Registers the relationship after the child is flattened, so the child enters the model
+        /// with its unique name (the model indexes objects by it). The child gets this object's
+        /// Context, and any name part it contributes is pushed only for the child's own flattening
+        /// and popped again afterwards, so siblings see the original context.
         /// </summary>
         private void AddObject(IXmlObject xObj, xRelationship relationship, FlattenXmlAttribute attribute, Stack<string> currentContext, int? currentCount = null)
         {
             
-            EPM.ObjectHelper.Add(this, relationship, xObj);
             string uniqueNamePart = attribute.GetUniqueNamePart(xObj);
             // Replacing the stack, rather than clearing it, leaves the caller's context untouched.
             if (attribute.IgnoreImplicitContext) currentContext = new Stack<string>();
@@ -217,6 +217,7 @@ namespace RalroRex
                 xObj.Flatten(currentContext, currentCount);
                 currentContext.Pop();
             }
+            EPM.ObjectHelper.Add(this, relationship, xObj);
         }
 
         /// <summary>

@@ -50,9 +50,10 @@ namespace TM1
                         ChoreProcess cp1 = (ChoreProcess)Target;
                         b = cp1;
                         break;
-                    // Lines keyed by a line break carry parameter values, matched to parameters by
-                    // position.
+                    // Lines keyed by a line break (Environment.NewLine in FileCodes) carry parameter
+                    // values, matched to parameters by position.
                     case "\r\n":
+                    case "\n":
                         ChoreProcess cp2 = (ChoreProcess)Target;
                         int count = TempParameters.Count();
 

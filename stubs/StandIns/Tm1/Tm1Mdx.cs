@@ -453,7 +453,8 @@ namespace StandIns
                 }
                 if (t.Kind == 'a' && Peek(1).IsPunct('('))
                     return Function();
-                if (t.Kind == '[')
+                // A plain identifier names a dimension or member as a [bracketed] name does.
+                if (t.Kind == '[' || t.Kind == 'a')
                     return _mdx.Members(ParseRef());
                 throw Error("\"" + t.Text + "\" is not supported in MDX sets by the stand-in");
             }

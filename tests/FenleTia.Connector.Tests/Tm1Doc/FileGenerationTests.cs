@@ -49,7 +49,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             Write(Path.Combine("Region}subs", "North.sub"),
                 "283,2", "11,20230101000000", "274,", "18,0", "275,", "270,1", "North");
             Write(Path.Combine("Sales}vues", "Default.vue"),
-                "390,\"Default\"", "375,", "376,0", "384,1", "385,1");
+                "375,", "376,0", "384,1", "385,1");
             Write("LoadSales.pro",
                 "601,100", "602,\"LoadSales\"", "562,\"VIEW\"", "586,\"Sales\"", "585,\"Sales\"", "564,",
                 "566,0", "567,\",\"", "568,\"\"\"\"", "570,Default", "571,", "569,0", "592,0",
@@ -60,7 +60,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
                 "574,2", "sCube = 'Sales';", "CellPutN(vValue, sCube, vRegion, vMonth);",
                 "575,0", "576,");
             Write("Nightly.cho",
-                "530,20230101010000", "531,000001000000", "532,1", "6,\"LoadSales\"", "560,0", "533,1");
+                "530,20230101010000", "531,000001000000", "532,1", "6,\"LoadSales\"", "560,1", "\"2024\"", "533,1");
         }
 
         private static Connection FileConnection(string folder)
@@ -80,10 +80,11 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             return list.Any(o => (string)o["LogicalName"] == logicalName && (string)o["Name"] == name);
         }
 
-        private static bool Linked(JToken relationships, string logicalName, string source, string target)
+        private static bool Linked(JObject json, string logicalName, string source, string target)
         {
-            return relationships.Any(r => (string)r["LogicalName"] == logicalName &&
-                                          (string)r["SourceName"] == source && (string)r["TargetName"] == target);
+            var names = json["Objects"].ToDictionary(o => (string)o["ID"], o => (string)o["Name"]);
+            return json["Relationships"].Any(r => (string)r["LogicalName"] == logicalName &&
+                                                  names[(string)r["SourceID"]] == source && names[(string)r["TargetID"]] == target);
         }
 
         [Test]
@@ -94,8 +95,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             var model = new DocumentationGenerator(new ProgressReport())
                 .Generate(null, FileConnection(_dir), @"C:\Temp", null).Result;
             var json = JObject.Parse(JsonConvert.SerializeObject(model, new xContextConverter()));
-            File.WriteAllText("/tmp/tm1file/model.json", json.ToString()); var objects = json["Objects"];
-            var relationships = json["Relationships"];
+            var objects = json["Objects"];
 
             Assert.That(Has(objects, "TM1.Dimension", "Region") && Has(objects, "TM1.Dimension", "Month"), json.ToString());
             Assert.That(Has(objects, "TM1.Cube", "Sales"));
@@ -107,15 +107,16 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             Assert.That(Has(objects, "TM1.ProcessVariable", "vValue"));
             Assert.That(Has(objects, "TM1.ViewDataSource", "LoadSales"));
             Assert.That(Has(objects, "TM1.Chore", "Nightly"));
+            Assert.That(objects.Any(o => (string)o["LogicalName"] == "TM1.ChoreProcess" && (string)o["ParemeterValues"] == "pYear=2024"));
 
-            Assert.That(Linked(relationships, "TM1.CubeRule", "Sales", "Sales"));
-            Assert.That(Linked(relationships, "TM1.DimensionSubset", "Region", "North"));
-            Assert.That(Linked(relationships, "TM1.CubeView", "Sales", "Default"));
-            Assert.That(Linked(relationships, "TM1.ProcessDataSourceRelationship", "LoadSales", "LoadSales"));
-            Assert.That(Linked(relationships, "TM1.ProcessDataSourceLocationRelationship", "LoadSales", "Default"));
-            Assert.That(Linked(relationships, "TM1.CubeSourceProcess", "LoadSales", "Sales"));
-            Assert.That(Linked(relationships, "TM1.ProcessChore", "LoadSales", "Nightly"));
-            Assert.That(Linked(relationships, "TM1.ChoreProcessesProcess", "LoadSales", "LoadSales"));
+            Assert.That(Linked(json, "TM1.CubeRule", "Sales", "Sales"));
+            Assert.That(Linked(json, "TM1.DimensionSubset", "Region", "North"));
+            Assert.That(Linked(json, "TM1.CubeView", "Sales", "Default"));
+            Assert.That(Linked(json, "TM1.ProcessDataSourceRelationship", "LoadSales", "LoadSales"));
+            Assert.That(Linked(json, "TM1.ProcessDataSourceLocationRelationship", "LoadSales", "Default"));
+            Assert.That(Linked(json, "TM1.CubeSourceProcess", "LoadSales", "Sales"));
+            Assert.That(Linked(json, "TM1.ProcessChore", "LoadSales", "Nightly"));
+            Assert.That(Linked(json, "TM1.ChoreProcessesProcess", "LoadSales", "LoadSales"));
         }
 
         [Test]

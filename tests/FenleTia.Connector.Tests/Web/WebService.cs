@@ -63,6 +63,14 @@ namespace FenleTia.Connector.Tests.Web
 
         private static void SetAppSetting(string key, string value)
         {
+            // Mono builds AppSettings anew at each read from the configuration it keeps.
+            var system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null);
+            if (system?.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(system) is Configuration configuration)
+            {
+                configuration.AppSettings.Settings.Remove(key);
+                configuration.AppSettings.Settings.Add(key, value);
+                return;
+            }
             var settings = ConfigurationManager.AppSettings;
             var readOnly = typeof(NameObjectCollectionBase).GetField("_readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
             readOnly.SetValue(settings, false);

@@ -54,9 +54,9 @@ namespace Hyperion.Mappers.Reporting_And_Analysis.Financial_Report
 
             // With no version above 0, these lookups search for version-number '0' and usually
             // come back null.
-            report.LastModifiedBy = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/modified-by")?.Value;
-            report.VersionName = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/version-name")?.Value;
-            report.FileSystemUrl = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/file-system-url")?.Value;
+            report.LastModifiedBy = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/modified-by")?.InnerText;
+            report.VersionName = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/version-name")?.InnerText;
+            report.FileSystemUrl = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/file-system-url")?.InnerText;
             var allAttributeNodes = from.SelectNodes($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/version-attributes");
         }
     }

@@ -2,7 +2,7 @@ using Integration.Services.Api;
 using Fenletia.Connections;
 using System;
 using TM1;
-using TM1Compare;
+using ComparisonResult = DordaTix.Comparison.TM1Compare.ComparisonResult;
 using RalroRex;
 
 namespace DordaTix.Comparison

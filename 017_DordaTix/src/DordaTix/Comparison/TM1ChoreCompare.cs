@@ -71,7 +71,7 @@ namespace DordaTix.Comparison
             return new TM1Compare.ComparisonResult
             {
                 AreEqual = result.AreEqual,
-                Properties = result,
+                Properties = result.Properties,
                 Differences = diffs
             };
         }
@@ -125,7 +125,7 @@ namespace DordaTix.Comparison
         {
             // Rebuilds the snapshot model from storage for the given ID before looking up the
             // chore by name.
-            var model = id.GetModel(db, _logger, true, true, profile, true);
+            var model = ModelExtensions.GetModel(id, db, _logger, true, true, profile, true);
 
             var chore = model.Chores.FirstOrDefault(c => c.Name == choreName);
 

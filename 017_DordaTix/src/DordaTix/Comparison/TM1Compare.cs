@@ -327,11 +327,13 @@ using RalroRex;
 
                 // Process call links and dimension updates are checked for presence only.
                 // Parameters, further down, are compared by content.
-                CompareRelatedEntities("ExecutedByProcess", BaselineProc.ExecutedByProcess.ToList(), RevisedProc.ExecutedByProcess.ToList(), differences, false);
-                CompareRelatedEntities("ExecutesProcess", BaselineProc.ExecutesProcess.ToList(), RevisedProc.ExecutesProcess.ToList(), differences, false);
+                // TM1.Process keeps its callers as ProcessExecutedFrom links, its callees as
+                // ExecutedProcesses and the dimensions it changes as Dimensions. It records no
+                // dimension updates made through parameters, so ParameterDimensionUpdates stays empty.
+                CompareRelatedEntities("ExecutedByProcess", BaselineProc.Relationships.Where(d => d is ProcessExecutedFrom && d.Source == BaselineProc).Select(d => d.Target), RevisedProc.Relationships.Where(d => d is ProcessExecutedFrom && d.Source == RevisedProc).Select(d => d.Target), differences, false);
+                CompareRelatedEntities("ExecutesProcess", BaselineProc.ExecutedProcesses.ToList(), RevisedProc.ExecutedProcesses.ToList(), differences, false);
 
-                CompareRelatedEntities("DimensionUpdates", BaselineProc.DimensionUpdates.ToList(), RevisedProc.DimensionUpdates.ToList(), differences, false);
-                CompareRelatedEntities("ParameterDimensionUpdates", BaselineProc.ParameterDimensionUpdates.ToList(), RevisedProc.ParameterDimensionUpdates.ToList(), differences, false);
+                CompareRelatedEntities("DimensionUpdates", BaselineProc.Dimensions.ToList(), RevisedProc.Dimensions.ToList(), differences, false);
 
                 if (!LiveObjectCompare)
                 {
@@ -482,7 +484,7 @@ using RalroRex;
             return new ComparisonResult { AreEqual = false };
         }
 
-        private void CompareRelatedEntities(string EntityCollectionName, List<xObject> BaselineCollectionObject, List<xObject> RevisedCollecitonObject, Dictionary<string, Dictionary<string, ObjComparisonTuple>> Differences, bool IncludeChanges = true)
+        private void CompareRelatedEntities(string EntityCollectionName, IEnumerable<xObject> BaselineCollectionObject, IEnumerable<xObject> RevisedCollecitonObject, Dictionary<string, Dictionary<string, ObjComparisonTuple>> Differences, bool IncludeChanges = true)
         {
             // If either list is null, nothing is recorded, and the collection's dictionary stays
             // empty rather than marking items Added or Omitted. The indexer

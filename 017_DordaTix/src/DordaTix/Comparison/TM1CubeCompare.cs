@@ -126,7 +126,7 @@ namespace DordaTix.Comparison
 
         public Cube GetSnapshotCube(Guid id, IPersistance db, string profile, string cubeName)
         {
-            var model = id.GetModel(db, _logger, true, true, profile, true);
+            var model = ModelExtensions.GetModel(id, db, _logger, true, true, profile, true);
 
             var cube = model.Cubes.FirstOrDefault(c => c.Name == cubeName);
 

@@ -66,7 +66,7 @@ namespace DordaTix.Comparison
             return new TM1Compare.ComparisonResult
             {
                 AreEqual = result.AreEqual,
-                Properties = result,
+                Properties = result.Properties,
                 Differences = diffs
             };
         }
@@ -113,7 +113,7 @@ namespace DordaTix.Comparison
 
         public Dimension GetSnapshotDimension(Guid id, IPersistance db, string profile, string dimensionName)
         {
-            var model = id.GetModel(db, _logger, true, true, profile, true);
+            var model = ModelExtensions.GetModel(id, db, _logger, true, true, profile, true);
 
             var dimension = model.Dimensions.FirstOrDefault(c => c.Name == dimensionName);
 

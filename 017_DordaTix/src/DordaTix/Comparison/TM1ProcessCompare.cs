@@ -9,7 +9,6 @@ using TM1.Api;
 using RalroRex;
 using RalroRex.Common;
 using RalroRex.Data_Model.Connections;
-using RalroRex.Data_Model.Objects.Process;
 using RalroRex.Encryption;
 using FenleTia.TM1.Cache;
 using System.Web;
@@ -73,7 +72,7 @@ namespace DordaTix.Comparison
             return new TM1Compare.ComparisonResult
             {
                 AreEqual = result.AreEqual,
-                Properties = result,
+                Properties = result.Properties,
                 Differences = diffs
             };
         }
@@ -124,7 +123,7 @@ namespace DordaTix.Comparison
 
         public Process GetSnapshotProcess(Guid id, IPersistance db, string profile, string processName)
         {
-            var model = id.GetModel(db, _logger, true, true, profile, true);
+            var model = ModelExtensions.GetModel(id, db, _logger, true, true, profile, true);
 
             var process = model.Processes.FirstOrDefault(c => c.Name == processName);
 
