@@ -83,7 +83,7 @@ namespace SqlServerDataAccess.Repository
         /// <summary>
         /// A new, closed connection.
         /// </summary>
-        public virtual IDbConnection CreateConnection()
+        public virtual SqlConnection CreateConnection()
         {
             string cs = ConnectionString;
             if (string.IsNullOrEmpty(cs))

@@ -112,9 +112,13 @@ namespace StandIns
             }));
         }
 
-        private static bool IsNavigation(JToken value)
+        /// <summary>Properties of complex type, which TM1 sends without $expand (an element's Attributes, a process's DataSource).</summary>
+        private static readonly HashSet<string> Complex = new HashSet<string>(new[] { "Attributes", "DataSource", "Parameters", "Variables" }, StringComparer.OrdinalIgnoreCase);
+
+        private static bool IsNavigation(JProperty p)
         {
-            return value is JObject || value is JArray array && array.Count > 0 && array[0] is JObject;
+            var value = p.Value;
+            return !Complex.Contains(p.Name) && (value is JObject || value is JArray array && array.Count > 0 && array[0] is JObject);
         }
 
         /// <summary>$filter (clauses "Property op literal" joined by "and"), then $orderby, $skip, $top, then each item projected.</summary>
@@ -228,8 +232,8 @@ namespace StandIns
             {
                 if (expands.ContainsKey(p.Name))
                     continue;
-                // The key (Name) comes with any $select, as the callers read it back.
-                if (select == null ? !IsNavigation(p.Value) : select.Contains(p.Name) || p.Name == "Name")
+                // The keys (Name, UniqueName) come with any $select, as the callers read them back.
+                if (select == null ? !IsNavigation(p) : select.Contains(p.Name) || p.Name == "Name" || p.Name == "UniqueName")
                     result.Add(p.Name, p.Value.DeepClone());
             }
 

@@ -72,7 +72,14 @@ namespace FenleTia.Connector.Tests.Tm1Doc
     { 'Name': 'Nightly', 'StartTime': '2023-01-01T01:00:00Z', 'DSTSensitive': false, 'Active': true, 'ExecutionMode': 'SingleCommit',
       'Frequency': 'P00DT01H00M00S', 'Tasks': [ { 'Step': 0, 'Process': { 'Name': 'LoadSales' }, 'Parameters': [] } ] }
   ],
-  'ActiveConfiguration': { 'ServerName': 'Sales Planning', 'Administration': { 'DataBaseDirectory': 'data' } }
+  'ActiveConfiguration': { 'ServerName': 'Sales Planning',
+    'Access': { 'Network': { 'IPVersion': 'ipv4' }, 'Authentication': { 'IntegratedSecurityMode': '1', 'MaximumLoginAttempts': 3 }, 'SSL': { 'Enable': false },
+      'HTTP': { 'Port': 8010 }, 'CAPI': { 'ClientMessagePort': 5000 }, 'CAM': { 'ServerURIs': [] }, 'LDAP': { 'Port': 636 } },
+    'Administration': { 'DataBaseDirectory': 'data', 'StartupChores': [ 'Nightly' ], 'Clients': { 'PasswordMinimumLength': 8 },
+      'DebugLog': { 'LoggingDirectory': 'logs' }, 'ServerLog': { 'Enable': true }, 'AuditLog': { 'Enable': false } },
+    'Modelling': { 'Rules': { 'AllowSeparateNandCRules': true }, 'Startup': { 'MaximumCubeLoadThreads': 4 } },
+    'Performance': { 'MTQ': { 'UseAllThreads': true }, 'Memory': { 'MaximumViewSizeMB': 500 }, 'Stargate': { 'UseStargateForRules': true },
+      'ViewCalculation': { 'ViewConsolidationOptimization': true }, 'JobQueuing': { 'ThreadPoolSize': 4 } } }
 }";
 
         private static readonly string[] Settings = "CUB|DIM|HIE|ELE|SUB|VUE|RUX|PRO|CHO|CFG|QSON".Split('|');
@@ -139,7 +146,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             Assert.That(Has(objects, "TM1.ProcessParameter", "pYear"));
             Assert.That(Has(objects, "TM1.ViewDataSource", "LoadSales"));
             Assert.That(Has(objects, "TM1.Chore", "Nightly"));
-            Assert.That(Has(objects, "TM1.Configuration", "Sales Planning") || objects.Any(o => (string)o["LogicalName"] == "TM1.Configuration"));
+            Assert.That(objects.Any(o => (string)o["LogicalName"] == "TM1.Configuration"));
             Assert.That(Has(objects, "TM1.SecurityUser", "Admin"));
 
             Assert.That(Linked(json, "TM1.CubeDimension", "Sales", "Region"));

@@ -2,12 +2,10 @@ using Dapper;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using Integration.Services.Helpers.Security;
 using SqlServerDataAccess;
 using SqlServerDataAccess.Repository;
 using FenleTia.Deployment.TM1;
 using DordaTix.Data_Model.Repository;
-using NLogger;
 using SqlServerDataAccess.Extensions;
 using SqlServerDataAccess.Exceptions;
 

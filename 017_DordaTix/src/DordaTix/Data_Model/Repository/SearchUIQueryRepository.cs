@@ -1,5 +1,4 @@
 using Dapper;
-using DordaTix.Data_Model.Data_Queries;
 using SqlServerDataAccess.Repository;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using DordaTix.Data_Model.Data_Queries;
 using SqlServerDataAccess.Repository;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Linq;
 
 using FileReader;
+using TM1;
 
 using DordaTix.Data_Model.Repository;
 
@@ -195,7 +196,7 @@ namespace DordaTix.Data_Model.DocumentWiki.Repository
         {
             var docsFound = Query<DordaTix.Data_Model.Documents.DocumentCategory>(string.Format(Queries.IS_DOCUMENT_CATEGORY_DEFAULT, id.ToString()), null);
 
-            return !docsFound.IsNullOrEmpty();
+            return docsFound != null && docsFound.Any();
         }
     }
 }

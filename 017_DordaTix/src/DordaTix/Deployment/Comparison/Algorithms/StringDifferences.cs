@@ -1,5 +1,5 @@
 using Deployment;
-using Deployment.DiffMatchPatch;
+using DiffMatchPatch;
 
 using System;
 using System.Collections.Generic;

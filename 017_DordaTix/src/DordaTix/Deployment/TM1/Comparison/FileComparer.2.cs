@@ -1,4 +1,3 @@
-using AngleSharp.Dom;
 using Fenletia.Connections;
 using DordaTix.Deployment.Comparison.Algorithms;
 using System;
@@ -8,6 +7,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
 using TM1;
+using Process = TM1.Process;
 using RalroRex;
 
 namespace DordaTix.Deployment.TM1.Comparison
@@ -23,9 +23,9 @@ namespace DordaTix.Deployment.TM1.Comparison
             // The connection supplies ConnectionType and UseQDPackage for every source
             // CompareObject. FirstOrDefault takes the first row matching the ID.
             var connSource = _dbProvider.GetObjects<Connection>("dbo", "Connections", string.Empty,
-                    "ID = '" + snapshotSource.ConnectionID.ToString() + "'").FirstOrDefault();
+                    new[] { "ID = '" + snapshotSource.ConnectionID.ToString() + "'" }).FirstOrDefault();
             var connTarget = _dbProvider.GetObjects<Connection>("dbo", "Connections", string.Empty,
-                    "ID = '" + snapshotTarget.ConnectionID.ToString() + "'").FirstOrDefault();
+                    new[] { "ID = '" + snapshotTarget.ConnectionID.ToString() + "'" }).FirstOrDefault();
             // Keeps objects whose runtime type name is listed in _allowedTypes and that are not
             // flagged invalid. File-based objects must also have a non-blank SourceFile.
             var sources = snapshotSource.Objects.Where(x => _allowedTypes.Any(z => x.GetType().ToString().Equals(z) && ((x is IObjectInvalid && !((IObjectInvalid)x).isInvalid) || !(x is IObjectInvalid)) && ((x is IFileParsing && !String.IsNullOrWhiteSpace(((IFileParsing)x).SourceFile)) || !(x is IFileParsing))));

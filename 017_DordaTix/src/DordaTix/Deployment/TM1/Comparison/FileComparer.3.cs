@@ -3,8 +3,9 @@ namespace DordaTix.Deployment.TM1.Comparison
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Linq;
-    using global::Deployment.DiffMatchPatch;
+    using global::DiffMatchPatch;
     using global::TM1;
+    using Process = global::TM1.Process;
     using RalroRex;
 
     using DordaTix.Deployment.Comparison.Algorithms;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using DordaTix.Interfaces;
 using Fenletia.Connections;
 using TM1;
 using RalroRex;
@@ -19,7 +18,7 @@ namespace DordaTix.Deployment.TM1.Comparison
             // Takes the first matching connection or null; the later ConnectionType() and
             // UseQDPackage reads need it non-null.
             var connection = _dbProvider.GetObjects<Connection>("dbo", "Connections",
-                string.Empty, $"ID = '{snapshotSource.ConnectionID}'").FirstOrDefault();
+                string.Empty, new[] { $"ID = '{snapshotSource.ConnectionID}'" }).FirstOrDefault();
           
             // Keeps only allowed types that are not flagged invalid and, when file-backed, have a
             // non-blank source file; objects not implementing those interfaces pass those checks.
