@@ -55,6 +55,22 @@ namespace TM1 {
             return envData;
         }
 
+        /// <summary>
+        /// The two tables FromDataSet reads: this environment in Tables[0] and its connections in
+        /// Tables[1].
+        /// </summary>
+        public DataSet ToDataSet(bool IncludeData = true)
+        {
+            DataSet envData = _getEnvironment();
+            envData.Tables.Add(ToDataTable(IncludeData));
+            DataTable connectionsDataTable = new Connection().ToDataTable(false);
+            if (IncludeData)
+                foreach (Connection connection in Connections)
+                    connectionsDataTable.Merge(connection.ToDataTable());
+            envData.Tables.Add(connectionsDataTable);
+            return envData;
+        }
+
 
         /// <summary>
         /// Builds the "Environments" table schema, with ID as the single primary-key column. With

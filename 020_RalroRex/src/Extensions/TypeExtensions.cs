@@ -32,5 +32,13 @@ namespace RalroRex.Extensions
             return type.GetProperty(propertyName, bindingFlags) != null;
         }
 
+        /// <summary>
+        /// True for a type holding a collection of items (any IEnumerable except string).
+        /// </summary>
+        public static bool IsCollectionType(this Type type)
+        {
+            return type != typeof(string) && typeof(System.Collections.IEnumerable).IsAssignableFrom(type);
+        }
+
     }
 }

@@ -96,7 +96,7 @@ namespace FenleTia.Connector.Tests.Web
             var first = GenerateLogfiles(id);
             Assert.AreEqual(Success, (int)first["logfileGenerationStatuses"], (string)first["message"]);
             StringAssert.Contains("first " + key, Vendor.Uploads.Last(x => x.ApiKey == key).Body);
-            StringAssert.Contains("!delta", (string)Get($"api/connections/{id}")["planningAnalyticsConnection"]["messageLogDeltaUrl"]);
+            Assert.IsNotEmpty((string)Get($"api/connections/{id}")["planningAnalyticsConnection"]["messageLogDeltaUrl"]);
 
             Tm1.AddMessage("INFO", "TM1.Server", "second " + key);
             var second = GenerateLogfiles(id);

@@ -10,6 +10,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using Hyperion.Owin.Web;
+using Hyperion.Owin.Web.Repositories;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NUnit.Framework;
@@ -32,6 +33,8 @@ namespace FenleTia.Connector.Tests.Web
             Vendor = new VendorServer();
             Vendor.FileFilteringExpression = "CUB|DIM|PRO|CHO|RUX|VUE|SUB|CFG|QSON|ELE";
             Tm1 = Tm1Server.StartFromFile(Path.Combine(TestContext.CurrentContext.TestDirectory, "Tm1", "model.json"));
+            // A fresh database, so the service creates its tables (other tests may have left one).
+            File.Delete(BaseRepository.DatabaseLocation);
             _service = StartService(out var url);
             Client = new HttpClient { BaseAddress = new Uri(url) };
         }

@@ -71,7 +71,8 @@ namespace LogFileSearchAnalysisLib.Elasticsearch.Clients
             {
                 ActiveShardsPercentAsNumber = healthResponse.ActiveShardsPercentAsNumber,
                 NumberOfNodes = healthResponse.NumberOfNodes,
-                ClusterHealth = healthResponse.Status,
+                ClusterHealth = healthResponse.Status == Health.Green ? ClusterHealth.Green
+                    : healthResponse.Status == Health.Yellow ? ClusterHealth.Orange : ClusterHealth.Red,
             };
 
             return healthCheck;

@@ -208,7 +208,7 @@ namespace Fenletia.Offline
             // The name starts with a backslash so it can be appended to the folder path. For
             // example, connection "Sales" with profile "Default" gives
             // "\QDOffline_Sales_Default_yyyy-MM-dd-HHmmss.zip" in local time.
-            string OfflineVersionFileName = "\\QDOffline_" + ConnectionName + "_" + CurrentProfile + "_" + modelToTakeOffline.GenerateDate.Value.ToLocalTime().ToString("yyyy-MM-dd-HHmmss") + ".zip";
+            string OfflineVersionFileName = "\\QDOffline_" + ConnectionName + "_" + CurrentProfile + "_" + modelToTakeOffline.GenerateDate.ToLocalTime().ToString("yyyy-MM-dd-HHmmss") + ".zip";
             string OfflineVersionFilePath = OfflineVersionsPath + OfflineVersionFileName;
 
             if (this._progress != null)
@@ -422,7 +422,7 @@ namespace Fenletia.Offline
 
             // InsertObject returns an error text, or an empty value on success. It runs on a
             // worker task so the caller is not blocked.
-            var SQLError = await Task.Factory.StartNew(() => db.InsertObject(offlineHistory, logger));
+            var SQLError = await Task.Factory.StartNew(() => db.InsertObject(offlineHistory, logger, "dbo"));
 
             if (!String.IsNullOrWhiteSpace(SQLError))
             {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace TM1.Search
+namespace RALVIFEN.Search
 {
     /// <summary>
     /// General purpose Extension methods.

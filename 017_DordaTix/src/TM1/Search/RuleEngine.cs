@@ -6,10 +6,10 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Text;
 using RalroRex;
+using RalroRex.Extensions;
 using System.ComponentModel;
-using QD.Integration.Services;
 
-namespace TM1.Search
+namespace RALVIFEN.Search
 {
     /// <summary>
     /// Turns a SearchRule into a compiled predicate over model objects. The operator is either an

@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using RalroRex;
 
-namespace TM1.Search
+namespace RALVIFEN.Search
 {
     /// <summary>
     /// A named group of rule sets, combined by RuleSetsOperator, that can be saved as one row of

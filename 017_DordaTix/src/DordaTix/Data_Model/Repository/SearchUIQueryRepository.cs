@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using TM1.Search;
+using RALVIFEN.Search;
 
 namespace DordaTix.Data_Model.Repository
 {

@@ -8,11 +8,9 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Caching;
 using TM1;
-using TM1.Security;
 using RalroRex;
 using RalroRex.Cache;
 
-using RalroRex.Dimension.Items.XItem;
 using RalroRex.Profile;
 
 namespace FenleTia.TM1.Cache

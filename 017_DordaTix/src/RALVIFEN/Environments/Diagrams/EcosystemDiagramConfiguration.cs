@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using RalroRex;
 
-namespace RALVIFEN.Environments.Diagrams
+namespace TM1.Environments.Diagrams
 {
     /// <summary>
     /// Display settings for an ecosystem diagram, with per-connection settings found by ID.

@@ -1,4 +1,3 @@
-using Deployment;
 using DiffMatchPatch;
 
 using System;

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using DordaTix.Comparison;
+using DordaTix.Deployment;
+using DordaTix.Deployment.TM1.Comparison;
+using Fenletia.Connections;
+using NUnit.Framework;
+using RalroRex.Notifications;
+using TM1;
+using TM1.Environments.Diagrams;
+using TM1.Generation;
+
+namespace FenleTia.Connector.Tests.Tm1Doc
+{
+    /// <summary>
+    /// Classes nothing in the program calls, run on two TM1 data folders made here: the snapshot
+    /// comparison, the deployment file diff and the ecosystem diagram.
+    /// </summary>
+    [TestFixture]
+    public class LeftoverTests
+    {
+        private string _dir;
+
+        [SetUp]
+        public void SetUp()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "rest8-" + Guid.NewGuid().ToString("N"));
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        private static void Write(string folder, string name, params string[] lines)
+        {
+            var path = Path.Combine(folder, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, string.Join("\r\n", lines) + "\r\n");
+        }
+
+        /// <summary>
+        /// A data folder with cube Sales, its rule and a view; revised adds a view and changes the rule.
+        /// </summary>
+        private Model Generate(string name, bool revised)
+        {
+            var folder = Path.Combine(_dir, name);
+            Write(folder, "Region.dim", "");
+            Write(folder, "Sales.cub", "");
+            Write(folder, "Sales.rux", "SKIPCHECK;", revised ? "['Total'] = N: ['Units'] * 3;" : "['Total'] = N: ['Units'] * 2;", "FEEDERS;");
+            Write(folder, Path.Combine("Sales}vues", "Default.vue"), "375,", "376,0", "384,1", "385,1");
+            if (revised)
+                Write(folder, Path.Combine("Sales}vues", "Budget.vue"), "375,", "376,0", "384,1", "385,1");
+            var connection = new Connection
+            {
+                ID = Guid.NewGuid(),
+                Name = name,
+                DataBaseDirectory = folder,
+                ConfigurationDirectory = folder,
+                FileFilteringExpression = "CUB|DIM|VUE|RUX"
+            };
+            var model = new DocumentationGenerator(new ProgressReport()).Generate(null, connection, _dir, null).Result;
+            // Stored snapshots carry their hash values (GenerationFactory.CalculateModelHashValues).
+            model.UpdateHashValues();
+            return model;
+        }
+
+        [Test]
+        public void SnapshotCompareFindsAddedView()
+        {
+            var baseline = Generate("Dev", false);
+            var revised = Generate("Prod", true);
+
+            var result = new TM1Compare().Compare(baseline.Cubes.Single(), revised.Cubes.Single(), true);
+
+            var views = result.Differences["Views"];
+            Assert.That(views.Keys, Is.EquivalentTo(new[] { "Default", "Budget" }));
+            Assert.That(views["Default"].ResultStatus, Is.EqualTo(TM1Compare.ComparisonStatus.Equal));
+            Assert.That(views["Budget"].ResultStatus, Is.EqualTo(TM1Compare.ComparisonStatus.Added));
+            Assert.That(result.AreEqual, Is.False);
+        }
+
+        [Test]
+        public void FileDiffOfRuleShowsChangedText()
+        {
+            var baseline = Generate("Dev", false);
+            var revised = Generate("Prod", true);
+
+            var result = new FileComparer(null).SingleObjectCompare(baseline.Objects.OfType<Rule>().Single(), revised.Objects.OfType<Rule>().Single());
+
+            var pair = result["TM1.Rule"].First();
+            Assert.That(pair.Status, Is.EqualTo(CompareStatus.ValueChanged));
+            Assert.That(pair.RawResult, Does.Contain("<del").And.Contain("<ins"));
+        }
+
+        [Test]
+        public void EcosystemDiagramDrawsMappedModels()
+        {
+            var dev = Generate("Dev", false);
+            var prod = Generate("Prod", true);
+            var diagram = new EcosystemDiagram { Name = "Estate", Configuration = new EcosystemDiagramConfiguration() };
+            diagram.Configuration.AddConnection(dev.ConnectionID);
+            diagram.Configuration.AddConnection(prod.ConnectionID);
+
+            diagram.AddApplicationDiagram(dev, diagram.Configuration.GetConnectionConfigByID(dev.ConnectionID), "Dev");
+            diagram.AddApplicationDiagram(prod, diagram.Configuration.GetConnectionConfigByID(prod.ConnectionID), "Prod");
+            diagram.AddEnvironmentMappingsByApp(new[] { new EnvironmentByAppMapping { sConnectionID = dev.ConnectionID, tConnectionID = prod.ConnectionID, MappingType = "Manual" } });
+            diagram.CalculateDiagram();
+            var dot = diagram.Diagram.ToDot();
+
+            Assert.That(dot, Does.StartWith("digraph").And.Contain("Dev").And.Contain("Prod").And.Contain("->"), dot);
+        }
+    }
+}
