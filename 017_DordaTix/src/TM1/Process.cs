@@ -115,13 +115,29 @@ namespace TM1
             }
         }
 
+        /// <summary>
+        /// The dimensions this process changes.
+        /// </summary>
         [NonSearchable]
-        public List<Dimension> Dimensions
+        public List<Dimension> DimensionUpdates
         {
             get
             {
-                return Relationships.Where(d => d.GetType() == typeof(DimensionProcess) && d.Target == this)
+                return Relationships.Where(d => d.GetType() == typeof(DimensionProcess) && d.Target == this && d.Source is Dimension)
                     .Select(d => d.Source).Cast<Dimension>().Distinct().ToList();
+            }
+        }
+
+        /// <summary>
+        /// The parameters that name a dimension this process changes.
+        /// </summary>
+        [NonSearchable]
+        public List<ParameterObject> ParameterDimensionUpdates
+        {
+            get
+            {
+                return Relationships.Where(d => d.GetType() == typeof(DimensionProcess) && d.Target == this && d.Source is ParameterObject)
+                    .Select(d => d.Source).Cast<ParameterObject>().Distinct().ToList();
             }
         }
 
@@ -129,11 +145,24 @@ namespace TM1
         /// The processes this process runs.
         /// </summary>
         [NonSearchable]
-        public List<Process> ExecutedProcesses
+        public List<Process> ExecutesProcess
         {
             get
             {
                 return Relationships.Where(d => d.GetType() == typeof(ProcessExecute) && d.Source == this)
+                    .Select(d => d.Target).Cast<Process>().Distinct().ToList();
+            }
+        }
+
+        /// <summary>
+        /// The processes that run this process.
+        /// </summary>
+        [NonSearchable]
+        public List<Process> ExecutedByProcess
+        {
+            get
+            {
+                return Relationships.Where(d => d.GetType() == typeof(ProcessExecutedFrom) && d.Source == this)
                     .Select(d => d.Target).Cast<Process>().Distinct().ToList();
             }
         }

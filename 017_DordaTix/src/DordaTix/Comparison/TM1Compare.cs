@@ -327,13 +327,11 @@ using RalroRex;
 
                 // Process call links and dimension updates are checked for presence only.
                 // Parameters, further down, are compared by content.
-                // TM1.Process keeps its callers as ProcessExecutedFrom links, its callees as
-                // ExecutedProcesses and the dimensions it changes as Dimensions. It records no
-                // dimension updates made through parameters, so ParameterDimensionUpdates stays empty.
-                CompareRelatedEntities("ExecutedByProcess", BaselineProc.Relationships.Where(d => d is ProcessExecutedFrom && d.Source == BaselineProc).Select(d => d.Target), RevisedProc.Relationships.Where(d => d is ProcessExecutedFrom && d.Source == RevisedProc).Select(d => d.Target), differences, false);
-                CompareRelatedEntities("ExecutesProcess", BaselineProc.ExecutedProcesses.ToList(), RevisedProc.ExecutedProcesses.ToList(), differences, false);
+                CompareRelatedEntities("ExecutedByProcess", BaselineProc.ExecutedByProcess.ToList(), RevisedProc.ExecutedByProcess.ToList(), differences, false);
+                CompareRelatedEntities("ExecutesProcess", BaselineProc.ExecutesProcess.ToList(), RevisedProc.ExecutesProcess.ToList(), differences, false);
 
-                CompareRelatedEntities("DimensionUpdates", BaselineProc.Dimensions.ToList(), RevisedProc.Dimensions.ToList(), differences, false);
+                CompareRelatedEntities("DimensionUpdates", BaselineProc.DimensionUpdates.ToList(), RevisedProc.DimensionUpdates.ToList(), differences, false);
+                CompareRelatedEntities("ParameterDimensionUpdates", BaselineProc.ParameterDimensionUpdates.ToList(), RevisedProc.ParameterDimensionUpdates.ToList(), differences, false);
 
                 if (!LiveObjectCompare)
                 {
