@@ -150,10 +150,8 @@ namespace RalroRex
                         
                         IXmlObject valObject = (IXmlObject) Convert.ChangeType(val, val.GetType());
                         AddObject(valObject, (xRelationship) relationship, attribute, currentContext, currentCount);
-                        // The count is only popped and advanced when Override is set as well. An
-                        // indexed list without Override pushes once per item and never pops, so
-                        // the context stack keeps growing.
-                        if (currentCount.HasValue && !string.IsNullOrEmpty(attribute.Override))
+                        // An indexed item's count is popped and advanced after it is added.
+                        if (currentCount.HasValue)
                         {
                             currentContext.Pop();
                             currentCount = currentCount + 1;

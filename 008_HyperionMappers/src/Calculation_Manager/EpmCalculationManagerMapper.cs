@@ -22,8 +22,7 @@ namespace Hyperion.Mappers.Calculation_Manager
         {
 
             // Each subfolder name must match a planning server named "HP-" plus that name,
-            // ignoring case. The first folder with no match ends the whole loop, so later folders
-            // are not read.
+            // ignoring case; a folder with no match is passed over.
             var directories = Directory.GetDirectories(from.PathToProcess);
             foreach (var directory in directories)
             {
@@ -31,7 +30,7 @@ namespace Hyperion.Mappers.Calculation_Manager
                 var plan = Context.Model.GetObjects<PlanningServer>().FirstOrDefault(x => x.Name.Equals($"HP-{info}", System.StringComparison.InvariantCultureIgnoreCase));
                 if (plan == null)
                 {
-                    break;
+                    continue;
                 }
                 var planningApplications = plan.GetRelationshipsTargetOfType<PlanningApplication>();
                 // Brackets are stripped from application names before comparing, so an application

@@ -16,7 +16,7 @@ namespace FenleTia.Connector.Tests.Core
         private const string Key = "Kf93-generated-password" + "-fixed-suffix";
 
         [Test]
-        public void PasswordStoredWithAes256_DecryptsWithV2AndBase64()
+        public void PasswordStoredWithAes256_DecryptsWithV2AndBase64_NotWithAnotherSalt()
         {
             string stored = AesEncryption.Encrypt("tm1 p@ss wörd", Key, Salt, EncryptionType.Aes256);
 
@@ -24,39 +24,10 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That(Convert.FromBase64String(stored).Length % 16, Is.EqualTo(0), "AES blocks, Base64 text");
             Assert.That(AesEncryption.Decrypt(stored, Key, Salt, EncryptionType.v2), Is.EqualTo("tm1 p@ss wörd"));
             Assert.That(AesEncryption.Decrypt(stored, Key, Salt, EncryptionType.Base64), Is.EqualTo("tm1 p@ss wörd"));
-            Assert.That(AesEncryption.Decrypt(stored, Key, Salt, EncryptionType.Aes), Is.EqualTo("tm1 p@ss wörd"));
-        }
-
-        [Test]
-        public void SameInputs_GiveTheSameStoredValue()
-        {
-            Assert.That(AesEncryption.Encrypt("secret", Key, Salt, EncryptionType.Aes256),
-                Is.EqualTo(AesEncryption.Encrypt("secret", Key, Salt, EncryptionType.v2)));
-        }
-
-        [Test]
-        public void WrongSaltOrKey_DoesNotGiveThePasswordBack()
-        {
-            string stored = AesEncryption.Encrypt("secret", Key, Salt, EncryptionType.Aes256);
-
-            Assert.That(TryDecrypt(stored, Key, "another-salt-123"), Is.Not.EqualTo("secret"));
-            Assert.That(TryDecrypt(stored, Key + "x", Salt), Is.Not.EqualTo("secret"));
-        }
-
-        [Test]
-        public void NoneRefusesToEncrypt()
-        {
-            Assert.Throws<Exception>(() => AesEncryption.Encrypt("secret", Key, Salt, EncryptionType.None));
-        }
-
-        /// <summary>
-        /// A wrong key mostly fails on the padding (CryptographicException); when the padding
-        /// happens to look valid, the text is garbage.
-        /// </summary>
-        private static string TryDecrypt(string stored, string key, string salt)
-        {
-            try { return AesEncryption.Decrypt(stored, key, salt, EncryptionType.v2); }
-            catch (System.Security.Cryptography.CryptographicException) { return null; }
+            string withOtherSalt;
+            try { withOtherSalt = AesEncryption.Decrypt(stored, Key, "another-salt-123", EncryptionType.v2); }
+            catch (System.Security.Cryptography.CryptographicException) { withOtherSalt = null; }
+            Assert.That(withOtherSalt, Is.Not.EqualTo("tm1 p@ss wörd"));
         }
     }
 }

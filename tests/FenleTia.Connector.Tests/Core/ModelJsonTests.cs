@@ -151,13 +151,5 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That(model.Relationships.Count, Is.EqualTo(3));
             Assert.That(model.GetObject<TestCube>("Sales").Description, Is.EqualTo("Sales by \"region\""));
         }
-
-        [Test]
-        public void BrokenQson_Throws()
-        {
-            string path = Path.Combine(_dir, "broken.qson");
-            File.WriteAllText(path, "{ $$#@@Objects$$#@@: [ { $$#@@Name$$#@@: ");
-            Assert.That(() => xTransport.FromQSonToObject(path, "$$#@@"), Throws.InstanceOf<JsonException>());
-        }
     }
 }

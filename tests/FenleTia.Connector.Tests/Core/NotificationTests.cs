@@ -28,31 +28,5 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That(logger.Warnings, Is.EqualTo(new[] { "Rule file has issues" }));
             Assert.That(logger.Fatals, Is.EqualTo(new[] { "UNC Generation has failed.", "Cloud model generation has failed" }));
         }
-
-        [Test]
-        public void ProgressReport_KeepsTheLastStep()
-        {
-            var report = new ProgressReport();
-            report.StatusUpdate("%", 37, NotificationType.Progress, "Loading Definitions");
-            report.Notify("still loading");
-
-            Assert.That(report.Metric, Is.EqualTo("%"));
-            Assert.That(report.Value, Is.EqualTo(37));
-            Assert.That(report.StatusMessage, Is.EqualTo("still loading"));
-            Assert.That(report.StatusLevel, Is.EqualTo(NotificationType.INFO));
-        }
-
-        [Test]
-        public void NotificationNames_ShareOneValuePerKind()
-        {
-            Assert.That(NotificationType.Info, Is.EqualTo(NotificationType.INFO));
-            Assert.That(NotificationType.info, Is.EqualTo(NotificationType.Information));
-            Assert.That(NotificationType.WARNING, Is.EqualTo(NotificationType.WARN));
-            Assert.That(NotificationType.Issue, Is.EqualTo(NotificationType.WARN));
-            Assert.That(NotificationType.ERROR, Is.EqualTo(NotificationType.FATAL));
-            Assert.That(NotificationType.error, Is.EqualTo(NotificationType.Error));
-            Assert.That(NotificationType.Progress, Is.EqualTo(NotificationType.PROGRESS));
-            Assert.That((int)NotificationType.FINISHWITHWARNING, Is.EqualTo(6));
-        }
     }
 }

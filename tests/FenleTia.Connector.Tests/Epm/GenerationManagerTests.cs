@@ -61,6 +61,7 @@ namespace FenleTia.Connector.Tests.Epm
     <rows><segment><dimension name=""Account""/></segment></rows>
   </query>
   <displayOptions><precision currencyMin=""0"" currencyMax=""2""/></displayOptions>
+  <formFormattings><formFormatting userName=""alice""/><formFormatting userName=""bob""/></formFormattings>
 </form>");
 
         [Test]
@@ -114,6 +115,10 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
             var sales = model.GetObjects<StandardDimension>().Single(x => x.Name == "Sales");
             Assert.IsTrue(Linked<StandardDimensionChild>(model, dimension, revenue));
             Assert.IsTrue(Linked<StandardDimensionChild>(model, revenue, sales));
+            // Indexed formattings take their position; the form leaves the name stack as it found it
+            CollectionAssert.AreEquivalent(new[] { "[HP-Plan].[Plan1].[Revenue].[0].[alice]", "[HP-Plan].[Plan1].[Revenue].[1].[bob]" },
+                model.GetObjects<FormFormatting>().Select(x => x.UniqueName));
+            Assert.AreEqual("[HP-Plan].[Revenue].[Sales]", sales.ValueString("UniqueName"));
 
             Assert.AreEqual("FY26", model.GetObjects<SubstitutionVariable>().Single(x => x.Name == "CurYear").VariableValue);
             Assert.AreEqual("Status", model.GetObjects<SmartList>().Single().Name);
@@ -137,6 +142,9 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
   </rules>
   <components/>
 </HBRRepo>");
+            // Folders of applications that were not loaded are passed over (nine, so the file system very likely lists one before "Plan")
+            foreach (var other in "ABCDEFGHI")
+                Directory.CreateDirectory(Path.Combine(_dir, "CALC-Rules/resource/Planning/Other" + other));
 
             var model = Load("CALC-Rules", "HP-Plan");
 
