@@ -185,11 +185,11 @@ namespace Hyperion.Owin.Web.Controllers
 
                 if (schedule.Frequency == ScheduleFrequency.Weekly)
                 {
-                    CronString = $"{schedule.Minute} {StringHour} * * {schedule.GetCronString()}";
+                    CronString = $"{utc.Minute} {StringHour} * * {schedule.GetCronString()}";
                 }
                 else
                 {
-                    CronString = $"{schedule.Minute} {StringHour} {schedule.Day} * *";
+                    CronString = $"{utc.Minute} {StringHour} {schedule.Day} * *";
                 }
 
                 //Documentation

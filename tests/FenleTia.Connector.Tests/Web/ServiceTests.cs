@@ -28,6 +28,12 @@ namespace FenleTia.Connector.Tests.Web
                 return connection.GetRecurringJobs().Any(x => x.Id == id);
         }
 
+        private static string Cron(string id)
+        {
+            using (var connection = JobStorage.Current.GetConnection())
+                return connection.GetRecurringJobs().Single(x => x.Id == id).Cron;
+        }
+
         [Test]
         public void StartSeedsSettingsAndStopClosesTheServer()
         {
@@ -79,6 +85,29 @@ namespace FenleTia.Connector.Tests.Web
 
             Assert.AreEqual(restId, (int)Send(HttpMethod.Delete, $"api/connections/{restId}").Body);
             Assert.IsFalse(Get("api/connections").Any(x => (int)x["connectionId"] == restId));
+        }
+
+        [Test]
+        public void ScheduleTimeIsConvertedToUtcInTheCron()
+        {
+            // In a half-hour zone the minute changes too: 12:30 in India (UTC+5:30) is 07:00 UTC.
+            var tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var body = JObject.FromObject(NewConnection(Unique("Cron"), "key", 3, Tm1.Url));
+                body["schedule"] = JObject.FromObject(new { enabled = true, frequency = "Weekly", hour = 12, minute = 30, monday = true, scheduleType = "Documentation" });
+                body["lfsaSchedule"] = JObject.FromObject(new { enabled = true, frequency = "Monthly", hour = 12, minute = 30, day = 15, scheduleType = "Logfiles" });
+                var id = (int)Post("api/connections", body)["connectionId"];
+                Assert.AreEqual("0 7 * * 1", Cron($"{id}-Generating Documentation"));
+                Assert.AreEqual("0 7 15 * *", Cron($"{id}-Generating Logfiles for TM1"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Test]
