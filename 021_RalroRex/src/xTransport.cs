@@ -182,14 +182,20 @@ namespace RalroRex
             get
             {
                 var meta = PropertyMetaData(GetType());
+                var extensions = PropertyExtensions(GetType());
                 var result = new List<xPropertyDetail>();
                 foreach (var p in Data)
                 {
                     CoreDefaultAttribute m;
                     if (!meta.TryGetValue(p.Key, out m))
                         m = IdentityKeys.Contains(p.Key) ? new CoreDefaultAttribute { IsComparable = false, IsSearchable = false } : new CoreDefaultAttribute();
-                    result.Add(new xPropertyDetail { MetaData = m, Data = p });
+                    ExtensionAttribute e;
+                    extensions.TryGetValue(p.Key, out e);
+                    result.Add(new xPropertyDetail { MetaData = m, Data = p, ExtensionMetaData = e ?? new ExtensionAttribute() });
                 }
+                // A property with extension attributes (e.g. a file keyword) is a column before it holds a value.
+                foreach (var e in extensions.Where(e => !HasData(e.Key)))
+                    result.Add(new xPropertyDetail { MetaData = meta[e.Key], Data = new xProperty(e.Key, null, GetType().GetProperties().First(x => x.Name == e.Key).PropertyType), ExtensionMetaData = e.Value });
                 return result;
             }
         }
@@ -444,6 +450,28 @@ namespace RalroRex
                     if (Attribute.IsDefined(p, typeof(NonSearchable), true)) m.IsSearchable = false;
                     if (IdentityKeys.Contains(p.Name)) { m.IsComparable = false; m.IsSearchable = false; }
                     d[p.Name] = m;
+                }
+                return d;
+            });
+        }
+
+        private static readonly ConcurrentDictionary<Type, Dictionary<string, ExtensionAttribute>> _propExtensions = new ConcurrentDictionary<Type, Dictionary<string, ExtensionAttribute>>();
+
+        /// <summary>
+        /// The ExtensionAttribute-derived attributes of each public property that has any.
+        /// </summary>
+        private static Dictionary<string, ExtensionAttribute> PropertyExtensions(Type t)
+        {
+            return _propExtensions.GetOrAdd(t, type =>
+            {
+                var d = new Dictionary<string, ExtensionAttribute>(StringComparer.OrdinalIgnoreCase);
+                foreach (var p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    var found = Attribute.GetCustomAttributes(p, typeof(ExtensionAttribute), true);
+                    if (found.Length == 0 || p.GetIndexParameters().Length > 0) continue;
+                    var e = new ExtensionAttribute();
+                    foreach (var a in found) e.AddAttribute(a);
+                    d[p.Name] = e;
                 }
                 return d;
             });

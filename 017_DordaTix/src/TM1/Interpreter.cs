@@ -291,7 +291,9 @@ namespace TM1
             }
 
 
-            // Counts are taken after parsing, so they reflect any objects that parsing added.
+            // Counts are taken after parsing, so they reflect any objects that parsing added. Views
+            // were indexed by name before parsing gave them cube@view, so the index is rebuilt first.
+            Model.Objects.RebuildIndex<NativeView>();
             Model.CubeCount = Model.Cubes.Count();
             Model.DimensionCount = Model.Dimensions.Count();
             Model.ChoreCount = Model.Chores.Count();

@@ -50,6 +50,9 @@ namespace FenleTia.Connector.Tests.Tm1Doc
                 "283,2", "11,20230101000000", "274,", "18,0", "275,", "270,1", "North");
             Write(Path.Combine("Sales}vues", "Default.vue"),
                 "375,", "376,0", "384,1", "385,1");
+            Write("Cost.cub", "");
+            Write(Path.Combine("Cost}vues", "Default.vue"),
+                "375,", "376,0", "384,1", "385,1");
             Write("LoadSales.pro",
                 "601,100", "602,\"LoadSales\"", "562,\"VIEW\"", "586,\"Sales\"", "585,\"Sales\"", "564,",
                 "566,0", "567,\",\"", "568,\"\"\"\"", "570,Default", "571,", "569,0", "592,0",
@@ -100,8 +103,13 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             Assert.That(Has(objects, "TM1.Dimension", "Region") && Has(objects, "TM1.Dimension", "Month"), json.ToString());
             Assert.That(Has(objects, "TM1.Cube", "Sales"));
             Assert.That(Has(objects, "TM1.Rule", "Sales"));
+            // The rule file's keywords are read into the rule.
+            var rule = objects.Single(o => (string)o["LogicalName"] == "TM1.Rule");
+            Assert.That((bool)rule["SkipCheck"] && (bool)rule["Feeders"] && !(bool)rule["Undefvals"], rule.ToString());
             Assert.That(Has(objects, "TM1.Subset", "North"));
             Assert.That(Has(objects, "TM1.NativeView", "Default"));
+            // Views of the same name in two cubes both count.
+            Assert.That((int)json["ViewCount"], Is.EqualTo(2));
             Assert.That(Has(objects, "TM1.Process", "LoadSales"));
             Assert.That(Has(objects, "TM1.ProcessParameter", "pYear"));
             Assert.That(Has(objects, "TM1.ProcessVariable", "vValue"));

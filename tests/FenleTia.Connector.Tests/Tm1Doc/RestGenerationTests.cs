@@ -31,7 +31,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
         private const string ServerModel = @"{
   'Logins': [ { 'Name': 'Admin', 'Password': 'apple' } ],
   'Dimensions': [
-    { 'Name': 'Region', 'UniqueName': '[Region]', 'Hierarchies': [ { 'Name': 'Region', 'UniqueName': '[Region].[Region]',
+    { 'Name': 'Region', 'UniqueName': '[Region]', 'Attributes': { 'Caption': 'Sales region' }, 'Hierarchies': [ { 'Name': 'Region', 'UniqueName': '[Region].[Region]',
       'Elements': [ { 'Name': 'Total', 'UniqueName': '[Region].[Region].[Total]', 'Type': 'Consolidated', 'Attributes': {}, 'Components': [ { 'Name': 'North' }, { 'Name': 'South' } ] },
                     { 'Name': 'North', 'UniqueName': '[Region].[Region].[North]', 'Type': 'Numeric', 'Attributes': {} },
                     { 'Name': 'South', 'UniqueName': '[Region].[Region].[South]', 'Type': 'Numeric', 'Attributes': {} } ],
@@ -44,7 +44,8 @@ namespace FenleTia.Connector.Tests.Tm1Doc
     { 'Name': '}Clients', 'UniqueName': '[}Clients]', 'Hierarchies': [ { 'Name': '}Clients', 'UniqueName': '[}Clients].[}Clients]', 'Elements': [ { 'Name': 'Admin', 'UniqueName': '[}Clients].[}Clients].[Admin]', 'Type': 'String', 'Attributes': {} } ] } ] },
     { 'Name': 'member_unique_name', 'UniqueName': '[member_unique_name]', 'Hierarchies': [ { 'Name': 'member_unique_name', 'UniqueName': '[member_unique_name].[member_unique_name]', 'Elements': [ { 'Name': 'Admin', 'UniqueName': '[member_unique_name].[member_unique_name].[Admin]', 'Type': 'String', 'Attributes': {} } ] } ] },
     { 'Name': 'member_alias', 'UniqueName': '[member_alias]', 'Hierarchies': [ { 'Name': 'member_alias', 'UniqueName': '[member_alias].[member_alias]', 'Elements': [ { 'Name': 'Alias', 'UniqueName': '[member_alias].[member_alias].[Alias]', 'Type': 'String', 'Attributes': {} } ] } ] },
-    { 'Name': 'Property Name', 'UniqueName': '[Property Name]', 'Hierarchies': [ { 'Name': 'Property Name', 'UniqueName': '[Property Name].[Property Name]', 'Elements': [ { 'Name': 'Owner', 'UniqueName': '[Property Name].[Property Name].[Owner]', 'Type': 'String', 'Attributes': {} } ] } ] },
+    { 'Name': 'Property Name', 'UniqueName': '[Property Name]', 'Hierarchies': [ { 'Name': 'Property Name', 'UniqueName': '[Property Name].[Property Name]', 'Elements': [ { 'Name': 'Owner', 'UniqueName': '[Property Name].[Property Name].[Owner]', 'Type': 'String', 'Attributes': {} },
+                    { 'Name': 'Description', 'UniqueName': '[Property Name].[Property Name].[Description]', 'Type': 'String', 'Attributes': {} } ] } ] },
     { 'Name': 'Property Value', 'UniqueName': '[Property Value]', 'Hierarchies': [ { 'Name': 'Property Value', 'UniqueName': '[Property Value].[Property Value]', 'Elements': [ { 'Name': 'Sales', 'UniqueName': '[Property Value].[Property Value].[Sales]', 'Type': 'String', 'Attributes': {} } ] } ] }
   ],
   'Cubes': [
@@ -58,7 +59,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
     { 'Name': '}ClientsDisplayNames', 'Dimensions': [ { 'Name': 'member_unique_name' }, { 'Name': 'member_alias' } ], 'Views': [],
       'Cells': [ { 'Tuple': [ 'Admin', 'Alias' ], 'Value': 'Administrator' } ] },
     { 'Name': 'Cube Properties', 'Dimensions': [ { 'Name': 'Property Name' }, { 'Name': 'Property Value' } ], 'Views': [],
-      'Cells': [ { 'Tuple': [ 'Owner', 'Sales' ], 'Value': 'Finance' } ] }
+      'Cells': [ { 'Tuple': [ 'Owner', 'Sales' ], 'Value': 'Finance' }, { 'Tuple': [ 'Description', 'Sales' ], 'Value': 'Sales plan' } ] }
   ],
   'Processes': [
     { 'Name': 'FenleTia Refresh', 'PrologProcedure': '', 'MetadataProcedure': '', 'DataProcedure': '', 'EpilogProcedure': '',
@@ -153,6 +154,10 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             Assert.That(Linked(json, "TM1.DimensionSubset", "Region", "North"));
             Assert.That(Linked(json, "TM1.CubeView", "Sales", "Default"));
             Assert.That(Linked(json, "TM1.CubeProperty", "Sales", "Owner"));
+            // Unique names are dimension@attribute and cube@property.
+            Assert.That(objects.Where(o => (string)o["LogicalName"] == "TM1.Attribute").Select(o => (string)o["UniqueName"]), Does.Contain("Region@Caption"));
+            Assert.That(objects.Where(o => (string)o["LogicalName"] == "TM1.Property").Select(o => (string)o["UniqueName"]).Distinct(),
+                Is.EquivalentTo(new[] { "Sales@Owner", "Sales@Description" }));
             Assert.That(Linked(json, "TM1.ProcessDataSourceRelationship", "LoadSales", "LoadSales"));
             Assert.That(Linked(json, "TM1.ProcessDataSourceLocationRelationship", "LoadSales", "Default"));
             Assert.That(Linked(json, "TM1.CubeSourceProcess", "LoadSales", "Sales"));

@@ -438,7 +438,7 @@ namespace TM1.Api
 								var prop = new Property
 								{
 									Name = helper.CurrentRow.First().Name, 
-									UniqueName = $"{cubeObject.Name}@{objectKey}", 
+									UniqueName = $"{cubeObject.Name}@{helper.CurrentRow.First().Name}", 
 									PropertyValue = value
 								};
 								_model.AddObject(prop);

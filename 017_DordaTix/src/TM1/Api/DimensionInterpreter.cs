@@ -110,7 +110,7 @@ namespace TM1.Api
                     var isNumber = double.TryParse(attr.Value, out _);
                     var attribute = new Attribute(attr.Key)
                     {
-                        UniqueName = dimension.UniqueName + "@" + attr.Key,
+                        UniqueName = dim.UniqueName + "@" + attr.Key,
                         AttributeType = isNumber ? "N" : "S",
                         Description = attr.Value
                     };
