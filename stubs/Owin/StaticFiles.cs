@@ -11,21 +11,7 @@ using Microsoft.Owin.StaticFiles;
 
 namespace Microsoft.Owin.FileSystems
 {
-    public interface IFileInfo
-    {
-        long Length { get; }
-        string PhysicalPath { get; }
-        string Name { get; }
-        DateTime LastModified { get; }
-        Stream CreateReadStream();
-    }
-
-    public interface IFileSystem
-    {
-        bool TryGetFileInfo(string subpath, out IFileInfo fileInfo);
-    }
-
-    public class PhysicalFileSystem : IFileSystem
+    public class PhysicalFileSystem
     {
         private readonly string _root;
 
@@ -34,25 +20,14 @@ namespace Microsoft.Owin.FileSystems
             _root = Path.GetFullPath(root);
         }
 
-        public bool TryGetFileInfo(string subpath, out IFileInfo fileInfo)
+        public bool TryGetFileInfo(string subpath, out FileInfo fileInfo)
         {
             fileInfo = null;
             var path = Path.GetFullPath(Path.Combine(_root, subpath.TrimStart('/', '\\')));
             // Nothing outside the root is served.
             if (!path.StartsWith(_root, StringComparison.Ordinal) || !File.Exists(path)) return false;
-            fileInfo = new PhysicalFileInfo(new FileInfo(path));
+            fileInfo = new FileInfo(path);
             return true;
-        }
-
-        private class PhysicalFileInfo : IFileInfo
-        {
-            private readonly FileInfo _info;
-            public PhysicalFileInfo(FileInfo info) { _info = info; }
-            public long Length => _info.Length;
-            public string PhysicalPath => _info.FullName;
-            public string Name => _info.Name;
-            public DateTime LastModified => _info.LastWriteTimeUtc;
-            public Stream CreateReadStream() => _info.OpenRead();
         }
     }
 }
@@ -63,12 +38,12 @@ namespace Microsoft.Owin.StaticFiles
 
     public class StaticFileOptions
     {
-        public IFileSystem FileSystem { get; set; }
+        public PhysicalFileSystem FileSystem { get; set; }
     }
 
     public class DefaultFilesOptions
     {
-        public IFileSystem FileSystem { get; set; }
+        public PhysicalFileSystem FileSystem { get; set; }
         public IList<string> DefaultFileNames { get; set; } = new List<string> { "default.htm", "default.html", "index.htm", "index.html" };
     }
 
@@ -87,7 +62,7 @@ namespace Microsoft.Owin.StaticFiles
         public StaticFileOptions StaticFileOptions { get; private set; }
         public DefaultFilesOptions DefaultFilesOptions { get; private set; }
 
-        public IFileSystem FileSystem
+        public PhysicalFileSystem FileSystem
         {
             get => StaticFileOptions.FileSystem;
             set
@@ -130,10 +105,10 @@ namespace Microsoft.Owin.StaticFiles
                 var headers = (IDictionary<string, string[]>)environment["owin.ResponseHeaders"];
                 environment["owin.ResponseStatusCode"] = 200;
                 headers["Content-Type"] = new[] { contentType };
-                headers["Last-Modified"] = new[] { file.LastModified.ToString("r", CultureInfo.InvariantCulture) };
+                headers["Last-Modified"] = new[] { file.LastWriteTimeUtc.ToString("r", CultureInfo.InvariantCulture) };
                 if (method == "GET")
                 {
-                    using (var stream = file.CreateReadStream())
+                    using (var stream = file.OpenRead())
                     {
                         await stream.CopyToAsync((Stream)environment["owin.ResponseBody"]);
                     }

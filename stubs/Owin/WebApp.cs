@@ -25,8 +25,7 @@ namespace Microsoft.Owin.Hosting
             var builder = new AppBuilder();
             var startup = Activator.CreateInstance<TStartup>();
             typeof(TStartup).GetMethod("Configuration", new[] { typeof(IAppBuilder) }).Invoke(startup, new object[] { builder });
-            var app = (AppFunc)builder.Build(typeof(AppFunc));
-            return new HttpListenerServer(url, app);
+            return new HttpListenerServer(url, builder.Build());
         }
     }
 
@@ -37,16 +36,7 @@ namespace Microsoft.Owin.Hosting
     {
         private readonly List<Func<AppFunc, AppFunc>> _middleware = new List<Func<AppFunc, AppFunc>>();
 
-        public AppBuilder() : this(new Dictionary<string, object>()) { }
-
-        private AppBuilder(IDictionary<string, object> properties)
-        {
-            Properties = properties;
-        }
-
-        public IDictionary<string, object> Properties { get; }
-
-        public IAppBuilder Use(object middleware, params object[] args)
+        public IAppBuilder Use(object middleware)
         {
             var func = middleware as Func<AppFunc, AppFunc>;
             if (func == null) throw new NotSupportedException("Only Func<AppFunc, AppFunc> middleware is supported: " + middleware);
@@ -54,7 +44,7 @@ namespace Microsoft.Owin.Hosting
             return this;
         }
 
-        public object Build(Type returnType)
+        public AppFunc Build()
         {
             AppFunc app = env =>
             {
@@ -63,11 +53,6 @@ namespace Microsoft.Owin.Hosting
             };
             for (var i = _middleware.Count - 1; i >= 0; i--) app = _middleware[i](app);
             return app;
-        }
-
-        public IAppBuilder New()
-        {
-            return new AppBuilder(Properties);
         }
     }
 
@@ -79,15 +64,13 @@ namespace Microsoft.Owin.Hosting
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly AppFunc _app;
-        private readonly Thread _thread;
 
         public HttpListenerServer(string url, AppFunc app)
         {
             _app = app;
             _listener.Prefixes.Add(url.EndsWith("/") ? url : url + "/");
             _listener.Start();
-            _thread = new Thread(Listen) { IsBackground = true, Name = "OWIN HttpListener" };
-            _thread.Start();
+            new Thread(Listen) { IsBackground = true, Name = "OWIN HttpListener" }.Start();
         }
 
         private void Listen()

@@ -1,5 +1,5 @@
 // Stand-in for Dapper.Contrib (Dapper.Contrib.Extensions), which is not served here: Insert (the
-// key filled back; an IEnumerable inserts each item), Update, Delete, Get and GetAll over Dapper,
+// key filled back; an IEnumerable inserts each item), Update, Delete and GetAll over Dapper,
 // with the [Table], [Key], [Write(false)] and [Computed] attributes. The SQL is SQLite's.
 using System;
 using System.Collections;
@@ -91,7 +91,7 @@ namespace Dapper.Contrib.Extensions
         /// Inserts the entity and sets its key to the new row id, which is returned. An IEnumerable
         /// inserts each item and returns how many were inserted.
         /// </summary>
-        public static long Insert<T>(this IDbConnection connection, T entityToInsert, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
+        public static long Insert<T>(this IDbConnection connection, T entityToInsert) where T : class
         {
             var elementType = ElementType(typeof(T));
             if (elementType != null)
@@ -99,20 +99,20 @@ namespace Dapper.Contrib.Extensions
                 var count = 0;
                 foreach (var item in (IEnumerable)entityToInsert)
                 {
-                    InsertOne(connection, elementType, item, transaction, commandTimeout);
+                    InsertOne(connection, elementType, item);
                     count++;
                 }
                 return count;
             }
-            return InsertOne(connection, typeof(T), entityToInsert, transaction, commandTimeout);
+            return InsertOne(connection, typeof(T), entityToInsert);
         }
 
-        private static long InsertOne(IDbConnection connection, Type type, object entity, IDbTransaction transaction, int? commandTimeout)
+        private static long InsertOne(IDbConnection connection, Type type, object entity)
         {
             var key = KeyProperty(type);
             var columns = WrittenProperties(type, key);
             var sql = $"insert into {TableName(type)} ({string.Join(", ", columns.Select(p => p.Name))}) values ({string.Join(", ", columns.Select(p => "@" + p.Name))}); select last_insert_rowid()";
-            var id = connection.ExecuteScalar<long>(sql, entity, transaction, commandTimeout);
+            var id = connection.ExecuteScalar<long>(sql, entity);
             key.SetValue(entity, Convert.ChangeType(id, Nullable.GetUnderlyingType(key.PropertyType) ?? key.PropertyType));
             return id;
         }
@@ -120,39 +120,29 @@ namespace Dapper.Contrib.Extensions
         /// <summary>
         /// Updates the row with the entity's key; true when a row was changed.
         /// </summary>
-        public static bool Update<T>(this IDbConnection connection, T entityToUpdate, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
+        public static bool Update<T>(this IDbConnection connection, T entityToUpdate) where T : class
         {
             var type = typeof(T);
             var key = KeyProperty(type);
             var columns = WrittenProperties(type, key);
             var sql = $"update {TableName(type)} set {string.Join(", ", columns.Select(p => p.Name + " = @" + p.Name))} where {key.Name} = @{key.Name}";
-            return connection.Execute(sql, entityToUpdate, transaction, commandTimeout) > 0;
+            return connection.Execute(sql, entityToUpdate) > 0;
         }
 
         /// <summary>
         /// Deletes the row with the entity's key; true when a row was deleted.
         /// </summary>
-        public static bool Delete<T>(this IDbConnection connection, T entityToDelete, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
+        public static bool Delete<T>(this IDbConnection connection, T entityToDelete) where T : class
         {
             var type = typeof(T);
             var key = KeyProperty(type);
             var sql = $"delete from {TableName(type)} where {key.Name} = @{key.Name}";
-            return connection.Execute(sql, entityToDelete, transaction, commandTimeout) > 0;
+            return connection.Execute(sql, entityToDelete) > 0;
         }
 
-        /// <summary>
-        /// The row with the given key, or null.
-        /// </summary>
-        public static T Get<T>(this IDbConnection connection, dynamic id, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
+        public static IEnumerable<T> GetAll<T>(this IDbConnection connection) where T : class
         {
-            var type = typeof(T);
-            var sql = $"select * from {TableName(type)} where {KeyProperty(type).Name} = @id";
-            return connection.QueryFirstOrDefault<T>(sql, new { id = (object)id }, transaction, commandTimeout);
-        }
-
-        public static IEnumerable<T> GetAll<T>(this IDbConnection connection, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
-        {
-            return connection.Query<T>($"select * from {TableName(typeof(T))}", null, transaction, true, commandTimeout);
+            return connection.Query<T>($"select * from {TableName(typeof(T))}");
         }
     }
 }

@@ -6,8 +6,7 @@
 // - Query/QueryFirstOrDefault/Execute/ExecuteScalar run the SQL text given, with Dapper
 //   parameters from param.
 // - Save inserts entities into TableName (every simple-typed property except an [AutoIncrement]
-//   one); Update sets every other column WHERE key = @key, the key being the [Key] property, else
-//   Id / ID / <Type>Id.
+//   one); Update sets every other column WHERE key = @key, the key being the [Key] property.
 // The Windows service itself keeps its data in SQLite and never opens these repositories.
 using System;
 using System.Collections.Generic;
@@ -31,27 +30,10 @@ namespace SqlServerDataAccess
     }
 }
 
-namespace SqlServerDataAccess.Exceptions
-{
-    public class RepositoryException : SqlServerDataAccess.DataAccessException
-    {
-        public RepositoryException(string message, Exception inner = null) : base(message, inner) { }
-    }
-}
+// The callers name these namespaces in using directives but use nothing of them.
+namespace SqlServerDataAccess.Exceptions { }
 
-namespace SqlServerDataAccess.Extensions
-{
-    public static class DataAccessExtensions
-    {
-        /// <summary>
-        /// Doubles single quotes so value can stand inside one SQL string literal; null stays null.
-        /// </summary>
-        public static string EscapeSqlLiteral(this string value)
-        {
-            return value?.Replace("'", "''");
-        }
-    }
-}
+namespace SqlServerDataAccess.Extensions { }
 
 namespace SqlServerDataAccess.Repository
 {
@@ -97,12 +79,6 @@ namespace SqlServerDataAccess.Repository
                 return c.Query<T>(sql, param).ToList();
         }
 
-        public IEnumerable<dynamic> Query(string sql, object param = null)
-        {
-            using (var c = CreateConnection())
-                return c.Query(sql, param).ToList();
-        }
-
         public T QueryFirstOrDefault<T>(string sql, object param = null)
         {
             using (var c = CreateConnection())
@@ -135,18 +111,6 @@ namespace SqlServerDataAccess.Repository
                 .ToList();
         }
 
-        private static PropertyInfo KeyOf(Type t, List<PropertyInfo> cols)
-        {
-            return cols.FirstOrDefault(p => p.IsDefined(typeof(KeyAttribute), true))
-                ?? cols.FirstOrDefault(p => string.Equals(p.Name, "Id", StringComparison.OrdinalIgnoreCase))
-                ?? cols.FirstOrDefault(p => string.Equals(p.Name, t.Name + "Id", StringComparison.OrdinalIgnoreCase));
-        }
-
-        private string Table(Type t)
-        {
-            return string.IsNullOrEmpty(TableName) ? t.Name : TableName;
-        }
-
         /// <summary>
         /// Inserts every entity into TableName; returns the number of rows written.
         /// </summary>
@@ -154,7 +118,7 @@ namespace SqlServerDataAccess.Repository
         {
             if (entities == null || entities.Count == 0) return 0;
             var cols = Columns(typeof(T)).Where(p => !p.IsDefined(typeof(AutoIncrementAttribute), true)).ToList();
-            string sql = "INSERT INTO " + Table(typeof(T)) + " (" + string.Join(", ", cols.Select(p => "[" + p.Name + "]"))
+            string sql = "INSERT INTO " + TableName + " (" + string.Join(", ", cols.Select(p => "[" + p.Name + "]"))
                 + ") VALUES (" + string.Join(", ", cols.Select(p => "@" + p.Name)) + ")";
             return Execute(sql, entities);
         }
@@ -165,10 +129,10 @@ namespace SqlServerDataAccess.Repository
         public int Update<T>(T entity)
         {
             var cols = Columns(typeof(T));
-            var key = KeyOf(typeof(T), cols);
+            var key = cols.FirstOrDefault(p => p.IsDefined(typeof(KeyAttribute), true));
             if (key == null) throw new DataAccessException(typeof(T).Name + " has no key property to update by.");
             var set = cols.Where(p => p != key && !p.IsDefined(typeof(AutoIncrementAttribute), true));
-            string sql = "UPDATE " + Table(typeof(T)) + " SET " + string.Join(", ", set.Select(p => "[" + p.Name + "] = @" + p.Name))
+            string sql = "UPDATE " + TableName + " SET " + string.Join(", ", set.Select(p => "[" + p.Name + "] = @" + p.Name))
                 + " WHERE [" + key.Name + "] = @" + key.Name;
             return Execute(sql, entity);
         }

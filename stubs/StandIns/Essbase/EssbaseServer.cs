@@ -13,10 +13,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -75,9 +73,8 @@ namespace StandIns
 
     public sealed class EssbaseServer : IDisposable
     {
-        private readonly HttpListener _listener = new HttpListener();
+        private readonly HttpListener _listener;
         private readonly Dictionary<Guid, Dictionary<Guid, EssbaseObject>> _sessions = new Dictionary<Guid, Dictionary<Guid, EssbaseObject>>();
-        private readonly Thread _thread;
 
         /// <summary>The objects a new session hands out (the Essbase servers).</summary>
         public List<EssbaseObject> Servers { get; } = new List<EssbaseObject>();
@@ -95,18 +92,9 @@ namespace StandIns
 
         public EssbaseServer(int port = 0)
         {
-            if (port == 0)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
+            if (port == 0) port = Loopback.FreePort();
             Url = $"http://127.0.0.1:{port}";
-            _listener.Prefixes.Add(Url + "/");
-            _listener.Start();
-            _thread = new Thread(Listen) { IsBackground = true };
-            _thread.Start();
+            _listener = Loopback.Listen(port, Answer);
         }
 
         public static IDisposable Run(string[] args)
@@ -125,17 +113,6 @@ namespace StandIns
             return server;
         }
 
-        private void Listen()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = _listener.GetContext(); }
-                catch { return; }
-                ThreadPool.QueueUserWorkItem(_ => Answer(ctx));
-            }
-        }
-
         private void Answer(HttpListenerContext ctx)
         {
             int status = 200;
@@ -151,12 +128,7 @@ namespace StandIns
                 status = 500;
                 reply = new { error = e.Message };
             }
-            var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/json";
-            ctx.Response.ContentLength64 = bytes.Length;
-            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            ctx.Response.Close();
+            Loopback.Reply(ctx, status, JsonConvert.SerializeObject(reply));
         }
 
         private object Handle(string verb, string path, string body, ref int status)

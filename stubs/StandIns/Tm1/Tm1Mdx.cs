@@ -1,7 +1,9 @@
 // Part of the TM1 REST stand-in (see Tm1Server): answers ExecuteMDX with a cellset computed from
 // the model. It reads SELECT <set> ON <axis>, ... FROM [cube] [WHERE (<members>)]; sets are
-// member and hierarchy references ([dim].[hier].[element], .Members, .Children), {..} lists,
-// (..) tuples, * crossjoins and the common set functions. Filter conditions, NONEMPTY's second
+// member and hierarchy references ([dim].[hier].[element], .Members, .Elements, .Nonempty), {..}
+// lists, (..) tuples, * crossjoins and the set functions the callers send (Filter, NonEmpty,
+// TM1ToggleDrillState, RemoveDups, Union, TM1FilterByLevel, TM1FilterByPattern, DrillDownMember,
+// TM1DrillDownMember, TM1SubsetToSet). Filter conditions, NONEMPTY's second
 // set and drill states are not evaluated: those functions keep their first set. Cells come from the
 // cube's "Cells" ({"Tuple":[element per cube dimension], "Value":...}); a consolidated element
 // sums its Components. NON EMPTY drops tuples whose cells are all empty.
@@ -132,9 +134,7 @@ namespace StandIns
                 int ordinal;
                 if (id.Is("COLUMNS")) ordinal = 0;
                 else if (id.Is("ROWS")) ordinal = 1;
-                else if (id.Is("PAGES")) ordinal = 2;
                 else if (id.Kind == 'n') ordinal = int.Parse(id.Text, CultureInfo.InvariantCulture);
-                else if (id.Is("AXIS")) { ordinal = int.Parse(tokens[pos + 1].Text, CultureInfo.InvariantCulture); pos += 3; }
                 else throw Error("Unknown axis " + id.Text);
                 if (pos < tokens.Count && tokens[pos].IsPunct(',')) pos++;
 
@@ -156,7 +156,7 @@ namespace StandIns
             {
                 pos++;
                 var where = new List<Token>();
-                while (pos < tokens.Count && !tokens[pos].Is("CELL") && !tokens[pos].Is("CELLPROPERTYIDS") && !tokens[pos].Is("DIMENSION") && !tokens[pos].IsPunct(';'))
+                while (pos < tokens.Count && !tokens[pos].Is("CELLPROPERTYIDS") && !tokens[pos].Is("DIMENSION") && !tokens[pos].IsPunct(';'))
                     where.Add(tokens[pos++]);
                 var set = new Parser(this, where).ParseAll();
                 if (set.Count != 1) throw Error("The WHERE clause must give one tuple");
@@ -384,12 +384,9 @@ namespace StandIns
 
         private List<List<Member>> Members(Ref r)
         {
-            if (r.Element != null && (r.Method == null || r.Method.Equals("CHILDREN", StringComparison.OrdinalIgnoreCase)))
-            {
-                var member = Make(r.Dimension, r.Hierarchy, r.Element);
-                return (r.Method == null ? new List<Member> { member } : Children(member)).Select(m => new List<Member> { m }).ToList();
-            }
-            if (r.Method != null && !new[] { "MEMBERS", "ALLMEMBERS", "ELEMENTS", "NONEMPTY" }.Contains(r.Method.ToUpperInvariant()))
+            if (r.Element != null && r.Method == null)
+                return new List<List<Member>> { new List<Member> { Make(r.Dimension, r.Hierarchy, r.Element) } };
+            if (r.Method != null && !new[] { "MEMBERS", "ELEMENTS", "NONEMPTY" }.Contains(r.Method.ToUpperInvariant()))
                 throw Error("." + r.Method + " is not supported by the stand-in");
             return Elements(r.Hierarchy).Select(e => new List<Member> { Make(r.Dimension, r.Hierarchy, e) }).ToList();
         }
@@ -518,25 +515,11 @@ namespace StandIns
                     case "FILTER":
                     case "NONEMPTY":
                     case "TM1TOGGLEDRILLSTATE":
-                    case "ORDER":
-                    case "TM1SORT":
-                    case "HIERARCHIZE":
                         return Set(args[0]);
-                    case "DISTINCT":
                     case "REMOVEDUPS":
                         return Distinct(Set(args[0]));
                     case "UNION":
-                        return Distinct(args.Where(a => !(a.Count == 1 && a[0].Is("ALL"))).SelectMany(Set));
-                    case "EXCEPT":
-                        var except = new HashSet<string>(Set(args[1]).Select(Key));
-                        return Set(args[0]).Where(t => !except.Contains(Key(t))).ToList();
-                    case "CROSSJOIN":
-                        return args.Select(Set).Aggregate(Crossjoin);
-                    case "HEAD":
-                        return Set(args[0]).Take(args.Count > 1 ? Int(args[1]) : 1).ToList();
-                    case "SUBSET":
-                        var all = Set(args[0]).Skip(Int(args[1]));
-                        return (args.Count > 2 ? all.Take(Int(args[2])) : all).ToList();
+                        return Distinct(args.SelectMany(Set));
                     case "TM1FILTERBYLEVEL":
                         var levels = args.Skip(1).Select(Int).ToList();
                         return Set(args[0]).Where(t => levels.Contains(Level(t[0]))).ToList();
@@ -545,13 +528,9 @@ namespace StandIns
                         return Set(args[0]).Where(t => t.Any(m => Regex.IsMatch(m.Name, pattern, RegexOptions.IgnoreCase))).ToList();
                     case "DRILLDOWNMEMBER":
                     case "TM1DRILLDOWNMEMBER":
-                    case "DESCENDANTS":
                         return Distinct(Set(args[0]).SelectMany(t => WithDescendants(t[0]).Select(m => new List<Member> { m })));
-                    case "TM1SUBSETALL":
                     case "TM1SUBSETTOSET":
                         var r = new Parser(_mdx, args[0]).ParseRef();
-                        if (name == "TM1SUBSETALL")
-                            return _mdx.Members(new Ref { Dimension = r.Dimension, Hierarchy = r.Hierarchy });
                         var subsetName = args[1].Single().Text;
                         var subset = Find(r.Hierarchy["Subsets"], subsetName);
                         if (subset == null) throw Error("Subset \"" + subsetName + "\" not found in " + r.Dimension["Name"]);

@@ -38,11 +38,6 @@ namespace StandIns
             return parts.Where(x => x.Trim().Length > 0).ToList();
         }
 
-        public static List<string> SplitPath(string resource)
-        {
-            return Split(resource, '/');
-        }
-
         /// <summary>Options such as "$select=Name&amp;$top=1" (top level) or "$select=Name;$expand=X" (nested).</summary>
         public static Dictionary<string, string> ParseOptions(string text, char separator)
         {

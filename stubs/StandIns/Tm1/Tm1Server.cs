@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -22,18 +21,15 @@ namespace StandIns
 {
     public sealed class Tm1Server : IDisposable
     {
-        private readonly HttpListener _listener = new HttpListener();
+        private readonly HttpListener _listener;
         private readonly Dictionary<string, string> _sessions = new Dictionary<string, string>();
         private readonly object _lock = new object();
-        private readonly Thread _thread;
 
         /// <summary>The model served; changes made by requests (process runs, log entries) are kept here.</summary>
-        public JObject Model { get; }
-
-        public int Port { get; }
+        private JObject Model { get; }
 
         /// <summary>Base URL of the REST API, e.g. http://127.0.0.1:PORT/api/v1/</summary>
-        public string Url => "http://127.0.0.1:" + Port + "/api/v1/";
+        public string Url { get; }
 
         /// <summary>StandIns.exe Tm1 &lt;port&gt; &lt;model.json&gt;</summary>
         public static IDisposable Run(string[] args)
@@ -51,30 +47,17 @@ namespace StandIns
             return Start(JObject.Parse(File.ReadAllText(modelFile)), port);
         }
 
-        /// <summary>Starts on the given port (0: a free loopback port) serving a model object (a JObject or anything Json.NET can turn into one).</summary>
-        public static Tm1Server Start(object model, int port = 0)
+        /// <summary>Starts on the given port (0: a free loopback port) serving a model.</summary>
+        public static Tm1Server Start(JObject model, int port = 0)
         {
-            return new Tm1Server(model as JObject ?? JObject.FromObject(model), port == 0 ? FreePort() : port);
+            return new Tm1Server(model, port == 0 ? Loopback.FreePort() : port);
         }
 
         private Tm1Server(JObject model, int port)
         {
             Model = model;
-            Port = port;
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            _listener.Prefixes.Add("http://localhost:" + port + "/");
-            _listener.Start();
-            _thread = new Thread(Loop) { IsBackground = true, Name = "Tm1Server" };
-            _thread.Start();
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
+            Url = "http://127.0.0.1:" + port + "/api/v1/";
+            _listener = Loopback.Listen(port, Answer);
         }
 
         public void Dispose()
@@ -82,52 +65,25 @@ namespace StandIns
             try { _listener.Stop(); _listener.Close(); } catch (ObjectDisposedException) { }
         }
 
-        private void Loop()
+        private void Answer(HttpListenerContext ctx)
         {
-            while (_listener.IsListening)
+            try
             {
-                HttpListenerContext ctx;
-                try { ctx = _listener.GetContext(); }
-                catch (Exception) { return; }
-                try
-                {
-                    lock (_lock) Handle(ctx);
-                }
-                catch (Tm1Error e)
-                {
-                    Send(ctx, e.Status, ErrorBody(e.Message));
-                }
-                catch (Exception e)
-                {
-                    Send(ctx, 500, ErrorBody(e.Message));
-                }
+                lock (_lock) Handle(ctx);
+            }
+            catch (Tm1Error e)
+            {
+                Loopback.Reply(ctx, e.Status, ErrorBody(e.Message));
+            }
+            catch (Exception e)
+            {
+                Loopback.Reply(ctx, 500, ErrorBody(e.Message));
             }
         }
 
         private static string ErrorBody(string message)
         {
             return new JObject { ["error"] = new JObject { ["code"] = "", ["message"] = message } }.ToString(Formatting.None);
-        }
-
-        private static void Send(HttpListenerContext ctx, int status, string body, string contentType = "application/json; charset=utf-8")
-        {
-            try
-            {
-                ctx.Response.StatusCode = status;
-                if (body == null)
-                {
-                    ctx.Response.ContentLength64 = 0;
-                }
-                else
-                {
-                    var bytes = Encoding.UTF8.GetBytes(body);
-                    ctx.Response.ContentType = contentType;
-                    ctx.Response.ContentLength64 = bytes.Length;
-                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                }
-                ctx.Response.Close();
-            }
-            catch (Exception) { }
         }
 
         private void Handle(HttpListenerContext ctx)
@@ -151,7 +107,7 @@ namespace StandIns
             {
                 var cookie = ctx.Request.Cookies["TM1SessionId"];
                 if (cookie != null) _sessions.Remove(cookie.Value);
-                Send(ctx, 204, null);
+                Loopback.Reply(ctx, 204, null);
                 return;
             }
 
@@ -165,13 +121,13 @@ namespace StandIns
 
             var result = Dispatch(method, resource, options, body, user);
             if (result == null)
-                Send(ctx, 204, null);
+                Loopback.Reply(ctx, 204, null);
             else if (result.Type == JTokenType.Integer && resource.EndsWith("/$count"))
-                Send(ctx, 200, result.ToString(), "text/plain; charset=utf-8");
+                Loopback.Reply(ctx, 200, result.ToString(), "text/plain; charset=utf-8");
             else if (result is JArray array)
-                Send(ctx, 200, new JObject { ["@odata.context"] = "$metadata#" + resource, ["value"] = array }.ToString(Formatting.None));
+                Loopback.Reply(ctx, 200, new JObject { ["@odata.context"] = "$metadata#" + resource, ["value"] = array }.ToString(Formatting.None));
             else
-                Send(ctx, 200, result.ToString(Formatting.None));
+                Loopback.Reply(ctx, 200, result.ToString(Formatting.None));
         }
 
         private JToken Dispatch(string method, string resource, Dictionary<string, string> options, string body, string user)
@@ -185,21 +141,18 @@ namespace StandIns
             if (resource.Equals("TailMessageLog()", StringComparison.OrdinalIgnoreCase) && method == "GET")
             {
                 // The delta link holds the ID of the last entry; !delta answers what comes after it.
-                var last = Entries().Select(x => (long)x["ID"]).DefaultIfEmpty(0).Max();
-                return new JObject { ["value"] = "MessageLogEntries/!delta('" + last + "')" };
+                return new JObject { ["value"] = "MessageLogEntries/!delta('" + LastEntryId() + "')" };
             }
 
-            var segments = Tm1OData.SplitPath(resource);
+            var segments = Tm1OData.Split(resource, '/');
             var last2 = segments.Last();
-            if (method == "POST" && (last2.Equals("tm1.ExecuteWithReturn", StringComparison.OrdinalIgnoreCase) || last2.Equals("tm1.Execute", StringComparison.OrdinalIgnoreCase)))
+            if (method == "POST" && last2.Equals("tm1.ExecuteWithReturn", StringComparison.OrdinalIgnoreCase))
             {
                 var process = Tm1OData.Navigate(Model, segments.Take(segments.Count - 1)) as JObject;
                 if (process == null || segments.Count != 2 || !segments[0].StartsWith("Processes(", StringComparison.OrdinalIgnoreCase))
                     throw new Tm1Error(404, "Process not found");
                 AddMessage("Info", "TM1.Process", "Process \"" + process["Name"] + "\" executed by user \"" + user + "\"");
-                return last2.Equals("tm1.Execute", StringComparison.OrdinalIgnoreCase)
-                    ? null
-                    : new JObject { ["ProcessExecuteStatusCode"] = "CompletedSuccessfully" };
+                return new JObject { ["ProcessExecuteStatusCode"] = "CompletedSuccessfully" };
             }
 
             if (method != "GET")
@@ -232,9 +185,9 @@ namespace StandIns
             throw new Tm1Error(404, "Resource not found: " + resource);
         }
 
-        private IEnumerable<JToken> Entries()
+        private long LastEntryId()
         {
-            return (Model["MessageLogEntries"] as JArray) ?? Enumerable.Empty<JToken>();
+            return ((Model["MessageLogEntries"] as JArray) ?? new JArray()).Select(x => (long)x["ID"]).DefaultIfEmpty(0).Max();
         }
 
         /// <summary>Appends an entry to the message log, as the server does when something happens.</summary>
@@ -246,7 +199,7 @@ namespace StandIns
                 if (log == null) Model["MessageLogEntries"] = log = new JArray();
                 log.Add(new JObject
                 {
-                    ["ID"] = Entries().Select(x => (long)x["ID"]).DefaultIfEmpty(0).Max() + 1,
+                    ["ID"] = LastEntryId() + 1,
                     ["ThreadID"] = Thread.CurrentThread.ManagedThreadId,
                     ["SessionID"] = 0,
                     ["Level"] = level,
@@ -313,7 +266,7 @@ namespace StandIns
     }
 
     /// <summary>An error answered with its HTTP status.</summary>
-    public class Tm1Error : Exception
+    internal class Tm1Error : Exception
     {
         public int Status { get; }
 

@@ -9,11 +9,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Web;
 using Newtonsoft.Json;
 
@@ -30,11 +27,10 @@ namespace StandIns
             public string Body { get; set; }
         }
 
-        private readonly HttpListener _listener = new HttpListener();
+        private readonly HttpListener _listener;
         private readonly HashSet<string> _documentationAllowed = new HashSet<string>();
         private readonly HashSet<string> _logfilesAllowed = new HashSet<string>();
         private readonly List<Upload> _uploads = new List<Upload>();
-        private readonly List<string> _requests = new List<string>();
 
         /// <summary>Answer of RetrieveFileFilteringExpression; not found while null.</summary>
         public string FileFilteringExpression { get; set; }
@@ -43,9 +39,8 @@ namespace StandIns
         /// <summary>Answer of RetrieveManualMappings (serialized as JSON).</summary>
         public object ManualMappings { get; set; } = new object[0];
 
-        public int Port { get; }
         /// <summary>The base URL to give a connection as its FenletiaServerUrl.</summary>
-        public string Url => "http://localhost:" + Port;
+        public string Url { get; }
 
         /// <summary>StandIns.exe Vendor [port] [file filtering expression]</summary>
         public static IDisposable Run(string[] args)
@@ -59,11 +54,9 @@ namespace StandIns
         /// <summary>Listens on localhost; port 0 takes a free port.</summary>
         public VendorServer(int port = 0)
         {
-            Port = port != 0 ? port : FreePort();
-            _listener.Prefixes.Add($"http://localhost:{Port}/");
-            _listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
-            _listener.Start();
-            new Thread(Listen) { IsBackground = true, Name = "Vendor stand-in" }.Start();
+            if (port == 0) port = Loopback.FreePort();
+            Url = "http://localhost:" + port;
+            _listener = Loopback.Listen(port, Handle);
         }
 
         /// <summary>Lets the plan check for documentation generation pass for this API key.</summary>
@@ -83,45 +76,12 @@ namespace StandIns
             get { lock (_uploads) return _uploads.ToList(); }
         }
 
-        /// <summary>Method and path of every request received, in order.</summary>
-        public IList<string> Requests
-        {
-            get { lock (_requests) return _requests.ToList(); }
-        }
-
-        private static int FreePort()
-        {
-            var tcp = new TcpListener(IPAddress.Loopback, 0);
-            tcp.Start();
-            var port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-            tcp.Stop();
-            return port;
-        }
-
-        private void Listen()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = _listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                Task.Run(() => Handle(context));
-            }
-        }
-
         private static readonly Regex LocalRoute = new Regex(@"^/QDService/api/v1//(?<action>[A-Za-z/]+)\((?<key>[^)]*)\)$");
 
         private void Handle(HttpListenerContext context)
         {
             var request = context.Request;
             var rawPath = request.RawUrl.Split('?')[0];
-            lock (_requests) _requests.Add(request.HttpMethod + " " + rawPath);
 
             string action, apiKey;
             var local = LocalRoute.Match(Uri.UnescapeDataString(rawPath));
@@ -137,7 +97,7 @@ namespace StandIns
             }
             else
             {
-                Answer(context, 404, "Not found");
+                Loopback.Reply(context, 404, "Not found");
                 return;
             }
 
@@ -150,32 +110,32 @@ namespace StandIns
                     lock (_logfilesAllowed) PlanAnswer(context, apiKey != null && _logfilesAllowed.Contains(apiKey));
                     return;
                 case "GET RetrieveFileFilteringExpression":
-                    if (FileFilteringExpression == null) Answer(context, 404, JsonConvert.SerializeObject("No file filtering expression set."));
-                    else Answer(context, 200, JsonConvert.SerializeObject(FileFilteringExpression));
+                    if (FileFilteringExpression == null) Loopback.Reply(context, 404, JsonConvert.SerializeObject("No file filtering expression set."));
+                    else Loopback.Reply(context, 200, JsonConvert.SerializeObject(FileFilteringExpression));
                     return;
                 case "GET RetrieveUsesManualMappings":
-                    Answer(context, 200, JsonConvert.SerializeObject(UsesManualMappings));
+                    Loopback.Reply(context, 200, JsonConvert.SerializeObject(UsesManualMappings));
                     return;
                 case "GET RetrieveManualMappings":
-                    Answer(context, 200, JsonConvert.SerializeObject(ManualMappings));
+                    Loopback.Reply(context, 200, JsonConvert.SerializeObject(ManualMappings));
                     return;
                 case "POST ProcessPADocumentation":
                 case "POST ProcessLogfilesForAgent":
                 case "POST Automation/GeneratePA":
                     var body = ReadBody(request);
                     lock (_uploads) _uploads.Add(new Upload { Action = action, ApiKey = apiKey, Body = body });
-                    Answer(context, 200, JsonConvert.SerializeObject(true));
+                    Loopback.Reply(context, 200, JsonConvert.SerializeObject(true));
                     return;
                 default:
-                    Answer(context, 404, JsonConvert.SerializeObject("Unknown request " + action));
+                    Loopback.Reply(context, 404, JsonConvert.SerializeObject("Unknown request " + action));
                     return;
             }
         }
 
         private static void PlanAnswer(HttpListenerContext context, bool allowed)
         {
-            if (allowed) Answer(context, 200, JsonConvert.SerializeObject(true));
-            else Answer(context, 403, JsonConvert.SerializeObject("Your plan does not allow this."));
+            if (allowed) Loopback.Reply(context, 200, JsonConvert.SerializeObject(true));
+            else Loopback.Reply(context, 403, JsonConvert.SerializeObject("Your plan does not allow this."));
         }
 
         private static string ReadBody(HttpListenerRequest request)
@@ -187,16 +147,6 @@ namespace StandIns
             {
                 return reader.ReadToEnd();
             }
-        }
-
-        private static void Answer(HttpListenerContext context, int status, string json)
-        {
-            var bytes = Encoding.UTF8.GetBytes(json);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
         }
 
         public void Dispose()
