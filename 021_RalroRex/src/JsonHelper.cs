@@ -75,59 +75,52 @@ namespace RalroRex
             processStack.Push("StartOfProcessing@@##");
 
             JToken parsed = vObject as JToken;
-            Stream fs = null;
-            TextReader tr = null;
-            JsonReader reader = null;
             try
             {
-                if (parsed != null)
-                    reader = new JTokenReader(parsed);
-                else
+                // Closing the reader closes the file under it.
+                using (JsonReader reader = parsed != null ? (JsonReader)new JTokenReader(parsed)
+                    : new JsonTextReader(new StreamReader(new BufferedStream(File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))))
                 {
-                    fs = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    tr = new StreamReader(new BufferedStream(fs));
-                    reader = new JsonTextReader(tr);
-                }
-
-                while (reader.Read())
-                {
-                    var type = reader.TokenType;
-                    var value = reader.Value != null ? reader.Value.ToString() : string.Empty;
-
-                    if (!string.IsNullOrWhiteSpace(value))
+                    while (reader.Read())
                     {
-                        // Any token whose text matches a section name switches the current
-                        // section, including string values, not only property names.
-                        if (value.Equals("Contexts") || value.Equals("Objects") || value.Equals("Relationships"))
+                        var type = reader.TokenType;
+                        var value = reader.Value != null ? reader.Value.ToString() : string.Empty;
+
+                        if (!string.IsNullOrWhiteSpace(value))
                         {
-                            // The stack always holds exactly one entry: the current section
-                            // replaces the previous one.
-                            processStack.Pop();
-                            processStack.Push(value);
+                            // Any token whose text matches a section name switches the current
+                            // section, including string values, not only property names.
+                            if (value.Equals("Contexts") || value.Equals("Objects") || value.Equals("Relationships"))
+                            {
+                                // The stack always holds exactly one entry: the current section
+                                // replaces the previous one.
+                                processStack.Pop();
+                                processStack.Push(value);
+                            }
                         }
-                    }
 
-                    // A section's objects are handled only while the stack holds a section
-                    // name; before the first section key it holds the start marker, so nothing
-                    // is imported.
-                    if ((processStack.Peek().Equals("Contexts") || processStack.Peek().Equals("Objects") || processStack.Peek().Equals("Relationships")) && type == JsonToken.StartObject)
-                    {
-                        // JObject.Load consumes the whole object, so the reader resumes after
-                        // it and nested StartObject tokens inside it are never seen by this
-                        // loop.
-                        var jsonObject = JObject.Load(reader);
-                        dynamic vObjectVersion = JsonConvert.DeserializeObject(jsonObject.ToString());
-                        var logicalName = jsonObject["LogicalName"] == null ? string.Empty : jsonObject["LogicalName"].ToString();
-
-                        // Objects without a LogicalName are skipped silently and add no error.
-                        if (!string.IsNullOrWhiteSpace(logicalName))
+                        // A section's objects are handled only while the stack holds a section
+                        // name; before the first section key it holds the start marker, so nothing
+                        // is imported.
+                        if ((processStack.Peek().Equals("Contexts") || processStack.Peek().Equals("Objects") || processStack.Peek().Equals("Relationships")) && type == JsonToken.StartObject)
                         {
-                            if (processStack.Peek().Equals("Contexts"))
-                                e.AddRange(JsonImport_Context(vObjectVersion, context));
-                            else if (processStack.Peek().Equals("Objects"))
-                                e.AddRange(JsonImport_Objects(vObjectVersion, context));
-                            else if (processStack.Peek().Equals("Relationships"))
-                                e.AddRange(JsonImport_Relationships(vObjectVersion, context));
+                            // JObject.Load consumes the whole object, so the reader resumes after
+                            // it and nested StartObject tokens inside it are never seen by this
+                            // loop.
+                            var jsonObject = JObject.Load(reader);
+                            dynamic vObjectVersion = JsonConvert.DeserializeObject(jsonObject.ToString());
+                            var logicalName = jsonObject["LogicalName"] == null ? string.Empty : jsonObject["LogicalName"].ToString();
+
+                            // Objects without a LogicalName are skipped silently and add no error.
+                            if (!string.IsNullOrWhiteSpace(logicalName))
+                            {
+                                if (processStack.Peek().Equals("Contexts"))
+                                    e.AddRange(JsonImport_Context(vObjectVersion, context));
+                                else if (processStack.Peek().Equals("Objects"))
+                                    e.AddRange(JsonImport_Objects(vObjectVersion, context));
+                                else if (processStack.Peek().Equals("Relationships"))
+                                    e.AddRange(JsonImport_Relationships(vObjectVersion, context));
+                            }
                         }
                     }
                 }
@@ -136,12 +129,6 @@ namespace RalroRex
             catch (OutOfMemoryException)
             {
                 throw;
-            }
-            finally
-            {
-                if (reader != null) reader.Close();
-                if (tr != null) tr.Dispose();
-                if (fs != null) fs.Dispose();
             }
         }
 

@@ -202,8 +202,7 @@ namespace RalroRex
 
         public bool HasData(string key)
         {
-            if (key == null) return false;
-            lock (_bag) return _bag.ContainsKey(key);
+            return Find(key) != null;
         }
 
         /// <summary>
@@ -237,33 +236,37 @@ namespace RalroRex
         /// </summary>
         public xProperty GetData(string key)
         {
-            if (key != null)
-            {
-                lock (_bag)
-                {
-                    xProperty p;
-                    if (_bag.TryGetValue(key, out p)) return p;
-                }
-            }
-            return new xProperty(key);
+            return Find(key) ?? new xProperty(key);
         }
 
-        private object Raw(string key)
+        private xProperty Find(string key)
         {
             if (key == null) return null;
             lock (_bag)
             {
                 xProperty p;
-                return _bag.TryGetValue(key, out p) ? p.Value : null;
+                return _bag.TryGetValue(key, out p) ? p : null;
             }
+        }
+
+        private object Raw(string key)
+        {
+            return Find(key)?.Value;
+        }
+
+        /// <summary>
+        /// A stored value as text: invariant culture, a DateTime in round-trip ("o") form.
+        /// </summary>
+        private static string Text(object v)
+        {
+            if (v is DateTime) return ((DateTime)v).ToString("o", CultureInfo.InvariantCulture);
+            return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
         public string ValueString([CallerMemberName] string key = "")
         {
             object v = Raw(key);
-            if (v == null) return string.Empty;
-            if (v is DateTime) return ((DateTime)v).ToString("o", CultureInfo.InvariantCulture);
-            return Convert.ToString(v, CultureInfo.InvariantCulture);
+            return v == null ? string.Empty : Text(v);
         }
 
         public int ValueInt([CallerMemberName] string key = "")
@@ -271,8 +274,6 @@ namespace RalroRex
             object v = Raw(key);
             if (v == null) return 0;
             if (v is int) return (int)v;
-            if (v is bool) return (bool)v ? 1 : 0;
-            if (v is Enum) return Convert.ToInt32(v);
             if (v is IConvertible && !(v is string))
             {
                 try { return Convert.ToInt32(v, CultureInfo.InvariantCulture); } catch (Exception) { return 0; }
@@ -282,32 +283,6 @@ namespace RalroRex
             double d;
             if (double.TryParse(v.ToString().Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d) && d >= int.MinValue && d <= int.MaxValue) return (int)d;
             return 0;
-        }
-
-        public long ValueLong([CallerMemberName] string key = "")
-        {
-            object v = Raw(key);
-            if (v == null) return 0;
-            if (v is long) return (long)v;
-            long l;
-            if (v is IConvertible && !(v is string))
-            {
-                try { return Convert.ToInt64(v, CultureInfo.InvariantCulture); } catch (Exception) { return 0; }
-            }
-            return long.TryParse(v.ToString().Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? l : 0;
-        }
-
-        public double ValueDouble([CallerMemberName] string key = "")
-        {
-            object v = Raw(key);
-            if (v == null) return 0;
-            if (v is double) return (double)v;
-            double d;
-            if (v is IConvertible && !(v is string))
-            {
-                try { return Convert.ToDouble(v, CultureInfo.InvariantCulture); } catch (Exception) { return 0; }
-            }
-            return double.TryParse(v.ToString().Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
         public UInt64 ValueUInt64([CallerMemberName] string key = "")
@@ -388,14 +363,6 @@ namespace RalroRex
             return CalculateHash(string.Join("\u001f", parts));
         }
 
-        /// <summary>
-        /// GetHashStatus1 as 16 hex digits.
-        /// </summary>
-        public string GetHashStatus()
-        {
-            return GetHashStatus1().ToString("X16");
-        }
-
         #endregion
 
         #region types and metadata
@@ -432,20 +399,14 @@ namespace RalroRex
             return _propMeta.GetOrAdd(t, type =>
             {
                 var d = new Dictionary<string, CoreDefaultAttribute>(StringComparer.OrdinalIgnoreCase);
-                // The most derived declaration of a name wins (a "new" property over the base one).
+                // The most derived declaration of a name wins (a "new" property over the base one):
+                // base classes come first and later entries overwrite them.
                 foreach (var p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                     .OrderBy(p => Depth(p.DeclaringType)))
                 {
                     if (p.GetIndexParameters().Length > 0) continue;
-                    var core = (CoreDefaultAttribute)Attribute.GetCustomAttribute(p, typeof(CoreDefaultAttribute), true);
-                    var m = new CoreDefaultAttribute();
-                    if (core != null)
-                    {
-                        m.IsComparable = core.IsComparable;
-                        m.IsSearchable = core.IsSearchable;
-                        m.IsSerializable = core.IsSerializable;
-                        m.Order = core.Order;
-                    }
+                    // Each lookup makes a new attribute instance, so it is ours to change.
+                    var m = (CoreDefaultAttribute)Attribute.GetCustomAttribute(p, typeof(CoreDefaultAttribute), true) ?? new CoreDefaultAttribute();
                     if (Attribute.IsDefined(p, typeof(NonComparable), true)) m.IsComparable = false;
                     if (Attribute.IsDefined(p, typeof(NonSearchable), true)) m.IsSearchable = false;
                     if (IdentityKeys.Contains(p.Name)) { m.IsComparable = false; m.IsSearchable = false; }
@@ -481,7 +442,7 @@ namespace RalroRex
         {
             int i = 0;
             for (; t != null; t = t.BaseType) i++;
-            return -i;
+            return i;
         }
 
         /// <summary>
@@ -587,7 +548,7 @@ namespace RalroRex
             foreach (var k in keys)
             {
                 Type ct = types[k];
-                if (ct == null || !ColumnTypes.Contains(ct) || (Sanitised && ct == typeof(string))) ct = typeof(string);
+                if (ct == null || !ColumnTypes.Contains(ct)) ct = typeof(string);
                 table.Columns.Add(k, ct);
             }
 
@@ -599,7 +560,7 @@ namespace RalroRex
                     if (p.Value == null) continue;
                     var col = table.Columns[p.Key];
                     if (col.DataType == typeof(string))
-                        row[col] = Sanitised ? p.ValueSanitised() : (p.Value is DateTime ? ((DateTime)p.Value).ToString("o", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture));
+                        row[col] = Sanitised ? p.ValueSanitised() : Text(p.Value);
                     else
                         row[col] = p.Value;
                 }

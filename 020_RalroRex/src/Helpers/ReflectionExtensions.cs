@@ -1,10 +1,8 @@
-using System.Reflection;
-
 namespace ralroRex.Helpers
 {
     /// <summary>
-    /// RalroRex.Extensions.ObjectExtensions' reflection calls as extension methods, the form the
-    /// JSON converters call them in (this.InvokeGenericMethodWithReflection...).
+    /// RalroRex.Extensions.ObjectExtensions.InvokeGenericMethodWithReflection as an extension
+    /// method, the form JsonContextConverter calls it in (this.InvokeGenericMethodWithReflection...).
     /// </summary>
     public static class ReflectionExtensions
     {
@@ -15,11 +13,6 @@ namespace ralroRex.Helpers
         public static T InvokeGenericMethodWithReflection<T>(this object objectInvokedOn, string objectContainingTargetMethod, string genericMethodBeingInvoked, string typeUsedByGenericMethod, object[] parameters)
         {
             return RalroRex.Extensions.ObjectExtensions.InvokeGenericMethodWithReflection<T>(objectInvokedOn, objectContainingTargetMethod, genericMethodBeingInvoked, typeUsedByGenericMethod, parameters);
-        }
-
-        public static T InvokeGenericMethodWithReflection<T>(this object objectInvokedOn, string objectContainingTargetMethod, string genericMethodBeingInvoked, string typeUsedByGenericMethod, object[] parameters, BindingFlags bindingFlags)
-        {
-            return RalroRex.Extensions.ObjectExtensions.InvokeGenericMethodWithReflection<T>(objectInvokedOn, objectContainingTargetMethod, genericMethodBeingInvoked, typeUsedByGenericMethod, parameters, bindingFlags);
         }
     }
 }
