@@ -85,7 +85,7 @@ namespace FileReader.TM1
             }
         }
 
-        private static bool IsMatch(string expression, string file)
+        protected static bool IsMatch(string expression, string file)
         {
             return !string.IsNullOrEmpty(expression) &&
                    Regex.IsMatch(Path.GetFileName(file), expression, RegexOptions.IgnoreCase);

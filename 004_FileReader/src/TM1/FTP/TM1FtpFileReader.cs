@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 
 namespace FileReader.TM1.FTP
 {
@@ -17,13 +16,11 @@ namespace FileReader.TM1.FTP
     {
         private readonly string _host;
         private readonly NetworkCredential _credential;
-        private readonly string _directory;
 
         public TM1FtpFileReader(string host, string username, string password, string directory)
         {
             _host = host;
             _credential = new NetworkCredential(username, password);
-            _directory = directory;
             RootFolder = new[] { directory };
         }
 
@@ -98,15 +95,13 @@ namespace FileReader.TM1.FTP
             {
                 var entry = Path.GetFileName(name.TrimEnd('/'));
 
-                if (RecursiveFolders && !string.IsNullOrEmpty(FolderFilteringExpression) &&
-                    Regex.IsMatch(entry, FolderFilteringExpression, RegexOptions.IgnoreCase))
+                if (RecursiveFolders && IsMatch(FolderFilteringExpression, entry))
                 {
                     var subFolder = Path.Combine(localFolder, entry);
                     Directory.CreateDirectory(subFolder);
                     Download(url + "/" + entry, subFolder);
                 }
-                else if (!string.IsNullOrEmpty(FileFilteringExpression) &&
-                         Regex.IsMatch(entry, FileFilteringExpression, RegexOptions.IgnoreCase))
+                else if (IsMatch(FileFilteringExpression, entry))
                 {
                     var target = Path.Combine(localFolder, entry);
                     var extension = Path.GetExtension(entry).TrimStart('.');
