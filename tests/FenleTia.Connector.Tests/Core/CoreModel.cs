@@ -41,18 +41,17 @@ namespace FenleTia.Connector.Tests.Core
     }
 
     /// <summary>
-    /// Keeps what is logged, by level.
+    /// Keeps what is logged at Info, Warn and Fatal, by level.
     /// </summary>
     public class RecordingLogger : IQDLogger
     {
         public readonly List<string> Infos = new List<string>();
         public readonly List<string> Warnings = new List<string>();
         public readonly List<string> Fatals = new List<string>();
-        public readonly List<string> Debugs = new List<string>();
 
         public bool DebugModeON { get; set; }
-        public void Debug(object value) { Debugs.Add(value?.ToString()); }
-        public void Debug(string message) { Debugs.Add(message); }
+        public void Debug(object value) { }
+        public void Debug(string message) { }
         public void Info(string message) { Infos.Add(message); }
         public void Info(System.Exception e, string message, params object[] args) { Infos.Add(string.Format(message, args)); }
         public void Warn(string message) { Warnings.Add(message); }

@@ -14,27 +14,13 @@ namespace FenleTia.Connector.Tests.Core
     /// xContextConverter (the JSON that is uploaded), and read back with JsonContextConverter.
     /// </summary>
     [TestFixture]
-    public class ModelJsonTests
+    public class ModelJsonTests : TempFolderTest
     {
         private const string Ns = "FenleTia.Connector.Tests.Core.";
-        private string _dir;
-
-        [SetUp]
-        public void SetUp()
-        {
-            _dir = Path.Combine(Path.GetTempPath(), "core-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dir);
-        }
-
-        [TearDown]
-        public void TearDown()
-        {
-            Directory.Delete(_dir, true);
-        }
 
         private string WriteModelFile(string text)
         {
-            string path = Path.Combine(_dir, "model.json");
+            string path = Path.Combine(Dir, "model.json");
             File.WriteAllText(path, text);
             return path;
         }
@@ -138,7 +124,7 @@ namespace FenleTia.Connector.Tests.Core
             // imports them with Json.JsonImport.
             // Structure quotes written as the delimiter; quotes inside values stay plain.
             string qson = SmallModel().Replace("\\\"", "\u0001").Replace("\"", "$$#@@").Replace("\u0001", "\"");
-            string path = Path.Combine(_dir, "model.qson");
+            string path = Path.Combine(Dir, "model.qson");
             File.WriteAllText(path, qson);
 
             dynamic data = xTransport.FromQSonToObject(path, "$$#@@");

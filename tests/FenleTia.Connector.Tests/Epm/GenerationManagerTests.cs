@@ -15,26 +15,11 @@ namespace FenleTia.Connector.Tests.Epm
     /// served by the Q service stand-in.
     /// </summary>
     [TestFixture]
-    public class GenerationManagerTests
+    public class GenerationManagerTests : FenleTia.Connector.Tests.Core.TempFolderTest
     {
-        private string _dir;
-
-        [SetUp]
-        public void SetUp()
-        {
-            _dir = Path.Combine(Path.GetTempPath(), "epm-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dir);
-        }
-
-        [TearDown]
-        public void TearDown()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         private void Write(string path, string text)
         {
-            var full = Path.Combine(_dir, path);
+            var full = Path.Combine(Dir, path);
             Directory.CreateDirectory(Path.GetDirectoryName(full));
             File.WriteAllText(full, text.Trim() + "\n");
         }
@@ -45,7 +30,7 @@ namespace FenleTia.Connector.Tests.Epm
         private Model Load(params string[] exportNames) =>
             new GenerationManager(Context(new GenerationManagerConfiguration
             {
-                PlanningApplications = exportNames.Select(x => new PlanningConfiguration { ExportLocation = _dir, ExportName = x }).ToList(),
+                PlanningApplications = exportNames.Select(x => new PlanningConfiguration { ExportLocation = Dir, ExportName = x }).ToList(),
                 EssbaseServers = new List<EssbaseServerConfiguration>()
             })).Load();
 
@@ -144,7 +129,7 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
 </HBRRepo>");
             // Folders of applications that were not loaded are passed over (nine, so the file system very likely lists one before "Plan")
             foreach (var other in "ABCDEFGHI")
-                Directory.CreateDirectory(Path.Combine(_dir, "CALC-Rules/resource/Planning/Other" + other));
+                Directory.CreateDirectory(Path.Combine(Dir, "CALC-Rules/resource/Planning/Other" + other));
 
             var model = Load("CALC-Rules", "HP-Plan");
 
@@ -210,7 +195,7 @@ Foundation,,""native://DN=cn=BIEE:0001,ou=BIEE,ou=Roles,dc=css,dc=hyperion,dc=co
         public void ExportNameOfNoPackageKindGivesNoObjects()
         {
             WritePlanType();
-            Directory.Move(Path.Combine(_dir, "HP-Plan"), Path.Combine(_dir, "Other-Plan"));
+            Directory.Move(Path.Combine(Dir, "HP-Plan"), Path.Combine(Dir, "Other-Plan"));
 
             Assert.IsEmpty(Load("Other-Plan").Objects);
         }

@@ -16,26 +16,11 @@ namespace FenleTia.Connector.Tests.Tm1Doc
     /// model written with xContextConverter as the job uploads it.
     /// </summary>
     [TestFixture]
-    public class FileGenerationTests
+    public class FileGenerationTests : FenleTia.Connector.Tests.Core.TempFolderTest
     {
-        private string _dir;
-
-        [SetUp]
-        public void SetUp()
-        {
-            _dir = Path.Combine(Path.GetTempPath(), "tm1file-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dir);
-        }
-
-        [TearDown]
-        public void TearDown()
-        {
-            Directory.Delete(_dir, true);
-        }
-
         private void Write(string relativePath, params string[] lines)
         {
-            var path = Path.Combine(_dir, relativePath);
+            var path = Path.Combine(Dir, relativePath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, string.Join("\r\n", lines) + "\r\n");
         }
@@ -78,12 +63,15 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             };
         }
 
-        private static bool Has(JToken list, string logicalName, string name)
+        /// <summary>
+        /// Checks on the model JSON, used by the REST test as well.
+        /// </summary>
+        internal static bool Has(JToken list, string logicalName, string name)
         {
             return list.Any(o => (string)o["LogicalName"] == logicalName && (string)o["Name"] == name);
         }
 
-        private static bool Linked(JObject json, string logicalName, string source, string target)
+        internal static bool Linked(JObject json, string logicalName, string source, string target)
         {
             var names = json["Objects"].ToDictionary(o => (string)o["ID"], o => (string)o["Name"]);
             return json["Relationships"].Any(r => (string)r["LogicalName"] == logicalName &&
@@ -96,7 +84,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             WriteDataFolder();
 
             var model = new DocumentationGenerator(new ProgressReport())
-                .Generate(null, FileConnection(_dir), @"C:\Temp", null).Result;
+                .Generate(null, FileConnection(Dir), @"C:\Temp", null).Result;
             var json = JObject.Parse(JsonConvert.SerializeObject(model, new xContextConverter()));
             var objects = json["Objects"];
 
@@ -133,7 +121,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             var connection = FileConnection("ftp://localhost/tm1/data");
 
             var e = Assert.Throws<AggregateException>(() =>
-                new DocumentationGenerator(new ProgressReport()).Generate(null, connection, _dir, null).Wait());
+                new DocumentationGenerator(new ProgressReport()).Generate(null, connection, Dir, null).Wait());
 
             Assert.That(e.InnerException.Message, Is.EqualTo("Documentation generation is not allowed for FTP connections."));
         }

@@ -13,6 +13,7 @@ using RalroRex.Notifications;
 using StandIns;
 using TM1;
 using RestInterpreter = DordaTix.Interpreters.Api.Interpreter;
+using static FenleTia.Connector.Tests.Tm1Doc.FileGenerationTests;
 
 namespace FenleTia.Connector.Tests.Tm1Doc
 {
@@ -118,18 +119,6 @@ namespace FenleTia.Connector.Tests.Tm1Doc
         {
             return new RestInterpreter(new Loggers.NLogger(), true).Build(details, new Connection { ID = Guid.NewGuid(), Name = "Rest" },
                 Settings, false, new List<GlobalVarMappingRule>(), false, new ProgressReport(), null, "");
-        }
-
-        private static bool Has(JToken list, string logicalName, string name)
-        {
-            return list.Any(o => (string)o["LogicalName"] == logicalName && (string)o["Name"] == name);
-        }
-
-        private static bool Linked(JObject json, string logicalName, string source, string target)
-        {
-            var names = json["Objects"].ToDictionary(o => (string)o["ID"], o => (string)o["Name"]);
-            return json["Relationships"].Any(r => (string)r["LogicalName"] == logicalName &&
-                                                  names[(string)r["SourceID"]] == source && names[(string)r["TargetID"]] == target);
         }
 
         [Test]

@@ -55,17 +55,12 @@ namespace FenleTia.Connector.Tests.Web
             return objects.Any(x => (string)x["LogicalName"] == logicalName && (string)x["Name"] == name);
         }
 
-        [Test]
-        public void FileConnectionUploadsTheDataFolderModel()
+        /// <summary>Runs a documentation job for a new connection allowed by the plan and checks the model uploaded.</summary>
+        private static void AssertModelUploaded(string key, int connectionType, string connectionString)
         {
-            var folder = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "Region.dim"), "");
-            File.WriteAllText(Path.Combine(folder, "Sales.cub"), "");
-            var key = Unique("file-key");
             Vendor.AllowDocumentationGeneration(key);
 
-            var row = Generate(Create(key, 0, folder));
+            var row = Generate(Create(key, connectionType, connectionString));
 
             Assert.AreEqual(Success, (int)row["generationStatuses"], (string)row["message"]);
             var objects = UploadedObjects(key);
@@ -73,16 +68,19 @@ namespace FenleTia.Connector.Tests.Web
         }
 
         [Test]
+        public void FileConnectionUploadsTheDataFolderModel()
+        {
+            var folder = TempFolder();
+            File.WriteAllText(Path.Combine(folder, "Region.dim"), "");
+            File.WriteAllText(Path.Combine(folder, "Sales.cub"), "");
+
+            AssertModelUploaded(Unique("file-key"), 0, folder);
+        }
+
+        [Test]
         public void RestConnectionUploadsTheServerModel()
         {
-            var key = Unique("rest-key");
-            Vendor.AllowDocumentationGeneration(key);
-
-            var row = Generate(Create(key, 3, Tm1.Url));
-
-            Assert.AreEqual(Success, (int)row["generationStatuses"], (string)row["message"]);
-            var objects = UploadedObjects(key);
-            Assert.That(Has(objects, "TM1.Cube", "Sales") && Has(objects, "TM1.Dimension", "Region"), objects.ToString());
+            AssertModelUploaded(Unique("rest-key"), 3, Tm1.Url);
         }
 
         [Test]

@@ -1,6 +1,5 @@
 // Issue 5: the service's start-up and its HTTP API (connections, validation, history, admin console).
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -15,13 +14,6 @@ namespace FenleTia.Connector.Tests.Web
 {
     public class ServiceTests
     {
-        private static string TempFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         private static bool HasRecurringJob(string id)
         {
             using (var connection = JobStorage.Current.GetConnection())

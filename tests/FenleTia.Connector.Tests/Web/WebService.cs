@@ -6,7 +6,6 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using Hyperion.Owin.Web;
@@ -51,7 +50,7 @@ namespace FenleTia.Connector.Tests.Web
         /// <summary>Starts an AdminService with the app setting baseAddress on a free port; url is where it answers.</summary>
         public static AdminService StartService(out string url)
         {
-            var port = FreePort();
+            var port = Loopback.FreePort();
             SetAppSetting("baseAddress", $"http://+:{port}/");
             url = $"http://localhost:{port}/";
             var service = new AdminService(false);
@@ -78,15 +77,6 @@ namespace FenleTia.Connector.Tests.Web
             var readOnly = typeof(NameObjectCollectionBase).GetField("_readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
             readOnly.SetValue(settings, false);
             settings[key] = value;
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         public static (HttpStatusCode Status, JToken Body) Send(HttpMethod method, string path, object body = null)
@@ -142,5 +132,13 @@ namespace FenleTia.Connector.Tests.Web
         }
 
         public static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        /// <summary>A new empty folder under the temp path, for file connections.</summary>
+        public static string TempFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
     }
 }
