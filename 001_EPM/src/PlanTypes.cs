@@ -27,12 +27,13 @@ public class PlanTypes : System.Xml.Serialization.IXmlSerializable
         // The list is replaced on each read, so calling ReadXml again drops earlier plans.
         this.Plans = new List<PlanType>();
         PlanType _plan = null;
+        var _plan_key = String.Empty;
 
         var _node_name = String.Empty;
         var _node_data = String.Empty;
 
-        // The subtree reader keeps the parse inside the PlanTypes element and leaves the outer
-        // reader's position alone.
+        // The subtree reader keeps the parse inside the PlanTypes element; the outer reader is
+        // moved past the element once the parse is done.
         var _tree_reader = reader.ReadSubtree();
         while (_tree_reader.Read())
         {
@@ -40,9 +41,9 @@ public class PlanTypes : System.Xml.Serialization.IXmlSerializable
                 _tree_reader.NodeType != XmlNodeType.EndElement)
             {
                 // This walks to the element's end, remembering the last non-empty name and the
-                // last non-empty text. Empty text keeps the previous value, so an empty element
-                // takes on the text of the element before it.
-                while (_tree_reader.NodeType != XmlNodeType.EndElement)
+                // last non-empty text. The text starts empty for each element.
+                _node_data = String.Empty;
+                while (_tree_reader.NodeType != XmlNodeType.EndElement && !_tree_reader.EOF)
                 {
                     if (!String.IsNullOrEmpty(_tree_reader.Name))
                         _node_name = _tree_reader.Name;
@@ -56,58 +57,61 @@ public class PlanTypes : System.Xml.Serialization.IXmlSerializable
 
             // Stop on reaching the container's own closing tag or when no element has been seen.
             if (_node_name.Equals("PlanTypes") || _node_name == String.Empty)
-                return;
+                break;
 
             // "ValidForX" starts plan X, unless plan X is already the current one.
             if (_node_name.StartsWith("ValidFor") &&
-                (_plan == null || _plan.Name != _node_name.Replace("ValidFor", "")))
+                (_plan == null || _plan_key != _node_name.Replace("ValidFor", "")))
             {
                 _plan = new PlanType();
                 _plan.Valid = _node_data;
                 _plan.Name = _node_name.Replace("ValidFor", "");
+                _plan_key = _plan.Name;
                 this.Plans.Add(_plan);
 
                 continue;
             }
 
-            // Only "{plan}Name" renames the plan, and the later suffix checks match against the
-            // new name. If a "...Name" element comes before the other fields of its plan, they
-            // stop matching.
-            if (_node_name.Equals($"{_plan.Name}Name"))
+            // Only "{plan}Name" renames the plan; the suffix checks keep matching against the
+            // name taken from its "ValidFor" element.
+            if (_node_name.Equals($"{_plan_key}Name"))
             {
                 _plan.Name = _node_data;
                 continue;
             }
 
-            if (_node_name.Equals($"{_plan.Name}Type"))
+            if (_node_name.Equals($"{_plan_key}Type"))
             {
                 _plan.Type = _node_data;
                 continue;
             }
 
-            if (_node_name.Equals($"{_plan.Name}PlanType"))
+            if (_node_name.Equals($"{_plan_key}PlanType"))
             {
                 _plan.PlanTypeNumber = _node_data;
                 continue;
             }
 
-            if (_node_name.Equals($"{_plan.Name}LocAlias"))
+            if (_node_name.Equals($"{_plan_key}LocAlias"))
             {
                 _plan.LocAlias = _node_data;
                 continue;
             }
 
-            if (_node_name.Equals($"{_plan.Name}CubeType"))
+            if (_node_name.Equals($"{_plan_key}CubeType"))
             {
                 _plan.CubeType = _node_data;
                 continue;
             }
 
-            if (_node_name.Equals($"{_plan.Name}CubeName"))
+            if (_node_name.Equals($"{_plan_key}CubeName"))
             {
                 _plan.CubeName = _node_data;
             }
         }
+
+        _tree_reader.Dispose();
+        reader.Read();
     }
 
     /// <summary>

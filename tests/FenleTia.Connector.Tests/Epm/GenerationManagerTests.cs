@@ -112,6 +112,27 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
         }
 
         [Test]
+        public void ApplicationDefinitionGivesItsPlanTypesAndTheElementsAfterThem()
+        {
+            Write("HP-Plan/resource/Configuration/Properties/Application Definition.xpad", @"
+<?xml version=""1.0"" encoding=""UTF-8""?>
+<application name=""Plan"">
+  <PlanTypes>
+    <ValidForPlan1>true</ValidForPlan1>
+    <Plan1Name>Revenue</Plan1Name>
+    <Plan1CubeName>Rev</Plan1CubeName>
+  </PlanTypes>
+  <PlanningAppType>Workforce</PlanningAppType>
+</application>");
+
+            var model = Load("HP-Plan");
+
+            var plan = model.GetObjects<PlanType>().Single();
+            Assert.AreEqual(("Revenue", "Rev"), (plan.Name, plan.CubeName));
+            Assert.AreEqual("Workforce", model.GetObjects<PlanningApplication>().Single().PlanningAppType);
+        }
+
+        [Test]
         public void CalculationManagerRuleGoesToItsPlanType()
         {
             WritePlanType();
