@@ -301,12 +301,13 @@ namespace EPM
 
                 if (sub.NodeType == XmlNodeType.Element)
                 {
+                    currentValue = String.Empty;
                     // Read forward until the element's end tag, keeping the last non-empty name,
                     // value and "table" attribute met on the way. For an element like
                     // <DataStorage>Store</DataStorage>, the loop leaves currentName "DataStorage"
                     // and currentValue "Store". Each found element is then handled once by the
                     // branches below.
-                    while (sub.NodeType != XmlNodeType.EndElement)
+                    while (sub.NodeType != XmlNodeType.EndElement && !sub.EOF)
                     {
                         if (!String.IsNullOrEmpty(sub.Name)) currentName = sub.Name;
                         if (!String.IsNullOrEmpty(sub.Value)) currentValue = sub.Value;
@@ -382,6 +383,9 @@ namespace EPM
                     }
                 }
             }
+
+            sub.Close();
+            reader.Read();
         }
 
         public void WriteXml(XmlWriter writer)

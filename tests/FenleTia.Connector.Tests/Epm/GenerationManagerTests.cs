@@ -160,6 +160,21 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
         }
 
         [Test]
+        [Timeout(60000)]
+        public void DimensionHeaderWithoutChildElementsGivesTheDimension()
+        {
+            Write("HP-Plan/resource/Global Artifacts/Common Dimensions/Standard Dimensions/Account.csv", @"
+#!-- HEADERBLOCK DIMENSION XML
+<?xml version=""1.0"" encoding=""UTF-8""?>
+<DIMENSIONS><Dimension name=""Account"" dimensionType=""Account""/></DIMENSIONS>
+#--!
+Account, Parent
+Revenue,Account");
+
+            Assert.AreEqual("Account", Load("HP-Plan").GetObjects<PlanningDimension>().Single().Name);
+        }
+
+        [Test]
         public void SharedServicesExportGivesUsersGroupsAndRoles()
         {
             const string native = "HSS-Users/resource/Native Directory/";
