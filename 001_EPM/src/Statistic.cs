@@ -46,14 +46,20 @@ namespace EPM
         public double TotalMemoryForIndex { get { return this.ValueInt("TotalMemoryForIndex"); } set { this.SetData("TotalMemoryForIndex", value); } }
         public int CountOfNonMissingNonLeafBlocks { get { return this.ValueInt("CountOfNonMissingNonLeafBlocks"); } set { this.SetData("CountOfNonMissingNonLeafBlocks", value); } }
         /// <summary>
-        /// Densities and ratios read through ValueInt as well, so a value such as 0.35 comes back
-        /// from the store as an integer.
+        /// Densities and ratios are read back as double, so a value such as 0.35 keeps its fraction.
         /// </summary>
-        public double BlockDensity { get { return this.ValueInt("BlockDensity"); } set { this.SetData("BlockDensity", value); } }
-        public double SparseDensity { get { return this.ValueInt("SparseDensity"); } set { this.SetData("SparseDensity", value); } }
-        public double CompressionRatio { get { return this.ValueInt("CompressionRatio"); } set { this.SetData("CompressionRatio", value); } }
+        public double BlockDensity { get { return this.ValueDouble("BlockDensity"); } set { this.SetData("BlockDensity", value); } }
+        public double SparseDensity { get { return this.ValueDouble("SparseDensity"); } set { this.SetData("SparseDensity", value); } }
+        public double CompressionRatio { get { return this.ValueDouble("CompressionRatio"); } set { this.SetData("CompressionRatio", value); } }
         public int CountOfInMemoryCompressedBlocks { get { return this.ValueInt("CountOfInMemoryCompressedBlocks"); } set { this.SetData("CountOfInMemoryCompressedBlocks", value); } }
         public double TotalMemoryForInMemoryCompressedBlocks { get { return this.ValueInt("TotalMemoryForInMemoryCompressedBlocks"); } set { this.SetData("TotalMemoryForInMemoryCompressedBlocks", value); } }
         public double DataFileCacheSize { get { return this.ValueInt("DataFileCacheSize"); } set { this.SetData("DataFileCacheSize", value); } }
+
+        private double ValueDouble(string key)
+        {
+            double result;
+            double.TryParse(base.ValueString(key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
+            return result;
+        }
     }
 }
