@@ -63,7 +63,7 @@ namespace Hyperion.Helpers.Helpers
             {"Case-sensitive", "CaseSensitiveMembers"},
             {"Duplicate member names", "DuplicateMemberNamesAllowed"},
             {"Auto configure", "DataStorage_AutoConfigure"},
-            {"Alias table count", "DataStorage_AutoConfigure"},
+            {"Alias table count", "AliasTableCount"},
             {"Allow cube to start", "AllowCubeToStart"},
             {"Start when application starts", "StartWhenApplicationStarts"},
             {"Cube access", "CubeAccess"},
