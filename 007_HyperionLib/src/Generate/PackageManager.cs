@@ -43,10 +43,10 @@ namespace Hyperion.Lib.Generate
             var lcmFile = _config.ExportLocation + "/fenletiaLcm/" + _config.ExportName + Export;
             var template = _config.ExportLocation + "/" + _config.ExportName + Export;
 
-            // File.Copy without overwrite throws if the working copy already exists.
+            // An existing working copy is overwritten.
             if (File.Exists(lcmFile))
             {
-                File.Copy(lcmFile, template);
+                File.Copy(lcmFile, template, true);
             }
 
             var proc = new Process();
@@ -78,8 +78,12 @@ namespace Hyperion.Lib.Generate
                     }
                 }
                 Thread.Sleep(250);
-                // Throws if the refreshed file already exists, since no overwrite flag is passed.
-                File.Copy(template, lcmFile);
+                // Overwrites the refreshed file if it already exists.
+                File.Copy(template, lcmFile, true);
+            }
+            else
+            {
+                proc.StandardInput.Close();
             }
 
             proc.WaitForExit();
