@@ -24,11 +24,15 @@ namespace Hyperion.Lib.Interpret
                 Arguments = "x \"" + source + "\" -o\"" + destination + "\""
             };
 
-            // The process is started directly and its exit code is not checked.
+            // The process is started directly and a non-zero exit code is raised as an exception.
             var process = Process.Start(processStartInfo);
 
             // Waits at most 7,200,000 ms, that is two hours, then kills the process and throws.
-            if (process.WaitForExit(7200000) == true) return;
+            if (process.WaitForExit(7200000) == true)
+            {
+                if (process.ExitCode != 0) throw new Exception("Process exited with code " + process.ExitCode + ".");
+                return;
+            }
             process.Kill();
             throw new Exception("Process timed out.");
         }
