@@ -69,6 +69,10 @@ namespace Hyperion.Mappers.Reporting_And_Analysis
                 {
                     // One or more supporting resource files didn't exist.  Ignore
                 }
+                catch (System.IO.FileNotFoundException)
+                {
+                    // One or more supporting resource files didn't exist.  Ignore
+                }
             }
             
             // Results are added straight to the model, so the returned list is always empty.

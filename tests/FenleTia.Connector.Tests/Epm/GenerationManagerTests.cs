@@ -228,6 +228,22 @@ Foundation,,""native://DN=cn=BIEE:0001,ou=BIEE,ou=Roles,dc=css,dc=hyperion,dc=co
         }
 
         [Test]
+        public void ReportingAndAnalysisEntryWithoutItsFileIsPassedOver()
+        {
+            Write("RnA-Reports/info/listing.xml", @"
+<listing>
+  <resource name=""Balance Sheet"" id=""R0"" path=""/Reports"" type=""application/hyperion-reports-report""/>
+  <resource name=""Income Statement"" id=""R1"" path=""/Reports"" type=""application/hyperion-reports-report""/>
+</listing>");
+            Write("RnA-Reports/resource/Reports/R1 (Income Statement).xml", @"
+<common-container-with-external-metadata>
+  <name>Income Statement</name>
+</common-container-with-external-metadata>");
+
+            Assert.AreEqual("Income Statement", Load("RnA-Reports").GetObjects<FinancialReport>().Single().Name);
+        }
+
+        [Test]
         public void ExportNameOfNoPackageKindGivesNoObjects()
         {
             WritePlanType();
