@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Hyperion.Contracts;
 using Hyperion.Helpers;
 using Hyperion.Owin.Web.Models;
@@ -55,7 +56,7 @@ namespace Hyperion.Owin.Web.Controllers
         {
             var updatedConnection = _connectionRepository.Create(connection);
             UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.Schedule);
-            UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
+            if (updatedConnection.LfsaSchedule != null) UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
 
             return updatedConnection;
         }
@@ -66,7 +67,7 @@ namespace Hyperion.Owin.Web.Controllers
         {
             var updatedConnection = _connectionRepository.Update(connection);
             UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.Schedule);
-            UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
+            if (updatedConnection.LfsaSchedule != null) UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
 
             return updatedConnection;
         }
@@ -177,6 +178,8 @@ namespace Hyperion.Owin.Web.Controllers
             {
                 var dt = new DateTime(2020, 3, 1, schedule.Hour, schedule.Minute, 0);
                 DateTime utc = dt.ToUniversalTime();
+                // The UTC time can fall on the day before or after the local one; the days move with it.
+                var dayShift = (utc.Date - dt.Date).Days;
 
                 var StringHour = utc.Hour;
 
@@ -185,11 +188,13 @@ namespace Hyperion.Owin.Web.Controllers
 
                 if (schedule.Frequency == ScheduleFrequency.Weekly)
                 {
-                    CronString = $"{utc.Minute} {StringHour} * * {schedule.GetCronString()}";
+                    var days = schedule.GetCronString().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => (int.Parse(x) + dayShift + 7) % 7);
+                    CronString = $"{utc.Minute} {StringHour} * * {string.Join(",", days)}";
                 }
                 else
                 {
-                    CronString = $"{utc.Minute} {StringHour} {schedule.Day} * *";
+                    var day = schedule.Day + dayShift;
+                    CronString = $"{utc.Minute} {StringHour} {(day < 1 ? "L" : day > 31 ? "1" : day.ToString())} * *";
                 }
 
                 //Documentation

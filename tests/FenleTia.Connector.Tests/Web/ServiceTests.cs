@@ -103,6 +103,28 @@ namespace FenleTia.Connector.Tests.Web
         }
 
         [Test]
+        public void ScheduleDayMovesWithTheUtcTime()
+        {
+            // 03:30 on Monday the 15th in Tokyo (UTC+9) is 18:30 UTC on Sunday the 14th.
+            var tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var body = JObject.FromObject(NewConnection(Unique("Cron"), "key", 3, Tm1.Url, documentationSchedule: true));
+                body["lfsaSchedule"] = JObject.FromObject(new { enabled = true, frequency = "Monthly", hour = 3, minute = 30, day = 15, scheduleType = "Logfiles" });
+                var id = (int)Post("api/connections", body)["connectionId"];
+                Assert.AreEqual("30 18 * * 0", Cron($"{id}-Generating Documentation"));
+                Assert.AreEqual("30 18 14 * *", Cron($"{id}-Generating Logfiles for TM1"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Test]
         public void ValidateChecksTheFolderOrLogsInToTm1()
         {
             Assert.IsTrue((bool)Post("api/connections/validate", new { connectionType = 0, configurationDirectory = TempFolder() }));
