@@ -391,7 +391,21 @@ namespace Hyperion.Owin.Web.Jobs
 
             // The plan check runs before any model work, so an over-limit customer does not pay
             // the cost of building a model.
-            var isDocumentGenerationAllowed = IsDocumentGenerationAllowed(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
+            bool isDocumentGenerationAllowed;
+            try
+            {
+                isDocumentGenerationAllowed = IsDocumentGenerationAllowed(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
+            }
+            catch (Exception e)
+            {
+                status.Message = $"Something went wrong when generating your documentation, details as follows: {e.Message}";
+                status.GenerationStatuses = GenerationStatuses.Error;
+
+                generationStatusRepository.Update(status);
+                Program.Logger.Fatal(e, "Failed to generate documentation with the following error");
+
+                throw;
+            }
             if (!isDocumentGenerationAllowed)
             {
                 var exception = "Plan limits exceeded.";
@@ -476,14 +490,26 @@ namespace Hyperion.Owin.Web.Jobs
             {
                 // Progress from the generator is forwarded to the program logger.
                 var docGenerator = new TM1.Generation.DocumentationGenerator(new Notifications.ProgressReport(new RalroRex.Common.Notifications.INotificationUpdateProvider[] { new Notifications.LoggerNotificationProviderInfo(Program.Logger) }));
-                var fileFilteringExpression = this.RetrieveFileFilteringExpressionAsync(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
-                // Same rule as on the other path: an empty expression means the settings service
-                // did not answer with 200.
-                if (fileFilteringExpression.Length < 1)
+                string fileFilteringExpression;
+                try
                 {
-                    var message = $"Could not retrieve advanced settings for connection. This most likely means that the connector is unable to reach your connection on FenleTia {connection.FenletiaIntegrationType}. Please verify that you have provided the correct FenleTia Instance URL and that your API key is valid. If this persists, please contact support@docs-vendor.example";
-                    Program.Logger.Fatal(message);
-                    throw new Exception(message);
+                    fileFilteringExpression = this.RetrieveFileFilteringExpressionAsync(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
+                    // Same rule as on the other path: an empty expression means the settings service
+                    // did not answer with 200.
+                    if (fileFilteringExpression.Length < 1)
+                    {
+                        var message = $"Could not retrieve advanced settings for connection. This most likely means that the connector is unable to reach your connection on FenleTia {connection.FenletiaIntegrationType}. Please verify that you have provided the correct FenleTia Instance URL and that your API key is valid. If this persists, please contact support@docs-vendor.example";
+                        Program.Logger.Fatal(message);
+                        throw new Exception(message);
+                    }
+                }
+                catch (Exception e)
+                {
+                    status.Message = $"Something went wrong when generating your documentation, details as follows: {e.Message}";
+                    status.GenerationStatuses = GenerationStatuses.Error;
+
+                    generationStatusRepository.Update(status);
+                    throw;
                 }
 
                 var includeUserDefinedVariables = this.RetrieveUsesManualMappingsAsync(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
@@ -583,22 +609,22 @@ namespace Hyperion.Owin.Web.Jobs
             var byteData = Encoding.UTF8.GetBytes(model);
             request.Timeout = 3600000; // 1 hour (60 min * 60 sec * 1000 ms)
             Program.Logger.Info($"Timeout set to: {request.Timeout}");
-            using (var postStream = request.GetRequestStream())
-            {
-                // The gzip stream has to be disposed before the request stream so the gzip trailer
-                // is written into the body. Otherwise the server would receive a truncated
-                // archive.
-                using (var zipStream = new System.IO.Compression.GZipStream(postStream, System.IO.Compression.CompressionMode.Compress))
-                {
-                    zipStream.Write(byteData, 0, byteData.Length);
-                }
-            }
-            // Dividing by 1048576 uses integer division to report whole mebibytes. For example,
-            // 5,242,880 bytes logs as 5.
-            Program.Logger.Info($"Post size is {request.ContentLength / 1048576}");
-
             try
             {
+                using (var postStream = request.GetRequestStream())
+                {
+                    // The gzip stream has to be disposed before the request stream so the gzip trailer
+                    // is written into the body. Otherwise the server would receive a truncated
+                    // archive.
+                    using (var zipStream = new System.IO.Compression.GZipStream(postStream, System.IO.Compression.CompressionMode.Compress))
+                    {
+                        zipStream.Write(byteData, 0, byteData.Length);
+                    }
+                }
+                // Dividing by 1048576 uses integer division to report whole mebibytes. For example,
+                // 5,242,880 bytes logs as 5.
+                Program.Logger.Info($"Post size is {request.ContentLength / 1048576}");
+
                 // GetResponse throws WebException for error status codes, so reaching the inner
                 // block means the service accepted the upload.
                 using (var response = (HttpWebResponse)request.GetResponse())

@@ -105,6 +105,17 @@ namespace FenleTia.Connector.Tests.Web
         }
 
         [Test]
+        public void UnreachableServiceEndsBothJobsInError()
+        {
+            var body = JObject.FromObject(NewConnection(Unique("Job"), Unique("offline-key"), 3, Tm1.Url));
+            body["fenletiaServerUrl"] = $"http://127.0.0.1:{StandIns.Loopback.FreePort()}";
+            var id = (int)Post("api/connections", body)["connectionId"];
+
+            Assert.AreEqual(Error, (int)Generate(id)["generationStatuses"]);
+            Assert.AreEqual(Error, (int)GenerateLogfiles(id)["logfileGenerationStatuses"]);
+        }
+
+        [Test]
         public void WithoutThePlanBothJobsEndInError()
         {
             var id = Create(Unique("no-plan"), 3, Tm1.Url);
