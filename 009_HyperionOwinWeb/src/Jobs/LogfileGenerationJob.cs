@@ -71,7 +71,19 @@ namespace Hyperion.Owin.Web.Jobs
 
             Program.Logger.Info($"Logfile construction for connection {connectionName} started.");
 
-            var isLogfileGenerationAllowed = IsLogfileGenerationAllowed(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
+            bool isLogfileGenerationAllowed;
+            try
+            {
+                isLogfileGenerationAllowed = IsLogfileGenerationAllowed(connection.FenletiaIntegrationType, connection.FenletiaServerUrl, connection.FenletiaApiKey).Result;
+            }
+            catch (Exception e)
+            {
+                status.Message = $"Something went wrong when generating your logfiles, details as follows: {e.Message}";
+                status.LogfileGenerationStatuses = LogfileGenerationStatuses.Error;
+                logfileGenerationStatusRepository.Update(status);
+
+                throw;
+            }
 
             if (!isLogfileGenerationAllowed)
             {
@@ -182,18 +194,18 @@ namespace Hyperion.Owin.Web.Jobs
 
             request.Timeout = 1200000;
 
-            using (var postStream = request.GetRequestStream())
-            {
-                using (var zipStream = new GZipStream(postStream, CompressionMode.Compress))
-                {
-                    zipStream.Write(byteData, 0, byteData.Length);
-                }
-            }
-
-            Program.Logger.Info($"Post size is {request.ContentLength / 1048576}");
-
             try
             {
+                using (var postStream = request.GetRequestStream())
+                {
+                    using (var zipStream = new GZipStream(postStream, CompressionMode.Compress))
+                    {
+                        zipStream.Write(byteData, 0, byteData.Length);
+                    }
+                }
+
+                Program.Logger.Info($"Post size is {request.ContentLength / 1048576}");
+
                 using (var response = (HttpWebResponse)request.GetResponse())
                 {
 
@@ -212,6 +224,10 @@ namespace Hyperion.Owin.Web.Jobs
                         Program.Logger.Info("Response from server " + reader.ReadToEnd());
                     }
                 }
+
+                status.Message = $"Something went wrong when generating your logfiles, details as follows: {e.Message}";
+                status.LogfileGenerationStatuses = LogfileGenerationStatuses.Error;
+                logfileGenerationStatusRepository.Update(status);
 
                 throw e;
             }
