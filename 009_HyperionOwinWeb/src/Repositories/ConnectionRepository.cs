@@ -117,11 +117,11 @@ namespace Hyperion.Owin.Web.Repositories
                 _planningAnalyticsConnectionRepository.Update(from.PlanningAnalyticsConnection, c.PlanningAnalyticsConnection);
                 _essbaseServerConfigurationRepository.Update(from.EssbaseServerConfigurations, c.EssbaseServerConfigurations, (int)c.ConnectionId);
                 _scheduleRepository.Update(c.Schedule);
-                if (!IsAllowedLFSASchedule(c))
+                if (c.LfsaSchedule != null && !IsAllowedLFSASchedule(c))
                 {
                     c.LfsaSchedule.Enabled = false;
                 }
-                _scheduleRepository.Update(c.LfsaSchedule);
+                if (c.LfsaSchedule != null) _scheduleRepository.Update(c.LfsaSchedule);
 
                 connection.Update(c);
             }

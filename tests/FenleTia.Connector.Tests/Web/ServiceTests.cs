@@ -125,6 +125,21 @@ namespace FenleTia.Connector.Tests.Web
         }
 
         [Test]
+        public void ConnectionWithoutLogfileScheduleOrListsIsCreatedAndUpdated()
+        {
+            var body = JObject.FromObject(NewConnection(Unique("Bare"), "key", 3, Tm1.Url));
+            body.Remove("lfsaSchedule");
+            var id = (int)Post("api/connections", body)["connectionId"];
+
+            var edited = (JObject)Get($"api/connections/{id}");
+            edited.Remove("essbaseServerConfigurations");
+            edited.Remove("planningConfigurations");
+            edited["name"] = (string)edited["name"] + " renamed";
+            Assert.AreEqual(HttpStatusCode.OK, Send(HttpMethod.Put, $"api/connections/{id}", edited).Status);
+            Assert.AreEqual((string)edited["name"], (string)Get($"api/connections/{id}")["name"]);
+        }
+
+        [Test]
         public void ValidateChecksTheFolderOrLogsInToTm1()
         {
             Assert.IsTrue((bool)Post("api/connections/validate", new { connectionType = 0, configurationDirectory = TempFolder() }));
