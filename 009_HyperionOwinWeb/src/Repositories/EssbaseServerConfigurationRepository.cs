@@ -30,6 +30,8 @@ namespace Hyperion.Owin.Web.Repositories
 		}
 		public void Update(IEnumerable<EssbaseServerConfiguration> from, IEnumerable<EssbaseServerConfiguration> to, int connectionId)
 		{
+			from = from ?? Enumerable.Empty<EssbaseServerConfiguration>();
+			to = to ?? Enumerable.Empty<EssbaseServerConfiguration>();
 			var edited = from.Where(x => !to.Select(y => y.EssbaseServerConfigurationId).Contains(x.EssbaseServerConfigurationId));
 			var toBeCreated = to.Where(x => from.Select(y => y.EssbaseServerConfigurationId).Contains(x.EssbaseServerConfigurationId));
 			var toBeUpdated = to.Where(x => x.EssbaseServerConfigurationId == 0);
