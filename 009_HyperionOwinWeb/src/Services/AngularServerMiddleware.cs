@@ -24,8 +24,13 @@ namespace Hyperion.Owin.Web.Services
 		{
 			await _innerMiddleware.Invoke(arg);
 
+			var method = (string)arg["owin.RequestMethod"];
+			var responseHeaders = (IDictionary<string, string[]>)arg["owin.ResponseHeaders"];
 			if ((int)arg["owin.ResponseStatusCode"] == 404
-				&& _options.Html5Mode)
+				&& _options.Html5Mode
+				&& (string.Equals(method, "GET", StringComparison.OrdinalIgnoreCase)
+					|| string.Equals(method, "HEAD", StringComparison.OrdinalIgnoreCase))
+				&& responseHeaders.Count == 0)
 			{
 				arg["owin.RequestPath"] = _options.EntryPath.Value;
 				await _innerMiddleware.Invoke(arg);
