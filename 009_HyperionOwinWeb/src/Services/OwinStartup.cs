@@ -12,7 +12,19 @@ namespace Hyperion.Owin.Web.Services
         public static bool Debug { get; set; }
         public void Configuration(IAppBuilder app)
         {
-	        app.UseCors(Microsoft.Owin.Cors.CorsOptions.AllowAll);
+	        app.UseCors(new Microsoft.Owin.Cors.CorsOptions
+	        {
+		        PolicyProvider = new Microsoft.Owin.Cors.CorsPolicyProvider
+		        {
+			        PolicyResolver = request => System.Threading.Tasks.Task.FromResult(new System.Web.Cors.CorsPolicy
+			        {
+				        AllowAnyOrigin = true,
+				        AllowAnyHeader = true,
+				        AllowAnyMethod = true,
+				        SupportsCredentials = false
+			        })
+		        }
+	        });
 	        app.UseAngularServer("./fenletia-admin-console/dist/fenletia-admin-console", "/index.html");
 
 			// configure api.
