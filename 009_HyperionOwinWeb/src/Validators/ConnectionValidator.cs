@@ -78,7 +78,7 @@ namespace Hyperion.Owin.Web.Validators
         {
             // Enum.IsDefined with a string is a case-sensitive match against member names, so a
             // null value fails this rule.
-            return Enum.IsDefined(typeof(ProductType), productType);
+            return productType != null && Enum.IsDefined(typeof(ProductType), productType);
         }
 
         private bool ValidIntegrationType(int integrationType)
