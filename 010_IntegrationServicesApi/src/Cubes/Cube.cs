@@ -58,8 +58,8 @@ namespace Integration.Services.Api.Cubes
         /// <summary>
         /// Returns a list of OData links to the associated dimenions ordered by the orginzation in the cube
         /// </summary>
-        [JsonProperty(PropertyName = "Dimensions@odata.bind")]
-        public IEnumerable<string> DimensionReferences { get { return this.Dimensions.Select(x => "Dimensions('" + x.Name + "')"); } }
+        [JsonProperty(PropertyName = "Dimensions@odata.bind", NullValueHandling = NullValueHandling.Ignore)]
+        public IEnumerable<string> DimensionReferences { get { return this.Dimensions == null ? null : this.Dimensions.Select(x => "Dimensions('" + x.Name + "')"); } }
 
         /// <summary>
         /// Returns a reference of views for this cube. Best fetched via $expand.
