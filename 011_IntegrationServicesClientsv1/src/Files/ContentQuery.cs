@@ -7,7 +7,7 @@ namespace Integration.Services.Clients.v1.Files
     {
         public ContentQuery(string process, string name)
         {
-            Name = string.Format("Processes('{0}')/ErrorLogs({1})/Content", process, name);
+            Name = string.Format("Processes('{0}')/ErrorLogs('{1}')/Content", process, name);
         }
 
         public FileObject Execute(FileClient client)
