@@ -333,6 +333,7 @@ namespace Integration.Services.Clients
             request.AddHeader("Accept-Encoding", "gzip, deflate");
             request.AddHeader("Content-Type", "text/plain");
             var response = RestClient.Execute(request);
+            RestClient.RemoveDefaultParameter("Accept");
             CheckResponseCode(response);
             return int.Parse(response.Content);
         }
