@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Integration.Services.Api;
 using Integration.Services.Api.Servers;
@@ -22,6 +23,11 @@ namespace Integration.Services.Clients
             var request = new RestRequest(query);
             request.AddHeader("Accept-Encoding", "gzip, deflate");
             var response = RestClient.Execute<ServerSettings>(request);
+            if (response.ErrorException != null || response.ResponseStatus != ResponseStatus.Completed
+                || (int)response.StatusCode >= 400 || response.Data == null)
+            {
+                throw new Exception("Server settings request failed: " + response.StatusCode, response.ErrorException);
+            }
 
             return new List<ServerSettings>()
             {
