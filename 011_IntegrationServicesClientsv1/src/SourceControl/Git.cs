@@ -87,8 +87,9 @@ namespace Integration.Services.Clients.v1.SourceControl
             request.RequestFormat = DataFormat.Json;
             request.AddParameter("application/json", data, ParameterType.RequestBody);
             var response = RestClient.Execute(request);
-            GitPullResponse content = JsonConvert.DeserializeObject<GitPullResponse>(response.Content);
-            content.Cookie = response.Cookies[0].Value.ToString();
+            GitPullResponse content = JsonConvert.DeserializeObject<GitPullResponse>(response.Content ?? string.Empty) ?? new GitPullResponse();
+            if (response.Cookies != null && response.Cookies.Count > 0 && response.Cookies[0].Value != null)
+                content.Cookie = response.Cookies[0].Value.ToString();
 
             return content;
         }
@@ -129,8 +130,9 @@ namespace Integration.Services.Clients.v1.SourceControl
             request.RequestFormat = DataFormat.Json;
             request.AddParameter("application/json", data, ParameterType.RequestBody);
             var response = RestClient.Execute(request);
-            GitPushResponse content = JsonConvert.DeserializeObject<GitPushResponse>(response.Content);
-            content.Cookie = response.Cookies[0].Value.ToString();
+            GitPushResponse content = JsonConvert.DeserializeObject<GitPushResponse>(response.Content ?? string.Empty) ?? new GitPushResponse();
+            if (response.Cookies != null && response.Cookies.Count > 0 && response.Cookies[0].Value != null)
+                content.Cookie = response.Cookies[0].Value.ToString();
 
             return content;
         }
