@@ -51,12 +51,15 @@ namespace Integration.Services.Helpers
         }
 
         /// <summary>
-        /// Reset appends hierarchy names without clearing Col, Row and Title, so calling it again
-        /// duplicates them.
+        /// Reset clears Col, Row and Title and refills them with the hierarchy names.
         /// </summary>
         public void Reset()
         {
             _x = _y = 0;
+
+            Col.Clear();
+            Row.Clear();
+            Title.Clear();
 
             foreach (var h in _set.Axes.ElementAt(0).Hierarchies)
             {
