@@ -75,17 +75,16 @@ namespace LogFileSearchAnalysisLib.Logstash
 
                 string tempurl = url.Build(true);
 
-                var messages = url.Execute(client);
-
-
-                // The tail query is run after the main query so the new token marks the point just
-                // read; reordering could skip entries written in between.
+                // The tail query is run before the main query so the new token never lies past
+                // entries written in between; such entries may be read again on the next run.
                 Integration.Services.Clients.v1.Logs.TailAuditLogClient tailClient = new Integration.Services.Clients.v1.Logs.TailAuditLogClient(auth);
 
                 Integration.Services.Clients.v1.Logs.TailAuditLogQuery tailQuery = new Integration.Services.Clients.v1.Logs.TailAuditLogQuery();
                 string temptailurl = tailQuery.Build(false);
 
                 Integration.Services.Api.Messages.TailMessageLog deltaUrl = tailQuery.Execute(tailClient);
+
+                var messages = url.Execute(client);
                 // The token is the text between the first parentheses of the returned value with
                 // quotes stripped, e.g. "...('abc')" gives "abc"; a value without parentheses
                 // throws here.
@@ -128,7 +127,10 @@ namespace LogFileSearchAnalysisLib.Logstash
                     string config = CacheExtensions.GetFromCache("LogstashAuditLogUrl", () => repository.GetServerConfigValue<string>("LogstashAuditLogUrl"));
 
                     LogstashClient logstashClient = new LogstashClient(config, _logger);
-                    await logstashClient.Post(messageLog);
+                    if (!await logstashClient.Post(messageLog))
+                    {
+                        return;
+                    }
                 }
 
                 // The delta token is saved even when no messages came back, so the next run starts
