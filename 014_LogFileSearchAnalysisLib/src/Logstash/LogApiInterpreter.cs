@@ -41,10 +41,11 @@ namespace LogFileSearchAnalysisLib.Logstash
                     Username = _connection.Username,
                     IgnoreSslErrors = _connection.IgnoreSSLErrors
                 };
+                // The new token is taken before the read, so the next run resumes no later than
+                // the end of these messages.
+                string newDeltaUrl = CreateNewDeltaUrl(auth);
                 var messages = GetLogfiles(auth);
-                // The new token is taken after the read, so the next run resumes just past these
-                // messages.
-                _connection.MessageLogDeltaUrl = CreateNewDeltaUrl(auth);
+                _connection.MessageLogDeltaUrl = newDeltaUrl;
                 
                 if(messages != null)
                 {
@@ -58,7 +59,10 @@ namespace LogFileSearchAnalysisLib.Logstash
                     string config = CacheExtensions.GetFromCache("LogstashSeverLogUrl", () => repository.GetServerConfigValue<string>("LogstashSeverLogUrl"));
 
                     LogstashClient logstashClient = new LogstashClient(config, _logger);
-                    await logstashClient.Post(messageLog);
+                    if (!await logstashClient.Post(messageLog))
+                    {
+                        return;
+                    }
                 }
 
                 // The token is stored even when nothing was posted; an exception before this line
