@@ -143,6 +143,7 @@ namespace LogFileSearchAnalysisLib.Logstash
             using (BufferedStream bs = new BufferedStream(fs))
             using (StreamReader sr = new StreamReader(bs))
             {
+                fs.Seek(lastIndex, SeekOrigin.Begin);
                 int count = 0;
                 string[] batchLines = new string[batch];
 
@@ -167,6 +168,7 @@ namespace LogFileSearchAnalysisLib.Logstash
                                 do
                                 {
                                     elementsToAddToNextBatch.Add(batchLines[rewind]);
+                                    batchLines[rewind] = null;
                                     --rewind;
                                 } while (rewind > 0 && batchLines[rewind].Split(new string[] { "   " }, StringSplitOptions.None).Length != 6);
                             }
@@ -182,6 +184,8 @@ namespace LogFileSearchAnalysisLib.Logstash
                                 batchLines[rewind] = null; //stops from logging the same events twice
                                 --rewind;
                             }
+
+                            await _client.Post(GetBatch(batchLines, prefix));
 
                             elementsToAddToNextBatch.Reverse();
                             batchLines = new string[batch];
