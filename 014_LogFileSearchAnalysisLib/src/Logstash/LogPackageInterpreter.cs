@@ -1,5 +1,6 @@
 using FileReader;
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using RalroRex.Common;
 using RalroRex.Libraries.Time;
@@ -24,8 +25,16 @@ namespace LogFileSearchAnalysisLib.Logstash
         public async Task SendToLogstash()
         {
             string destinationTempFolder = @"C:\ProgramData\Fenletia\Temp\" + _connection.ID.ToString() + "_" + (TimeFunctions.GetTimestamp(DateTime.Now));
-            Reader.UnzipPackage(destinationTempFolder, _connection.LogPath + @"\QDLogsPackage.7z");
-            await _fileInterpreter.ProcessDirectory(destinationTempFolder, 0);
+            try
+            {
+                Reader.UnzipPackage(destinationTempFolder, _connection.LogPath + @"\QDLogsPackage.7z");
+                await _fileInterpreter.ProcessDirectory(destinationTempFolder, 0);
+            }
+            finally
+            {
+                if (Directory.Exists(destinationTempFolder))
+                    Directory.Delete(destinationTempFolder, true);
+            }
         }
     }
 }
