@@ -38,7 +38,10 @@ namespace RalroRex
                     comparisonObj.ComparisonStatus = xCompareStatusObject.Added;
                     result.AreEqual = false;
                 }else if( comparisonObj.SourceObject == null && comparisonObj.TargetObject != null)
+                {
                     comparisonObj.ComparisonStatus = xCompareStatusObject.Removed;
+                    result.AreEqual = false;
+                }
                 else
                 {
                     // When both sides are present, MetaData must be non-null on each one. The
@@ -62,6 +65,7 @@ namespace RalroRex
                         // Changed.
                         if (objResult.Differences.Count() > 0) //Some property is actually different
                         {
+                            result.AreEqual = false;
                             objResult.ComparisonStatus = xCompareStatusObject.Changed;
                             comparisonObj.ComparisonStatus = xCompareStatusObject.Changed;
                         }                            
@@ -87,7 +91,10 @@ namespace RalroRex
                     result.AreEqual = false;
                 }
                 else if (comparisonObj.SourceRelationship == null && comparisonObj.TargetRelationship != null)
+                {
                     comparisonObj.ComparisonStatus = xCompareStatusObject.Removed;
+                    result.AreEqual = false;
+                }
                 else
                 {
                     if (!comparisonObj.SourceRelationship.MetaData.IsComparable ||
@@ -105,6 +112,7 @@ namespace RalroRex
 
                         if (objResult.Differences.Count() > 0) //Some property is actually different
                         {
+                            result.AreEqual = false;
                             objResult.ComparisonStatus = xCompareStatusObject.Changed;
                             comparisonObj.ComparisonStatus = xCompareStatusObject.Changed;
                         }
