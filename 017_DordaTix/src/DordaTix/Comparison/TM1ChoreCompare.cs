@@ -96,11 +96,16 @@ namespace DordaTix.Comparison
             }
             catch (HttpException ex)
             {
-                // Only an inner message of "Unknown" is rethrown. Any other HttpException is
-                // swallowed, and then First below throws because the model holds no chore.
-                if (ex.InnerException.Message == "Unknown")
+                // An inner message of "Unknown" means the chore cannot be found. Any other
+                // HttpException is logged as a load failure and rethrown.
+                if (ex.InnerException?.Message == "Unknown")
                 {
                     _logger.Fatal(ex, $"Chore - {choreName} cannot be found");
+                    throw;
+                }
+                else
+                {
+                    _logger.Fatal(ex, "Failed to load Chore for Comparison");
                     throw;
                 }
             }
