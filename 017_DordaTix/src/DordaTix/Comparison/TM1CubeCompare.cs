@@ -101,13 +101,15 @@ namespace DordaTix.Comparison
             }
             catch (HttpException ex)
             {
-                // Only an inner message of "Unknown" is rethrown; other HttpExceptions fall
-                // through to First, which then fails.
-                if (ex.InnerException.Message == "Unknown")
+                // An inner message of "Unknown" is reported as a missing cube; other
+                // HttpExceptions are logged as load failures. Both are rethrown.
+                if (ex.InnerException?.Message == "Unknown")
                 {
                     _logger.Fatal(ex, $"Cube - {cubeName} cannot be found");
                     throw;
                 }
+                _logger.Fatal(ex, "Failed to load Cube for Comparison");
+                throw;
             }
             catch (Exception ex)
             {
