@@ -88,12 +88,12 @@ namespace DordaTix.Comparison
             }
             catch (HttpException ex)
             {
-                // No rethrow here, so a missing dimension is only logged, and the First below then
-                // throws InvalidOperationException.
-                if (ex.InnerException.Message == "Unknown")
+                // A missing dimension is logged before the error is passed on to the caller.
+                if (ex.InnerException?.Message == "Unknown")
                 {
                     _logger.Fatal(ex, $"Dimesnsion - {dimensionName} cannot be found");
                 }
+                throw;
             }
             catch (Exception ex)
             {
