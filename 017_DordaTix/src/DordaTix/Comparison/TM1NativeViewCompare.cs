@@ -22,8 +22,7 @@ namespace DordaTix.Comparison
     public class TM1NativeViewCompare : ISingleObjectCompare
     {
         /// <summary>
-        /// _cubeCache is never assigned in the constructor, so it is passed to CubeInterpreter as
-        /// null.
+        /// _cubeCache is created in the constructor and passed to CubeInterpreter.
         /// </summary>
         private readonly Dictionary<string, Cube> _cubeCache;
         private readonly Dictionary<string, Dimension> _dimensionCache;
@@ -33,6 +32,7 @@ namespace DordaTix.Comparison
 
         public TM1NativeViewCompare(IQDLogger logger, GlobalCredentials globalCredentials)
         {	
+            _cubeCache = new Dictionary<string, Cube>();
             _dimensionCache = new Dictionary<string, Dimension>();
             _subsetCache = new Dictionary<string, Subset>();                     
 
