@@ -95,13 +95,15 @@ namespace DordaTix.Comparison
             }
             catch (HttpException ex)
             {
-                // Only an inner message of "Unknown" is rethrown; other HttpExceptions fall
-                // through to First, which then throws.
-                if (ex.InnerException.Message == "Unknown")
+                // An inner message of "Unknown" is logged as not found; other HttpExceptions are
+                // logged as load failures. Both are rethrown.
+                if (ex.InnerException?.Message == "Unknown")
                 {
                     _logger.Fatal(ex, $"Process - {processName} cannot be found");
                     throw;
                 }
+                _logger.Fatal(ex, $"Failed to load Process ({processName}) for Comparison, we either do not have access or it no longer exists.");
+                throw;
             }
             catch (Exception ex)
             {
