@@ -56,13 +56,12 @@ namespace DordaTix.Data_Model.Diagrams
         }
 
         /// <summary>
-        /// This reads the ID and FilterID columns, not DiagramID and ContextID, so the row must
-        /// carry those names.
+        /// This reads the DiagramID and ContextID columns, matching ToDataTable's layout.
         /// </summary>
         public object FromDataRow(DataRow row)
         {
-            DiagramID = Guid.Parse(row["ID"].ToString());
-            ContextID = Guid.Parse(row["FilterID"].ToString());
+            DiagramID = Guid.Parse(row["DiagramID"].ToString());
+            ContextID = Guid.Parse(row["ContextID"].ToString());
             return this;
         }
 
