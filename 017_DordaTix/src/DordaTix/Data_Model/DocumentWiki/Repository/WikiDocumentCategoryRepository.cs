@@ -80,6 +80,11 @@ namespace DordaTix.Data_Model.DocumentWiki.Repository
                         }
                     }
 
+                    if (sql.IsNullOrEmpty())
+                    {
+                        return categories;
+                    }
+
                     using (var command = new SqlCommand(sql, connection))
                     {
                         command.Parameters.AddRange(sqlParameters.ToArray());
@@ -120,6 +125,11 @@ namespace DordaTix.Data_Model.DocumentWiki.Repository
                         sqlParameters.Add(new SqlParameter("@Name" + i, categories.ElementAt(i).Name));
                         sqlParameters.Add(new SqlParameter("@Description" + i, categories.ElementAt(i).Description));
                         sqlParameters.Add(new SqlParameter("@Icon" + i, categories.ElementAt(i).Icon));
+                    }
+
+                    if (sql.IsNullOrEmpty())
+                    {
+                        return (true);
                     }
 
                     using (var command = new SqlCommand(sql, connection))
@@ -168,6 +178,11 @@ namespace DordaTix.Data_Model.DocumentWiki.Repository
                             sqlParameters.Add(new SqlParameter("@ID" + i, categories.ElementAt(i).ID));
                         }
 
+                    }
+
+                    if (sql.IsNullOrEmpty())
+                    {
+                        return (true);
                     }
 
                     using (var command = new SqlCommand(sql, connection))
