@@ -62,7 +62,7 @@ namespace DordaTix.Data_Model.QualityRules {
             if (IncludeData == true)
             {
                 DataRow dr = dt.NewRow();
-                dr[nameof(ClauseID)] = Guid.NewGuid();
+                dr[nameof(ClauseID)] = ClauseID == Guid.Empty ? Guid.NewGuid() : ClauseID;
                 dr[nameof(Scope)] = Scope;
                 dr[nameof(Criteria)] = Criteria;
                 dr[nameof(Operator)] = Operator;
