@@ -5,6 +5,7 @@ using DordaTix.Data_Model.Repository;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Data.SqlClient;
 using SqlServerDataAccess.Extensions;
 
@@ -100,7 +101,7 @@ namespace DordaTix.Data_Model.Repository
 
                     string sql = string.Format(
                         Queries.UPDATE_CREATE_DATE_TO_UTC_FOR_CONNECTIONS,
-                        connection.CreateDate.ToString("yyyy-MMM-dd HH:mm:ss"),
+                        connection.CreateDate.ToString("yyyy-MMM-dd HH:mm:ss", CultureInfo.InvariantCulture),
                         connection.ID
                         );
 
