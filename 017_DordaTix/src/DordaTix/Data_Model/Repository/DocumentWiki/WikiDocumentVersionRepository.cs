@@ -62,7 +62,7 @@ namespace DordaTix.Data_Model.Repository.DocumentWiki
             // DocumentContent references invalidated.
             var values = new List<SqlParameter>();
             
-            var oldVersions = string.Format("UPDATE dbo.DocumentVersions SET IsCurrent = 0, UpdatedDate ='{0}' WHERE DocumentID = '{1}' AND IsCurrent = 1 ", createdDate.ToString("yyyy-MM-dd HH:mm:ss.fff"), documentId.ToString());
+            var oldVersions = string.Format("UPDATE dbo.DocumentVersions SET IsCurrent = 0, UpdatedDate ='{0}' WHERE DocumentID = '{1}' AND IsCurrent = 1 ", createdDate.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture), documentId.ToString());
             var newVersions = string.Format("INSERT INTO dbo.DocumentVersions(ID, DocumentID, IsCurrent, CreatedDate,  Name, Description, CategoryId) SELECT {0},{1},{2},{3},{4},{5},{6} ", "@ID", "@DocumentID", "@IsCurrent", "@CreatedDate", "@Name", "@Description", "@CategoryId");
 
             values.Add(new SqlParameter("@ID", version.VersionID.ToString()));
@@ -71,7 +71,7 @@ namespace DordaTix.Data_Model.Repository.DocumentWiki
             values.Add(new SqlParameter("@CreatedDate", createdDate));
             values.Add(new SqlParameter("@Name", version.Name));
             values.Add(new SqlParameter("@CategoryId", version.CategoryId));
-            values.Add(new SqlParameter("@Description", version.Description));
+            values.Add(new SqlParameter("@Description", (object)version.Description ?? DBNull.Value));
 
             using (var command = new SqlCommand(oldVersions, connection))
             {
@@ -143,14 +143,14 @@ namespace DordaTix.Data_Model.Repository.DocumentWiki
                     if (documentVersion.UpdatedDate.HasValue)
                     {
                         query = string.Format(Queries.UPDATE_ALL_DOCUMENT_VERSION_DATES_TO_UTC, 
-                                            documentVersion.CreatedDate.Value.ToString("yyyy-MMM-dd HH:mm:ss"), 
-                                            documentVersion.UpdatedDate.Value.ToString("yyyy-MMM-dd HH:mm:ss"), 
+                                            documentVersion.CreatedDate.Value.ToString("yyyy-MMM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), 
+                                            documentVersion.UpdatedDate.Value.ToString("yyyy-MMM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), 
                                             documentVersion.VersionID);
                     }
                     else
                     {
                         query = string.Format(Queries.UPDATE_DOCUMENT_VERSION_CREATE_DATES_TO_UTC, 
-                                            documentVersion.CreatedDate.Value.ToString("yyyy-MMM-dd HH:mm:ss"), 
+                                            documentVersion.CreatedDate.Value.ToString("yyyy-MMM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), 
                                             documentVersion.VersionID);
                     }
                     
