@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using SqlServerDataAccess.Repository;
 using Fenletia.Offline;
 
@@ -20,7 +21,7 @@ namespace DordaTix.Data_Model.Repository
                 {
                     conn.Open();
                     string query = string.Format(Queries.UPDATE_DOWNLOAD_DATE_TO_UTC_FOR_OFFLINE_HISTORY,
-                        offlineHistory.DownloadDate.ToString("yyyy-MMM-dd HH:mm:ss"), offlineHistory.ID);
+                        offlineHistory.DownloadDate.ToString("yyyy-MMM-dd HH:mm:ss", CultureInfo.InvariantCulture), offlineHistory.ID);
 
                     Query<OfflineHistory>(query);
                 }
