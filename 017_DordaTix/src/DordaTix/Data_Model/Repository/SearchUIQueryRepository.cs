@@ -44,7 +44,7 @@ namespace DordaTix.Data_Model.Repository
                     connection.Open();
                     var parameters = new List<SqlParameter>();
                     parameters.Add(new SqlParameter("@QueryName", query.QueryName));
-                    parameters.Add(new SqlParameter("@QueryDescription", query.QueryDescription));
+                    parameters.Add(new SqlParameter("@QueryDescription", (object)query.QueryDescription ?? DBNull.Value));
                     parameters.Add(new SqlParameter("@QueryGroup", query.QueryGroup));
                     parameters.Add(new SqlParameter("@Query", query.Query));
                     parameters.Add(new SqlParameter("@IsVendorQuery", query.IsVendorQuery));
@@ -108,7 +108,7 @@ namespace DordaTix.Data_Model.Repository
                     var updateQuery = string.Format("UPDATE SearchUIQueries SET QueryName = {0}, QueryGroup = {1}, Query = {2}, IsVendorQuery = {3}, QueryDescription = {4} WHERE QueryId = {5}", "@QueryName", "@QueryGroup", "@Query", "@IsVendorQuery", "@QueryDescription", "@QueryId");
                     parameters.Add(new SqlParameter("@QueryId", query.QueryID));
                     parameters.Add(new SqlParameter("@QueryName", query.QueryName));
-                    parameters.Add(new SqlParameter("@QueryDescription", query.QueryDescription));
+                    parameters.Add(new SqlParameter("@QueryDescription", (object)query.QueryDescription ?? DBNull.Value));
                     parameters.Add(new SqlParameter("@QueryGroup", query.QueryGroup));
                     parameters.Add(new SqlParameter("@Query", query.Query));
                     parameters.Add(new SqlParameter("@IsVendorQuery", query.IsVendorQuery));
