@@ -145,7 +145,7 @@ namespace DordaTix.Deployment.TM1.Comparison
                     {
                         fileOutput = new ComparePair() { RawResult = string.Empty, Status = CompareStatus.Removed, Target = target };
                     }
-                    listOutput[obj.LogicalName + '_' + obj.UniqueName] = fileOutput;
+                    listOutput[obj.GetType().ToString() + '_' + obj.UniqueName] = fileOutput;
 
                 }
             }
