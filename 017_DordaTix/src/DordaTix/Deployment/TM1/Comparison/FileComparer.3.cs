@@ -132,10 +132,9 @@ namespace DordaTix.Deployment.TM1.Comparison
                         resultCompareObject.Status = CompareStatus.Equal;
                 }
 
-                // This key uses LogicalName, not the runtime type name used above, so it adds a
-                // second entry unless the two strings match; both entries hold the same pair
-                // object.
-                result[dynLiveObject.LogicalName + '_' + dynLiveObject.UniqueName] = resultCompareObject;
+                // This key is the same runtime type name key used for the lookup above, so the
+                // pair stays a single entry.
+                result[dynLiveObject.GetType().ToString() + '_' + dynLiveObject.UniqueName] = resultCompareObject;
 
 
             }
