@@ -58,21 +58,21 @@ namespace DordaTix.Interpreters.Api
         progressReport?.StatusUpdate("%", 0, NotificationType.Error, "Failed to connect");
 
         // Failure kinds are recognised by matching the inner exception message against the enum
-        // description text. An HttpException without an inner exception throws a
-        // NullReferenceException here instead.
-        if (ex.InnerException.Message == Enums.ToDescription(Failures.INVALIDCERT))
+        // description text. An HttpException without an inner exception falls through to the
+        // unknown error.
+        if (ex.InnerException?.Message == Enums.ToDescription(Failures.INVALIDCERT))
         {
           _logger.Fatal(ex, $"Failed to connect to planning analytics: Invalid Certificate for Planning Analytics.");
           throw new FailureException(Failures.INVALIDCERT);
         }
 
-        if (ex.InnerException.Message == Enums.ToDescription(Failures.UNAUTHORISED_OR_ACCESSDENIED))
+        if (ex.InnerException?.Message == Enums.ToDescription(Failures.UNAUTHORISED_OR_ACCESSDENIED))
         {
           _logger.Fatal(ex, $"Failed to connect to planning analytics: The user does not have access to this model or the credentials provided were incorrect.");
           throw new FailureException(Failures.UNAUTHORISED_OR_ACCESSDENIED);
         }
 
-        if (ex.InnerException.Message == Enums.ToDescription(Failures.PROTCOLVIOLATION))
+        if (ex.InnerException?.Message == Enums.ToDescription(Failures.PROTCOLVIOLATION))
         {
           _logger.Fatal(ex, $"The server committed a protocol violation.");
           throw new FailureException(Failures.PROTCOLVIOLATION);
@@ -177,14 +177,14 @@ namespace DordaTix.Interpreters.Api
       catch (HttpException ex)
       {
         // HTTP 400 is checked first. Other errors are matched by the inner exception message,
-        // which again needs a non-null inner exception.
+        // and one without an inner exception is reported as unknown.
         if (ex.ErrorCode == 400)
         {
           _logger.Fatal(ex, $"Model generation failed.");
           progressReport?.StatusUpdate("%", 0, NotificationType.Error, "Failed to generate.");
           throw new FailureException(Failures.BADREQUEST);
         }
-        else if (ex.InnerException.Message == Enums.ToDescription(Failures.PROXYSERVERERROR))
+        else if (ex.InnerException?.Message == Enums.ToDescription(Failures.PROXYSERVERERROR))
         {
           _logger.Fatal(ex, $"Model generation failed: The proxy server could not handle the request.");
           progressReport?.StatusUpdate("%", 0, NotificationType.Error, "Failed to connect");
