@@ -154,6 +154,23 @@ namespace FenleTia.Connector.Tests.Tm1Doc
         }
 
         [Test]
+        public void MdxViewWithLowercaseAxisKeywordsKeepsItsRows()
+        {
+            // MDX keywords are not case-sensitive, so "on rows" starts the row axis as "ON ROWS" does.
+            var model = JObject.Parse(ServerModel);
+            ((JArray)model["Cubes"][0]["Views"]).Add(JObject.Parse(@"{ '@odata.type': '#ibm.tm1.api.v1.MDXView', 'Name': 'Plan',
+                'MDX': 'select {[Month].[Jan]} on columns, {[Region].[North]} on rows from [Sales]' }"));
+            _server.Dispose();
+            _server = Tm1Server.Start(model);
+
+            var json = JObject.Parse(JsonConvert.SerializeObject(Build(Details("apple")), new xContextConverter()));
+
+            Assert.That(Linked(json, "TM1.ViewRowElement", "Plan", "Region"), json.ToString());
+            Assert.That(Linked(json, "TM1.ViewColumnElement", "Plan", "Month"));
+            Assert.That(Linked(json, "TM1.ViewColumnElement", "Plan", "Region"), Is.False);
+        }
+
+        [Test]
         public void WrongPasswordIsReportedAsAccessDenied()
         {
             var e = Assert.Throws<FailureException>(() => Build(Details("pear")));

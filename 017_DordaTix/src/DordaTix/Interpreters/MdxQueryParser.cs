@@ -13,6 +13,7 @@ namespace DordaTix.Interpreters
         public MdxQuery ExtractTermsAndBuildQuery(string mdxQuery)
         {
             int brackets = 0;
+            var inName = false;
             var terms = new List<string>();
             var sb = new StringBuilder();
 
@@ -20,7 +21,7 @@ namespace DordaTix.Interpreters
             // while "ON ROWS" splits into "ON" and "ROWS". Consecutive separators add empty terms.
             foreach (var ch in mdxQuery.ToArray())
             {
-                if ((ch == ' ' || ch == '*' || ch == '+' || ch == '-' || ch == '^') && brackets == 0)
+                if ((ch == ' ' || ch == '*' || ch == '+' || ch == '-' || ch == '^') && brackets == 0 && !inName)
                 {
                     terms.Add(sb.ToString());
                     sb.Clear();
@@ -29,10 +30,15 @@ namespace DordaTix.Interpreters
 
                 // Depth rises for '{' and '(' and falls for '}' and ')', and the bracket itself is
                 // kept in the term. Unbalanced input can leave depth nonzero, so everything after
-                // it joins one term.
+                // it joins one term. A name in square brackets is not split either; it is a flag,
+                // not depth, so an escaped "]]" inside a name cannot drive the depth negative.
                 if (ch == '{' || ch == '(') brackets++;
 
                 if (ch == '}' || ch == ')') brackets--;
+
+                if (ch == '[') inName = true;
+
+                if (ch == ']') inName = false;
 
                 sb.Append(ch);
             }
@@ -77,7 +83,7 @@ namespace DordaTix.Interpreters
                 }
 
                 // Any term starting with "ON", such as "ONE", also switches to rows.
-                if (item.StartsWith("ON"))
+                if (item.ToUpperInvariant().StartsWith("ON"))
                 {
                     isRows = true;
                     continue;
