@@ -491,8 +491,8 @@ namespace Fenletia.Connections
             // An absent column defaults to File (0). A present DBNull value makes int.Parse throw.
             ConnectorType = row.Table.Columns.Contains("ConnectorType") ? int.Parse(row["ConnectorType"].ToString()) : (int)Connections.ConnectionType.File;
             AuthenticationType = row.Table.Columns.Contains("AuthenticationType") ? int.Parse(row["AuthenticationType"].ToString()) : 0;
-            // No DBNull check here, so a DBNull value throws in Convert.ToBoolean.
-            SyncFenletiaFiles = row.Table.Columns.Contains("SyncFenletiaFiles") && Convert.ToBoolean(row["SyncFenletiaFiles"] ?? false);
+            // A DBNull value reads as false.
+            SyncFenletiaFiles = row.Table.Columns.Contains("SyncFenletiaFiles") && row["SyncFenletiaFiles"] != DBNull.Value && Convert.ToBoolean(row["SyncFenletiaFiles"] ?? false);
             ProductId = row.Table.Columns.Contains("ProductId") ? int.Parse(row["ProductId"].ToString()) : 0;
             return this;
         }
