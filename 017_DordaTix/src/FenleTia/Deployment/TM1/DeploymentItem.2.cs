@@ -138,6 +138,7 @@ namespace FenleTia.Deployment.TM1
 			this.Status = row.Table.Columns.Contains("Status") ? row["Status"].ToString() :  string.Empty;
 			this.Description = row.Table.Columns.Contains("Description") ? row["Description"].ToString() : string.Empty;
             this.Author = row.Table.Columns.Contains("Author") ? row["Author"].ToString() : string.Empty;
+            this.ContentType = row.Table.Columns.Contains("ContentType") ? row["ContentType"].ToString() : string.Empty;
             this.ConnectionID = Guid.Parse(row["ConnectionID"].ToString());
 
 			// DateTime.Parse uses the current culture, so the text form of CreateDate must match
@@ -161,6 +162,8 @@ namespace FenleTia.Deployment.TM1
 			r["PackageID"] = this.PackageID;
 			r["Status"] = this.Status;
 			r["Description"] = this.Description;
+			if (table.Columns.Contains("ContentType"))
+				r["ContentType"] = this.ContentType;
             r["Author"] = this.Author;
             r["ConnectionID"] = this.ConnectionID;
 			r["CreateDate"] = DateTime.UtcNow;
@@ -184,8 +187,10 @@ namespace FenleTia.Deployment.TM1
 			foreach (DeploymentItem item in this.DeploymentItems)
 			{
 				
-				item.ToDataRow(items);
+				items.Rows.Add(item.ToDataRow(items));
 			}
+
+			ds.Tables.Add(items);
 
 			return ds;
 		}
