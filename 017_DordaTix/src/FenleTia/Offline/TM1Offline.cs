@@ -160,7 +160,7 @@ namespace Fenletia.Offline
             this.FilePath = row.Table.Columns.Contains("FilePath") ? row["FilePath"].ToString() : string.Empty;
             this.LoggedUser = row.Table.Columns.Contains("LoggedUser") ? row["LoggedUser"].ToString() : string.Empty;
             this.Profile = row.Table.Columns.Contains("Profile") ? row["Profile"].ToString() : string.Empty;
-            this.DownloadDate = row.Table.Columns.Contains("DownloadDate") ? DateTime.Parse(row["DownloadDate"].ToString()) : DateTime.Parse(null);
+            this.DownloadDate = row.Table.Columns.Contains("DownloadDate") ? DateTime.Parse(row["DownloadDate"].ToString()) : default(DateTime);
             // DBNull counts as false. Without this check Convert.ToBoolean would throw on a null
             // column.
             this.FileExists = row.Table.Columns.Contains("FileExists") ? ((row["FileExists"] != DBNull.Value) && Convert.ToBoolean(row["FileExists"] ?? false)) : false;
@@ -453,7 +453,9 @@ namespace Fenletia.Offline
         {
             try
             {
-                System.IO.Stream html = await client.GetStreamAsync(url);
+                HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, ct);
+                response.EnsureSuccessStatusCode();
+                System.IO.Stream html = await response.Content.ReadAsStreamAsync();
 
                 var readhtml = new StreamReader(html);
                 // An empty response is replaced by "" so the entry stays a valid key/value pair.
