@@ -47,9 +47,10 @@ namespace FenleTia.TM1.Cache
             // wait on each other.
             lock (Lock)
             {
-                // The key is the bare context ID, not per profile, so the first profile to load a
-                // snapshot decides what later callers get until it expires.
-                var cache = HttpRuntime.Cache[contextId.ToString()];
+                // The key combines the context ID, profile and permission level, so each profile
+                // gets its own snapshot.
+                var cacheKey = contextId.ToString() + "_" + profile + "_" + hasSpecialPermissions.ToString();
+                var cache = HttpRuntime.Cache[cacheKey];
                 if (cache != null)
                 {
                     return (Model)cache;
@@ -88,7 +89,7 @@ namespace FenleTia.TM1.Cache
 
                 // A null snapshot would make Cache.Add throw here, before GetModel gets to its
                 // "Invalid snapshot" check.
-                HttpRuntime.Cache.Add(contextId.ToString(), model, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(CacheExtensions.CacheLength), CacheItemPriority.Normal, null);
+                HttpRuntime.Cache.Add(cacheKey, model, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(CacheExtensions.CacheLength), CacheItemPriority.Normal, null);
 
                 return model;
             }
@@ -109,7 +110,7 @@ namespace FenleTia.TM1.Cache
         public static Model GetModel(Guid contextId, IPersistance db, IQDLogger logger, bool includeExternalMappings, bool hasSpecialPermissions, string profile, bool reloadAttributes = true)
         {
             Model model;
-            var cacheKey = contextId.ToString();
+            var cacheKey = contextId.ToString() + "_" + profile + "_" + hasSpecialPermissions.ToString();
             var cache = HttpRuntime.Cache[cacheKey];
            
             if (cache == null)
