@@ -36,9 +36,9 @@ namespace TM1.Environments.Diagrams
 
         public DiagramConnection GetConnectionConfigByID(Guid Connection)
         {
-            // Rebuilds the lookup when the list was filled without AddConnection, as after
-            // deserializing; ToDictionary throws on duplicate IDs.
-            if (DiagramConnections.Count() > 0 && _diagramconnections.Count == 0) _diagramconnections = DiagramConnections.ToDictionary(g => g.ConnectionID, g => g);
+            // Rebuilds the lookup when the list holds connections it lacks, as after
+            // deserializing; of an ID listed twice (AddConnection again) the last entry wins.
+            if (DiagramConnections.Any(g => !_diagramconnections.ContainsKey(g.ConnectionID))) _diagramconnections = DiagramConnections.GroupBy(g => g.ConnectionID).ToDictionary(g => g.Key, g => g.Last());
             if (_diagramconnections.ContainsKey(Connection))
                 return _diagramconnections[Connection];
             else
