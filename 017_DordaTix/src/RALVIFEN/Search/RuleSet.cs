@@ -155,13 +155,12 @@ namespace RALVIFEN.Search
         }
 
         /// <summary>
-        /// Reverses ToDataTable. Guid.Parse throws on an empty or missing RuleFamilyID, so rows
-        /// with no family cannot be read back.
+        /// Reverses ToDataTable. A DBNull RuleFamilyID reads back as a null family.
         /// </summary>
         public object FromDataRow(DataRow row)
         {
             this.RuleSetID = Guid.Parse(row["RuleSetID"].ToString());
-            this.RuleFamilyID = Guid.Parse(row["RuleFamilyID"].ToString());
+            this.RuleFamilyID = row.IsNull("RuleFamilyID") ? (Guid?)null : Guid.Parse(row["RuleFamilyID"].ToString());
             this.Name = row["Name"].ToString();
             this.Description = row["Description"].ToString();
             this.DataType = row["DataType"].ToString();
