@@ -84,10 +84,10 @@ namespace RALVIFEN.Search
         {
             Object retVal = GetPropValue(obj, name);
             if (retVal == null) { return default(T); }
-            // Throws when the value's type is not generic, before the list cast is reached.
-            Type list_Type = retVal.GetType().GetGenericArguments()[0];
+            // Yields null when the value's type is not generic, such as an array.
+            Type list_Type = retVal.GetType().GetGenericArguments().FirstOrDefault();
             // Need to cast the object representing a list - It might be a dynamic list
-            return (T)(object)((IList)retVal).Cast<Object>();
+            return (T)(object)((IList)retVal).Cast<Object>().ToList();
         }
 
         /// <summary>
@@ -117,8 +117,8 @@ namespace RALVIFEN.Search
                     propertyInfo = objTypeDictionary[objType];
                 }
 
-                // A property holding null throws here when ToString is called.
-                if ((propertyInfo != null) && (propertyInfo.GetValue(obj, null).ToString() == value)) return true;
+                // A property holding null does not match.
+                if ((propertyInfo != null) && (propertyInfo.GetValue(obj, null) is object propVal) && (propVal.ToString() == value)) return true;
                     return false;
             };
 
