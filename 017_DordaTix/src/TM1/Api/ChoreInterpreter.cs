@@ -165,10 +165,11 @@ namespace TM1.Api
                                 var relate =
                                     (CoreObjectSecurity)_model.SecurityGroups
                                         .FirstOrDefault(x => x.Name == cellsetHelper.CurrentColumn.First().Name)
-                                        .AddRelationship(typeof(CoreObjectSecurity),
+                                        ?.AddRelationship(typeof(CoreObjectSecurity),
                                                          _choreCache[cellsetHelper.CurrentRow.First().Name]);
                                 //Core object security
-                                relate.PermissionLevel = permission;
+                                if (relate != null)
+                                    relate.PermissionLevel = permission;
                             }
                         } while (cellsetHelper.MoveNext());
                     }
