@@ -109,8 +109,11 @@ namespace TM1.Api
                     config.SetData("serviceprincipalname", responseSettings.Access.Authentication.ServicePrincipalName);
                     config.SetData("servercamuriretryattempts", responseSettings.Access.CAM.ServerCAMURIRetryAttempts);
                     
-                    config.SetData("auditlogmaxfilesize", responseSettings.Administration.AuditLog.MaxFileSizeKilobytes);
-                    config.SetData("auditlogupdateinterval", responseSettings.Administration.AuditLog.UpdateInterval);
+                    if (responseSettings.Administration != null)
+                    {
+                        config.SetData("auditlogmaxfilesize", responseSettings.Administration.AuditLog.MaxFileSizeKilobytes);
+                        config.SetData("auditlogupdateinterval", responseSettings.Administration.AuditLog.UpdateInterval);
+                    }
                 }
                 
                 if (responseSettings.Administration != null)
