@@ -303,7 +303,7 @@ namespace TM1.Api
         public void Populate()
         {
             // Runs only when "PRO" is enabled. _processes is never assigned in this class, so the
-            // final log line throws if it is still null.
+            // final log line reports zero if it is still null.
             if (!_settings.Contains("PRO")) return;
 
             if (_processes != null)
@@ -326,13 +326,13 @@ namespace TM1.Api
                 }
             }
 
-            _logger.Info($"Processed {_processes.Count()} Processes");
+            _logger.Info($"Processed {_processes?.Count() ?? 0} Processes");
         }
 
         /// <summary>
         /// Needs both "QSON" and "PRO", and Populate must run first so the cache holds the
-        /// processes. Any failure, including an unknown group, is logged with a failure reason, not
-        /// thrown.
+        /// processes. A cell naming an unknown group is skipped; any failure is logged with a
+        /// failure reason, not thrown.
         /// </summary>
         public void LoadSecurity(AuthenticationDetails details)
         {
@@ -373,12 +373,13 @@ namespace TM1.Api
 
                         if (_processCache.ContainsKey(helper.CurrentRow.First().Name))
                         {
-                            // FirstOrDefault gives null for a group not in the model, and the call
-                            // on it throws into the catch, which ends all of the security loading.
+                            // FirstOrDefault gives null for a group not in the model, and that
+                            // cell is skipped.
                             var rule =
                                 (CoreObjectSecurity) _model.SecurityGroups.FirstOrDefault(z => z.Name ==
-                                        helper.CurrentColumn.First().Name).AddRelationship(typeof(CoreObjectSecurity), _processCache[helper.CurrentRow.First().Name]);
-                            rule.PermissionLevel = value;
+                                        helper.CurrentColumn.First().Name)?.AddRelationship(typeof(CoreObjectSecurity), _processCache[helper.CurrentRow.First().Name]);
+                            if (rule != null)
+                                rule.PermissionLevel = value;
                         }
 
                     } while (helper.MoveNext());
