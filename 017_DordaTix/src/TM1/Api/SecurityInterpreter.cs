@@ -159,9 +159,8 @@ namespace TM1.Api
 
                     if (!groupHelper.Any())
                     {
-                        // An empty membership cellset returns from the whole method, skipping the
-                        // later batches and both final log lines.
-                        return;
+                        // An empty membership cellset is skipped and the later batches still run.
+                        continue;
                     }
 
                     do
