@@ -1039,10 +1039,9 @@ namespace TM1
                     Context.AddObject(element );
                 }
                 base.Name = element.Name;
-                // This overload links the process through the Relationship type, while the Process
-                // property only reads ChoreProcessesProcess links, so a process attached here is
-                // not returned by that property.
-                AddRelationship(typeof(Relationship), element );
+                // This overload links the process through a ChoreProcessesProcess link, which the
+                // Process property reads, so a process attached here is returned by that property.
+                AddRelationship(typeof(ChoreProcessesProcess), element );
                 return element;
             }
             return null;
