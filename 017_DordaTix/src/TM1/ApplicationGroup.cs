@@ -94,7 +94,7 @@ namespace TM1
                 // The item is registered in the context before it is linked to this group.
                 base.Context.AddObject(item);
 
-                this.AddRelationship(typeof(Relationship), item);
+                this.AddRelationship(typeof(ApplicationGroupItemRel), item);
 
                 return item;
             }
