@@ -127,6 +127,7 @@ namespace TM1
         /// </summary>
         public void SetProcessingStrategy(ICodeNodeProcess ProcessingStrategy)
         {
+            this.ProcessingStrategy = ProcessingStrategy;
             // process stratgies should be removed from the node tree before saving the script.
             // when the script is reloaded, the various code elements need to parsed and the associated
             // stratgies loaded back again.
