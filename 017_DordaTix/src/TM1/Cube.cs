@@ -724,7 +724,7 @@ namespace TM1
             // was added.
             if (Dimension != null)
             {
-                AddRelationship(typeof(Relationship), Dimension);
+                AddRelationship(typeof(CubeDimension), Dimension);
                 return Dimension;
             }
             else
@@ -742,7 +742,7 @@ namespace TM1
             // A null view is ignored and null is returned.
             if (View != null)
             {
-                AddRelationship(typeof(Relationship), View);
+                AddRelationship(typeof(CubeView), View);
                 return View;
             }
             else
