@@ -100,14 +100,14 @@ namespace TM1
         public string DimensionCalc
         {
             get { return this.ValueString("DimCalc"); }
-            set { this.SetData(nameof(this.DimensionCalc), value); }
+            set { this.SetData("DimCalc", value); }
         }
 
         [CoreDefault]
         public string DimensionCCalc
         {
             get { return this.ValueString("DimCCalc"); }
-            set { this.SetData(nameof(this.DimensionCCalc), value); }
+            set { this.SetData("DimCCalc", value); }
         }
 
         [CoreDefault(IsComparable =true, IsSearchable=true)]
