@@ -262,7 +262,7 @@ namespace TM1
                 thisRow["sConnectionName"] = this.sConnectionName;
                 thisRow["sContextID"] = this.sContextID;
                 // Nullable IDs may be null here, and FromDataRow turns blank cells back into null.
-                thisRow["sAppID"] = this.sAppID;
+                thisRow["sAppID"] = (object)this.sAppID ?? DBNull.Value;
                 thisRow["sAppName"] = this.sAppName;
                 // A Guid value in a string column is stored as its text form.
                 thisRow["sCubeID"] = this.sCubeID;
@@ -274,7 +274,7 @@ namespace TM1
                 thisRow["tConnectionID"] = this.tConnectionID;
                 thisRow["tConnectionName"] = this.tConnectionName;
                 thisRow["tContextID"] = this.tContextID;
-                thisRow["tAppID"] = this.tAppID;
+                thisRow["tAppID"] = (object)this.tAppID ?? DBNull.Value;
                 thisRow["tAppName"] = this.tAppName;
                 thisRow["tCubeID"] = this.tCubeID;
                 thisRow["tCubeName"] = this.tCubeName;
