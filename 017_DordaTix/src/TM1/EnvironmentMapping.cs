@@ -154,9 +154,9 @@ namespace TM1
 
         /// <summary>
         /// Fills this instance from a row and returns it. ID, SourceConnectionID,
-        /// TargetConnectionID, SourceProcessID, TargetProcessID and CreateDate must exist as
-        /// columns, or the row indexer throws. The other columns are optional and default to empty
-        /// or false.
+        /// TargetConnectionID, SourceObjectID or SourceProcessID, TargetObjectID or TargetProcessID,
+        /// and CreateDate must exist as columns, or the row indexer throws. The other columns are
+        /// optional and default to empty or false.
         /// </summary>
         public object FromDataRow(DataRow row)
         {
@@ -167,12 +167,17 @@ namespace TM1
             // FormatException.
             this.SourceConnectionID = Guid.Parse(row["SourceConnectionID"].ToString());
             this.TargetConnectionID = Guid.Parse(row["TargetConnectionID"].ToString());
-            this.SourceObjectID = (!string.IsNullOrWhiteSpace(row["SourceProcessID"].ToString()) ? Guid.Parse(row["SourceProcessID"].ToString()) : Guid.Empty);
-            // Object names are read from the SourceProcessName and TargetProcessName columns. A
+            string sourceIdColumn = row.Table.Columns.Contains("SourceObjectID") ? "SourceObjectID" : "SourceProcessID";
+            string targetIdColumn = row.Table.Columns.Contains("TargetObjectID") ? "TargetObjectID" : "TargetProcessID";
+            string sourceNameColumn = row.Table.Columns.Contains("SourceObjectName") ? "SourceObjectName" : "SourceProcessName";
+            string targetNameColumn = row.Table.Columns.Contains("TargetObjectName") ? "TargetObjectName" : "TargetProcessName";
+            this.SourceObjectID = (!string.IsNullOrWhiteSpace(row[sourceIdColumn].ToString()) ? Guid.Parse(row[sourceIdColumn].ToString()) : Guid.Empty);
+            // Object names are read from the SourceObjectName and TargetObjectName columns, or else
+            // from the SourceProcessName and TargetProcessName columns. A
             // missing column gives an empty string, not null.
-            this.SourceObjectName = (row.Table.Columns.Contains("SourceProcessName") ? row["SourceProcessName"].ToString() : string.Empty);
-            this.TargetObjectID = (!string.IsNullOrWhiteSpace(row["TargetProcessID"].ToString()) ? Guid.Parse(row["TargetProcessID"].ToString()) : Guid.Empty);
-            this.TargetObjectName = (row.Table.Columns.Contains("TargetProcessName") ? row["TargetProcessName"].ToString() : string.Empty);
+            this.SourceObjectName = (row.Table.Columns.Contains(sourceNameColumn) ? row[sourceNameColumn].ToString() : string.Empty);
+            this.TargetObjectID = (!string.IsNullOrWhiteSpace(row[targetIdColumn].ToString()) ? Guid.Parse(row[targetIdColumn].ToString()) : Guid.Empty);
+            this.TargetObjectName = (row.Table.Columns.Contains(targetNameColumn) ? row[targetNameColumn].ToString() : string.Empty);
             this.MappedObjectLogicalName = (row.Table.Columns.Contains("MappedObjectLogicalName") ? row["MappedObjectLogicalName"].ToString() : string.Empty);
             this.MappingFile = (row.Table.Columns.Contains("MappingFile") ? row["MappingFile"].ToString() : string.Empty);
             // A missing column or DBNull both give false. Otherwise the stored value goes through
