@@ -78,7 +78,7 @@ namespace TM1.Generation
 
                 try
                 {
-                    if (cloud)
+                    if (cloud && connectionMethod != "FTP")
                     {
                         currentModel = await generationMethod.GenerateDocumentation(db, connection, package, tempFolder, _progress, logger, snapshotId);
                     }
