@@ -41,9 +41,15 @@ namespace TM1.Generation
             {
                 // Initialize the bytes array with the stream length and then fill it with data
                 byte[] bytesInStream = new byte[stream.Length];
-                // A single Read call may return fewer bytes than requested; the rest of the buffer
-                // is then written as zeros.
-                stream.Read(bytesInStream, 0, bytesInStream.Length);
+                // A single Read call may return fewer bytes than requested, so reading repeats
+                // until the buffer is full or the stream ends.
+                int totalRead = 0;
+                while (totalRead < bytesInStream.Length)
+                {
+                    int read = stream.Read(bytesInStream, totalRead, bytesInStream.Length - totalRead);
+                    if (read <= 0) break;
+                    totalRead += read;
+                }
 
 
                 // Use write method to write to the file specified above
