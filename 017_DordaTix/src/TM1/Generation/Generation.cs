@@ -553,7 +553,7 @@ namespace TM1.Generation
         private static bool ApplyDataFixes(Model model, IPersistance db)
         {
             if (model.HashCodeVersion < 7)
-                return DuplicateRulesDatafix.Apply(model, db) || InvalidUniqueNameDataFix.Apply(model, db);
+                return DuplicateRulesDatafix.Apply(model, db) | InvalidUniqueNameDataFix.Apply(model, db);
             return false;
         }
 
