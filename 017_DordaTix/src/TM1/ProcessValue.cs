@@ -44,8 +44,8 @@ namespace TM1
                 }
                 else
                 {
-                    // When OverwriteValue is false, non-bool values are written as null.
-                    if (OverwriteValue)
+                    // When OverwriteValue is false, empty non-bool values are written as null.
+                    if (OverwriteValue || !string.IsNullOrEmpty(Node.Value))
                         val = Node.Value;
                 }
 
