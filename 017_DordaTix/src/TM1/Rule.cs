@@ -57,6 +57,7 @@ namespace TM1
         /// innermost one until #ENDREGION pops it.
         /// </summary>
         private Stack<TM1Region> RuleRegions = new Stack<TM1Region>();
+        private Stack<string> RegionSourceStack = new Stack<string>();
         private bool TM1RuleContent = false;
         private bool QDRuleContent = false;
         private StringBuilder QDRuleBuilder = new StringBuilder();
@@ -233,7 +234,7 @@ namespace TM1
                                     if (RuleRegions.Count > 0)
                                     {
                                         RuleRegions.Peek().SourceCode = TM1RegionSource;
-                                        TM1RegionSource = string.Empty;
+                                        TM1RegionSource = RegionSourceStack.Count > 0 ? RegionSourceStack.Pop() + TM1RegionSource : string.Empty;
                                         RuleRegions.Pop();
                                     }
                                 }
@@ -329,6 +330,8 @@ namespace TM1
 					Context.AddObject(RuleRegion, false);
 
 					RuleRegions.Push(RuleRegion);
+					RegionSourceStack.Push(TM1RegionSource);
+					TM1RegionSource = string.Empty;
 
 					if (Parent != null)
 						Parent.addRuleTM1Region(RuleRegion);

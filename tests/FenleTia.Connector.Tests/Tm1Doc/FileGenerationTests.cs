@@ -116,6 +116,23 @@ namespace FenleTia.Connector.Tests.Tm1Doc
         }
 
         [Test]
+        public void NestedRuleRegionsKeepTheirOwnText()
+        {
+            Write("Sales.cub", "");
+            Write("Sales.rux", "SKIPCHECK;", "#Region Outer", "['A'] = N: 1;", "#Region Inner", "['B'] = N: 2;", "#EndRegion",
+                "['C'] = N: 3;", "#EndRegion", "FEEDERS;");
+
+            var model = new DocumentationGenerator(new ProgressReport())
+                .Generate(null, FileConnection(Dir), @"C:\Temp", null).Result;
+            var json = JObject.Parse(JsonConvert.SerializeObject(model, new xContextConverter()));
+            var regions = json["Objects"].Where(o => (string)o["LogicalName"] == "TM1.TM1Region")
+                .ToDictionary(o => (string)o["Name"], o => (string)o["SourceCode"]);
+
+            Assert.That(regions["INNER"], Does.Contain("['B']").And.Not.Contain("['A']"), json.ToString());
+            Assert.That(regions["OUTER"], Does.Contain("['A']").And.Contain("['B']").And.Contain("['C']"));
+        }
+
+        [Test]
         public void FtpConnectionIsRefused()
         {
             var connection = FileConnection("ftp://localhost/tm1/data");
