@@ -41,7 +41,7 @@ namespace RALVIFEN.Search
                 if (s != null)
                 {
                     TypeConverter conv = TypeDescriptor.GetConverter(typeof(T));
-                    result = (T)conv.ConvertFrom(s);
+                    result = (s is T) ? (T)s : (T)conv.ConvertFrom(s);
                 }
             }
             catch { }
