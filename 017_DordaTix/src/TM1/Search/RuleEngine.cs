@@ -36,9 +36,9 @@ namespace RALVIFEN.Search
             // A tag rule always compares a string. Any other rule needs MemberName to be a
             // property of TargetType.
             Type PropertyType = r.IsTag ? typeof(string) : TargetType.GetProperty(r.MemberName).PropertyType;
-            // Collection and non-framework properties yield an inner lambda rather than a boolean
+            // Collection and navigation rules yield an inner lambda rather than a boolean
             // body, so it must be invoked with the parameter.
-            if (TypeExtensions.IsCollectionType(PropertyType) || PropertyType.Module.ScopeName != "CommonLanguageRuntimeLibrary")
+            if (conj is LambdaExpression)
                 return Expression.Lambda(funcType, Expression.Invoke(
                                         conj, param), param).Compile();
             else
@@ -291,7 +291,7 @@ namespace RALVIFEN.Search
             List<Func<T, bool>> results = new List<Func<T, bool>>();
             foreach (SearchRule r in rules)
             {
-                results.Add(CompileRule<T>(r));
+                results.Add((Func<T, bool>)CompileRule(r, typeof(T)));
             }
             return results.ToArray();
         }
