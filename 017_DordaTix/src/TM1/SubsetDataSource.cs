@@ -36,7 +36,7 @@ namespace TM1
             }
             set
             {
-                this.DataSourceLocation = value;
+                base.AddRelationship(typeof(DatasourceLocationParent), (Dimension)value);
             }
         }
 
@@ -50,7 +50,7 @@ namespace TM1
             }
             set
             {
-                this.DataSource = value;
+                base.AddRelationship(typeof(ProcessDataSourceLocationRelationship), (Subset)value);
             }
         }
 
