@@ -129,9 +129,9 @@ namespace TM1 {
                 thisRow["ID"] = this.ID;
                 thisRow["Name"] = this.Name;
                 thisRow["Description"] = this.Description;
-                // The row always gets the current UTC time, not this.CreateDate. Each call stamps
-                // a fresh creation time.
-                thisRow["CreateDate"] = DateTime.UtcNow;
+                // The row gets this.CreateDate when it is set, and otherwise the current UTC time.
+                // When it is unset, each call stamps a fresh creation time.
+                thisRow["CreateDate"] = this.CreateDate ?? DateTime.UtcNow;
                 thisRow["DiagramConfiguration"] = this.DiagramConfiguration;
 
                 environmentsDataTable.Rows.Add(thisRow);
