@@ -142,15 +142,15 @@ namespace TM1
             else
             {
                 // For ftp roots the given root is replaced by fullPath's own folder, so the result
-                // is just the file name. This path is always lower-cased, whatever leaveCase says.
-                string FolderPath = Path.GetDirectoryName(fullPath).ToLowerInvariant();
+                // is just the file name. Its case follows leaveCase, like fullPath's.
+                string FolderPath = Path.GetDirectoryName(fullPath);
                 rootPath = NormalizeFilepath(FolderPath, leaveCase);
                 fullPath = NormalizeFilepath(fullPath, leaveCase);
             }
 
             // Ordinal-culture StartsWith on normalized strings; with leaveCase true, a case
             // difference makes this throw.
-            if (!fullPath.StartsWith(rootPath))
+            if (!fullPath.StartsWith(rootPath) || (rootPath.Length > 0 && fullPath.Length > rootPath.Length && fullPath[rootPath.Length] != Path.DirectorySeparatorChar))
                 throw new Exception("Could not find rootPath in fullPath when calculating relative path.");
             
             // Example: root C:\a and full C:\a\b\c.txt give b\c.txt.
@@ -190,8 +190,8 @@ namespace TM1
         {
             try
             {       
-                    // FromTypes is used so the serializer comes from a single type lookup.
-                    XmlSerializer xser = XmlSerializer.FromTypes(new [] { o.GetType() })[0];
+                    // The single-type constructor reuses a cached serializer for the type.
+                    XmlSerializer xser = new XmlSerializer(o.GetType());
 
                     using (StringWriter txt = new StringWriter())
                     {
@@ -209,7 +209,7 @@ namespace TM1
 
         public static object DeserializeString(Type t, string s)
         {
-            XmlSerializer xser = XmlSerializer.FromTypes(new[] { t })[0];
+            XmlSerializer xser = new XmlSerializer(t);
             using (StringReader txt = new StringReader(s))
             {
                 return xser.Deserialize(txt);
