@@ -43,7 +43,7 @@ namespace TM1
         /// <param name="Element">if provided, Element to relationship with this Title</param>
         public ViewTitle(Dimension Dimension, Element Element = null)
         {
-            // The Dimension argument is never used here, so this title gets no dimension link.
+            if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
             if (Element != null) AddRelationship(typeof(Relationship), Element);
         }
 
@@ -54,9 +54,8 @@ namespace TM1
         /// <param name="Subset">if provided, Subset to relationship with this Title</param>
         public ViewTitle(Dimension Dimension, Subset Subset = null)
         {
-            // The subset is linked with a plain Relationship, not ViewElementSubset, so the Subset
-            // property does not return it.
-            if (Subset != null) AddRelationship(typeof(Relationship), Subset);
+            if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
+            if (Subset != null) AddRelationship(typeof(ViewElementSubset), Subset);
         }
 
         #region "Relationship Methods"
@@ -266,7 +265,7 @@ namespace TM1
         {
             set
             {
-                Selected = value;
+                if (value != null) AddRelationship(typeof(Relationship), value);
             }
 
             get
