@@ -17,6 +17,8 @@ namespace RalroRex.Notifications
 
         private static readonly object Lock = new object();
 
+        private static HubConnection _handledConnection;
+
         public CloudNotificationProvider(string url)
         {
             if (_hubConnection == null)
@@ -27,13 +29,20 @@ namespace RalroRex.Notifications
                 }
             }
 
-            _hubConnection.Closed += () =>
+            lock (Lock)
             {
-                Thread.Sleep(1000);
-                _hubConnection = new HubConnection(url);
-                _proxy = _hubConnection.CreateHubProxy("SnapshotsHub");
-                _hubConnection.Start().Wait();
-            };
+                if (_handledConnection != _hubConnection)
+                {
+                    _handledConnection = _hubConnection;
+                    _hubConnection.Closed += () =>
+                    {
+                        Thread.Sleep(1000);
+                        _hubConnection = new HubConnection(url);
+                        _proxy = _hubConnection.CreateHubProxy("SnapshotsHub");
+                        _hubConnection.Start().Wait();
+                    };
+                }
+            }
         }
 
         public static string GetSignalRSecret()
@@ -54,8 +63,11 @@ namespace RalroRex.Notifications
             {
                 lock (Lock)
                 {
-                    _proxy = _hubConnection.CreateHubProxy("SnapshotsHub");
-                    _hubConnection.Start().Wait();
+                    if (_hubConnection.State == ConnectionState.Disconnected)
+                    {
+                        _proxy = _hubConnection.CreateHubProxy("SnapshotsHub");
+                        _hubConnection.Start().Wait();
+                    }
                 }
             }
             try
