@@ -160,8 +160,8 @@ namespace RalroRex.Data_Model.Collections
             public int GetByTypes()
             {
                 return (RelationshipType.GetHashCode()
-                     ^ SourceType.GetHashCode()
-                     ^ TargetType.GetHashCode());
+                     ^ (SourceType.GetHashCode()
+                     + TargetType.GetHashCode()));
             }
             /// <summary>
             /// Also symmetric: source A to target B and source B to target A share one bucket.
@@ -295,9 +295,9 @@ namespace RalroRex.Data_Model.Collections
             }
             else
             {
-                // If a bucket holds several relationships, First returns whichever the dictionary
-                // enumerates first.
-                return this.TypeIndex[MyKey.GetByIDs()].Values.First();
+                // If a bucket holds several relationships, the one with this exact source and
+                // target is returned, or null when none matches.
+                return this.TypeIndex[MyKey.GetByIDs()].Values.FirstOrDefault(o => o.SourceID.Equals(SourceID) && o.TargetID.Equals(TargetID));
             }
         }
 
