@@ -87,13 +87,13 @@ namespace RalroRex.Diagrams
             PropertyInfo pDescription = Node.GetType().GetProperty( "Description" );
             if( pDescription == null )
             {
-                return Node.Name;
+                return Node.Name.Replace( "\"", "\\\"" );
             }
             else if( string.IsNullOrEmpty( pDescription.GetValue( Node )?.ToString() ) )
-                return Node.Name;
+                return Node.Name.Replace( "\"", "\\\"" );
             // Quotes are escaped because the tooltip is placed inside a quoted DOT attribute. Name
-            // is not escaped, neither here nor in the label.
-            return Node.Name + ": " + pDescription.GetValue( Node ).ToString().Replace( "\"", "\\\"" );
+            // is escaped as well, here and in the label.
+            return Node.Name.Replace( "\"", "\\\"" ) + ": " + pDescription.GetValue( Node ).ToString().Replace( "\"", "\\\"" );
         }
         public string ToDot()
         {
@@ -129,7 +129,7 @@ namespace RalroRex.Diagrams
                 //Build up the content of the node.
                 return "node[" + _style + "]" +
                     "\"" + Node.ID + "\"" +
-                    "[label=\"" + Node.Name + "\" " +
+                    "[label=\"" + Node.Name.Replace( "\"", "\\\"" ) + "\" " +
                     "tooltip=\"" + GetTooltip() + link + "\"];" +
                     Environment.NewLine;
             }
