@@ -29,5 +29,10 @@ public static class FileExtensions
             process.Kill();
             throw new Exception("Process timed out.");
         }
+
+        if (process.ExitCode != 0)
+        {
+            throw new Exception("Extraction failed with exit code " + process.ExitCode + ".");
+        }
     }
 }
