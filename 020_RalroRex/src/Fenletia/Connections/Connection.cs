@@ -703,7 +703,7 @@ namespace Fenletia.Connections
             // The column is parsed with int.Parse, so a non-numeric or empty value throws.
             ConnectorType = row.Table.Columns.Contains("ConnectorType") ? int.Parse(row["ConnectorType"].ToString()) : 0;
             AuthenticationType = row.Table.Columns.Contains("AuthenticationType") ? int.Parse(row["AuthenticationType"].ToString()) : 0;
-            SyncFenletiaFiles = row.Table.Columns.Contains("SyncFenletiaFiles") && Convert.ToBoolean(row["SyncFenletiaFiles"] ?? false);
+            SyncFenletiaFiles = row.Table.Columns.Contains("SyncFenletiaFiles") && row["SyncFenletiaFiles"] != DBNull.Value && Convert.ToBoolean(row["SyncFenletiaFiles"] ?? false);
             HasMigratedDescriptions = row.Table.Columns.Contains("HasMigratedDescriptions") ? row["HasMigratedDescriptions"] != DBNull.Value && Convert.ToBoolean(row["HasMigratedDescriptions"] ?? false) : false;
             IgnoreSSLErrors = row.Table.Columns.Contains("IgnoreSSLErrors") ? (row["IgnoreSSLErrors"] != DBNull.Value && Convert.ToBoolean(row["IgnoreSSLErrors"] ?? false)) : false;
             QDCloudToken = row.Table.Columns.Contains("QDCloudToken") ? row["QDCloudToken"].ToString() : string.Empty;
