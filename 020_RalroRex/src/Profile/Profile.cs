@@ -51,7 +51,7 @@ namespace RalroRex.Profile
             // data table needs to be an exact copy of the class - so we can do a spritzer on it and 
             // just run out to SQLite
             DataColumn oDataColumn = new DataColumn();
-            oDataColumn.MaxLength = 40;
+            oDataColumn.MaxLength = 100;
             oDataColumn.DataType = System.Type.GetType("System.String");
             oDataColumn.ColumnName = "ProfileName";
             oDataTable.Columns.Add(oDataColumn);
