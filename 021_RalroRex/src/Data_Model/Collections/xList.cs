@@ -39,6 +39,7 @@ namespace RalroRex.Data_Model.Collections
 
         public void Remove(T item)
         {
+            T original = item;
             if (this.TypeIndex.ContainsKey(item.GetType()))
             {
                 dynamic myitem = Convert.ChangeType(item, item.GetType());
@@ -52,6 +53,20 @@ namespace RalroRex.Data_Model.Collections
             }
             if (this.IdIndex.ContainsKey(item.ID))
                 this.IdIndex.TryRemove(item.ID, out item);
+
+            List<T> kept = new List<T>();
+            bool taken = false;
+            while (base.TryTake(out T bagitem))
+            {
+                if (!taken && EqualityComparer<T>.Default.Equals(bagitem, original))
+                {
+                    taken = true;
+                    continue;
+                }
+                kept.Add(bagitem);
+            }
+            foreach (T keptitem in kept)
+                base.Add(keptitem);
         }
 
         public T GetByID(Guid ID)
