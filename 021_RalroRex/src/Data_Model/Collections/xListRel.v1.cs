@@ -37,11 +37,12 @@ namespace RalroRex.Data_Model.Collections
 			public string TargetName;
 
 			/// <summary>
-			/// XOR of the three type hashes; the order of the types does not change the result.
+			/// Combines the three type hashes; the order of the source and target types does not
+			/// change the result, and equal source and target types do not cancel out.
 			/// </summary>
 			public int GetByTypes()
 			{
-				return RelationshipType.GetHashCode() ^ SourceType.GetHashCode() ^ TargetType.GetHashCode();
+				return RelationshipType.GetHashCode() ^ (SourceType.GetHashCode() + TargetType.GetHashCode());
 			}
 
 			/// <summary>
@@ -93,34 +94,33 @@ namespace RalroRex.Data_Model.Collections
 				key.RelationshipType = item.GetType();
 				key.SourceType = item.Source.GetType();
 				key.TargetType = item.Target.GetType();
-				// Both name fields take Target.Name, so GetByFullKey finds an item only when the
-				// source name passed matches its target name.
-				key.SourceName = item.Target.Name;
+				// Name fields take Source.Name and Target.Name respectively.
+				key.SourceName = item.Source.Name;
 				key.TargetName = item.Target.Name;
 
-				// Check-then-set is not atomic; two threads can both create a bucket and one
-				// thread's entry is lost.
+				// TryAdd keeps the first bucket created when two threads race, so no entry is
+				// lost.
 				if (!TypeIndex.ContainsKey(key.GetByTypes()))
 				{
-					TypeIndex[key.GetByTypes()] = new ConcurrentDictionary<Guid, T>();
+					TypeIndex.TryAdd(key.GetByTypes(), new ConcurrentDictionary<Guid, T>());
 				}
 				TypeIndex[key.GetByTypes()][item.ID] = item;
 
 				if (!TypeIndex.ContainsKey(key.GetByIDs()))
 				{
-					TypeIndex[key.GetByIDs()] = new ConcurrentDictionary<Guid, T>();
+					TypeIndex.TryAdd(key.GetByIDs(), new ConcurrentDictionary<Guid, T>());
 				}
 				TypeIndex[key.GetByIDs()][item.ID] = item;
 
 				if (!TypeIndex.ContainsKey(key.GetBySourceID()))
 				{
-					TypeIndex[key.GetBySourceID()] = new ConcurrentDictionary<Guid, T>();
+					TypeIndex.TryAdd(key.GetBySourceID(), new ConcurrentDictionary<Guid, T>());
 				}
 				TypeIndex[key.GetBySourceID()][item.ID] = item;
 
 				if (!TypeIndex.ContainsKey(key.GetByTargetID()))
 				{
-					TypeIndex[key.GetByTargetID()] = new ConcurrentDictionary<Guid, T>();
+					TypeIndex.TryAdd(key.GetByTargetID(), new ConcurrentDictionary<Guid, T>());
 				}
 				TypeIndex[key.GetByTargetID()][item.ID] = item;
 
@@ -128,12 +128,12 @@ namespace RalroRex.Data_Model.Collections
 
 				if (!TypeIndex.ContainsKey(fullKey))
 				{
-					TypeIndex[fullKey] = new ConcurrentDictionary<Guid, T>();
+					TypeIndex.TryAdd(fullKey, new ConcurrentDictionary<Guid, T>());
 				}
 				TypeIndex[fullKey][item.ID] = item;
 
 
-				// Added to the bag only after indexing; Remove never takes items out of the bag.
+				// Added to the bag only after indexing; Remove takes items out of the bag again.
 				base.Add(item); //item gets added to the bag
 			}
 
@@ -156,7 +156,7 @@ namespace RalroRex.Data_Model.Collections
 				key.RelationshipType = item.GetType();
 				key.SourceType = item.Source.GetType();
 				key.TargetType = item.Target.GetType();
-				key.SourceName = item.Target.Name;
+				key.SourceName = item.Source.Name;
 				key.TargetName = item.Target.Name;
 
 				T result;
@@ -166,6 +166,13 @@ namespace RalroRex.Data_Model.Collections
 				TypeIndex[key.GetBySourceID()].TryRemove(item.ID, out result);
 				TypeIndex[key.GetByTargetID()].TryRemove(item.ID, out result);
 				TypeIndex[key.GetByFullKey()].TryRemove(item.ID, out result);
+
+				List<T> kept = new List<T>();
+				while (base.TryTake(out result))
+					if (result.ID != item.ID)
+						kept.Add(result);
+				foreach (var other in kept)
+					base.Add(other);
 			}
 		}
 
@@ -223,33 +230,37 @@ namespace RalroRex.Data_Model.Collections
 
 			if (resultList == null) return default(T);
 
-			if (SourceIndex.ContainsKey(index) == false)
+			ConcurrentDictionary<Guid, T> sources;
+			if (SourceIndex.TryGetValue(index, out sources) == false)
 			{
-				SourceIndex[index] = new ConcurrentDictionary<Guid, T>();
+				sources = new ConcurrentDictionary<Guid, T>();
 				// TryAdd keeps the first relationship for each SourceID, so later ones with the
 				// same source are not reachable here.
 				foreach (var item in resultList)
-					SourceIndex[index].TryAdd(item.Value.SourceID, item.Value);
+					sources.TryAdd(item.Value.SourceID, item.Value);
+				SourceIndex[index] = sources;
 			}
 
 
-			if (DestinationIndex.ContainsKey(index) == false)
+			ConcurrentDictionary<Guid, T> targets;
+			if (DestinationIndex.TryGetValue(index, out targets) == false)
 			{
-				DestinationIndex[index] = new ConcurrentDictionary<Guid, T>();
+				targets = new ConcurrentDictionary<Guid, T>();
 				foreach (var item in resultList)
-					DestinationIndex[index].TryAdd(item.Value.TargetID, item.Value);
+					targets.TryAdd(item.Value.TargetID, item.Value);
+				DestinationIndex[index] = targets;
 			}
 
 			T val;
 
-			if (SourceIndex[index].TryGetValue(senderObject, out val) == false)
-				DestinationIndex[index].TryGetValue(senderObject, out val);
+			if (sources.TryGetValue(senderObject, out val) == false)
+				targets.TryGetValue(senderObject, out val);
 
 			return val;
 		}
 
 		/// <summary>
-		/// Any item in the bucket may be returned, including one whose hash only collides.
+		/// Returns the item in the bucket whose source and target IDs match; default(T) when none.
 		/// </summary>
 		public T GetByIDs(Guid SourceID, Guid TargetID)
 		{
@@ -257,7 +268,7 @@ namespace RalroRex.Data_Model.Collections
 			key.SourceID = SourceID;
 			key.TargetID = TargetID;
 
-			return TypeIndex.ContainsKey(key.GetByIDs()) ? TypeIndex[key.GetByIDs()].Values.First() : default(T);
+			return TypeIndex.ContainsKey(key.GetByIDs()) ? TypeIndex[key.GetByIDs()].Values.FirstOrDefault(o => o.SourceID.Equals(SourceID) && o.TargetID.Equals(TargetID)) : default(T);
 		}
 
 		/// <summary>
