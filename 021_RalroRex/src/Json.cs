@@ -36,9 +36,9 @@ namespace RalroRex
             xObject o = xObject.CreateClass(vObject.Properties.LogicalName.ToString());
 
             dynamic dynJ = vObject.Properties;
-            for (int i=0; i<dynJ.Count; i++)
+            foreach (dynamic p in ((JObject)dynJ).Properties())
             {
-                o.SetData(dynJ[i].Name, dynJ[i].Value);
+                o.SetData(p.Name, p.Value);
             }
             return o;
         }
