@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -12,9 +13,9 @@ namespace RalroRex
         {
             try
             {
-                // FromTypes returns one serializer per given type, so index 0 matches the object's
-                // runtime type.
-                XmlSerializer xsSubmit = XmlSerializer.FromTypes(new[] { o.GetType() })[0];
+                // The single-type constructor reuses a cached serializer for the object's runtime
+                // type.
+                XmlSerializer xsSubmit = new XmlSerializer(o.GetType());
                 using (StringWriter sww = new StringWriter())
                 {
                     xsSubmit.Serialize(sww, o);
@@ -27,7 +28,7 @@ namespace RalroRex
         public static string XmlSerializeObject(object obj)
         {
             MemoryStream memStream = new MemoryStream();
-            XmlSerializer xs = XmlSerializer.FromTypes(new[] { obj.GetType() })[0];            
+            XmlSerializer xs = new XmlSerializer(obj.GetType());            
             // The writer is neither flushed nor closed before the stream is read, so buffered
             // output can be absent from the result.
             XmlTextWriter xmlWriter = new XmlTextWriter(memStream, Encoding.UTF8);
@@ -67,9 +68,29 @@ namespace RalroRex
             return byteArray;
         }
 
+        private static readonly Dictionary<string, XmlSerializer> serializerCache = new Dictionary<string, XmlSerializer>();
+
+        private static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
+        {
+            StringBuilder key = new StringBuilder(type.AssemblyQualifiedName);
+            foreach (Type extra in extraTypes)
+                key.Append('|').Append(extra.AssemblyQualifiedName);
+            string k = key.ToString();
+            lock (serializerCache)
+            {
+                XmlSerializer serializer;
+                if (!serializerCache.TryGetValue(k, out serializer))
+                {
+                    serializer = new XmlSerializer(type, extraTypes);
+                    serializerCache[k] = serializer;
+                }
+                return serializer;
+            }
+        }
+
         public static object DeserializeString(Type t, string s)
         {
-            XmlSerializer xsSubmit = XmlSerializer.FromTypes(new[] { t })[0];
+            XmlSerializer xsSubmit = new XmlSerializer(t);
             using (StringReader sr = new StringReader(s))
             {
                 return xsSubmit.Deserialize(sr);
@@ -83,8 +104,8 @@ namespace RalroRex
                 XmlSerializer xmlserializer = new XmlSerializer(t);
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
-                // XmlReader.Create with a string treats it as a URI or path, not as XML content.
-                using (XmlReader xmlreader = XmlReader.Create(s))
+                // The StringReader makes XmlReader read the string as XML content, not as a URI.
+                using (XmlReader xmlreader = XmlReader.Create(new StringReader(s)))
                 {
                     return xmlserializer.Deserialize(xmlreader);
                 }
@@ -109,7 +130,7 @@ namespace RalroRex
                 if (extraTypes == null)
                     serializer = new XmlSerializer(aObject.GetType());
                 else
-                    serializer = new XmlSerializer(aObject.GetType(), extraTypes);
+                    serializer = GetSerializer(aObject.GetType(), extraTypes);
 
                 MemoryStream ms = new MemoryStream();
                 StreamReader sr = new StreamReader(ms);
@@ -152,7 +173,7 @@ namespace RalroRex
             if (extraTypes == null)
                 serializer = new XmlSerializer(aType);
             else
-                serializer = new XmlSerializer(aType, extraTypes);
+                serializer = GetSerializer(aType, extraTypes);
 
             StringReader tr = new StringReader(aMessage);
             return serializer.Deserialize(tr);
