@@ -40,8 +40,8 @@ namespace RalroRex
 
             if (maxOccurrences <= 0)
             {
-                // An empty pattern never advances the index, so this loop would not end.
-                while ((i = SourceString.IndexOf(MatchingPattern, i)) != -1)
+                // An empty pattern never advances the index, so it is not counted here.
+                while ((i = SourceString.IndexOf(MatchingPattern, i)) != -1 && MatchingPattern.Length > 0)
                 {
 
                     i += MatchingPattern.Length;
