@@ -148,7 +148,7 @@ namespace RalroRex
 
             // Both ends must be missing to fail this check; the ID check below catches a single
             // missing end.
-            if (Source == null && Target == null)
+            if (Context == null || (Source == null && Target == null))
                 IsValid = false;
 
 
