@@ -250,14 +250,14 @@ namespace RalroRex
         }
 
         /// <summary>
-        /// The id argument is not used. This returns the target of every relationship whose
+        /// This returns the target of every relationship whose source has the given id and whose
         /// target's runtime type is exactly T, and subclasses of T are not included.
         /// </summary>
         public List<T> GetRelationshipTarget<T>(Guid id) where T : xObject
         {
 
             return Relationships
-                .Where(r => r.Target.GetType() == typeof(T))
+                .Where(r => r.Source.ID == id && r.Target.GetType() == typeof(T))
                 .Select(r => r.Target)
                 .Cast<T>()
                 .ToList<T>();
@@ -266,7 +266,7 @@ namespace RalroRex
         {
 
             return Relationships
-                .Where(r => r.Source.GetType() == typeof(T))
+                .Where(r => r.Target.ID == id && r.Source.GetType() == typeof(T))
                 .Select(r => r.Source)
                 .Cast<T>()
                 .ToList<T>();
