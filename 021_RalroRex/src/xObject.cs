@@ -494,8 +494,8 @@ namespace RalroRex
         /// <returns></returns>
         public IEnumerable<T> DfsGetChildrenOfType<T>(int maxDepth = 16, bool traverseChildrenOfSolution = false, Dictionary<Guid, int> visitedDictionary = null) where T : xObject
         {
-            // A depth limit and the shortest depth recorded per ID bound the walk; nodes are not
-            // skipped once seen, so shared children can be expanded more than once.
+            // A depth limit and the shortest depth recorded per ID bound the walk; a node seen
+            // again is expanded again only when reached by a shorter path.
             List<T> result = new List<T>(); // to be returned
             Stack<xObject> stack = new Stack<xObject>(); // used a pushdown stack for algorithm
             if (visitedDictionary == null)
@@ -541,28 +541,31 @@ namespace RalroRex
                             // searching until we find something else
                             if (traverseChildrenOfSolution)
                             {
-                                stack.Push(xRelationship.Target);
-
-
-                                // Depth of node is the depth of the Search Object plus this iteration of the search
-                                if (visitedDictionary.ContainsKey(xRelationship.TargetID))
-                                    visitedDictionary[xRelationship.TargetID] = Math.Min(visitedDictionary[xRelationship.TargetID], visitedDictionary[thisItem.ID] + 1);
-                                else
-                                    visitedDictionary.Add(xRelationship.TargetID, visitedDictionary[thisItem.ID] + 1);
+                                // Depth of node is the depth of the Search Object plus this iteration of the search;
+                                // a node is pushed again only when reached by a shorter path
+                                int targetDepth = visitedDictionary[thisItem.ID] + 1;
+                                if (!visitedDictionary.ContainsKey(xRelationship.TargetID) || targetDepth < visitedDictionary[xRelationship.TargetID])
+                                {
+                                    stack.Push(xRelationship.Target);
+                                    visitedDictionary[xRelationship.TargetID] = targetDepth;
+                                }
 
                             }
+                            else if (!visitedDictionary.ContainsKey(xRelationship.TargetID))
+                                visitedDictionary.Add(xRelationship.TargetID, visitedDictionary[thisItem.ID] + 1);
 
                         }
                         else
                         {
-                            // We're going down the tree until we find our object, so add it to the stack
-                            stack.Push(xRelationship.Target);
-
-                            // Depth of node is the depth of the Search Object plus this iteration of the search
-                            if (visitedDictionary.ContainsKey(xRelationship.TargetID))
-                                visitedDictionary[xRelationship.TargetID] = Math.Min(visitedDictionary[xRelationship.TargetID], visitedDictionary[thisItem.ID] + 1);
-                            else
-                                visitedDictionary.Add(xRelationship.TargetID, visitedDictionary[thisItem.ID] + 1);
+                            // Depth of node is the depth of the Search Object plus this iteration of the search;
+                            // a node is pushed again only when reached by a shorter path
+                            int targetDepth = visitedDictionary[thisItem.ID] + 1;
+                            if (!visitedDictionary.ContainsKey(xRelationship.TargetID) || targetDepth < visitedDictionary[xRelationship.TargetID])
+                            {
+                                // We're going down the tree until we find our object, so add it to the stack
+                                stack.Push(xRelationship.Target);
+                                visitedDictionary[xRelationship.TargetID] = targetDepth;
+                            }
                         }
 
                     }
@@ -633,8 +636,8 @@ namespace RalroRex
 
                     if (xRelationship.SourceID.Equals(thisItem.ID))
                     {
-                        // A matching target is marked visited only when it is also queued; without
-                        // traversal it stays unmarked and a later path could still queue it.
+                        // A matching target is marked visited whether or not it is queued, so it is
+                        // returned only once.
                         if (xRelationship.Target.LogicalName.Equals(typeof(T).FullName))
                         {
                             // Don't add any duplicates
@@ -651,6 +654,8 @@ namespace RalroRex
                                 queue.Enqueue(xRelationship.Target);
                                 visitedDictionary.Add(xRelationship.TargetID, visitedDictionary[thisItem.ID] + 1);
                             }
+                            else
+                                visitedDictionary.Add(xRelationship.TargetID, visitedDictionary[thisItem.ID] + 1);
 
                         }
                         else
@@ -700,19 +705,19 @@ namespace RalroRex
                     // if the relationship source is this object - we've gone down the tree
                     if (xRelationship.SourceID.Equals(thisItem.ID))
                     {
-                        // A target is reported only the first time it is seen, but it is still
-                        // pushed on every later sighting.
+                        // A target is reported only the first time it is seen, and is pushed again
+                        // only when reached by a shorter path.
                         if (!visitedDictionary.ContainsKey(xRelationship.TargetID))
                             result.Add(xRelationship.Target);
 
-                        // We're going down the tree until we find our object, so add it to the stack
-                        stack.Push(xRelationship.Target);
-
                         // Depth of node is the depth of the Search Object plus this iteration of the search
-                        if (visitedDictionary.ContainsKey(xRelationship.TargetID))
-                            visitedDictionary[xRelationship.TargetID] = Math.Min(visitedDictionary[xRelationship.TargetID], visitedDictionary[thisItem.ID] + 1);
-                        else
-                            visitedDictionary.Add(xRelationship.TargetID, visitedDictionary[thisItem.ID] + 1);
+                        int targetDepth = visitedDictionary[thisItem.ID] + 1;
+                        if (!visitedDictionary.ContainsKey(xRelationship.TargetID) || targetDepth < visitedDictionary[xRelationship.TargetID])
+                        {
+                            // We're going down the tree until we find our object, so add it to the stack
+                            stack.Push(xRelationship.Target);
+                            visitedDictionary[xRelationship.TargetID] = targetDepth;
+                        }
 
 
                     }
@@ -816,9 +821,8 @@ namespace RalroRex
 
             xObject current = this;
 
-            // The loop ends only when an ancestor lacks a Parent property; if GetParent returns
-            // null, current becomes null and the next check throws.
-            while (current.HasProperty("Parent"))
+            // The loop ends when an ancestor lacks a Parent property or GetParent returns null.
+            while (current != null && current.HasProperty("Parent"))
             {
                 xObject parent = current.GetParent();
                 current = parent;

@@ -117,6 +117,35 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That(back.GetObject<TestDimension>("Region").SourceFile, Is.EqualTo("Region.dim"));
         }
 
+        private static string WithRelationship(string model, string sourceClass, string source, string targetClass, string target)
+        {
+            return model.Replace(@"""Relationships"": [", @"""Relationships"": [
+    { ""LogicalName"": """ + Ns + @"TestCubeDimension"", ""SourceName"": """ + source + @""", ""SourceLogicalName"": """ + Ns + sourceClass + @""", ""TargetName"": """ + target + @""", ""TargetLogicalName"": """ + Ns + targetClass + @""" },");
+        }
+
+        [Test, Timeout(20000)]
+        public void DfsGetChildren_EndsOnARelationshipBackToTheRoot()
+        {
+            var model = new TestModel();
+            Assert.That(Json.JsonImport(null, model, WriteModelFile(WithRelationship(SmallModel(), "TestDimension", "Region", "TestCube", "Sales"))), Is.Empty);
+
+            var children = model.GetObject<TestCube>("Sales").DfsGetChildren().Select(o => o.Name).OrderBy(n => n);
+
+            Assert.That(children, Is.EqualTo(new[] { "Month", "Region" }));
+        }
+
+        [Test]
+        public void GetByTypes_KeepsLikeTypedRelationshipsOfDifferentTypesApart()
+        {
+            var model = new TestModel();
+            var text = WithRelationship(WithRelationship(SmallModel(), "TestCube", "Sales", "TestCube", "Costs"), "TestDimension", "Region", "TestDimension", "Month");
+            Assert.That(Json.JsonImport(null, model, WriteModelFile(text)), Is.Empty);
+
+            var cubeToCube = model.Relationships.GetByTypes(typeof(TestCubeDimension), typeof(TestCube), typeof(TestCube));
+
+            Assert.That(cubeToCube.Select(r => r.Source.Name + "->" + r.Target.Name), Is.EqualTo(new[] { "Sales->Costs" }));
+        }
+
         [Test]
         public void QsonFile_IsReadWithItsDelimiter()
         {
