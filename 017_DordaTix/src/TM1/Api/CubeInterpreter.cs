@@ -500,8 +500,9 @@ namespace TM1.Api
 							if (_cubeCache.ContainsKey(helper.CurrentRow.First().Name))
 							{
 								var group = _model.SecurityGroups.FirstOrDefault(z => z.Name == helper.CurrentColumn.First().Name); 
-								var sec = (CoreObjectSecurity)group.AddRelationship(typeof(CoreObjectSecurity), _cubeCache[helper.CurrentRow.First().Name]);
-								sec.PermissionLevel = value;
+								var sec = (CoreObjectSecurity)group?.AddRelationship(typeof(CoreObjectSecurity), _cubeCache[helper.CurrentRow.First().Name]);
+								if (sec != null)
+									sec.PermissionLevel = value;
 							}
 						} while (helper.MoveNext());
 					}
