@@ -38,7 +38,7 @@ namespace TM1
             }
             set
             {
-                this.DataSourceLocation = value;
+                base.AddRelationship(typeof(DatasourceLocationParent), (Cube)value);
             }
         }
 
@@ -52,7 +52,7 @@ namespace TM1
             }
             set
             {
-                this.DataSource = value;
+                base.AddRelationship(typeof(ProcessDataSourceLocationRelationship), (NativeView)value);
             }
         }
 
