@@ -76,7 +76,7 @@ namespace DordaTix.Data_Model.Repository
                 {
                     conn.Open();
                     string query = string.Format(Queries.UPDATE_GENERATE_DATE_TO_UTC_FOR_MODELS,
-                        model.GenerateDate.ToString("yyyy-MMM-dd HH:mm:ss"), model.ID);
+                        model.GenerateDate.ToString("yyyy-MMM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), model.ID);
 
                     Query<Model>(query);
                 }
