@@ -34,7 +34,7 @@ namespace DordaTix.Data_Model.Repository
 
                     string sql = string.Format(
                         Queries.UPDATE_DEPLOYMENT_DATE_TO_UTC,
-                        deploymentHistory.DeploymentDate.ToString("yyyy-MMM-dd HH:mm:ss"),
+                        deploymentHistory.DeploymentDate.ToString("yyyy-MMM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                         deploymentHistory.DeploymentID
                         );
 
