@@ -34,7 +34,7 @@ namespace DordaTix.Data_Model.Repository
 
                     string sql = string.Format(
                         Queries.UPDATE_CREATE_DATE_TO_UTC_FOR_DEPLOYMENT_ITEMS,
-                        deploymentItem.CreateDate.ToString("yyyy-MMM-dd HH:mm:ss"),
+                        deploymentItem.CreateDate.ToString("yyyy-MMM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                         deploymentItem.ItemID
                         );
 
