@@ -15,9 +15,9 @@ namespace Hyperion.Owin.Web.Repositories
             using (var conn = DatabaseConnection())
             {
                 conn.Open();
-                // The enum is sent as its integer value. QuerySingle throws when zero rows or
-                // several rows match.
-                var schedule = conn.QuerySingle<Schedule>("select * from Schedules where connectionId = @connectionId and scheduletype = @scheduleType", new { connectionId = connectionId, scheduleType = (int)scheduleType });
+                // The enum is sent as its integer value. No matching row gives null; several
+                // rows throw.
+                var schedule = conn.QuerySingleOrDefault<Schedule>("select * from Schedules where connectionId = @connectionId and scheduletype = @scheduleType", new { connectionId = connectionId, scheduleType = (int)scheduleType });
                 return schedule;
             }
         }
