@@ -60,6 +60,7 @@ namespace Hyperion.Owin.Web.Repositories
             // These queries are deferred, so they only run when Create, Delete and the loop below
             // enumerate them. A row in "to" with id 0 counts as new, a row missing from "to" is
             // deleted, and a row whose id appears in both is updated.
+            to = to ?? Enumerable.Empty<PlanningConfiguration>();
             var deletions = from.Where(x => !to.Select(y => y.PlanningConfigurationId).Contains(x.PlanningConfigurationId));
             var updates = to.Where(x => from.Select(y => y.PlanningConfigurationId).Contains(x.PlanningConfigurationId));
             var creations = to.Where(x => x.PlanningConfigurationId == 0);
