@@ -25,7 +25,7 @@ namespace FenleTia.Connector.Tests.Tm1Doc
         [SetUp]
         public void SetUp()
         {
-            _dir = Path.Combine(Path.GetTempPath(), "rest8-" + Guid.NewGuid().ToString("N"));
+            _dir = Path.Combine(Path.GetTempPath(), "leftovers-" + Guid.NewGuid().ToString("N"));
         }
 
         [TearDown]

@@ -1,4 +1,4 @@
-// Issue 6: documentation and logfile jobs queued through the API run in Hangfire, pass the vendor
+// Documentation and logfile jobs queued through the API run in Hangfire, pass the vendor
 // stand-in's plan check only when the test allows it, and upload to it.
 using System;
 using System.Diagnostics;

@@ -1,4 +1,4 @@
-// Issue 5: the service's start-up and its HTTP API (connections, validation, history, admin console).
+// The service's start-up and its HTTP API (connections, validation, history, admin console).
 using System;
 using System.Linq;
 using System.Net;
