@@ -27,6 +27,6 @@ namespace RalroRex.Notifications
         void StatusUpdate(String newStatus);
     }
 
-    // NotificationType is RalroRex.Common.Notifications.NotificationType (021), the one
+    // NotificationType is RalroRex.Common.Notifications.NotificationType, the one
     // INotificationUpdateProvider takes.
 }

@@ -1,5 +1,5 @@
 // Stand-in for FileOperations, a file helper library that is not served: the FileHandler members
-// TM1Offline (017) calls, over System.IO and System.IO.Compression.
+// TM1Offline calls, over System.IO and System.IO.Compression.
 using System.IO;
 using System.IO.Compression;
 

@@ -1,5 +1,5 @@
 // Stand-in for SqlServerDataAccess, a private library that is not served: the base class of the
-// SQL Server repositories (020 RalroRex.Data_Model.*.Repository, 017 DordaTix.Data_Model.Repository)
+// SQL Server repositories (RalroRex.Data_Model.*.Repository, DordaTix.Data_Model.Repository)
 // with the members they call, built on Dapper over System.Data.SqlClient.
 // - The connection string is the app's connection string named "SqlServerDataAccess" (else the
 //   first one configured, else the app setting "SqlServerConnectionString").

@@ -1,7 +1,7 @@
-// Stand-in for the Essbase Java-API bridge ("Q service") that 002 Essbase.Clients talks to. The real
+// Stand-in for the Essbase Java-API bridge ("Q service") that Essbase.Clients talks to. The real
 // service opens Essbase sessions and calls Java API methods on the objects it hands out by id; this
 // plain HTTP server on loopback does the same on a tree of objects the caller gives it (method
-// values, property name/value pairs and linked objects), with the routes of 002's IEssbaseApi:
+// values, property name/value pairs and linked objects), with the routes of Essbase.Clients' IEssbaseApi:
 //   GET  /q/essbase/ping
 //   POST /q/essbase/session/create              {userName,password,...} -> {sessionId,objects}
 //   POST /q/essbase/session/{sid}/value/{oid}   {methodName,methodParameters} -> {value}

@@ -1,5 +1,5 @@
 // Stand-in for an IBM TM1 / Planning Analytics server's REST API (OData v4 under /api/v1/ and
-// logout at /api/logout), for the 011 clients on this machine. It serves a model given as JSON
+// logout at /api/logout), for the Integration.Services clients on this machine. It serves a model given as JSON
 // (see model.json beside this file): Cubes (with Views, Dimensions and Cells), Dimensions with
 // Hierarchies, Subsets and Elements, Processes (tm1.ExecuteWithReturn), Chores,
 // ActiveConfiguration, MessageLogEntries ($filter, !delta) and TailMessageLog(), ExecuteMDX

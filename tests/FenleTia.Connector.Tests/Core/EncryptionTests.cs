@@ -5,7 +5,7 @@ using RalroRex.Encryption;
 namespace FenleTia.Connector.Tests.Core
 {
     /// <summary>
-    /// Stored connection passwords: 009's PlanningAnalyticsConnectionRepository encrypts with
+    /// Stored connection passwords: the program's PlanningAnalyticsConnectionRepository encrypts with
     /// EncryptionType.Aes256 and the key EncryptionPassword + the fixed suffix, with EncryptionSalt;
     /// ConnectionsController and the logfile job decrypt with v2, the documentation job with Base64.
     /// </summary>

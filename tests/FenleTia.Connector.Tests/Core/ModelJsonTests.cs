@@ -10,7 +10,7 @@ using RalroRex.Helpers;
 namespace FenleTia.Connector.Tests.Core
 {
     /// <summary>
-    /// The documentation path: a model file read with 021's Json.JsonImport, written out by 006's
+    /// The documentation path: a model file read with Json.JsonImport, written out by Hyperion.Helpers'
     /// xContextConverter (the JSON that is uploaded), and read back with JsonContextConverter.
     /// </summary>
     [TestFixture]

@@ -6,7 +6,7 @@ namespace FenleTia.Connector.Tests.Core
 {
     /// <summary>
     /// The documentation job builds ProgressReport(new[] { new LoggerNotificationProviderInfo(Program.Logger) });
-    /// what 017 reports through StatusUpdate and Notify must reach that logger.
+    /// what DordaTix reports through StatusUpdate and Notify must reach that logger.
     /// </summary>
     [TestFixture]
     public class NotificationTests

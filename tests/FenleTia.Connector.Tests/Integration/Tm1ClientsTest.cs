@@ -19,7 +19,7 @@ using StandIns;
 
 namespace FenleTia.Connector.Tests.Integration
 {
-    /// <summary>The 011 clients as the jobs use them, against the TM1 stand-in with its sample model.</summary>
+    /// <summary>The REST clients as the jobs use them, against the TM1 stand-in with its sample model.</summary>
     public class Tm1ClientsTest
     {
         private Tm1Server _server;
@@ -39,7 +39,7 @@ namespace FenleTia.Connector.Tests.Integration
             var client = new CubesClient(details);
             var count = client.Count(new CubeQuery().Count().Build(true));
 
-            // As 017 asks: batches of one, so the last of count/1 + 1 requests gets no cubes.
+            // As DordaTix asks: batches of one, so the last of count/1 + 1 requests gets no cubes.
             var cubes = new CubeQuery().Select("LastSchemaUpdate")
                 .ExpandViews(y => y.ExpandColumns(u => u.Select(SubsetProperties.MdxSetExpression, SubsetProperties.Filter)
                     .ExpandHierarchy(i => i.Select(HierarchyProperties.UniqueName, HierarchyProperties.Name))))

@@ -1,5 +1,5 @@
 // Starts the TM1 REST stand-in (stubs/StandIns/Tm1) with its sample model for the tests that call
-// a TM1 server (013's). The setting Tm1Url (NUnit test parameter, or environment variable TM1_URL)
+// a TM1 server (the client tests'). The setting Tm1Url (NUnit test parameter, or environment variable TM1_URL)
 // points them at another server instead; Tm1Password / TM1_PASSWORD is the Admin password there.
 using System;
 using System.IO;

@@ -8,7 +8,7 @@ using StandIns;
 
 namespace FenleTia.Connector.Tests.Integration.LogFiles
 {
-    /// <summary>The logfile job's reading of the message log (014 over the 011 clients), against the TM1 stand-in.</summary>
+    /// <summary>The logfile job's reading of the message log (LogApiInterpreter over the REST clients), against the TM1 stand-in.</summary>
     public class LogApiInterpreterTest
     {
         [Test]

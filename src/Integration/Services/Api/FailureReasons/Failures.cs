@@ -54,7 +54,7 @@ namespace Integration.Services.Api.FailureReasons
         ExpiredFileAPIToken = 32,
         QDUpdateProcessError = 33,
         /// <summary>
-        /// Reasons the clients give for an unsuccessful response; the 017 interpreters recognise
+        /// Reasons the clients give for an unsuccessful response; the DordaTix interpreters recognise
         /// them by the descriptions of the members further down.
         /// </summary>
         Other_Failures = 34,

@@ -1,4 +1,4 @@
-// The SQL of the 020 SQL Server repositories. The first commit names these strings through
+// The SQL of the RalroRex SQL Server repositories. The first commit names these strings through
 // generated resource classes whose .resx files are not in the repository, so the text here was
 // written for this build against the tables the other repositories name (dbo.Connections,
 // Profiles, ProfileSettings). {0}, {1} are filled with string.Format by the callers, which double
