@@ -957,19 +957,19 @@ namespace TM1
                 lDotGraph.SetStyle(lDotGraph.TM1Styles.ProcessDataSource, typeof(ProcessDataSource));
 
                 lDotGraph.AddFlowListToNode(SourceLinkCubes,
-                    style: lDotGraph.TM1Styles.RuleFlow, styleLabel: "RuleFlow");
+                    style: lDotGraph.TM1Styles.RuleFlow, groupName: "RuleFlow");
 
                 lDotGraph.AddFlowNodeToList(TargetLinkCubes,
                     style: lDotGraph.TM1Styles.RuleFlow,
-                    styleLabel: "RuleFlow");
+                    groupName: "RuleFlow");
 
 
                lDotGraph.AddFlowListToNode(SourceCubes,
-                     style: lDotGraph.TM1Styles.RuleFlow, styleLabel: "RuleFlow");
+                     style: lDotGraph.TM1Styles.RuleFlow, groupName: "RuleFlow");
 
                 lDotGraph.AddFlowNodeToList(TargetCubes,
                     style: lDotGraph.TM1Styles.RuleFlow,
-                    styleLabel: "RuleFlow");
+                    groupName: "RuleFlow");
 
 
                 foreach (var item in SourceProcesses)
@@ -981,7 +981,7 @@ namespace TM1
                         // single node.
                         lDotGraph.AddFlow(item.DataSource is IDataSourceLocation ? ((IDataSourceLocation)item.DataSource).DataSourceLocation : item.DataSource, 
                             lDotGraph.FocusNode.Node, 
-                            styleLabel: "",
+                            groupName: "",
                             style: lDotGraph.TM1Styles.SummaryFlow);
                     }
                 }
@@ -1005,7 +1005,7 @@ namespace TM1
                                 lDotGraph.AddFlowNodeToList(
                                     item.TargetCubes.Cast<xObject>(),
                                     new DiagramNode(item.DataSource is IDataSourceLocation ? ((IDataSourceLocation)item.DataSource).DataSourceLocation : item.DataSource, ""),
-                                    styleLabel: string.Empty,
+                                    groupName: string.Empty,
                                     style: lDotGraph.TM1Styles.SummaryFlow);
                             }
                         }
@@ -1064,7 +1064,7 @@ namespace TM1
                                         mFlowNode = new DiagramNode(lObject) { LinkEnabled = true, LinkHRef = @""", URL=""qdlink/" + item.tContextID.ToString() + @"/tm1.model", NodeStyle = lDotGraph.TM1Styles.Model };
                                         lDotGraph.AddNode(mFlowNode);
                                     }
-                                    lDotGraph.AddFlow(sFlowNode, mFlowNode, style: lDotGraph.ExternalMappingTypeStyle(item.MappingType), styleLabel: "SummaryFlow");
+                                    lDotGraph.AddFlow(sFlowNode, mFlowNode, style: lDotGraph.ExternalMappingTypeStyle(item.MappingType), groupName: "SummaryFlow");
                                 }
                             }
                             if (tFlowNode != null)
@@ -1079,7 +1079,7 @@ namespace TM1
                                         mFlowNode = new DiagramNode(lObject) { LinkEnabled = true, LinkHRef = @""", URL=""qdlink/" + item.sContextID.ToString() + @"/tm1.model", NodeStyle = lDotGraph.TM1Styles.Model };
                                         lDotGraph.AddNode(mFlowNode);
                                     }
-                                    lDotGraph.AddFlow(mFlowNode, tFlowNode, style: lDotGraph.ExternalMappingTypeStyle(item.MappingType), styleLabel: "SummaryFlow");
+                                    lDotGraph.AddFlow(mFlowNode, tFlowNode, style: lDotGraph.ExternalMappingTypeStyle(item.MappingType), groupName: "SummaryFlow");
                                 }
                             }
                         }
@@ -1142,12 +1142,12 @@ namespace TM1
                         // The data-source edge is drawn only when the process has a data source.
                         // The edge from the process to the cube is drawn either way.
                         lDotGraph.AddFlow((item.DataSource is IDataSourceLocation ? ((IDataSourceLocation)item.DataSource).DataSourceLocation : item.DataSource), item,
-                            style: lDataFlowStyle, styleLabel: "Datasource");
+                            style: lDataFlowStyle, groupName: "Datasource");
                     }
 
                     lDotGraph.AddFlow(item, lDotGraph.FocusNode.Node,
                         style: lProcessFlowStyle,
-                        styleLabel: "");
+                        groupName: "");
 
                 }
 
@@ -1162,12 +1162,12 @@ namespace TM1
                             // Unlike the summary diagram, this path does not check DataSource for
                             // null before adding the flow.
                             lDotGraph.AddFlow(item.DataSource is IDataSourceLocation ? ((IDataSourceLocation)item.DataSource).DataSourceLocation : item.DataSource, item,
-                                style: lDataFlowStyle, styleLabel: "Datasource");
+                                style: lDataFlowStyle, groupName: "Datasource");
 
                             lDotGraph.AddFlowNodeToList(
                                 item.TargetCubes.Cast<xObject>(),
                                 new DiagramNode(item, ""),
-                                styleLabel: string.Empty,
+                                groupName: string.Empty,
                                 style: lProcessFlowStyle
                                 );
                         }
@@ -1228,19 +1228,19 @@ namespace TM1
                 lMasterFlowStyle.URLFormat = "RuleFlow";
 
                 lDotGraph.AddFlowListToNode(SourceLinkCubes,
-                    style: lLinkRuleFlowStyle, styleLabel: "LinkRules");
+                    style: lLinkRuleFlowStyle, groupName: "LinkRules");
 
                 lDotGraph.AddFlowNodeToList(TargetLinkCubes,
                     style: lLinkRuleFlowStyle,
-                    styleLabel: "LinkRules");
+                    groupName: "LinkRules");
 
 
                 lDotGraph.AddFlowListToNode(SourceCubes,
-            style: lMasterFlowStyle, styleLabel: "RuleFlow");
+            style: lMasterFlowStyle, groupName: "RuleFlow");
 
                 lDotGraph.AddFlowNodeToList(TargetCubes,
                     style: lMasterFlowStyle,
-                    styleLabel: "RuleFlow");
+                    groupName: "RuleFlow");
 
                 lDotGraph.ApplyFilters();
 
@@ -1278,11 +1278,11 @@ namespace TM1
                 // Cubes marked invalid are left out of the feeder diagram on both sides. The focus
                 // cube is drawn whatever its own flag says.
                 lDotGraph.AddFlowListToNode(SourceFeederCubes.Where(x => !x.isInvalid),
-                    style: lFeederStyle, styleLabel: "TM1Feeders");
+                    style: lFeederStyle, groupName: "TM1Feeders");
 
                 lDotGraph.AddFlowNodeToList(TargetFeederCubes.Where(x=> !x.isInvalid),
                     style: lFeederStyle,
-                    styleLabel: "TM1Feeders");
+                    groupName: "TM1Feeders");
 
                 lDotGraph.ApplyFilters();
 
@@ -1322,11 +1322,11 @@ namespace TM1
                 lLinkRuleFlowStyle.URLActive = false;
 
                 lDotGraph.AddFlowListToNode(SourceLinkCubes,
-                    style: lLinkRuleFlowStyle, styleLabel: "LinkRules");
+                    style: lLinkRuleFlowStyle, groupName: "LinkRules");
 
                 lDotGraph.AddFlowNodeToList(TargetLinkCubes,
                     style: lLinkRuleFlowStyle,
-                    styleLabel: "LinkRules");
+                    groupName: "LinkRules");
 
                 lDotGraph.ApplyFilters();
 
@@ -1375,21 +1375,21 @@ namespace TM1
                 lLinkRuleFlowStyle.URLActive = false;
 
                 lDotGraph.AddFlowListToNode(SourceLinkCubes,
-                    style: lLinkRuleFlowStyle, styleLabel: "LinkRules");
+                    style: lLinkRuleFlowStyle, groupName: "LinkRules");
 
                 lDotGraph.AddFlowNodeToList(TargetLinkCubes,
                     style: lLinkRuleFlowStyle,
-                    styleLabel: "LinkRules");
+                    groupName: "LinkRules");
 
                 ElementStyle lMasterFlowStyle = lDotGraph.TM1Styles.RuleFlow;
                 lMasterFlowStyle.URLFormat = "RuleFlow";
 
                 lDotGraph.AddFlowListToNode(SourceCubes,
-                    style: lMasterFlowStyle, styleLabel: "RuleFlow");
+                    style: lMasterFlowStyle, groupName: "RuleFlow");
 
                 lDotGraph.AddFlowNodeToList(TargetCubes,
                     style: lMasterFlowStyle,
-                    styleLabel: "RuleFlow");
+                    groupName: "RuleFlow");
 
                 ElementStyle lProcessFlowStyle = lDotGraph.TM1Styles.ProcessFlow;
                 lProcessFlowStyle.URLActive = false;
@@ -1405,12 +1405,12 @@ namespace TM1
                     if (item.DataSource != null)
                     {
                         lDotGraph.AddFlow(item.DataSource is IDataSourceLocation ? ((IDataSourceLocation)item.DataSource).DataSourceLocation : item.DataSource, item,
-                            style: lDataFlowStyle, styleLabel: "Datasource");
+                            style: lDataFlowStyle, groupName: "Datasource");
                     }
 
                     lDotGraph.AddFlow(item, lDotGraph.FocusNode.Node,
                         style: lProcessFlowStyle,
-                        styleLabel: "");
+                        groupName: "");
 
                 }
 
@@ -1423,12 +1423,12 @@ namespace TM1
                         if (string.Equals(item.DataSourceLocation, this.Name, StringComparison.OrdinalIgnoreCase))
                         {
                             lDotGraph.AddFlow(item.DataSource is IDataSourceLocation ? ((IDataSourceLocation)item.DataSource).DataSourceLocation : item.DataSource, item,
-                                style: lDataFlowStyle, styleLabel: "Datasource");
+                                style: lDataFlowStyle, groupName: "Datasource");
 
                             lDotGraph.AddFlowNodeToList(
                                 item.TargetCubes.Cast<xObject>(),
                                 new DiagramNode(item, ""),
-                                styleLabel: string.Empty,
+                                groupName: string.Empty,
                                 style: lProcessFlowStyle
                                 );
                         }

@@ -302,7 +302,7 @@ namespace RalroRex.Diagrams
             return Clusters.Where( x => x.Name.Equals( Name, StringComparison.InvariantCultureIgnoreCase ) ).FirstOrDefault();
         }
 
-        public Flow AddFlow( xObject SourceNode, xObject TargetNode, xRelationship RelationshipFlow = null, ElementStyle style = null, string styleLabel = "" )
+        public Flow AddFlow( xObject SourceNode, xObject TargetNode, xRelationship RelationshipFlow = null, ElementStyle style = null, string groupName = "" )
         {
             if( SourceNode != null && TargetNode != null )
             {
@@ -310,7 +310,7 @@ namespace RalroRex.Diagrams
                 AddNode( dSource );
                 DiagramNode dTarget = new DiagramNode( TargetNode );
                 AddNode( dTarget );
-                Flow dFlow = new Flow( dSource, dTarget, RelationshipFlow ) { Diagram = this, GroupName = styleLabel };
+                Flow dFlow = new Flow( dSource, dTarget, RelationshipFlow ) { Diagram = this, GroupName = groupName };
                 // The duplicate check uses the flow's own hash as the string key, so equality is
                 // decided by Flow.GetHashCode.
                 if( !_flows.ContainsKey( dFlow.GetHashCode() ) )
@@ -327,10 +327,10 @@ namespace RalroRex.Diagrams
             return null;
         }
 
-        public Flow AddFlow( DiagramNode SourceNode, DiagramNode TargetNode, xRelationship RelationshipFlow = null, ElementStyle style = null, string styleLabel = "" )
+        public Flow AddFlow( DiagramNode SourceNode, DiagramNode TargetNode, xRelationship RelationshipFlow = null, ElementStyle style = null, string groupName = "" )
         {
 
-            Flow dFlow = new Flow( SourceNode, TargetNode, RelationshipFlow ) { Diagram = this, GroupName = styleLabel };
+            Flow dFlow = new Flow( SourceNode, TargetNode, RelationshipFlow ) { Diagram = this, GroupName = groupName };
             if( style != null )
                 dFlow.ElementStyle = style;
             // Unlike the xObject overload, this returns null for a duplicate flow.
@@ -343,7 +343,7 @@ namespace RalroRex.Diagrams
             return null;
         }
 
-        public void AddFlowListToNode( IEnumerable<xObject> SourceNodes, DiagramNode TargetNode = null, xRelationship RelationshipFlow = null, string styleLabel = "", ElementStyle style = null )
+        public void AddFlowListToNode( IEnumerable<xObject> SourceNodes, DiagramNode TargetNode = null, xRelationship RelationshipFlow = null, string groupName = "", ElementStyle style = null )
         {
             int cnt = SourceNodes.Count();
             xObject sourceObj;
@@ -361,13 +361,13 @@ namespace RalroRex.Diagrams
                     {
                         DiagramNode dNode = new DiagramNode( sourceObj );
                         AddNode( dNode );
-                        dNode.AddFlow( tNode.Node, RelationshipFlow, style, FlowCategory.ToFocusNode, styleLabel );
+                        dNode.AddFlow( tNode.Node, RelationshipFlow, style, FlowCategory.ToFocusNode, groupName );
                     }
                 }
             }
         }
 
-        public void AddFlowNodeToList( IEnumerable<xObject> TargetNodes, DiagramNode SourceNode = null, xRelationship RelationshipFlow = null, string styleLabel = "", ElementStyle style = null )
+        public void AddFlowNodeToList( IEnumerable<xObject> TargetNodes, DiagramNode SourceNode = null, xRelationship RelationshipFlow = null, string groupName = "", ElementStyle style = null )
         {
             int cnt = TargetNodes.Count();
             for( int i = 0; i < cnt; i++ )
@@ -380,7 +380,7 @@ namespace RalroRex.Diagrams
                     AddNode( source );
                     DiagramNode node = new DiagramNode( TargetNodes.ElementAt( i ) );
                     AddNode( node );
-                    source.AddFlow( node.Node, RelationshipFlow, style, FlowCategory.FromFocusNode, styleLabel );
+                    source.AddFlow( node.Node, RelationshipFlow, style, FlowCategory.FromFocusNode, groupName );
                 }
             }
         }
