@@ -12,26 +12,26 @@ namespace RalroRex
     /// </summary>
     public static List<Exception> JsonImport_Relationships(dynamic rel, xContext context)
     {
-      List<Exception> ret = new List<Exception>();
-      xRelationship itm = null;
+      List<Exception> errors = new List<Exception>();
+      xRelationship relationship = null;
       if (rel != null)
       {
         try
         {
           string sourceName = ""; string sourceLogicalName = ""; string targetName = ""; string targetLogicalName = "";
-          itm = xRelationship.CreateClass<xRelationship>(rel["LogicalName"].ToString());
+          relationship = xRelationship.CreateClass<xRelationship>(rel["LogicalName"].ToString());
 
-          if (itm != null)
+          if (relationship != null)
           {
-            foreach (JProperty itm2 in rel)
+            foreach (JProperty property in rel)
             {
               // Endpoint names are trimmed before lookup, but SetData below still receives every
               // property's untrimmed text, including these four.
-              if (itm2.Name == "SourceName") sourceName = rel["SourceName"].ToString().Trim();
-              if (itm2.Name == "SourceLogicalName") sourceLogicalName = rel["SourceLogicalName"].ToString().Trim();
-              if (itm2.Name == "TargetName") targetName = rel["TargetName"].ToString().Trim();
-              if (itm2.Name == "TargetLogicalName") targetLogicalName = rel["TargetLogicalName"].ToString().Trim();
-              itm.SetData(itm2.Name, itm2.Value.ToString(), null);
+              if (property.Name == "SourceName") sourceName = rel["SourceName"].ToString().Trim();
+              if (property.Name == "SourceLogicalName") sourceLogicalName = rel["SourceLogicalName"].ToString().Trim();
+              if (property.Name == "TargetName") targetName = rel["TargetName"].ToString().Trim();
+              if (property.Name == "TargetLogicalName") targetLogicalName = rel["TargetLogicalName"].ToString().Trim();
+              relationship.SetData(property.Name, property.Value.ToString(), null);
             }
             // Endpoint keys missing from the record stay empty strings, and the lookup still runs
             // with them.
@@ -41,17 +41,17 @@ namespace RalroRex
             // one error names all four keys.
             if (source != null && target != null)
             {
-              itm.Source = source;
-              itm.Target = target;
-              context.AddRelationship(itm);
+              relationship.Source = source;
+              relationship.Target = target;
+              context.AddRelationship(relationship);
             }
             else {
-              ret.Add(new JsonImportException(String.Format("Relationship type {0} source {1}:{2} / target {3}:{4} object could not be found", rel["LogicalName"].ToString(), sourceLogicalName, sourceName, targetLogicalName, targetName)));
+              errors.Add(new JsonImportException(String.Format("Relationship type {0} source {1}:{2} / target {3}:{4} object could not be found", rel["LogicalName"].ToString(), sourceLogicalName, sourceName, targetLogicalName, targetName)));
             }
           }
           else
           {
-            ret.Add(new JsonImportException(String.Format("Relationship {0} could not be resolved", rel["LogicalName"].ToString())));
+            errors.Add(new JsonImportException(String.Format("Relationship {0} could not be resolved", rel["LogicalName"].ToString())));
           }
 
         }
@@ -61,11 +61,11 @@ namespace RalroRex
         }
         catch (Exception ex)
         {
-          ret.Add(ex);
+          errors.Add(ex);
         }
       }
 
-      return ret;
+      return errors;
     }
   }
 }

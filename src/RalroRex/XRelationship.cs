@@ -107,23 +107,23 @@ namespace RalroRex
 
 
 
-        public static IList<xRelationship> CreateFromDataTable(xContext m, System.Data.DataTable dt)
+        public static IList<xRelationship> CreateFromDataTable(xContext context, System.Data.DataTable dt)
         {
             IList<xRelationship> objects = new List<xRelationship>();
             foreach (DataRow item in dt.Rows)
             {
-                objects.Add(CreateFromDataRow(m, item));
+                objects.Add(CreateFromDataRow(context, item));
             }
 
             return objects;
         }
 
-        public static new xRelationship CreateFromDataRow(xContext m, DataRow dr)
+        public static new xRelationship CreateFromDataRow(xContext context, DataRow dr)
         {
-            // A failed row conversion leaves i null, and setting Context then throws.
-            xRelationship i = CreateClass<xRelationship>(dr);
-            i.Context = m;
-            return i;
+            // A failed row conversion leaves relationship null, and setting Context then throws.
+            xRelationship relationship = CreateClass<xRelationship>(dr);
+            relationship.Context = context;
+            return relationship;
         }
 
         public static xRelationship CreateClass(string type)

@@ -333,9 +333,9 @@ namespace RalroRex
 
             DataSet dataSet = string.IsNullOrEmpty(dataSetName) ? new DataSet() : new DataSet(dataSetName);
 
-            var x = GetDataTableObject<xContext>(this, this.GetType().ToString());
-            x.Prefix = "context";
-            dataSet.Tables.Add(x);
+            var contextTable = GetDataTableObject<xContext>(this, this.GetType().ToString());
+            contextTable.Prefix = "context";
+            dataSet.Tables.Add(contextTable);
             
             // One table per LogicalName, holding only objects whose metadata marks them as
             // persisted. Three persisted objects with LogicalNames A, A and B give two tables, of
@@ -393,9 +393,9 @@ namespace RalroRex
 
         public static T FromDatasetByTypes<T>(DataSet ds) where T : xContext
         {
-            T extsys;
+            T context;
 
-            extsys = null;
+            context = null;
 
             if (ds.Tables.Count > 0)
             {
@@ -440,51 +440,51 @@ namespace RalroRex
                     // object and relationship tables are present.
                     if (contextTable != null)
                     {
-                        extsys = CreateClass<T>(contextTable.Rows[0]);
-                        if (extsys != null)
+                        context = CreateClass<T>(contextTable.Rows[0]);
+                        if (context != null)
                         {
                             // All objects are added before any relationship, so the context
                             // already holds every object when the relationships are created.
                             for (int i = 0; i < allObjectTables.Count; i++)
                             {
                                 DataTable objectTable = allObjectTables[i];
-                                IList<xObject> t = xObject.CreateFromDataTable(extsys, objectTable);
+                                IList<xObject> t = xObject.CreateFromDataTable(context, objectTable);
                                 //Activate all objects - some code requires this for serialized file loads
                                 for (int pi = 0; pi < t.Count; pi++) t[pi].PostCreationInitialize();
-                                extsys.AddObjects(t);
+                                context.AddObjects(t);
                             }
 
                             for (int i = 0; i < allRelTables.Count; i++)
                             {
                                 DataTable relTable = allRelTables[i];
-                                if (extsys != null)
-                                    extsys.AddRelationships(xRelationship.CreateFromDataTable(extsys, relTable));
+                                if (context != null)
+                                    context.AddRelationships(xRelationship.CreateFromDataTable(context, relTable));
                             }
                         }
                     }
                 }
             }
-            return (extsys);
+            return (context);
         }
 
         public string GetRelHashStatus()
         {
             StringBuilder sb = new StringBuilder();
             byte[] saltedHashData;
-            byte[] plainTextWithSaltBytes;
+            byte[] relationshipKeyBytes;
 
             // Each relationship gives one key from its own LogicalName and the LogicalName and
             // Name of its source and target. The keys are sorted so the hash does not depend on
             // list order.
-            var dd = Relationships.Select(rel => rel.LogicalName + rel.Source.LogicalName + rel.Source.Name + rel.Target.LogicalName + rel.Target.Name)
+            var relationshipKeys = Relationships.Select(rel => rel.LogicalName + rel.Source.LogicalName + rel.Source.Name + rel.Target.LogicalName + rel.Target.Name)
                 .OrderBy(x => x);
 
             // The keys are joined with no separator, so different splits that join to the same
             // text give the same hash. ASCII encoding turns characters outside that range into
             // '?'.
-            plainTextWithSaltBytes = System.Text.Encoding.ASCII.GetBytes(string.Join(string.Empty, dd));
+            relationshipKeyBytes = System.Text.Encoding.ASCII.GetBytes(string.Join(string.Empty, relationshipKeys));
 
-            var hashData = new MD5CryptoServiceProvider().ComputeHash(plainTextWithSaltBytes);
+            var hashData = new MD5CryptoServiceProvider().ComputeHash(relationshipKeyBytes);
 
             StringBuilder builder = new StringBuilder(hashData.Length);
 

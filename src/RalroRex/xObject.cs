@@ -317,28 +317,28 @@ namespace RalroRex
             throw new System.Exception("Not a valid type for deployment planninng");
         }
 
-        public static new xObject CreateFromDataRow(xContext m, DataRow dr)
+        public static new xObject CreateFromDataRow(xContext context, DataRow dr)
         {
-            // A failed row conversion leaves i null, and setting Context then throws.
-            xObject i = CreateClass<xObject>(dr);
-            i.Context = m;
-            return i;
+            // A failed row conversion leaves obj null, and setting Context then throws.
+            xObject obj = CreateClass<xObject>(dr);
+            obj.Context = context;
+            return obj;
 
         }
 
         /// <summary>
         /// Converts a table of with rows and columns into a list of object
         /// </summary>
-        /// <param name="m"></param>
+        /// <param name="context"></param>
         /// <param name="dt"></param>
         /// <returns></returns>
-        public static IList<xObject> CreateFromDataTable(xContext m, System.Data.DataTable dt)
+        public static IList<xObject> CreateFromDataTable(xContext context, System.Data.DataTable dt)
         {
             // Capacity is preset to the row count; the result keeps row order.
             IList<xObject> objects = new List<xObject>(dt.Rows.Count);
             foreach (DataRow item in dt.Rows)
             {
-                objects.Add(CreateFromDataRow(m, item));
+                objects.Add(CreateFromDataRow(context, item));
             }
 
             return objects;
@@ -423,10 +423,10 @@ namespace RalroRex
             {
                 // Only comparable relationships count, and names are lower-cased and the strings
                 // sorted, so order and name case do not change the hash.
-                var i = (from rel in Relationships where rel.MetaData.IsComparable == true select string.Concat(rel.LogicalName.ToString(), rel.Source.LogicalName.ToString(), rel.Source.Name.ToLower(), rel.Target.LogicalName.ToString(), rel.Target.Name.ToLower())).OrderBy(x => x);
+                var relationshipKeys = (from rel in Relationships where rel.MetaData.IsComparable == true select string.Concat(rel.LogicalName.ToString(), rel.Source.LogicalName.ToString(), rel.Source.Name.ToLower(), rel.Target.LogicalName.ToString(), rel.Target.Name.ToLower())).OrderBy(x => x);
                 // With no comparable relationships the hashed string is empty, so every such
                 // object gets the same value.
-                string ValueToHash = string.Join(string.Empty, i);
+                string ValueToHash = string.Join(string.Empty, relationshipKeys);
                 return CalculateHash(ValueToHash);
             }
             catch (Exception)

@@ -18,11 +18,11 @@ namespace RalroRex.Cache
         public static int CacheLength = 60;
         private static object Lock = new object();
 
-        public static T GetFromCache<T>(string cacheIdSuffix, string id, Func<string, T> getFromDatabase)
+        public static T GetFromCache<T>(string cacheIdPrefix, string id, Func<string, T> getFromDatabase)
         {
             // With a blank suffix the key is the bare id, so ids from different lookups can
             // collide in the shared cache.
-            var cacheItemId = string.IsNullOrWhiteSpace(cacheIdSuffix) ? id : cacheIdSuffix + id;
+            var cacheItemId = string.IsNullOrWhiteSpace(cacheIdPrefix) ? id : cacheIdPrefix + id;
 
             // The check is repeated inside the lock so that two callers missing together run the
             // loader only once.
@@ -59,9 +59,9 @@ namespace RalroRex.Cache
             }
         }
 
-        public static IEnumerable<T> GetFromCache<T>(string cacheIdSuffix, string id, Func<string, IEnumerable<T>> getFromDatabase)
+        public static IEnumerable<T> GetFromCache<T>(string cacheIdPrefix, string id, Func<string, IEnumerable<T>> getFromDatabase)
         {
-            var cacheItemId = string.IsNullOrWhiteSpace(cacheIdSuffix) ? id : cacheIdSuffix + id;
+            var cacheItemId = string.IsNullOrWhiteSpace(cacheIdPrefix) ? id : cacheIdPrefix + id;
 
             if (HttpRuntime.Cache[cacheItemId] == null)
             {
@@ -124,9 +124,9 @@ namespace RalroRex.Cache
         }
 
 
-        public static T GetFromCache<T>(string cacheIdSuffix, Guid id, Func<Guid, T> getFromDatabase)
+        public static T GetFromCache<T>(string cacheIdPrefix, Guid id, Func<Guid, T> getFromDatabase)
         {
-            var cacheItemId = string.IsNullOrWhiteSpace(cacheIdSuffix) ? id.ToString() : cacheIdSuffix + id.ToString();
+            var cacheItemId = string.IsNullOrWhiteSpace(cacheIdPrefix) ? id.ToString() : cacheIdPrefix + id.ToString();
 
             if (HttpRuntime.Cache[cacheItemId] == null)
             {

@@ -108,7 +108,7 @@ namespace RalroRex.Helpers
         public override void WriteJson( JsonWriter writer, object value, JsonSerializer serializer )
         {
             // Throws InvalidCastException for any value that is not an xContext.
-            xContext shared = (xContext)value;
+            xContext context = (xContext)value;
             writer.Formatting = Formatting.Indented;
 
             //Write the Context properties
@@ -125,12 +125,12 @@ namespace RalroRex.Helpers
             {
                 contextProperties.TryAdd( p.Name, null );
             }
-            foreach( xProperty tmp in shared.Data )
+            foreach( xProperty dataProperty in context.Data )
             {
-                if( contextProperties.ContainsKey( tmp.Key ) )
-                    contextProperties[tmp.Key] = tmp.Value;
+                if( contextProperties.ContainsKey( dataProperty.Key ) )
+                    contextProperties[dataProperty.Key] = dataProperty.Value;
                 else
-                    contextProperties.TryAdd( tmp.Key, tmp.Value );
+                    contextProperties.TryAdd( dataProperty.Key, dataProperty.Value );
             }
             // contextOut is filled here but never written to the output.
             contextOut.TryAdd( "Properties", contextProperties );
@@ -153,7 +153,7 @@ namespace RalroRex.Helpers
             //Write the objects
             writer.WritePropertyName( "Objects" );
             writer.WriteStartArray();
-            foreach( var o in shared.Objects )
+            foreach( var o in context.Objects )
             {
                 if( o != null )
                 {
@@ -173,7 +173,7 @@ namespace RalroRex.Helpers
             writer.WritePropertyName( "Relationships" );
             writer.WriteStartArray();
             //write the relationships
-            foreach( var r in shared.Relationships )
+            foreach( var r in context.Relationships )
             {
                 if( r != null )
                 {

@@ -92,13 +92,13 @@ namespace RalroRex.Hyperion.Helpers
                 propertiesToReturn.TryAdd(property.Name, null);
             }
 
-            foreach (var correctValue in context.Data)
+            foreach (var dataProperty in context.Data)
             {
                 //Update any with set values
-                if (propertiesToReturn.ContainsKey(correctValue.Key))
-                    propertiesToReturn[correctValue.Key] = correctValue.Value;
+                if (propertiesToReturn.ContainsKey(dataProperty.Key))
+                    propertiesToReturn[dataProperty.Key] = dataProperty.Value;
                 else
-                    propertiesToReturn.TryAdd(correctValue.Key, correctValue.Value);
+                    propertiesToReturn.TryAdd(dataProperty.Key, dataProperty.Value);
             }
 
             contextToReturn.TryAdd("Properties", propertiesToReturn);
