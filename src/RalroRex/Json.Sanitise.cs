@@ -30,7 +30,7 @@ namespace RalroRex
                 Regex regex = new Regex(pattern, RegexOptions.Multiline);
                 MatchCollection matches = regex.Matches(value);
 
-                string result = regex.Replace(value, delegate (Match m)
+                return regex.Replace(value, delegate (Match m)
                 {
                     // Percent-encoded sequences in the matched text are decoded before splitting,
                     // so an encoded colon or quote takes part in the split and the escaping.
@@ -47,8 +47,6 @@ namespace RalroRex
                     // separator it ended with.
                     return elementName + " : \"" + elementValue + "\", ";
                 });
-
-                return result;
             }
             catch (Exception)
             {

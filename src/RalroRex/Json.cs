@@ -21,8 +21,7 @@ namespace RalroRex
 
         public static JObject ReadJsonFile(string fileName)
         {
-            JObject jsonObj = JObject.Parse(File.ReadAllText(fileName));
-            return jsonObj;
+            return JObject.Parse(File.ReadAllText(fileName));
         }
 
         public static xObject ToXObject(dynamic vObject)

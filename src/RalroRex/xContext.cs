@@ -135,7 +135,7 @@ namespace RalroRex
                 // are added to Objects but not cached.
                 if (!FileParsingCache.ContainsKey(cacheKeyToLower))
                 {
-                    FileParsingCache.Add(cacheKeyToLower, (xObject)o);
+                    FileParsingCache.Add(cacheKeyToLower, o);
                 }
             }
 

@@ -295,8 +295,7 @@ namespace RalroRex
         {
             // The target must equal this object itself, so only a relationship from this object
             // back to itself can match.
-            var ExistingRelationshipQuery = (from r in this.Relationships where r.Target.GetType() == typeof(T) && (object)r.Target == (object)this select (T)r.Target).FirstOrDefault();
-            return ExistingRelationshipQuery;
+            return (from r in this.Relationships where r.Target.GetType() == typeof(T) && (object)r.Target == (object)this select (T)r.Target).FirstOrDefault();
         }
 
 
@@ -392,9 +391,7 @@ namespace RalroRex
 
                 // Only the first row of the first table is read; empty XML or an empty table
                 // throws.
-                T NewObject = CreateClass<T>(dsInput.Tables[0].Rows[0]);
-
-                return NewObject;
+                return CreateClass<T>(dsInput.Tables[0].Rows[0]);
             }
             catch (Exception)
             {

@@ -86,9 +86,8 @@ namespace RalroRex.Diagrams
         }
         public override string ToString()
         {
-            string _rv = this.Style.Count > 0 ? this.Style.Select(x => x.Key + " = " + x.Value).
+            return this.Style.Count > 0 ? this.Style.Select(x => x.Key + " = " + x.Value).
                     Aggregate((w, z) => w + this.DelimiterCharacter.ToString() + " " + z) : "";
-            return _rv;
         }
     }
 }

@@ -31,8 +31,7 @@ namespace RalroRex.Secrets
         public string ReadSecret(string secret)
         {
             // The library throws if the secret is not present; no fallback value is returned.
-            var result = _azureKeyVaultClient.GetSecret(secret).Value.Value;
-            return result;
+            return _azureKeyVaultClient.GetSecret(secret).Value.Value;
         }
 
         public string ReadSecretForProfile(string profile, string secret)

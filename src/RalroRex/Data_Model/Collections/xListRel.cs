@@ -341,9 +341,7 @@ namespace RalroRex.Data_Model.Collections
             List<T> LeftParts = this.TypeIndex.ContainsKey(MyKey.GetBySourceID()) ? this.TypeIndex[MyKey.GetBySourceID()].Values.ToList() : new List<T>();
             List<T> RightParts = this.TypeIndex.ContainsKey(MyKey.GetByTargetID()) ? this.TypeIndex[MyKey.GetByTargetID()].Values.ToList() : new List<T>();
 
-            List<T> AllParts = LeftParts.Concat(RightParts).ToList();
-
-            return AllParts;
+            return LeftParts.Concat(RightParts).ToList();
         }
 
         public List<T> GetByFullKey(Type RelationshipType, Type SourceType, Type TargetType, String SourceName, String TargetName)
