@@ -23,9 +23,9 @@ namespace RalroRex.Diagrams
         {
             if (AppendedStyle != string.Empty && AppendedStyle.Contains("="))
             {
-                var _s = AppendedStyle.Split('=');
-                if (_s.Count() > 1)
-                    this.Style[_s[0]] = _s[1];
+                var keyValue = AppendedStyle.Split('=');
+                if (keyValue.Count() > 1)
+                    this.Style[keyValue[0]] = keyValue[1];
             }
             return this;
         }
@@ -36,18 +36,18 @@ namespace RalroRex.Diagrams
         /// <returns></returns>
         public ElementStyle UpdateStyle(string StylesToUpdate)
         {
-            var _s = StylesToUpdate.Split(this.DelimiterCharacter);
+            var styles = StylesToUpdate.Split(this.DelimiterCharacter);
 
-            foreach (var style in _s)
+            foreach (var style in styles)
             {
                 if (style != string.Empty && style.Contains("="))
                 {
-                    var _s1 = style.Split('=');
-                    if (_s1.Count() > 1)
+                    var keyValue = style.Split('=');
+                    if (keyValue.Count() > 1)
                     {
-                        if (this.Style.ContainsKey(_s1[0]))
+                        if (this.Style.ContainsKey(keyValue[0]))
                         {
-                            this.Style[_s1[0]] = _s1[1];
+                            this.Style[keyValue[0]] = keyValue[1];
                         }
                     }
                 }                 

@@ -131,10 +131,10 @@ namespace RalroRex.Data_Model.Collections
         public void RemoveAllSourceOrTarget(Guid ID)
         {
             // Find all the parts of this
-            List<T> LeftParts = GetByEitherID(ID);
+            List<T> RelatedParts = GetByEitherID(ID);
 
             // Remove All of them
-            foreach (T MyPart in LeftParts)
+            foreach (T MyPart in RelatedParts)
             {
                 // A relationship whose source and target are the same ID appears twice. The second
                 // Remove finds nothing to TryRemove, and base.Remove returns false.
