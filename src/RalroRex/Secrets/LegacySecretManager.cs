@@ -28,7 +28,7 @@ namespace RalroRex.Secrets
             foreach (var connection in allConnections)
             {
                 // This also writes the plain password back into connection.Password, replacing the
-                // stored form until line 791 overwrites it again.
+                // stored form until connection.Password = newPassword below overwrites it.
                 var oldPassword = connection.Password = connection.Encrypted ? AesEncryption.Decrypt(connection.Password, currentMasterPassword, currentMasterSalt, encryptionType) : connection.Password;
                 var newSalt = _azureSecretManager.GenerateRandomString(32);
                 var newKey = _azureSecretManager.GenerateRandomString(256);
