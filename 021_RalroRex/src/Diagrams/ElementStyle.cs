@@ -91,8 +91,7 @@ namespace RalroRex.Diagrams
             if (Style.Count > 0)
             {
                 // For example, color=red and style=bold give "color = red, style = bold".
-                string srtstyle = Style.Select(x => x.Key + " = " + x.Value).Aggregate((w, z) => w + DelimiterCharacter.ToString() + " " + z);
-                return srtstyle;
+                return Style.Select(x => x.Key + " = " + x.Value).Aggregate((w, z) => w + DelimiterCharacter.ToString() + " " + z);
             }
             else { 
                 return "";

@@ -48,8 +48,7 @@ namespace RalroRex.Notifications
         public static string GetSignalRSecret()
         {
             var repo = new ConfigRepository();
-            var secret = CacheExtensions.GetFromCache<string>("SignalRSecret", () => repo.GetServerConfigValue<string>("SignalRSecret"));
-            return secret;
+            return CacheExtensions.GetFromCache<string>("SignalRSecret", () => repo.GetServerConfigValue<string>("SignalRSecret"));
         }
 
         public string Update(object obj)
