@@ -314,7 +314,7 @@ namespace TM1
         /// </summary>
         public static ResultTree ParseFile(FileCodes fCode,
             IEnumerable<IFileLine> eLines,
-            int LineNumberu = 0,
+            int startLineNumber = 0,
             ResultTree Result = null,
             int ChildrenCount = 0)
         {

@@ -589,7 +589,7 @@ namespace TM1
                 string[] lines = this.SourceCode.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
                 TM1RuleFeeder _ruleFeederOBJ = null;
                 TM1Rule _ruleOBJ = null;
-                int _x = 0;
+                int _lineIndex = 0;
 
                 foreach (var _ruleTm1Str in lines)
                 {
@@ -678,7 +678,7 @@ namespace TM1
                             _ruleTm1 = string.Empty;
                         }
                     }
-                    _x++;
+                    _lineIndex++;
                 }
             }
             catch (Exception) { throw; }

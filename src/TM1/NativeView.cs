@@ -556,8 +556,8 @@ namespace TM1
                             var blank = new Interpreter.ResultTree { TargetObject = this };
                             // Parsing starts at line 0 and depth 0 and uses the cached "VIEW" code
                             // list. The results are applied to this view through the ResultTree.
-                            var parent2 = Interpreter.ParseFile(fCode, SourceFile.Lines, 0, blank, 0);
-                            parent2.Root.ProcessNode(this);
+                            var resultTree = Interpreter.ParseFile(fCode, SourceFile.Lines, 0, blank, 0);
+                            resultTree.Root.ProcessNode(this);
                         }
                         else
                         {

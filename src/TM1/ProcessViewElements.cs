@@ -130,10 +130,10 @@ namespace TM1
                         break;
                     case "270":
                         var rowElems270 = (ViewTitle)Target;
-                        int vvv = 0;
+                        int elementCount = 0;
                         // A count that cannot be parsed leaves 0.
-                        int.TryParse(item.Value, out vvv);
-                        rowElems270.NumberOfElements = vvv;
+                        int.TryParse(item.Value, out elementCount);
+                        rowElems270.NumberOfElements = elementCount;
                         tCur = rowElems270;
                         break;
                     case "274":
@@ -196,10 +196,10 @@ namespace TM1
                         break;
                     case "270":
                         var rowElems270 = (ViewAxisSelection)Target;
-                        int vvv = 0;
+                        int elementCount = 0;
                         // A count that cannot be parsed leaves 0.
-                        int.TryParse(item.Value, out vvv);
-                        rowElems270.NumberOfElements = vvv ;
+                        int.TryParse(item.Value, out elementCount);
+                        rowElems270.NumberOfElements = elementCount ;
                         tCur = rowElems270;
                         break;
                     case "274":
@@ -247,11 +247,11 @@ namespace TM1
                         // the value becomes the dimension of the Column
                         var view = (NativeView)Target;
 
-                        var view270 = view.AddColumn(Target.Name, item.Value);
-                        view270.SetDimension(item.Value);
-                        view.AddRelationship(typeof(ViewColumnElement), view270);
+                        var viewColumn = view.AddColumn(Target.Name, item.Value);
+                        viewColumn.SetDimension(item.Value);
+                        view.AddRelationship(typeof(ViewColumnElement), viewColumn);
 
-                        tCur = view270;
+                        tCur = viewColumn;
                         break;
                     case "6":
                         var rowElems6 = (ViewAxisSelection)Target;
@@ -262,10 +262,10 @@ namespace TM1
                         var rowElems270 = Target as ViewAxisSelection;
                         if (rowElems270 != null)
                         {
-                            int vvv = 0;
+                            int elementCount = 0;
                             // A count that cannot be parsed leaves 0.
-                            int.TryParse(item.Value, out vvv);
-                            rowElems270.NumberOfElements = vvv;
+                            int.TryParse(item.Value, out elementCount);
+                            rowElems270.NumberOfElements = elementCount;
                             tCur = rowElems270;
                         }
                         break;

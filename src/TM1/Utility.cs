@@ -165,9 +165,9 @@ namespace TM1
 
              // FileMode.Create overwrites an existing file; the stream is closed through the
              // writer.
-             var ms = new FileStream(fileName, FileMode.Create);
+             var fileStream = new FileStream(fileName, FileMode.Create);
 
-            var writer = System.Xml.XmlDictionaryWriter.CreateTextWriter(ms);
+            var writer = System.Xml.XmlDictionaryWriter.CreateTextWriter(fileStream);
             var ser = new NetDataContractSerializer();
             ser.WriteObject(writer, o);
             writer.Close();

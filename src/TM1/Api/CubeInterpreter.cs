@@ -107,11 +107,11 @@ namespace TM1.Api
 		{
 			_logger.Info("Attempting to load all cube names");
 
-			var cbes = new CubeQuery().Select(CubeProperties.Name).Execute(client).Select(x => x.Name);
+			var cubeNames = new CubeQuery().Select(CubeProperties.Name).Execute(client).Select(x => x.Name);
 
-			var cs = new List<Integration.Services.Api.Cubes.Cube>();
+			var cubes = new List<Integration.Services.Api.Cubes.Cube>();
 			_logger.Info("Loaded all cube names");
-			foreach (var c in cbes)
+			foreach (var c in cubeNames)
 			{
 				_logger.Info("Attempting to info for cube - " + c);
 				var query =
@@ -127,10 +127,10 @@ namespace TM1.Api
 								.ExpandHierarchy(i => i.Select(HierarchyProperties.UniqueName, HierarchyProperties.Name))))))
 						.If(_settings.Contains("DIM"), x => x.ExpandDimensions(y => y.Select(DimensionProperties.UniqueName, DimensionProperties.Name)));
 				_logger.Info("Loaded info for cube - " + c);
-				cs.Add(query.Execute(client).First());
+				cubes.Add(query.Execute(client).First());
 			}
 
-			return cs;
+			return cubes;
 		}
 
 		/// <summary>
@@ -212,8 +212,8 @@ namespace TM1.Api
 					if (!string.IsNullOrEmpty(viewObject.Mdx))
 					{
 						var parser = new MdxQueryParser();
-						var q = parser.ExtractTermsAndBuildQuery(viewObject.Mdx);
-						foreach (var title in q.Titles)
+						var mdxQuery = parser.ExtractTermsAndBuildQuery(viewObject.Mdx);
+						foreach (var title in mdxQuery.Titles)
 						{
 							if (!string.IsNullOrEmpty(title.Dimension))
 							{
@@ -224,22 +224,22 @@ namespace TM1.Api
 							}
 						}
 
-						foreach (var title in q.Rows)
+						foreach (var rowAxis in mdxQuery.Rows)
 						{
-							if (!string.IsNullOrEmpty(title.Dimension))
+							if (!string.IsNullOrEmpty(rowAxis.Dimension))
 							{
-								var viewRow = viewObject.AddRow(viewObject.Name, title.Dimension);
-								viewRow.SetDimension(title.Dimension);
+								var viewRow = viewObject.AddRow(viewObject.Name, rowAxis.Dimension);
+								viewRow.SetDimension(rowAxis.Dimension);
 								viewObject.AddRelationship(typeof(ViewRowElement), viewRow);
 							}
 						}
 
-						foreach (var subset in q.Columns)
+						foreach (var columnAxis in mdxQuery.Columns)
 						{
-							if (!string.IsNullOrEmpty(subset.Dimension))
+							if (!string.IsNullOrEmpty(columnAxis.Dimension))
 							{
-								var viewColumn = viewObject.AddColumn(viewObject.Name, subset.Dimension);
-								viewColumn.SetDimension(subset.Dimension);
+								var viewColumn = viewObject.AddColumn(viewObject.Name, columnAxis.Dimension);
+								viewColumn.SetDimension(columnAxis.Dimension);
 								viewObject.AddRelationship(typeof(ViewColumnElement), viewColumn);
 							}
 						}
