@@ -69,9 +69,9 @@ namespace TM1.Generation
                 else
                     connectionMethod = "LOCAL";
 
-                // Only the FTP method receives the temp folder as its database directory.
-                string ftpDatabaseDirectory = connectionMethod == "FTP" ? tempFolder : string.Empty;
-                IGenerateDocumentation generationMethod = GenerationFactory.GetGenerationMethod(connectionMethod, ftpDatabaseDirectory);
+                // Only the FTP method receives the temp folder, as its temp output folder.
+                string ftpTempFolder = connectionMethod == "FTP" ? tempFolder : string.Empty;
+                IGenerateDocumentation generationMethod = GenerationFactory.GetGenerationMethod(connectionMethod, ftpTempFolder);
 
 
                 Model currentModel;

@@ -86,16 +86,16 @@ namespace TM1.Generation
                 {
                     // The timestamp suffix gives each run its own working folder under the temp
                     // folder.
-                    var tempFolders = tempFolder + "\\" + connection.ID.ToString() + "_" + TimeFunctions.GetTimestamp(DateTime.Now);
+                    var workingFolder = tempFolder + "\\" + connection.ID.ToString() + "_" + TimeFunctions.GetTimestamp(DateTime.Now);
 
-                    using (Interpreter ri = new Interpreter(logger))
+                    using (Interpreter interpreter = new Interpreter(logger))
                     {
                         // Throws when the filtering expression is null; CFG in it turns on the
                         // separate configuration pass.
                         var configurationIndicator = connection.FileFilteringExpression.ToUpper().Contains("CFG");
 
 
-                            ri.AddUserDefinedMappingRules(connection.GetUserDefinedVariablesByConnection(db));
+                            interpreter.AddUserDefinedMappingRules(connection.GetUserDefinedVariablesByConnection(db));
 
                             string configurationFilter;
                             //Check Configuration
@@ -108,7 +108,7 @@ namespace TM1.Generation
                             //Cloud data will be 7z. We need to uncompress it and then do the process as like local database generation.
                             TM1FileReader reader = new TM1FileReader
                             {
-                                TempFolder = tempFolders,
+                                TempFolder = workingFolder,
                                 FileFilteringExpression = @"\.(?:" + configurationFilter + ")$",
                                 FileDataFilteringExpression = @"\.(?:PRO|CHO|RUX|XBV|VUE|SUB|QSON)$",
                                 FolderFilteringExpression = @"\}(?:subs|vues)$"
@@ -119,22 +119,22 @@ namespace TM1.Generation
                             progress.StatusUpdate("%", 10, NotificationType.info, "Extracting Documentation");
 
                             Stopwatch timer = Stopwatch.StartNew();
-                            Directory.CreateDirectory(tempFolders);
-                            SaveStreamToFile(tempFolders + "\\QDPackage.7z", package);
+                            Directory.CreateDirectory(workingFolder);
+                            SaveStreamToFile(workingFolder + "\\QDPackage.7z", package);
 
                             //unzip might replace file, but it doesn't matter becuase it does it the same way;
-                            FileExtensions.ExtractFile(tempFolders + "\\QDPackage.7z", tempFolders);
+                            FileExtensions.ExtractFile(workingFolder + "\\QDPackage.7z", workingFolder);
 
                             timer.Stop();
-                            progress.Notify($"7z extraction completed in {timer.ElapsedMilliseconds / 1000} seconds for connection {connection.Name} and folder {tempFolders}");
+                            progress.Notify($"7z extraction completed in {timer.ElapsedMilliseconds / 1000} seconds for connection {connection.Name} and folder {workingFolder}");
                             progress.Notify("Finished extracting documentations...");
 
                             //Check to see if there is a QDFileList.txt Exists
-                            if (File.Exists(tempFolders + "\\QDFilelist.txt"))
+                            if (File.Exists(workingFolder + "\\QDFilelist.txt"))
                             {
                                 // The file list is mandatory; a package without it fails with
                                 // FileListNotFound.
-                                TM1FileReader.GenerateDummyFiles(tempFolders + "\\QDFilelist.txt", tempFolders);
+                                TM1FileReader.GenerateDummyFiles(workingFolder + "\\QDFilelist.txt", workingFolder);
                             }
                             else
                             {
@@ -142,7 +142,7 @@ namespace TM1.Generation
                                 throw new FailureException(Failures.FileListNotFound);
                             }
 
-                            reader.RootFolder = new[] { tempFolders };
+                            reader.RootFolder = new[] { workingFolder };
                             progress.Notify("Generated dummy files...");
 
                             //Cloud should always have the files and folder that needed to be read
@@ -155,8 +155,8 @@ namespace TM1.Generation
                                 progress.StatusUpdate("%", 15, NotificationType.info, "Processing Configuration");
                                 TM1FileReader configReader = new TM1FileReader
                                 {
-                                    RootFolder = new[] { tempFolders },
-                                    TempFolder = tempFolders,
+                                    RootFolder = new[] { workingFolder },
+                                    TempFolder = workingFolder,
                                     FileFilteringExpression = @"\.(?:CFG)$",
                                     FileDataFilteringExpression = @"\.(?:CFG)$",
                                     RecursiveFolders = false
@@ -200,7 +200,7 @@ namespace TM1.Generation
                             }
 
                             progress.StatusUpdate("%", 45, NotificationType.info, "Processing Model");
-                            var currentModel = ri.Build(files, connection.IncludeUserDefinedVariables, snapshotId);
+                            var currentModel = interpreter.Build(files, connection.IncludeUserDefinedVariables, snapshotId);
 
                             progress.StatusUpdate("%", 75, NotificationType.info, "Building Model");
                             progress.Notify("Finished building model...");
@@ -210,12 +210,12 @@ namespace TM1.Generation
 
                             //Model documentation folders are used by some TM1 components, like Workflow. By filling the folders, we make sure that
                             //the same report / documentation resources are available both in on-premises and cloud environmens
-                            currentModel.DatabaseDirectory = tempFolders;
-                            currentModel.ConfigurationDirectory = tempFolders;
+                            currentModel.DatabaseDirectory = workingFolder;
+                            currentModel.ConfigurationDirectory = workingFolder;
 
                             // The working folder is deleted only on success; on failure it is left
                             // on disk, even though the model's directories point at it.
-                            FileReader.Reader.DeleteDirectory(tempFolders, true);
+                            FileReader.Reader.DeleteDirectory(workingFolder, true);
 
                             return currentModel;
                         
