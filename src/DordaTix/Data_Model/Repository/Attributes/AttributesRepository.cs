@@ -104,8 +104,8 @@ namespace DordaTix.Data_Model.Repository.Attributes
                     connection.Open();
 
                     var values = new List<SqlParameter>();
-                    string newItemQriterStr = "INSERT INTO attribute.Attributes (ID, ConnectionID, Name, Description) VALUES ({0}, {1}, {2}, {3})";
-                    var newItemQuery = string.Format(newItemQriterStr, "@ID", "@ConnectionID", "@Name", "@Description");
+                    string queryFormat = "INSERT INTO attribute.Attributes (ID, ConnectionID, Name, Description) VALUES ({0}, {1}, {2}, {3})";
+                    var newItemQuery = string.Format(queryFormat, "@ID", "@ConnectionID", "@Name", "@Description");
 
                     values.Add(new SqlParameter("@ID",  attribute.ID));
                     values.Add(new SqlParameter("@ConnectionID", attribute.ConnectionID));
@@ -142,8 +142,8 @@ namespace DordaTix.Data_Model.Repository.Attributes
                     connection.Open();
 
                     var values = new List<SqlParameter>();
-                    string newItemQriterStr = "UPDATE attribute.Attributes SET Description = {0} WHERE ID = {1}";
-                    var newItemQuery = string.Format(newItemQriterStr, "@Description", "@ID");
+                    string queryFormat = "UPDATE attribute.Attributes SET Description = {0} WHERE ID = {1}";
+                    var newItemQuery = string.Format(queryFormat, "@Description", "@ID");
                     values.Add(new SqlParameter("@ID", attribute.ID));
                     values.Add(new SqlParameter("@Description", attribute.Description));
 
@@ -177,8 +177,8 @@ namespace DordaTix.Data_Model.Repository.Attributes
                     connection.Open();
 
                     var values = new List<SqlParameter>();
-                    string newItemQriterStr = "DELETE FROM attribute.Attributes WHERE ID = {0}";
-                    var newItemQuery = string.Format(newItemQriterStr, "@ID");
+                    string queryFormat = "DELETE FROM attribute.Attributes WHERE ID = {0}";
+                    var newItemQuery = string.Format(queryFormat, "@ID");
 
                     values.Add(new SqlParameter("@ID", attributeID));
 

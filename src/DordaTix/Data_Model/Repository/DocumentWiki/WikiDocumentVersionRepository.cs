@@ -101,14 +101,14 @@ namespace DordaTix.Data_Model.Repository.DocumentWiki
         /// <returns></returns>
         private bool ValidUrl(DocumentVersion version)
         {
-            Boolean res = false;
-            Regex r = new Regex(@"(https|http) ?:\/\/(www\.)?[-a-zA-Z0-9@:%._\+~#=]{2,256}\.[a-z]{2,6}\b([-a-zA-Z0-9@:%_\+.~#?&//=]*)");
+            Boolean hasUrl = false;
+            Regex urlRegex = new Regex(@"(https|http) ?:\/\/(www\.)?[-a-zA-Z0-9@:%._\+~#=]{2,256}\.[a-z]{2,6}\b([-a-zA-Z0-9@:%_\+.~#?&//=]*)");
             foreach (KeyValuePair<int, DocumentContent> item in version.DocumentContents)
             {
-                res = res || r.IsMatch(item.Value.Value);
+                hasUrl = hasUrl || urlRegex.IsMatch(item.Value.Value);
             }
 
-            return res;
+            return hasUrl;
         }
 
         /// <summary>

@@ -16,8 +16,8 @@ namespace DordaTix.Deployment.TM1.Comparison
     {
         public Dictionary<string, List<ComparePair>> Compare(global::TM1.Model snapshotSource, global::TM1.Model snapshotTarget)
         {
-            Stopwatch sp = new Stopwatch();
-            sp.Start();
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();
             // Keys compare case-insensitively, so names that differ only in case pair up.
             Dictionary<string, ComparePair> listOutput = new Dictionary<string, ComparePair>(StringComparer.InvariantCultureIgnoreCase);
             // The connection supplies ConnectionType and UseQDPackage for every source
@@ -153,10 +153,10 @@ namespace DordaTix.Deployment.TM1.Comparison
             // Groups by the text before the first underscore of each key, so the group name is the
             // type part of the key. An underscore inside that part would split it further.
             var dict = listOutput.GroupBy(pair => pair.Key.Split('_')[0]).ToDictionary(s => s.Key, s => s.Select(x => x.Value).ToList());
-            sp.Stop();
+            stopwatch.Stop();
             // Prints raw ticks rather than milliseconds; one tick is 100 nanoseconds, so 10,000
             // ticks is 1 ms.
-            Console.WriteLine("Compare Time: " + sp.Elapsed.Ticks.ToString());
+            Console.WriteLine("Compare Time: " + stopwatch.Elapsed.Ticks.ToString());
             return dict;
         }
     }
