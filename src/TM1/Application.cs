@@ -83,7 +83,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(Description), (object)value);
+                this.SetData(nameof(Description), value);
             }
         }
 
@@ -96,7 +96,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(Owner), (object)value);
+                this.SetData(nameof(Owner), value);
             }
         }
 
@@ -109,7 +109,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(Users), (object)value);
+                this.SetData(nameof(Users), value);
             }
         }
 
@@ -122,7 +122,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(DocumentName), (object)value);
+                this.SetData(nameof(DocumentName), value);
             }
         }
 
@@ -135,7 +135,7 @@ namespace TM1
             }
             set
             {
-               this. SetData(nameof(DocumentURL), (object)value);
+               this. SetData(nameof(DocumentURL), value);
             }
         }
 
@@ -147,7 +147,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(IncludeInDiagrams), (object)value);
+                this.SetData(nameof(IncludeInDiagrams), value);
             }
         }
 
@@ -509,7 +509,7 @@ namespace TM1
             }
             set
             {
-                this.SetData("SourceFile", (object)value);
+                this.SetData("SourceFile", value);
             }
         }
 
@@ -525,7 +525,7 @@ namespace TM1
             set
             {
 
-                this.SetData("FileSize", (object)value);
+                this.SetData("FileSize", value);
             }
         }
 
@@ -538,7 +538,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(LastUpdateFile), (object)value);
+                this.SetData(nameof(LastUpdateFile), value);
             }
         }
 
@@ -608,7 +608,7 @@ namespace TM1
             }
             set
             {
-                this.SetData("UniqueName", (object)value);
+                this.SetData("UniqueName", value);
             }
         }
 
@@ -621,7 +621,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(Description), (object)value);
+                this.SetData(nameof(Description), value);
             }
         }
 
@@ -634,7 +634,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(AttributeType), (object)value);
+                this.SetData(nameof(AttributeType), value);
             }
         }
 
@@ -718,7 +718,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(Description), (object)value);
+                this.SetData(nameof(Description), value);
             }
         }
         [CoreDefault(Order = 3)]
@@ -730,7 +730,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(ChoreActive), (object)value);
+                this.SetData(nameof(ChoreActive), value);
             }
         }
 
@@ -743,7 +743,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(ChoreDate), (object)value);
+                this.SetData(nameof(ChoreDate), value);
             }
         }
         [CoreDefault(Order = 5)]
@@ -755,7 +755,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(Frequency), (object)value);
+                this.SetData(nameof(Frequency), value);
             }
         }
         [CoreDefault(Order = 6)]
@@ -767,7 +767,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(FrequencyRaw), (object)value);
+                this.SetData(nameof(FrequencyRaw), value);
             }
         }
         [CoreDefault(Order = 7)]
@@ -779,7 +779,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(ChoreTimestamp), (object)value);
+                this.SetData(nameof(ChoreTimestamp), value);
             }
         }
         [CoreDefault(Order = 8, IsComparable = false)]
@@ -791,7 +791,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(ChoreRun), (object)value);
+                this.SetData(nameof(ChoreRun), value);
             }
         }
         [NonSearchable("")]
@@ -804,7 +804,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(URL), (object)value);
+                this.SetData(nameof(URL), value);
             }
         }
         [NonSearchable("")]
@@ -817,7 +817,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(QDOperation), (object)value);
+                this.SetData(nameof(QDOperation), value);
             }
 
         }
@@ -833,7 +833,7 @@ namespace TM1
             set
             {
 
-                 this.SetData("FileSize", (object)value);
+                 this.SetData("FileSize", value);
             }
         }
 
@@ -914,7 +914,7 @@ namespace TM1
             }
             set
             {
-                this.SetData("SourceFile", (object)value);
+                this.SetData("SourceFile", value);
             }
         }
 
@@ -927,7 +927,7 @@ namespace TM1
             }
             set
             {
-                this.SetData(nameof(LastUpdateFile), (object)value);
+                this.SetData(nameof(LastUpdateFile), value);
             }
         }
 
@@ -1006,7 +1006,7 @@ namespace TM1
             }
             set
             {
-                this.SetData("ParemeterValues", (object)value);
+                this.SetData("ParemeterValues", value);
             }
         }
         public int ProcessOrder
@@ -1017,7 +1017,7 @@ namespace TM1
             }
             set
             {
-                this.SetData("ProcessOrder", (object)value);
+                this.SetData("ProcessOrder", value);
             }
         }
 

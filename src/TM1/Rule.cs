@@ -261,8 +261,7 @@ namespace TM1
 
         private string[] SplitFunction(string Line, char SplitFactor)
         {
-            string[] SplitLine = Line.Split(SplitFactor);
-            return SplitLine;
+            return Line.Split(SplitFactor);
         }
 
         private string SplitFunction(string Line, char SplitFactor, int ParamNum)

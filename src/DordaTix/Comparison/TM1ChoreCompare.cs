@@ -120,9 +120,7 @@ namespace DordaTix.Comparison
             }
 
             // Throws InvalidOperationException when no chore with this name was loaded.
-            var toreturn = model.Chores.First(x => x.Name.Equals(choreName, StringComparison.InvariantCultureIgnoreCase));
-
-            return toreturn;
+            return model.Chores.First(x => x.Name.Equals(choreName, StringComparison.InvariantCultureIgnoreCase));
 
         }
 

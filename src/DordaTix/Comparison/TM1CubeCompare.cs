@@ -121,9 +121,7 @@ namespace DordaTix.Comparison
                 new LogoutClient(details).Logout();
             }
 
-            var test = model.Cubes.First(x => x.Name.Equals(cubeName, StringComparison.InvariantCultureIgnoreCase));
-
-            return test;
+            return model.Cubes.First(x => x.Name.Equals(cubeName, StringComparison.InvariantCultureIgnoreCase));
         }
 
         public Cube GetSnapshotCube(Guid id, IPersistance db, string profile, string cubeName)

@@ -106,9 +106,7 @@ namespace DordaTix.Comparison
             }
 
             // The name match ignores case, while the snapshot lookup in Compare is case-sensitive.
-            var toreturn = model.Dimensions.First(x => x.Name.Equals(dimensionName, StringComparison.InvariantCultureIgnoreCase));
-
-            return toreturn;
+            return model.Dimensions.First(x => x.Name.Equals(dimensionName, StringComparison.InvariantCultureIgnoreCase));
         }
 
         public Dimension GetSnapshotDimension(Guid id, IPersistance db, string profile, string dimensionName)

@@ -117,9 +117,7 @@ namespace DordaTix.Comparison
 
             // Throws InvalidOperationException when nothing was loaded under this name, ignoring
             // case.
-            var toreturn = model.Processes.First(x => x.Name.Equals(processName, StringComparison.InvariantCultureIgnoreCase));
-
-            return toreturn;
+            return model.Processes.First(x => x.Name.Equals(processName, StringComparison.InvariantCultureIgnoreCase));
 
         }
 

@@ -112,7 +112,7 @@ namespace TM1.Generation
 
                                 // Configuration files are read from their own directory without
                                 // recursion, so their reader needs a separate filter.
-                                rdrconf.RootFolder = rdrconf.RootFolder = new[] {HttpUtility.UrlDecode(connection.ConfigurationDirectory)};
+                                rdrconf.RootFolder = new[] {HttpUtility.UrlDecode(connection.ConfigurationDirectory)};
                                 rdrconf.FileFilteringExpression = @"\.(?:CFG)$";
                                 rdrconf.FileDataFilteringExpression = @"\.(?:CFG)$";
                                 rdrconf.RecursiveFolders = false;

@@ -18,8 +18,7 @@ namespace DordaTix.Data_Model.Repository
 
         public bool CheckIfModelExists(Guid snapshotId)
         {
-            var exists = Query<object>("select 1 where exists (select 1 from context.TM1_Model where ID = @snapshotId)", new { snapshotId }).Any();
-            return exists;
+            return Query<object>("select 1 where exists (select 1 from context.TM1_Model where ID = @snapshotId)", new { snapshotId }).Any();
         }
 
         public void UpdateUniqueName(string table, string uniqueName, Guid id)
