@@ -126,35 +126,35 @@ namespace EPM
                 LoopOrder.Enqueue(GetUniqueNameAfterRule(loop));
             }
             List<XElement> ifs = doc.Root.Descendants("if").ToList();
-            foreach (var i in ifs)
+            foreach (var ifElement in ifs)
             {
-                IfOrder.Enqueue(GetUniqueNameAfterRule(i));
+                IfOrder.Enqueue(GetUniqueNameAfterRule(ifElement));
             }
             List<XElement> statements = doc.Root.Descendants("statement").ToList();
-            foreach (var i in statements)
+            foreach (var statement in statements)
             {
-                StatementOrder.Enqueue(GetUniqueNameAfterRule(i));
+                StatementOrder.Enqueue(GetUniqueNameAfterRule(statement));
             }
             List<XElement> rulesets = doc.Root.Descendants("ruleset").ToList();
-            var ruleIndex = 0;
-            foreach (var rule in rulesets)
+            var ruleSetIndex = 0;
+            foreach (var ruleSet in rulesets)
             {
-                ruleIndex++;
-                RuleSetOrderById.Add(rule.Attribute("id").Value, ruleIndex);
+                ruleSetIndex++;
+                RuleSetOrderById.Add(ruleSet.Attribute("id").Value, ruleSetIndex);
             }
-            List<XElement> calcMgrVars = doc.Root.Descendants("variable_reference").ToList();
-            var calcVarIndex = 0;
-            foreach (var calc in calcMgrVars)
+            List<XElement> variableReferences = doc.Root.Descendants("variable_reference").ToList();
+            var variableReferenceIndex = 0;
+            foreach (var variableReference in variableReferences)
             {
-                calcVarIndex++;
-                CalculationManagerVariableReferenceOrderById.Add(calc.Attribute("id").Value, calcVarIndex);
+                variableReferenceIndex++;
+                CalculationManagerVariableReferenceOrderById.Add(variableReference.Attribute("id").Value, variableReferenceIndex);
             }
             List<XElement> calcVars = doc.Root.Descendants("variable").ToList();
-            var calcIndex = 0;
-            foreach (var calc in calcVars)
+            var variableIndex = 0;
+            foreach (var variable in calcVars)
             {
-                calcIndex++;
-                CalculationManagerVariableOrderById.Add(calc.Attribute("id").Value, calcIndex);
+                variableIndex++;
+                CalculationManagerVariableOrderById.Add(variable.Attribute("id").Value, variableIndex);
             }
             
             while (stack.Any())

@@ -19,10 +19,10 @@ namespace EPM
                 // Looks up the first relationship whose source is a business rule and whose target
                 // is this rule's ID. It returns null when the rule has not been linked, so Parent
                 // may be null.
-                var cmbr = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerBusinessRule),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerBusinessRule),
                                                                       typeof(CalculationManagerBusinessRuleCalculationManagerRule),
                                                                       GetType(), ID);
-                return (CalculationManagerBusinessRule)cmbr?.Source;
+                return (CalculationManagerBusinessRule)relationship?.Source;
             }
         }
 
@@ -137,7 +137,7 @@ namespace EPM
                 // relationship that exists. The order matters if one property were linked to more
                 // than one owner: a variable wins over a loop, a component, a variable reference
                 // and a rule, in that order.
-                var cmv = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerVariable),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerVariable),
                                                                       typeof(CalculationManagerVariableCalculationManagerRuleProperty),
                                                                       GetType(), ID) ??
                            Context.Relationships.GetFirstByTypes(typeof(Loop),
@@ -154,7 +154,7 @@ namespace EPM
                                                                       GetType(), ID); ;
                 // Source is the owning object of the relationship; this is null when none of the
                 // five relationship types links to this property.
-                return cmv?.Source;
+                return relationship?.Source;
             }
         }
 
@@ -218,10 +218,10 @@ namespace EPM
             {
                 // As with the rule, a variable that is not yet related to a business rule returns
                 // a null parent.
-                var cmbr = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerBusinessRule),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerBusinessRule),
                                                                       typeof(CalculationManagerBusinessRuleCalculationManagerVariable),
                                                                       GetType(), ID);
-                return (CalculationManagerBusinessRule)cmbr?.Source;
+                return (CalculationManagerBusinessRule)relationship?.Source;
             }
         }
 
@@ -349,10 +349,10 @@ namespace EPM
             {
                 // A reference belongs only to a rule; null is returned when the relationship is
                 // missing.
-                var cmr = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerRule),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerRule),
                                                                       typeof(CalculationManagerRuleCalculationManagerVariableReference),
                                                                       GetType(), ID);
-                return (CalculationManagerRule)cmr?.Source;
+                return (CalculationManagerRule)relationship?.Source;
             }
         }
 
@@ -428,10 +428,10 @@ namespace EPM
             {
                 // A component's parent is always a statement; null means no StatementComponent
                 // relationship targets this ID.
-                var s = Context.Relationships.GetFirstByTypes(typeof(Statement),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(Statement),
                                                                       typeof(StatementComponent),
                                                                       GetType(), ID);
-                return (Statement)s?.Source;
+                return (Statement)relationship?.Source;
             }
         }
 
@@ -611,10 +611,10 @@ namespace EPM
             {
                 // A destination is reached only through its formula; null is returned when no
                 // formula links to it.
-                var cmf = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerFormula),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerFormula),
                                                                       typeof(CalculationManagerFormulaDestination),
                                                                       GetType(), ID);
-                return (CalculationManagerFormula)cmf?.Source;
+                return (CalculationManagerFormula)relationship?.Source;
             }
         }
 
@@ -658,10 +658,10 @@ namespace EPM
             get
             {
                 // An expression is reached only through its formula; null when unlinked.
-                var cmf = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerFormula),
+                var relationship = Context.Relationships.GetFirstByTypes(typeof(CalculationManagerFormula),
                                                                       typeof(CalculationManagerFormulaExpression),
                                                                       GetType(), ID);
-                return (CalculationManagerFormula)cmf?.Source;
+                return (CalculationManagerFormula)relationship?.Source;
             }
         }
 

@@ -36,8 +36,7 @@ namespace EPM
         {
             // Only a member access body such as () => Foo works. Any other body makes the cast
             // null, and reading Member then throws.
-            string returnValue = (propertyExpression.Body as System.Linq.Expressions.MemberExpression).Member.Name;
-            return returnValue;
+            return (propertyExpression.Body as System.Linq.Expressions.MemberExpression).Member.Name;
         }
     }
 }

@@ -379,7 +379,7 @@ namespace EPM
                     {
                         // Every property this can reach is written as a string, so a name that
                         // matches a non-string property would fail in SetValue.
-                        schemaProperty.SetValue(this, Convert.ChangeType((string.IsNullOrEmpty(currentValue) ? currentTable : currentValue), typeof(string)));
+                        schemaProperty.SetValue(this, string.IsNullOrEmpty(currentValue) ? currentTable : currentValue);
                     }
                 }
             }

@@ -83,22 +83,22 @@ namespace RalroRex
         /// Yields the value of the named property for each list item, expanding values that are
         /// themselves List&lt;&gt; so that nested lists come out as one flat sequence.
         /// </summary>
-        public IEnumerable<object> ProcessList(object toObject, string toCall)
+        public IEnumerable<object> ProcessList(object list, string propertyName)
         {
-            foreach (object p in (toObject as IList))
+            foreach (object p in (list as IList))
             {
-                var prop = p.GetType().GetProperty(toCall).GetValue(p, null);
-                if (prop.GetType().IsGenericType &&
-                    prop.GetType().GetGenericTypeDefinition() == typeof(List<>))
+                var propertyValue = p.GetType().GetProperty(propertyName).GetValue(p, null);
+                if (propertyValue.GetType().IsGenericType &&
+                    propertyValue.GetType().GetGenericTypeDefinition() == typeof(List<>))
                 {
-                    foreach (var a in (prop as IList))
+                    foreach (var a in (propertyValue as IList))
                     {
                         yield return a;
                     }
                 }
                 else
                 {
-                    yield return prop;
+                    yield return propertyValue;
                 }
             }
         }
@@ -109,9 +109,9 @@ namespace RalroRex
         /// named "EPM." + this type name + value type name; if no such type exists, the value is
         /// logged and not linked.
         /// </summary>
-        public void Process(string process, FlattenXmlAttribute attribute, Stack<string> currentContext, int? currentCount = null)
+        public void Process(string propertyPath, FlattenXmlAttribute attribute, Stack<string> currentContext, int? currentCount = null)
         {
-            var values = process.Split('.');
+            var values = propertyPath.Split('.');
             object value = this;
             foreach (string val in values)
             {
@@ -148,7 +148,7 @@ namespace RalroRex
                             currentContext.Push(currentCount.ToString());
                         }
                         
-                        IXmlObject valObject = (IXmlObject) Convert.ChangeType(val, val.GetType());
+                        IXmlObject valObject = (IXmlObject) val;
                         AddObject(valObject, (xRelationship) relationship, attribute, currentContext, currentCount);
                         // An indexed item's count is popped and advanced after it is added.
                         if (currentCount.HasValue)
@@ -171,9 +171,9 @@ namespace RalroRex
                 {
                     var propAttribute = (FlattenXmlAttribute)prop.GetCustomAttributes(typeof(FlattenXmlAttribute), true)[0];
                     if (propAttribute.Skip)
-                        GetPropertyReference(prop, process + "." + prop.Name).ToList().ForEach(x => Process(x.Item1, x.Item2, currentContext));
+                        GetPropertyReference(prop, propertyPath + "." + prop.Name).ToList().ForEach(x => Process(x.Item1, x.Item2, currentContext));
                     else
-                        Process(process + "." + prop.Name, propAttribute, currentContext);
+                        Process(propertyPath + "." + prop.Name, propAttribute, currentContext);
                 }
             }
             else
