@@ -19,7 +19,6 @@ public class PingClient
         // Uses the default Refit serializer, unlike the camel-case settings in the other clients;
         // the ping call has no body, so this makes no difference.
         var api = RestService.For<IEssbaseApi>(_url);
-        var result = await api.CheckConnection();
-        return result;
+        return await api.CheckConnection();
     }
 }

@@ -31,8 +31,7 @@ public class SessionClient
                     })
             }
         );
-        var result = await api.CreateSession(request);
-        return result;
+        return await api.CreateSession(request);
     }
 
     public async Task<Ping> CloseSession(Guid sessionId)
@@ -48,7 +47,6 @@ public class SessionClient
             }
         );
         // The session id is sent in the URL and no body is sent.
-        var result = await api.CloseSession(sessionId);
-        return result;
+        return await api.CloseSession(sessionId);
     }
 }

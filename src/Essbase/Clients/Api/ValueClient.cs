@@ -34,9 +34,7 @@ public class ValueClient
         );
 
         // Any HTTP error status surfaces as a Refit ApiException from this await.
-        var result = await api.GetMethodValue(sessionId, objectId, method);
-
-        return result;
+        return await api.GetMethodValue(sessionId, objectId, method);
     }
     
     public async Task<Session> GetLinkedObjects(Guid sessionId,
@@ -55,8 +53,6 @@ public class ValueClient
         );
 
         // Same body shape as GetMethodValue; only the route and the reply type differ.
-        var result = await api.GetLinkedObjects(sessionId, objectId, method);
-
-        return result;
+        return await api.GetLinkedObjects(sessionId, objectId, method);
     }
 }

@@ -23,8 +23,7 @@ namespace Essbase.Clients.Helpers
             EssbaseMethod method)
         {
             // Blocking on .Result can deadlock in a context that owns a synchronization context.
-            var retVal = _valueClient.GetMethodValue(sessionId, objectId, method).Result;
-            return retVal;
+            return _valueClient.GetMethodValue(sessionId, objectId, method).Result;
         }
 
         public Session GetLinkedObjects(Guid sessionId,
@@ -32,8 +31,7 @@ namespace Essbase.Clients.Helpers
             EssbaseMethod method)
         {
 
-            var retVal = _valueClient.GetLinkedObjects(sessionId, objectId, method).Result;
-            return retVal;
+            return _valueClient.GetLinkedObjects(sessionId, objectId, method).Result;
         }
         
         /// <summary>
@@ -45,14 +43,13 @@ namespace Essbase.Clients.Helpers
             string method,
             params EssbaseMethodParameter[] parameters)
         {
-            var retVal = GetMethodValue(sessionId, objectId, 
+            return GetMethodValue(sessionId, objectId, 
                 new EssbaseMethod
                 {
                     MethodName = method,
                     MethodParameters = parameters?.ToList() ?? new List<EssbaseMethodParameter>()
                 }
             );
-            return retVal;
         }
 
         /// <summary>
@@ -64,13 +61,12 @@ namespace Essbase.Clients.Helpers
             string method,
             params EssbaseMethodParameter[] parameters)
         {
-            var retVal = GetLinkedObjects(sessionId, objectId, 
+            return GetLinkedObjects(sessionId, objectId, 
                 new EssbaseMethod
                 {
                     MethodName = method,
                     MethodParameters = parameters?.ToList() ?? new List<EssbaseMethodParameter>()
                 });
-            return retVal;
         }
     }
 }
