@@ -6,11 +6,11 @@ namespace Essbase.Clients.Helpers
 {
     public class PropertyHelper
     {
-        private readonly ValueHelper _valueClient;
+        private readonly ValueHelper _valueHelper;
 
-        public PropertyHelper(ValueHelper valueClient)
+        public PropertyHelper(ValueHelper valueHelper)
         {
-            _valueClient = valueClient;
+            _valueHelper = valueHelper;
         }
         
         /// <summary>
@@ -22,7 +22,7 @@ namespace Essbase.Clients.Helpers
             var returnDictionary = new Dictionary<string, string>();
             
             // Failures in this first call are not caught and reach the caller.
-            var propertyNames = _valueClient.CallMethod(sessionId, objectId, "getPropertyNames");
+            var propertyNames = _valueHelper.CallMethod(sessionId, objectId, "getPropertyNames");
             var names = propertyNames.GetValueAsArray<string>();
             foreach (var name in names)
             {
@@ -41,7 +41,7 @@ namespace Essbase.Clients.Helpers
                             }
                         }
                     };
-                    var val = _valueClient.GetMethodValue(sessionId, objectId, method);
+                    var val = _valueHelper.GetMethodValue(sessionId, objectId, method);
 
                     // This cast throws for non-string values; the catch below turns that into a
                     // skipped entry.

@@ -31,12 +31,12 @@ public class EssbaseMethodValue
     /// </summary>
     public T GetValue<T>() { return (T)System.Convert.ChangeType(Value, typeof(T)); }
 
-    public T[] GetValueAsArray<T>(object overload = null)
+    public T[] GetValueAsArray<T>(object source = null)
     {
-        // When overload is given, that object is enumerated instead of Value; this lets
+        // When source is given, that object is enumerated instead of Value; this lets
         // GetValueAsMatrix reuse the method for each row. A non-enumerable source gives null and
         // the foreach throws.
-        var enumerable = overload != null ? overload as System.Collections.IEnumerable : Value as System.Collections.IEnumerable;
+        var enumerable = source != null ? source as System.Collections.IEnumerable : Value as System.Collections.IEnumerable;
         var returnList = new List<T>();
 
         foreach (var x in enumerable) returnList.Add((T)System.Convert.ChangeType(x, typeof(T)));
