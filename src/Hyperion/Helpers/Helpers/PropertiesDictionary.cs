@@ -169,7 +169,7 @@ namespace Hyperion.Helpers.Helpers
 
             else if (property.PropertyType == typeof(Uri))
             {
-                return new Uri(Convert.ToString(value));
+                return new Uri(value);
             }
 
             // Uses the current culture, so numeric text such as "1,5" parses by the culture's

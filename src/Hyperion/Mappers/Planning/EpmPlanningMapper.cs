@@ -116,9 +116,9 @@ namespace Hyperion.Mappers.Planning
 
             // The unique name is added as a data property only if no property of that name exists,
             // compared case-insensitively, so it is never duplicated.
-            if (((EPM.PlanningServer) planningServer).Data.Where(x => x.Key.Equals("UniqueName", StringComparison.InvariantCultureIgnoreCase)).Count() == 0)
+            if (planningServer.Data.Where(x => x.Key.Equals("UniqueName", StringComparison.InvariantCultureIgnoreCase)).Count() == 0)
             {
-                ((EPM.PlanningServer) planningServer).SetData("UniqueName", planningServer.UniqueName, typeof(string));
+                planningServer.SetData("UniqueName", planningServer.UniqueName, typeof(string));
             }
             
             planningServers.Add(planningServer);
