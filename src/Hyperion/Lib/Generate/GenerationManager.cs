@@ -68,8 +68,8 @@ namespace Hyperion.Lib.Generate
                     _context.SessionId = sessionDetails.SessionId;
                     foreach (var obj in sessionDetails.Objects)
                     {
-                        var sessionMapper = new MapperServer.EssServerMapper(_context, essConfig.Package?.FirstOrDefault());
-                        var server = sessionMapper.Map(obj);
+                        var serverMapper = new MapperServer.EssServerMapper(_context, essConfig.Package?.FirstOrDefault());
+                        var server = serverMapper.Map(obj);
                         _context.Model.AddObject(server, false);
                     }
                 }

@@ -50,7 +50,7 @@ namespace Hyperion.Lib.Generate
             }
 
             var proc = new Process();
-            var procVal = new ProcessStartInfo
+            var startInfo = new ProcessStartInfo
             {
                 WindowStyle = ProcessWindowStyle.Hidden,
                 FileName = "cmd.exe",
@@ -59,7 +59,7 @@ namespace Hyperion.Lib.Generate
                 UseShellExecute = false
             };
 
-            proc.StartInfo = procVal;
+            proc.StartInfo = startInfo;
             proc.Start();
 
             // Credentials are only written when a username is configured; the copy back to the

@@ -27,28 +27,28 @@ namespace Hyperion.Mappers.Calculation_Manager
             foreach (var directory in directories)
             {
                 var info = new DirectoryInfo(directory).Name;
-                var plan = Context.Model.GetObjects<PlanningServer>().FirstOrDefault(x => x.Name.Equals($"HP-{info}", System.StringComparison.InvariantCultureIgnoreCase));
-                if (plan == null)
+                var planningServer = Context.Model.GetObjects<PlanningServer>().FirstOrDefault(x => x.Name.Equals($"HP-{info}", System.StringComparison.InvariantCultureIgnoreCase));
+                if (planningServer == null)
                 {
                     continue;
                 }
-                var planningApplications = plan.GetRelationshipsTargetOfType<PlanningApplication>();
+                var planningApplications = planningServer.GetRelationshipsTargetOfType<PlanningApplication>();
                 // Brackets are stripped from application names before comparing, so an application
                 // named "[X]" matches a server named "X".
-                var planningApplication = planningApplications.FirstOrDefault(x => x.Name.Replace("[", "").Replace("]", "").Equals(plan.Name, System.StringComparison.InvariantCultureIgnoreCase));
+                var planningApplication = planningApplications.FirstOrDefault(x => x.Name.Replace("[", "").Replace("]", "").Equals(planningServer.Name, System.StringComparison.InvariantCultureIgnoreCase));
 
                 if (planningApplication != null)
                 {
-                    Context.UniqueName.Push(plan.Name);
+                    Context.UniqueName.Push(planningServer.Name);
 
                     var path = Path.Combine(from.PathToProcess, info);
                     var planTypesToProcess = Directory.GetDirectories(path);
                     var map = new EpmPlanningRulesMapper(Context);
                     // A plan type folder is only read when a plan type of the same name, ignoring
                     // case, exists under the application.
-                    foreach (var planType in planTypesToProcess)
+                    foreach (var planTypeFolder in planTypesToProcess)
                     {
-                        var planInfo = new DirectoryInfo(planType).Name;
+                        var planInfo = new DirectoryInfo(planTypeFolder).Name;
                         var plans = planningApplication.GetRelationshipsTargetOfType<PlanType>();
                         var currentPlan = plans.FirstOrDefault(x => x.Name.Equals(planInfo, System.StringComparison.InvariantCultureIgnoreCase));
                         if (currentPlan != null)

@@ -12,29 +12,29 @@ namespace Hyperion.Mappers.Function
 
         public override List<EPM.Function> Map(string[][] from)
         {
-            var macros = new List<EPM.Function>();
+            var functions = new List<EPM.Function>();
 
             for (int i = 0; i < from.Length; i++)
             {
-                // Rows whose fourth column is not "cdf" (ignoring case) are the macros' rows.
+                // Rows whose fourth column is not "cdf" (ignoring case) are the functions' rows.
                 if (!from[i][3].ToLower().Equals("cdf"))
                 {
                     continue;
                 }
 
-                var macro = new EPM.Function();
-                macro.Name = from[i][0];
-                macro.Spec = from[i][1];
-                macro.Comment = from[i][2];
+                var function = new EPM.Function();
+                function.Name = from[i][0];
+                function.Spec = from[i][1];
+                function.Comment = from[i][2];
 
                 // Push and pop keep the shared name stack balanced around each function.
-                Context.UniqueName.Push(macro.Name);
-                macro.UniqueName = GenerationContectHelper.GetUniqueName(Context.UniqueName);
+                Context.UniqueName.Push(function.Name);
+                function.UniqueName = GenerationContectHelper.GetUniqueName(Context.UniqueName);
                 Context.UniqueName.Pop();
 
-                macros.Add(macro);
+                functions.Add(function);
             }
-            return macros;
+            return functions;
         }
     }
 }

@@ -24,8 +24,8 @@ namespace Hyperion.Mappers.Shared_Services
         /// </summary>
         public override List<AssignedRole> Map(FileReader from)
         {
-            const string fileName = "Assigned Roles";
-            var path = Path.Combine(from.PathToProcess, fileName);
+            const string folderName = "Assigned Roles";
+            var path = Path.Combine(from.PathToProcess, folderName);
 
             if (Directory.Exists(path))
             {
@@ -41,7 +41,7 @@ namespace Hyperion.Mappers.Shared_Services
                         csv.Configuration.IgnoreBlankLines = true;
                         csv.Configuration.RegisterClassMap<AssignedRoleMap>();
 
-                        var headerSkipped = true;
+                        var headerPending = true;
                         while (csv.Read())
                         {
                             // The first row of each file is dropped before the header, so the
@@ -52,20 +52,20 @@ namespace Hyperion.Mappers.Shared_Services
                                 continue;
                             }
 
-                            if (headerSkipped)
+                            if (headerPending)
                             {
                                 csv.ReadHeader();
-                                headerSkipped = false;
+                                headerPending = false;
                             }
                             else
                             {
-                                var outline = csv.GetRecord<AssignedRole>();
+                                var assignedRole = csv.GetRecord<AssignedRole>();
                                 
-                                outline.Context = Context.Model;
+                                assignedRole.Context = Context.Model;
                                 // Unique name is "[RoleId].[UserId]", or "[RoleId].[GroupId]" when
                                 // UserId is empty; e.g. role R1, user U7 gives "[R1].[U7]".
-                                outline.UniqueName = $"[{outline.RoleId}].[{(string.IsNullOrEmpty(outline.UserId) ? outline.GroupId : outline.UserId)}]";
-                                list.Add(outline);
+                                assignedRole.UniqueName = $"[{assignedRole.RoleId}].[{(string.IsNullOrEmpty(assignedRole.UserId) ? assignedRole.GroupId : assignedRole.UserId)}]";
+                                list.Add(assignedRole);
                             }
                         }
                     }

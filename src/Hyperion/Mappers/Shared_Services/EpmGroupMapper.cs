@@ -40,7 +40,7 @@ namespace Hyperion.Mappers.Shared_Services
                     var groups = new List<SecurityGroup>();
                     var groupChilds = new List<GroupChild>();
 
-                    var headerSkipped = true;
+                    var headerPending = true;
                     while (csv.Read())
                     {
                         // The first row is skipped before the first header is read.
@@ -50,14 +50,14 @@ namespace Hyperion.Mappers.Shared_Services
                             continue;
                         }
 
-                        if (headerSkipped)
+                        if (headerPending)
                         {
                             csv.ReadHeader();
-                            headerSkipped = false;
+                            headerPending = false;
                         }
                         else if (csv.GetField(0) == "#group_children" || csv.GetField(0) == "#group")
                         {
-                            headerSkipped = true;
+                            headerPending = true;
                         }
                         else
                         {
@@ -90,25 +90,25 @@ namespace Hyperion.Mappers.Shared_Services
 
                     // Links are resolved after the whole file is read, so a child row may refer to
                     // a group defined later in the file.
-                    foreach (var group in groupChilds)
+                    foreach (var groupChild in groupChilds)
                     {
-                        if (!string.IsNullOrEmpty(group.GroupId))
+                        if (!string.IsNullOrEmpty(groupChild.GroupId))
                         {
                             // First throws if either group id is not among the parsed groups.
-                            ObjectHelper.Add(groups.First(x => x.GroupId == group.GroupId), new SecurityGroupChild(), groups.First(x => x.GroupId == group.GroupChildId));
+                            ObjectHelper.Add(groups.First(x => x.GroupId == groupChild.GroupId), new SecurityGroupChild(), groups.First(x => x.GroupId == groupChild.GroupChildId));
                         }
 
-                        if (!string.IsNullOrEmpty(group.UserId))
+                        if (!string.IsNullOrEmpty(groupChild.UserId))
                         {
                             // Users must already be in the model, so users are loaded before
                             // groups; an unknown user is skipped.
-                            var user = Context.Model.GetObject<SecurityUser>(group.UserId);
+                            var user = Context.Model.GetObject<SecurityUser>(groupChild.UserId);
                             if (user == null)
                             {
                                 continue;
                             }
 
-                            ObjectHelper.Add(user, new SecurityGroupChild(), groups.First(x => x.GroupId == group.GroupChildId));
+                            ObjectHelper.Add(user, new SecurityGroupChild(), groups.First(x => x.GroupId == groupChild.GroupChildId));
                         }
                     }
 

@@ -33,9 +33,9 @@ namespace Hyperion.Mappers.Shared_Services
                     csv.Configuration.IgnoreBlankLines = true;
                     csv.Configuration.RegisterClassMap<SecurityUserMap>();
 
-                    var outlines = new List<SecurityUser>();
+                    var users = new List<SecurityUser>();
 
-                    var headerSkipped = true;
+                    var headerPending = true;
                     while (csv.Read())
                     {
                         // The first row is skipped, and the row after it is read as the header.
@@ -45,10 +45,10 @@ namespace Hyperion.Mappers.Shared_Services
                             continue;
                         }
 
-                        if (headerSkipped)
+                        if (headerPending)
                         {
                             csv.ReadHeader();
-                            headerSkipped = false;
+                            headerPending = false;
                         }
                         else
                         {
@@ -67,7 +67,7 @@ namespace Hyperion.Mappers.Shared_Services
                                     {
                                         user.SetData("UniqueName", user.UniqueName, typeof(string));
                                     }
-                                    outlines.Add(user);
+                                    users.Add(user);
                                     break;
                                 default:
                                     throw new System.InvalidOperationException("Unknown record type.");
@@ -75,7 +75,7 @@ namespace Hyperion.Mappers.Shared_Services
                         }
                     }
 
-                    return outlines;
+                    return users;
                 }
             }
 

@@ -20,7 +20,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
 
         public override List<CalculationManagerBusinessRule> Map(FileReader from)
         {
-            var objs = new List<CalculationManagerBusinessRule>();
+            var businessRules = new List<CalculationManagerBusinessRule>();
             // Rules are read from a "Rules" subfolder; without it the result is an empty list.
             var directory = Path.Combine(from.PathToProcess, "Rules");
 
@@ -35,101 +35,101 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                         // The "\\?\" prefix gives the full path in extended-length form, so paths
                         // longer than the usual limit can be opened.
                         XmlReader reader = XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? @"\\?\" : "") + $"{file}"));
-                        var deserializeForm = (CalculationManagerBusinessRule)serializer.Deserialize(reader);
+                        var businessRule = (CalculationManagerBusinessRule)serializer.Deserialize(reader);
 
                         // The rule's file name without extension is pushed before Flatten, so
                         // every child's unique name starts with the rule's unique name.
                         Context.UniqueName.Push(System.IO.Path.GetFileNameWithoutExtension(file));
-                        deserializeForm.Context = Context.Model;
-                        deserializeForm.Flatten(Context.UniqueName);
+                        businessRule.Context = Context.Model;
+                        businessRule.Flatten(Context.UniqueName);
 
                         // A script takes its order from its parent's id, whether the parent is a
                         // component or a rule; scripts whose parent id has no recorded order keep
                         // their order.
-                        var scriptsWithParentLoopingIdOrConditionalId = deserializeForm.DfsGetChildrenOfType<Script>().ToList();
+                        var scriptsWithParentLoopingIdOrConditionalId = businessRule.DfsGetChildrenOfType<Script>().ToList();
                         foreach (var script in scriptsWithParentLoopingIdOrConditionalId)
                         {
                             if (script.Parent.LogicalName.Equals("EPM.Component"))
                             {
                                 var component = (Component)script.Parent;
-                                if (deserializeForm.ScriptOrderByParentId.ContainsKey(component.ComponentId))
-                                    script.Order = deserializeForm.ScriptOrderByParentId[component.ComponentId];
+                                if (businessRule.ScriptOrderByParentId.ContainsKey(component.ComponentId))
+                                    script.Order = businessRule.ScriptOrderByParentId[component.ComponentId];
                             }
                             else if (script.Parent.LogicalName.Equals("EPM.CalculationManagerRule"))
                             {
                                 var calculationManagerRule = (CalculationManagerRule)script.Parent;
-                                if (deserializeForm.ScriptOrderByParentId.ContainsKey(calculationManagerRule.CalculationManagerRuleId))
-                                    script.Order = deserializeForm.ScriptOrderByParentId[calculationManagerRule.CalculationManagerRuleId];
+                                if (businessRule.ScriptOrderByParentId.ContainsKey(calculationManagerRule.CalculationManagerRuleId))
+                                    script.Order = businessRule.ScriptOrderByParentId[calculationManagerRule.CalculationManagerRuleId];
                             }
                         }
 
                         //Apply Order as it was in the XML
-                        var components = deserializeForm.DfsGetChildrenOfType<Component>().ToList();
+                        var components = businessRule.DfsGetChildrenOfType<Component>().ToList();
                         foreach (var component in components)
                         {
-                            if (deserializeForm.ComponentOrderById.ContainsKey(component.ComponentId))
-                                component.Order = deserializeForm.ComponentOrderById[component.ComponentId];
+                            if (businessRule.ComponentOrderById.ContainsKey(component.ComponentId))
+                                component.Order = businessRule.ComponentOrderById[component.ComponentId];
                         }
 
-                        var variableReferences = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariableReference>().ToList();
+                        var variableReferences = businessRule.DfsGetChildrenOfType<CalculationManagerVariableReference>().ToList();
                         foreach (var calculationManagerVariableReference in variableReferences)
                         {
-                            if (deserializeForm.CalculationManagerVariableReferenceOrderById.ContainsKey(calculationManagerVariableReference.CalculationManagerVariableReferenceId))
-                                calculationManagerVariableReference.Order = deserializeForm.CalculationManagerVariableReferenceOrderById[calculationManagerVariableReference.CalculationManagerVariableReferenceId];
+                            if (businessRule.CalculationManagerVariableReferenceOrderById.ContainsKey(calculationManagerVariableReference.CalculationManagerVariableReferenceId))
+                                calculationManagerVariableReference.Order = businessRule.CalculationManagerVariableReferenceOrderById[calculationManagerVariableReference.CalculationManagerVariableReferenceId];
                         }
 
-                        var variables = deserializeForm.DfsGetChildrenOfType<CalculationManagerVariable>().ToList();
+                        var variables = businessRule.DfsGetChildrenOfType<CalculationManagerVariable>().ToList();
                         foreach (var calculationManagerVariable in variables)
                         {
-                            if (deserializeForm.CalculationManagerVariableOrderById.ContainsKey(calculationManagerVariable.CalculationManagerVariableId))
-                                calculationManagerVariable.Order = deserializeForm.CalculationManagerVariableOrderById[calculationManagerVariable.CalculationManagerVariableId];
+                            if (businessRule.CalculationManagerVariableOrderById.ContainsKey(calculationManagerVariable.CalculationManagerVariableId))
+                                calculationManagerVariable.Order = businessRule.CalculationManagerVariableOrderById[calculationManagerVariable.CalculationManagerVariableId];
                         }
 
                         // Get the looping objects
-                        var loopObjs = deserializeForm.DfsGetChildrenOfType<Loop>(traverseChildrenOfSolution: true).ToList();
+                        var loopObjs = businessRule.DfsGetChildrenOfType<Loop>(traverseChildrenOfSolution: true).ToList();
                         var count = 1;
-                        while (deserializeForm.LoopOrder.Count > 0)
+                        while (businessRule.LoopOrder.Count > 0)
                         {
-                            var thisLoopUniqueNameAfterRule = deserializeForm.LoopOrder.Dequeue();
+                            var thisLoopUniqueNameAfterRule = businessRule.LoopOrder.Dequeue();
                             // Unlike statements and ifs, a loop name with no matching object makes
                             // First() throw and stops the whole mapping.
-                            var loop = loopObjs.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisLoopUniqueNameAfterRule}")).First();
+                            var loop = loopObjs.Where(x => x.UniqueName.Equals($"{businessRule.UniqueName}.{thisLoopUniqueNameAfterRule}")).First();
                             loop.Order = count;
                             count = count + 1;
                         }
 
                         // Get the statement objects
-                        var statementObjs = deserializeForm.DfsGetChildrenOfType<Statement>(traverseChildrenOfSolution: true).ToList();
+                        var statementObjs = businessRule.DfsGetChildrenOfType<Statement>(traverseChildrenOfSolution: true).ToList();
                         // Names with no matching statement are skipped and do not use up a number,
                         // so orders stay consecutive, e.g. queue A, B, C where B is missing gives
                         // A 1 and C 2.
                         count = 1;
-                        while (deserializeForm.StatementOrder.Count > 0)
+                        while (businessRule.StatementOrder.Count > 0)
                         {
-                            var thisStatementUniqueNameAfterRule = deserializeForm.StatementOrder.Dequeue();
-                            if (statementObjs.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisStatementUniqueNameAfterRule}")).Any())
+                            var thisStatementUniqueNameAfterRule = businessRule.StatementOrder.Dequeue();
+                            if (statementObjs.Where(x => x.UniqueName.Equals($"{businessRule.UniqueName}.{thisStatementUniqueNameAfterRule}")).Any())
                             {
-                                var statement = statementObjs.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisStatementUniqueNameAfterRule}")).First();
+                                var statement = statementObjs.Where(x => x.UniqueName.Equals($"{businessRule.UniqueName}.{thisStatementUniqueNameAfterRule}")).First();
                                 statement.Order = count;
                                 count = count + 1;
                             }
                         }
 
                         // Get the if statement objects
-                        var ifObj = deserializeForm.DfsGetChildrenOfType<If>(traverseChildrenOfSolution: true).ToList();
+                        var ifObj = businessRule.DfsGetChildrenOfType<If>(traverseChildrenOfSolution: true).ToList();
                         count = 1;
-                        while (deserializeForm.IfOrder.Count > 0)
+                        while (businessRule.IfOrder.Count > 0)
                         {
-                            var thisIfUniqueNameAfterRule = deserializeForm.IfOrder.Dequeue();
-                            if (ifObj.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisIfUniqueNameAfterRule}")).Any())
+                            var thisIfUniqueNameAfterRule = businessRule.IfOrder.Dequeue();
+                            if (ifObj.Where(x => x.UniqueName.Equals($"{businessRule.UniqueName}.{thisIfUniqueNameAfterRule}")).Any())
                             {
-                                var ifObject = ifObj.Where(x => x.UniqueName.Equals($"{deserializeForm.UniqueName}.{thisIfUniqueNameAfterRule}")).First();
+                                var ifObject = ifObj.Where(x => x.UniqueName.Equals($"{businessRule.UniqueName}.{thisIfUniqueNameAfterRule}")).First();
                                 ifObject.Order = count;
                                 count = count + 1;
                             }
                         }
 
-                        objs.Add(deserializeForm);
+                        businessRules.Add(businessRule);
                         // Reached only on success; an exception leaves the rule's name on the
                         // stack and rethrows.
                         Context.UniqueName.Pop();
@@ -143,7 +143,7 @@ namespace Hyperion.Mappers.Calculation_Manager.Planning
                 }
 
             }
-            return objs;
+            return businessRules;
         }
 
 

@@ -35,8 +35,8 @@ namespace Hyperion.Mappers.Planning.Form
                         var serializer = new XmlSerializer(typeof (PlanningForm));
                         // Extended-length path prefix, as for composite forms, to reach deeply
                         // nested form files.
-                        var result = XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? "\\\\?\\" : "") + path));
-                        var planningForm = (PlanningForm) serializer.Deserialize(result);
+                        var reader = XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? "\\\\?\\" : "") + path));
+                        var planningForm = (PlanningForm) serializer.Deserialize(reader);
 
                         Context.UniqueName.Push(planningForm.Name);
                         planningForm.Context = Context.Model;

@@ -36,8 +36,8 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
                         var serializer = new XmlSerializer(typeof (CompositeForm));
                         // The "\\?\" prefix asks Windows for extended-length paths so deep folder
                         // trees past the classic path limit still open.
-                        var result = System.Xml.XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? "\\\\?\\" : "") + path));
-                        var compositeForm = (CompositeForm) serializer.Deserialize(result);
+                        var reader = System.Xml.XmlReader.Create(new StreamReader((Path.DirectorySeparatorChar == '\\' ? "\\\\?\\" : "") + path));
+                        var compositeForm = (CompositeForm) serializer.Deserialize(reader);
 
                         Context.UniqueName.Push(compositeForm.Name);
                         compositeForm.Context = Context.Model;

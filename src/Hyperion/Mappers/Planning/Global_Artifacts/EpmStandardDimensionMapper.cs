@@ -30,13 +30,13 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
         /// </summary>
         public override List<PlanningDimension> Map(FileReader from)
         {
-            var dict = new Dictionary<string, PlanningDimension>();
+            var dimensionsByName = new Dictionary<string, PlanningDimension>();
             var locationPath = Path.Combine(from.PathToProcess, "Standard Dimensions");
 
             if (Directory.Exists(locationPath))
             {
                 var filePaths = from.GetFilePathsForDirectoryWithType(locationPath, "csv", true);
-                var nth = 0;
+                var dimensionOrder = 0;
                 foreach (var path in filePaths)
                 {
                     // Read all text
@@ -63,12 +63,12 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
                         dimensions.Dimension.Context = Context.Model;
                         dimensions.Dimension.Flatten(Context.UniqueName);
                         // Order follows the file enumeration order, starting at 0.
-                        dimensions.Dimension.Order = nth;
-                        dict.Add(dimensions.Dimension.Name, dimensions.Dimension);
+                        dimensions.Dimension.Order = dimensionOrder;
+                        dimensionsByName.Add(dimensions.Dimension.Name, dimensions.Dimension);
                         Context.UniqueName.Pop();
 
                     }
-                    nth++;
+                    dimensionOrder++;
 
                     // Read second block
                     var orderHeader = new Dictionary<int, string>();
@@ -97,50 +97,50 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
                         // every later row.
                         if (firstLine)
                         {
-                            for (var ixd = 0; ixd < row.Length; ixd++)
+                            for (var columnIndex = 0; columnIndex < row.Length; columnIndex++)
                             {
-                                if (row[ixd].Trim().StartsWith("Alias: "))
+                                if (row[columnIndex].Trim().StartsWith("Alias: "))
                                 {
                                     // For a header "Alias: Default" the default alias becomes
                                     // "Default", used when a member's alias cell is empty.
-                                    alias = row[ixd].Split(':')[1].Trim();
+                                    alias = row[columnIndex].Split(':')[1].Trim();
                                 }
 
-                                orderHeader.Add(ixd, row[ixd].Trim());
+                                orderHeader.Add(columnIndex, row[columnIndex].Trim());
                             }
                         }
                         else
                         {
-                            for (var ixd = 0; ixd < row.Length; ixd++)
+                            for (var columnIndex = 0; columnIndex < row.Length; columnIndex++)
                             {
 
                                 // Column 0 is always taken as the member name, whatever its
                                 // heading says.
-                                if (ixd == 0)
-                                    member.SetData(nameof(member.Name), row[ixd]);
-                                else if (orderHeader[ixd].EndsWith(")"))
+                                if (columnIndex == 0)
+                                    member.SetData(nameof(member.Name), row[columnIndex]);
+                                else if (orderHeader[columnIndex].EndsWith(")"))
                                 {
                                     // Headings ending in ")" are per plan: "Data Storage (Plan1)"
                                     // gives partition Plan1 and key "DataStorage" after spaces are
                                     // removed.
-                                    var name = Regex.Match(orderHeader[ixd], @"\(([^)]*)\)").Groups[1].Value;
+                                    var name = Regex.Match(orderHeader[columnIndex], @"\(([^)]*)\)").Groups[1].Value;
                                     if (!planPartitions.ContainsKey(name))
                                     {
                                         planPartitions.Add(name, new DimensionPlanDetails());
                                         planPartitions[name].Name = name;
                                     }
 
-                                    var key = orderHeader[ixd].Split('(')[0].Trim();
-                                    planPartitions[name].SetData(key.Replace(" ", ""), row[ixd]);
+                                    var key = orderHeader[columnIndex].Split('(')[0].Trim();
+                                    planPartitions[name].SetData(key.Replace(" ", ""), row[columnIndex]);
                                 }
-                                else if (orderHeader[ixd].Equals("Parent", StringComparison.InvariantCultureIgnoreCase))
+                                else if (orderHeader[columnIndex].Equals("Parent", StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    member.SetData(nameof(member.StandardDimensionParent), row[ixd]);
+                                    member.SetData(nameof(member.StandardDimensionParent), row[columnIndex]);
                                 }
-                                else if (orderHeader[ixd].StartsWith("Alias: "))
-                                    member.SetData(nameof(member.Alias), string.IsNullOrEmpty(row[ixd]) ? alias : row[ixd]);
+                                else if (orderHeader[columnIndex].StartsWith("Alias: "))
+                                    member.SetData(nameof(member.Alias), string.IsNullOrEmpty(row[columnIndex]) ? alias : row[columnIndex]);
                                 else
-                                    member.SetData(orderHeader[ixd].Replace(" ", ""), row[ixd]);
+                                    member.SetData(orderHeader[columnIndex].Replace(" ", ""), row[columnIndex]);
                             }
 
                             member.Context = Context.Model;
@@ -172,9 +172,9 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
                         // before its parent. Unique name is prefix.[Parent].[Name], and this runs
                         // after the dimension name was already popped.
                         member.Value.SetData("UniqueName", $"{Context.UniqueName.GetUniqueName()}.[{member.Value.StandardDimensionParent}].[{member.Value.Name}]");
-                        if (dict.ContainsKey(member.Value.StandardDimensionParent))
+                        if (dimensionsByName.ContainsKey(member.Value.StandardDimensionParent))
                         {
-                            dict[member.Value.StandardDimensionParent].Add(new StandardDimensionChild(), member.Value);
+                            dimensionsByName[member.Value.StandardDimensionParent].Add(new StandardDimensionChild(), member.Value);
                         }
                         else
                         {
@@ -186,10 +186,7 @@ namespace Hyperion.Mappers.Planning.Global_Artifacts
                 }
             }
 
-            var returnValues = dict.Values.ToList();
-
-
-            return returnValues;
+            return dimensionsByName.Values.ToList();
         }
     }
 }

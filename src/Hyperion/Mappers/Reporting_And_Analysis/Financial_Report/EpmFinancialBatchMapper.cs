@@ -16,7 +16,7 @@ namespace Hyperion.Mappers.Reporting_And_Analysis.Financial_Report
 
         public override FinancialBatch Map(XmlDocument from)
         {
-            var report = new FinancialBatch()
+            var batch = new FinancialBatch()
             {
                 Name = from.SelectSingleNode("/common-container-with-external-metadata/name/text()")?.Value,
                 Description = from.SelectSingleNode("/common-container-with-external-metadata/description/text()")?.Value,
@@ -26,16 +26,16 @@ namespace Hyperion.Mappers.Reporting_And_Analysis.Financial_Report
                 ResourceOwnerTypeUUID = from.SelectSingleNode("/common-container-with-external-metadata/resource-owner-type-uuid/text()")?.Value,
             };
 
-            SetVersionFields(report, from);
+            SetVersionFields(batch, from);
 
-            return report;
+            return batch;
         }
 
         /// <summary>
         /// Version details come from the entry with the highest numeric version-number. With
         /// entries 1, 3 and 2, version 3 is used.
         /// </summary>
-        private void SetVersionFields(FinancialBatch report, XmlDocument from)
+        private void SetVersionFields(FinancialBatch batch, XmlDocument from)
         {
             var versionNodes = from.SelectNodes("/common-container-with-external-metadata/versions/value");
             var maxVersion = 0;
@@ -54,9 +54,9 @@ namespace Hyperion.Mappers.Reporting_And_Analysis.Financial_Report
 
             // With no version above 0, these lookups search for version-number '0' and usually
             // come back null.
-            report.LastModifiedBy = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/modified-by")?.InnerText;
-            report.VersionName = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/version-name")?.InnerText;
-            report.FileSystemUrl = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/file-system-url")?.InnerText;
+            batch.LastModifiedBy = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/modified-by")?.InnerText;
+            batch.VersionName = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/version-name")?.InnerText;
+            batch.FileSystemUrl = from.SelectSingleNode($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/file-system-url")?.InnerText;
             var allAttributeNodes = from.SelectNodes($"/common-container-with-external-metadata/versions/value[@version-number='{maxVersion}']/version-attributes");
         }
     }
