@@ -18,11 +18,11 @@ namespace FenleTia.TM1.Cache
 	    
  
 
-		public static T GetFromCache<T>(string cacheIdSuffix,string id, Func<string, T> getFromDatabase)
+		public static T GetFromCache<T>(string cacheIdPrefix,string id, Func<string, T> getFromDatabase)
 		{
 			// Prefix and id are joined without a separator, so prefix "ab" with id "c" and prefix
 			// "a" with id "bc" share the key "abc".
-			string cacheId = string.IsNullOrWhiteSpace(cacheIdSuffix) ? id : cacheIdSuffix + id;
+			string cacheId = string.IsNullOrWhiteSpace(cacheIdPrefix) ? id : cacheIdPrefix + id;
 
 			// A null from HttpRuntime.Cache means no entry, so a loader that returns null is never
 			// cached and runs again on every call.
@@ -68,9 +68,9 @@ namespace FenleTia.TM1.Cache
 				}
 			}
 		}
-		public static IEnumerable<T> GetFromCache<T>(string cacheIdSuffix, string id, Func<string , IEnumerable<T>> getFromDatabase)
+		public static IEnumerable<T> GetFromCache<T>(string cacheIdPrefix, string id, Func<string , IEnumerable<T>> getFromDatabase)
 		{
-		    string cacheId = string.IsNullOrWhiteSpace(cacheIdSuffix) ? id : cacheIdSuffix + id;
+		    string cacheId = string.IsNullOrWhiteSpace(cacheIdPrefix) ? id : cacheIdPrefix + id;
 
 			if (HttpRuntime.Cache[cacheId] != null)
 			{
@@ -142,11 +142,11 @@ namespace FenleTia.TM1.Cache
 		}
 
 
-		public static T GetFromCache<T>(string cacheIdSuffix, Guid id, Func<Guid, T> getFromDatabase)
+		public static T GetFromCache<T>(string cacheIdPrefix, Guid id, Func<Guid, T> getFromDatabase)
 		{
 			// The Guid is formatted with the default "D" pattern, so this key matches a
 			// string-keyed call that passes the same text.
-			string cacheId = string.IsNullOrWhiteSpace(cacheIdSuffix) ? id.ToString() : cacheIdSuffix + id.ToString();
+			string cacheId = string.IsNullOrWhiteSpace(cacheIdPrefix) ? id.ToString() : cacheIdPrefix + id.ToString();
 
 			if (HttpRuntime.Cache[cacheId] != null)
 			{

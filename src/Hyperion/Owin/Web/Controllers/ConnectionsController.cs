@@ -85,11 +85,11 @@ namespace Hyperion.Owin.Web.Controllers
         [System.Web.Http.Route("api/connections/validate")]
         public bool Validate(PlanningAnalyticsConnection planningAnalyticsConnection)
         {
-            var scr = new ServerConfigRepository();
+            var serverConfigRepository = new ServerConfigRepository();
 
             // Get both the salt value from ServerConfig Repo
-            var salt = scr.FindByName("EncryptionSalt");
-            var encryptionPassword = scr.FindByName("EncryptionPassword");
+            var salt = serverConfigRepository.FindByName("EncryptionSalt");
+            var encryptionPassword = serverConfigRepository.FindByName("EncryptionPassword");
 
             if (string.IsNullOrEmpty(salt) || string.IsNullOrEmpty(encryptionPassword))
             {
@@ -116,7 +116,7 @@ namespace Hyperion.Owin.Web.Controllers
                 {
                     password = planningAnalyticsConnection.PlanningAnalyticsConnectionId == 0
                         ? planningAnalyticsConnection.Password // Not encrypted
-                        : AesEncryption.Decrypt(planningAnalyticsConnection.Password, encryptionPassword + scr.GetFancyString(), salt, EncryptionType.v2); // Encrypted
+                        : AesEncryption.Decrypt(planningAnalyticsConnection.Password, encryptionPassword + serverConfigRepository.GetFancyString(), salt, EncryptionType.v2); // Encrypted
                 }
                 catch (Exception)
                 {
@@ -181,7 +181,7 @@ namespace Hyperion.Owin.Web.Controllers
                 // The UTC time can fall on the day before or after the local one; the days move with it.
                 var dayShift = (utc.Date - dt.Date).Days;
 
-                var StringHour = utc.Hour;
+                var utcHour = utc.Hour;
 
                 
                 var CronString = "";
@@ -189,12 +189,12 @@ namespace Hyperion.Owin.Web.Controllers
                 if (schedule.Frequency == ScheduleFrequency.Weekly)
                 {
                     var days = schedule.GetCronString().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => (int.Parse(x) + dayShift + 7) % 7);
-                    CronString = $"{utc.Minute} {StringHour} * * {string.Join(",", days)}";
+                    CronString = $"{utc.Minute} {utcHour} * * {string.Join(",", days)}";
                 }
                 else
                 {
                     var day = schedule.Day + dayShift;
-                    CronString = $"{utc.Minute} {StringHour} {(day < 1 ? "L" : day > 31 ? "1" : day.ToString())} * *";
+                    CronString = $"{utc.Minute} {utcHour} {(day < 1 ? "L" : day > 31 ? "1" : day.ToString())} * *";
                 }
 
                 //Documentation

@@ -17,26 +17,26 @@ namespace Hyperion.Owin.Web.Validators
     {
         public override void OnActionExecuting(HttpActionContext actionContext)
         {
-            var s = actionContext.ModelState;
+            var modelState = actionContext.ModelState;
             if (!actionContext.ModelState.IsValid)
             {
                 var errors = new Dictionary<string, object>();
 
-                foreach (var keyModelStatePair in s)
+                foreach (var keyModelStatePair in modelState)
                 {
                     var key = keyModelStatePair.Key;
                     // A key such as "Conn.Items[2].Name" becomes the path Conn, Items, "2", Name.
                     // Indexed segments are stored as dictionaries keyed by the index string.
                     var keys = key.Split(new char[] { '.' });
-                    var queue = errors;
+                    var node = errors;
                     for(var i = 0; i < keys.Length; i++) {
                         var currentField = keys[i];
 
                         // Only a trailing bracketed number counts as an index segment.
                         if (!Regex.IsMatch(currentField, @"\[[0-9]+\]$"))
                         {
-                            if (!queue.ContainsKey(currentField)) queue.Add(currentField, new Dictionary<string, object>());
-                            queue = (Dictionary<string, object>)queue[currentField];
+                            if (!node.ContainsKey(currentField)) node.Add(currentField, new Dictionary<string, object>());
+                            node = (Dictionary<string, object>)node[currentField];
                         }
                         else
                         {
@@ -44,16 +44,16 @@ namespace Hyperion.Owin.Web.Validators
                             var index = fields[1].TrimEnd(new char[] { ']' });
                             var name = fields[0];
 
-                            if (!queue.ContainsKey(name))
+                            if (!node.ContainsKey(name))
                             {
-                                queue.Add(name, new Dictionary<string, object>());
+                                node.Add(name, new Dictionary<string, object>());
                             }
 
-                            var arr = (Dictionary<string, object>) queue[name];
+                            var indexedNode = (Dictionary<string, object>) node[name];
 
-                            if (!arr.ContainsKey(index)) arr.Add(index, new Dictionary<string, object>());
+                            if (!indexedNode.ContainsKey(index)) indexedNode.Add(index, new Dictionary<string, object>());
 
-                            queue = (Dictionary<string, object>) arr[index] ;
+                            node = (Dictionary<string, object>) indexedNode[index] ;
                         }
 
                         
@@ -65,7 +65,7 @@ namespace Hyperion.Owin.Web.Validators
                         {
                             // Add throws if the same node gets Errors twice, for example when one
                             // key is a prefix of another key that also has errors.
-                            queue.Add("Errors", val.Errors.Select(x => x.ErrorMessage));
+                            node.Add("Errors", val.Errors.Select(x => x.ErrorMessage));
                         }
                     }
                 }
