@@ -32,7 +32,7 @@ namespace FileReader
 
         public void Add(T item)
         {
-            if (CurrentListItemCount < 80_000 && CurrentListItemCount >= 0)
+            if (CurrentListItemCount < MaxItemsPerPage && CurrentListItemCount >= 0)
             {
                 CurrentList.Add(item);
                 CurrentListItemCount++;

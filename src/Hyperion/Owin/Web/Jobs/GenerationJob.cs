@@ -421,7 +421,7 @@ namespace Hyperion.Owin.Web.Jobs
             // Connection type 3 builds the model through the Interpreter from the connection
             // string. Every other type goes through DocumentationGenerator with directory
             // settings.
-            if (connection.PlanningAnalyticsConnection.ConnectionType == 3)
+            if (connection.PlanningAnalyticsConnection.ConnectionType == (int)Hyperion.Contracts.PlanningAnalyticsConnectionType.PlanningAnalytics)
             {
                 try
                 {

@@ -11,14 +11,14 @@ namespace Hyperion.Owin.Web.Validators
         {
             // ConnectionType 0 needs an existing directory, and ConnectionType 3 needs an absolute
             // URL plus a username and a defined authentication type.
-            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConnectionString).NotEmpty(), "Please enter a connection string.").Must(ValidFilePath), "Directory does not exist."), x => x.ConnectionType == 0);
-            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConnectionString).NotEmpty(), "Please enter a connection string.").Must(connectionString => Uri.IsWellFormedUriString(connectionString, UriKind.Absolute)), "URL is not valid."), x => x.ConnectionType == 3);
-            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(RuleFor(x => x.UserName).NotEmpty(), "Please enter a username."), x => x.ConnectionType == 3);
+            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConnectionString).NotEmpty(), "Please enter a connection string.").Must(ValidFilePath), "Directory does not exist."), x => x.ConnectionType == (int)PlanningAnalyticsConnectionType.File);
+            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConnectionString).NotEmpty(), "Please enter a connection string.").Must(connectionString => Uri.IsWellFormedUriString(connectionString, UriKind.Absolute)), "URL is not valid."), x => x.ConnectionType == (int)PlanningAnalyticsConnectionType.PlanningAnalytics);
+            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(RuleFor(x => x.UserName).NotEmpty(), "Please enter a username."), x => x.ConnectionType == (int)PlanningAnalyticsConnectionType.PlanningAnalytics);
             DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConnectionType).Must(ValidConnectionType), "Please select a connection type.");
-            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(RuleFor(x => x.AuthenticationType).Must(ValidAuthenticationType), "Please select an authentication type."), x => x.ConnectionType == 3);
+            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(RuleFor(x => x.AuthenticationType).Must(ValidAuthenticationType), "Please select an authentication type."), x => x.ConnectionType == (int)PlanningAnalyticsConnectionType.PlanningAnalytics);
             // The configuration directory is optional; an empty value passes, and only a supplied
             // path must exist.
-            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConfigurationDirectory).Must(ValidConfigurationDirectory), "Directory does not exist."), x => x.ConnectionType == 0);
+            DefaultValidatorOptions.When(DefaultValidatorOptions.WithMessage(RuleFor(x => x.ConfigurationDirectory).Must(ValidConfigurationDirectory), "Directory does not exist."), x => x.ConnectionType == (int)PlanningAnalyticsConnectionType.File);
         }
 
         private bool ValidConnectionType(int connectionType)
