@@ -32,16 +32,16 @@ namespace Hyperion.Owin.Web.Repositories
 		{
 			from = from ?? Enumerable.Empty<EssbaseServerConfiguration>();
 			to = to ?? Enumerable.Empty<EssbaseServerConfiguration>();
-			var edited = from.Where(x => !to.Select(y => y.EssbaseServerConfigurationId).Contains(x.EssbaseServerConfigurationId));
-			var toBeCreated = to.Where(x => from.Select(y => y.EssbaseServerConfigurationId).Contains(x.EssbaseServerConfigurationId));
-			var toBeUpdated = to.Where(x => x.EssbaseServerConfigurationId == 0);
-			Create(toBeUpdated, connectionId);
-			Delete(edited);
+			var deletions = from.Where(x => !to.Select(y => y.EssbaseServerConfigurationId).Contains(x.EssbaseServerConfigurationId));
+			var updates = to.Where(x => from.Select(y => y.EssbaseServerConfigurationId).Contains(x.EssbaseServerConfigurationId));
+			var creations = to.Where(x => x.EssbaseServerConfigurationId == 0);
+			Create(creations, connectionId);
+			Delete(deletions);
 
 			using (var connection = DatabaseConnection())
 			{
 				connection.Open();
-				foreach (var essbaseServerConfiguration in toBeCreated)
+				foreach (var essbaseServerConfiguration in updates)
 				{
 					connection.Update(essbaseServerConfiguration);
 					// update their planning configurations

@@ -28,11 +28,11 @@ namespace Hyperion.Owin.Web.Repositories
 		{
 			if (pagination == null) pagination = new PaginateModel();
 
-			var additional = $"select * from GenerationStatuses order by GenerationDate desc limit {(pagination.CurrentPage - 1) * pagination.PageSize}, {pagination.PageSize}";
+			var sql = $"select * from GenerationStatuses order by GenerationDate desc limit {(pagination.CurrentPage - 1) * pagination.PageSize}, {pagination.PageSize}";
 			using (var c = DatabaseConnection())
 			{
 				c.Open();
-				return c.Query<GenerationStatus>(additional);
+				return c.Query<GenerationStatus>(sql);
 			}
 		}
 
