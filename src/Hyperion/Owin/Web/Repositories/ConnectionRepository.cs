@@ -32,7 +32,7 @@ namespace Hyperion.Owin.Web.Repositories
                 var connections = connection.Query<Connection>("select * from Connections order by Name");
                 foreach (var c in connections)
                 {
-                    c.PlanningAnalyticsConnection = _planningAnalyticsConnectionRepository.FindByConnection((int)c.ConnectionId);
+                    c.PlanningAnalyticsConnection = _planningAnalyticsConnectionRepository.FindByConnection(c.ConnectionId);
                 }
                 return connections;
             }
@@ -60,9 +60,9 @@ namespace Hyperion.Owin.Web.Repositories
 
                 connection.EssbaseServerConfigurations = essbaseServerConfigurations;
                 connection.PlanningConfigurations = configurations.Where(x => !x.EssbaseServerConfigurationId.HasValue);
-                connection.PlanningAnalyticsConnection = _planningAnalyticsConnectionRepository.FindByConnection((int)connection.ConnectionId);
-                connection.Schedule = _scheduleRepository.FindByConnection((int)connection.ConnectionId, ScheduleType.Documentation);
-                connection.LfsaSchedule = _scheduleRepository.FindByConnection((int)connection.ConnectionId, ScheduleType.Logfiles);
+                connection.PlanningAnalyticsConnection = _planningAnalyticsConnectionRepository.FindByConnection(connection.ConnectionId);
+                connection.Schedule = _scheduleRepository.FindByConnection(connection.ConnectionId, ScheduleType.Documentation);
+                connection.LfsaSchedule = _scheduleRepository.FindByConnection(connection.ConnectionId, ScheduleType.Logfiles);
 
                 return connection;
             }
@@ -73,8 +73,7 @@ namespace Hyperion.Owin.Web.Repositories
             using (var c = DatabaseConnection())
             {
                 c.Open();
-                var connection = c.QueryFirstOrDefault<Connection>("select * from Connections where name = @name", new { name });
-                return connection;
+                return c.QueryFirstOrDefault<Connection>("select * from Connections where name = @name", new { name });
             }
         }
 
@@ -90,15 +89,15 @@ namespace Hyperion.Owin.Web.Repositories
 
             try
             {
-                if (c.PlanningConfigurations != null && c.Type == "HYP") _planningConfigurationRepository.Create(c.PlanningConfigurations, (int)c.ConnectionId);
-                if (c.PlanningAnalyticsConnection != null && c.Type == "TM1") _planningAnalyticsConnectionRepository.Create(c.PlanningAnalyticsConnection, (int)c.ConnectionId);
-                if (c.EssbaseServerConfigurations != null && c.Type == "HYP") _essbaseServerConfigurationRepository.Create(c.EssbaseServerConfigurations, (int)c.ConnectionId);
-                if (c.Schedule != null) _scheduleRepository.Create(c.Schedule, (int)c.ConnectionId, ScheduleType.Documentation);
-                if (c.LfsaSchedule != null) _scheduleRepository.Create(c.LfsaSchedule, (int)c.ConnectionId, ScheduleType.Logfiles);
+                if (c.PlanningConfigurations != null && c.Type == "HYP") _planningConfigurationRepository.Create(c.PlanningConfigurations, c.ConnectionId);
+                if (c.PlanningAnalyticsConnection != null && c.Type == "TM1") _planningAnalyticsConnectionRepository.Create(c.PlanningAnalyticsConnection, c.ConnectionId);
+                if (c.EssbaseServerConfigurations != null && c.Type == "HYP") _essbaseServerConfigurationRepository.Create(c.EssbaseServerConfigurations, c.ConnectionId);
+                if (c.Schedule != null) _scheduleRepository.Create(c.Schedule, c.ConnectionId, ScheduleType.Documentation);
+                if (c.LfsaSchedule != null) _scheduleRepository.Create(c.LfsaSchedule, c.ConnectionId, ScheduleType.Logfiles);
             }
             catch (Exception e)
             {
-                Delete((int)c.ConnectionId);
+                Delete(c.ConnectionId);
                 Program.Logger.Fatal("Failed to create new connection.");
                 throw e;
             }
@@ -108,14 +107,14 @@ namespace Hyperion.Owin.Web.Repositories
 
         public Connection Update(Connection c)
         {
-            var from = Find((int) c.ConnectionId);
+            var from = Find(c.ConnectionId);
             SanitizePath(c);
             using (var connection = DatabaseConnection())
             {
                 connection.Open();
-                _planningConfigurationRepository.Update(from.PlanningConfigurations, c.PlanningConfigurations, (int)c.ConnectionId);
+                _planningConfigurationRepository.Update(from.PlanningConfigurations, c.PlanningConfigurations, c.ConnectionId);
                 _planningAnalyticsConnectionRepository.Update(from.PlanningAnalyticsConnection, c.PlanningAnalyticsConnection);
-                _essbaseServerConfigurationRepository.Update(from.EssbaseServerConfigurations, c.EssbaseServerConfigurations, (int)c.ConnectionId);
+                _essbaseServerConfigurationRepository.Update(from.EssbaseServerConfigurations, c.EssbaseServerConfigurations, c.ConnectionId);
                 _scheduleRepository.Update(c.Schedule);
                 if (c.LfsaSchedule != null && !IsAllowedLFSASchedule(c))
                 {

@@ -19,8 +19,7 @@ namespace Hyperion.Owin.Web.Repositories
                 conn.Open();
                 // Dapper buffers Query results by default, so the rows are fully read before the
                 // connection is disposed.
-                IEnumerable<LogfileStatus> gens = conn.Query<LogfileStatus>("select * from LogfileGenerationStatuses");
-                return gens;
+                return conn.Query<LogfileStatus>("select * from LogfileGenerationStatuses");
             }
         }
 
@@ -31,8 +30,7 @@ namespace Hyperion.Owin.Web.Repositories
                 conn.Open();
                 // QuerySingle throws when no row matches the id, and also when more than one row
                 // does.
-                var status = conn.QuerySingle<LogfileStatus>("select * from LogfileGenerationStatuses where logfilegenerationStatusId = @logfileGenerationStatusId", new { logfileGenerationStatusId = logfileGenerationStatusId });
-                return status;
+                return conn.QuerySingle<LogfileStatus>("select * from LogfileGenerationStatuses where logfilegenerationStatusId = @logfileGenerationStatusId", new { logfileGenerationStatusId = logfileGenerationStatusId });
             }
         }
 
@@ -46,8 +44,7 @@ namespace Hyperion.Owin.Web.Repositories
                 conn.Open();
                 // SQLite reads "limit offset, count". For example, page 3 with size 20 gives
                 // offset 40, which returns rows 41 to 60.
-                var gens = conn.Query<LogfileStatus>(sql, new { offset = (pagination.CurrentPage - 1) * pagination.PageSize, pageSize = pagination.PageSize });
-                return gens;
+                return conn.Query<LogfileStatus>(sql, new { offset = (pagination.CurrentPage - 1) * pagination.PageSize, pageSize = pagination.PageSize });
             }
         }
 
@@ -63,13 +60,12 @@ namespace Hyperion.Owin.Web.Repositories
                     paginateStr = " limit @offset, @pageSize";
                 }
                 conn.Open();
-                var gens = conn.Query<LogfileStatus>("select * from LogfileGenerationStatuses where ConnectionId = @connectionId" + paginateStr, new
+                return conn.Query<LogfileStatus>("select * from LogfileGenerationStatuses where ConnectionId = @connectionId" + paginateStr, new
                 {
                     connectionId = connectionId,
                     offset = pagination == null ? 0 : (pagination.CurrentPage - 1) * pagination.PageSize,
                     pageSize = pagination == null ? 0 : pagination.PageSize
                 });
-                return gens;
             }
         }
 

@@ -17,8 +17,7 @@ namespace Hyperion.Owin.Web.Repositories
             using (var conn = DatabaseConnection())
             {
                 conn.Open();
-                var migrations = conn.GetAll<Migration>().ToList();
-                return migrations;
+                return conn.GetAll<Migration>().ToList();
             }
         }
 

@@ -21,8 +21,7 @@ namespace Hyperion.Owin.Web.Repositories
                 conn.Open();
                 // Returns null when no row exists, and throws if more than one row shares the
                 // connectionId.
-                var planningAnalyticsConnection = conn.QuerySingleOrDefault<PlanningAnalyticsConnection>("select * from PlanningAnalyticsConnections where connectionId = @connectionId", new { connectionId = connectionId });
-                return planningAnalyticsConnection;
+                return conn.QuerySingleOrDefault<PlanningAnalyticsConnection>("select * from PlanningAnalyticsConnections where connectionId = @connectionId", new { connectionId = connectionId });
             }
         }
 

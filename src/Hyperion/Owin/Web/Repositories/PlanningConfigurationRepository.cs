@@ -17,8 +17,7 @@ namespace Hyperion.Owin.Web.Repositories
             using (var conn = DatabaseConnection())
             {
                 conn.Open();
-                var configurations = conn.Query<PlanningConfiguration>("select * from PlanningConfigurations where connectionId = @connectionId", new { connectionId = connectionId });
-                return configurations;
+                return conn.Query<PlanningConfiguration>("select * from PlanningConfigurations where connectionId = @connectionId", new { connectionId = connectionId });
             }
         }
 

@@ -17,8 +17,7 @@ namespace Hyperion.Owin.Web.Repositories
                 conn.Open();
                 // The enum is sent as its integer value. No matching row gives null; several
                 // rows throw.
-                var schedule = conn.QuerySingleOrDefault<Schedule>("select * from Schedules where connectionId = @connectionId and scheduletype = @scheduleType", new { connectionId = connectionId, scheduleType = (int)scheduleType });
-                return schedule;
+                return conn.QuerySingleOrDefault<Schedule>("select * from Schedules where connectionId = @connectionId and scheduletype = @scheduleType", new { connectionId = connectionId, scheduleType = (int)scheduleType });
             }
         }
 

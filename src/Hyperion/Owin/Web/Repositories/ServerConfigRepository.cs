@@ -27,8 +27,7 @@ namespace Hyperion.Owin.Web.Repositories
                 conn.Open();
                 // Returns null when the name is absent, and throws if the name appears more than
                 // once.
-                var configValue = conn.QuerySingleOrDefault<string>("select value from ServerConfig where name = @name", new { name = name });
-                return configValue;
+                return conn.QuerySingleOrDefault<string>("select value from ServerConfig where name = @name", new { name = name });
             }
         }
 
