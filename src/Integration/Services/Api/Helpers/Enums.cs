@@ -20,9 +20,8 @@ namespace Integration.Services.Api.Helpers
             if (attributes.Length == 0) return source.ToString();
             // Only the first attribute is used; inherit is false, so base-class attributes are not
             // considered.
-            DescriptionAttribute att = attributes[0];
             // The text given in the attribute is returned exactly as written.
-            return att.Description;
+            return attributes[0].Description;
         }
     }
 }

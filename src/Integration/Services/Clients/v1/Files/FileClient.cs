@@ -15,8 +15,8 @@ namespace Integration.Services.Clients.v1.Files
         public FileObject Get(string query)
         {
             // Set default ACCEPT header to text/plain
-            ((RestClient) RestClient).RemoveDefaultParameter("Accept");
-            ((RestClient) RestClient).AddDefaultHeader("Accept", "text/plain");
+            RestClient.RemoveDefaultParameter("Accept");
+            RestClient.AddDefaultHeader("Accept", "text/plain");
             var request = new RestRequest(query);
             request.Method = Method.GET;
             request.AddHeader("Accept-Encoding", "gzip, deflate");
