@@ -89,18 +89,18 @@ namespace Integration.Services.Api
         }
 
         /// <summary>
-        /// Runs i when condition holds, otherwise e if given; both work on this same instance, so
-        /// their return values are ignored.
+        /// Runs whenTrue when condition holds, otherwise whenFalse if given; both work on this
+        /// same instance, so their return values are ignored.
         /// </summary>
-        public T If(bool condition, System.Func<T, T> i, System.Func<T, T> e = null)
+        public T If(bool condition, System.Func<T, T> whenTrue, System.Func<T, T> whenFalse = null)
         {
             if (condition == true)
             {
-                i((T)this);
+                whenTrue((T)this);
             }
-            else if (e != null)
+            else if (whenFalse != null)
             {
-                e((T)this);
+                whenFalse((T)this);
             }
 
             return (T)this;

@@ -274,14 +274,14 @@ namespace Integration.Services.Clients
 
             try
             {
-                var job =
+                var json =
                     JsonConvert.DeserializeObject<JObject>(response.Content,
                         new JsonSerializerSettings
                         {
                             NullValueHandling = NullValueHandling.Ignore,
                             DateParseHandling = DateParseHandling.None
                         });
-                return Deserialize(job);
+                return Deserialize(json);
             }
             catch (Exception e)
             {
@@ -293,19 +293,19 @@ namespace Integration.Services.Clients
         /// <summary>
         /// Second level method used to deserialize and convert API responses to objects
         /// </summary>
-        /// <param name="job"></param>
+        /// <param name="json"></param>
         /// <returns></returns>
-        protected IEnumerable<T> Deserialize(JObject job)
+        protected IEnumerable<T> Deserialize(JObject json)
         {
             try
             {
-                if (job["value"] is JArray)
+                if (json["value"] is JArray)
                 {
-                    return job["value"].ToObject<IEnumerable<T>>();
+                    return json["value"].ToObject<IEnumerable<T>>();
                 }
 
                 var objs = new List<T>();
-                var o = job.ToObject<T>();
+                var o = json.ToObject<T>();
                 objs.Add(o);
                 return objs;
             }

@@ -22,15 +22,15 @@ namespace Integration.Services.Clients.Cellsets
 
         public AxisQuery ExpandHierarchies(System.Func<HierarchyQuery, HierarchyQuery> query)
         {
-            var eq = query(new HierarchyQuery());
-            Expansions.Add(eq.Build(false));
+            var hq = query(new HierarchyQuery());
+            Expansions.Add(hq.Build(false));
             return this;
         }
 
         public AxisQuery ExpandTuples(System.Func<CellsetAxisTupleQuery, CellsetAxisTupleQuery> query)
         {
-            var eq = query(new CellsetAxisTupleQuery());
-            Expansions.Add(eq.Build(false));
+            var tq = query(new CellsetAxisTupleQuery());
+            Expansions.Add(tq.Build(false));
             return this;
         }
     }
@@ -80,8 +80,8 @@ namespace Integration.Services.Clients.Cellsets
 
         public CellsetQuery ExpandCells(System.Func<CellsQuery, CellsQuery> query)
         {
-            var aq = query(new CellsQuery());
-            Expansions.Add(aq.Build(false));
+            var cq = query(new CellsQuery());
+            Expansions.Add(cq.Build(false));
             return this;
         }
 

@@ -22,15 +22,15 @@ namespace Integration.Services.Clients.v1.Cubes
 
         public CubeQuery ExpandDimensions(Func<DimensionQuery, DimensionQuery> query)
         {
-            var project = query(new DimensionQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new DimensionQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public CubeQuery ExpandViews(Func<ViewQuery, ViewQuery> query)
         {
-            var project = query(new ViewQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new ViewQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 

@@ -21,22 +21,22 @@ namespace Integration.Services.Clients.v1.Dimensions
 
         public DimensionQuery ExpandHierarchies(Func<HierarchyQuery, HierarchyQuery> query)
         {
-            var project = query(new HierarchyQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new HierarchyQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public DimensionQuery ExpandHierarchyAttributes(Func<HierarchyAttributeQuery, HierarchyAttributeQuery> query)
         {
-            var project = query(new HierarchyAttributeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new HierarchyAttributeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public DimensionQuery ExpandViews(Func<LocalizedAttributeQuery, LocalizedAttributeQuery> query)
         {
-            var project = query(new LocalizedAttributeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new LocalizedAttributeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 

@@ -27,36 +27,36 @@ namespace Integration.Services.Clients.v1.Hierarchies
 
         public HierarchyQuery ExpandDimensions(Func<DimensionQuery, DimensionQuery> query)
         {
-            var project = query(new DimensionQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new DimensionQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandViews(Func<ViewQuery, ViewQuery> query)
         {
-            var project = query(new ViewQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new ViewQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandElements(Func<ElementQuery, ElementQuery> query)
         {
-            var project = query(new ElementQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new ElementQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandEdges(Func<EdgeQuery, EdgeQuery> query)
         {
-            var project = query(new EdgeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new EdgeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandSubsets(Func<SubsetQuery, SubsetQuery> query)
         {
-            var project = query(new SubsetQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new SubsetQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
@@ -67,64 +67,64 @@ namespace Integration.Services.Clients.v1.Hierarchies
 
         public HierarchyQuery ExpandLocalizedAttributes(Func<LocalizedAttributeQuery, LocalizedAttributeQuery> query)
         {
-            var project = query(new LocalizedAttributeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new LocalizedAttributeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandPrivateSubsets(Func<PrivateSubsetQuery, PrivateSubsetQuery> query)
         {
-            var project = query(new PrivateSubsetQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new PrivateSubsetQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandSessionSubsets(Func<SessionSubsetQuery, SessionSubsetQuery> query)
         {
-            var project = query(new SessionSubsetQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new SessionSubsetQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandMembers(Func<MemberQuery, MemberQuery> query)
         {
-            var project = query(new MemberQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new MemberQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandAllMembers(Func<AllMemberQuery, AllMemberQuery> query)
         {
-            var project = query(new AllMemberQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new AllMemberQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandDefaultMembers(Func<DefaultMemberQuery, DefaultMemberQuery> query)
         {
-            var project = query(new DefaultMemberQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new DefaultMemberQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandLevels(Func<LevelQuery, LevelQuery> query)
         {
-            var project = query(new LevelQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new LevelQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandElementAttributes(Func<ElementAttributeQuery, ElementAttributeQuery> query)
         {
-            var project = query(new ElementAttributeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new ElementAttributeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public HierarchyQuery ExpandSubsetAttributes(Func<SubsetAttributeQuery, SubsetAttributeQuery> query)
         {
-            var project = query(new SubsetAttributeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new SubsetAttributeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
     }

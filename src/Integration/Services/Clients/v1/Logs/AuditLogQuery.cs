@@ -25,8 +25,8 @@ namespace Integration.Services.Clients.v1.Logs
 
         public AuditLogQuery ExpandAuditDetails(Func<AuditDetailsQuery, AuditDetailsQuery> query)
         {
-            var project = query(new AuditDetailsQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new AuditDetailsQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
     }

@@ -34,15 +34,15 @@ namespace Integration.Services.Clients.v1.Processes
 
         public ProcessQuery ExpandLocalizedAttributes(Func<LocalizedAttributeQuery, LocalizedAttributeQuery> query)
         {
-            var project = query(new LocalizedAttributeQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new LocalizedAttributeQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
         public ProcessQuery ExpandErrorLogs(Func<ProcessErrorLogsQuery, ProcessErrorLogsQuery> query)
         {
-            var project = query(new ProcessErrorLogsQuery());
-            Expansions.Add(project.Build());
+            var subQuery = query(new ProcessErrorLogsQuery());
+            Expansions.Add(subQuery.Build());
             return this;
         }
 
