@@ -34,9 +34,9 @@ namespace Integration.Services.Tests.Data
             // The URL here has no trailing slash, unlike the other tests.
             var client = new MDXClient(authentication);
 
-            var val = new CellsetQuery().ExecuteView(mdxview, client);
+            var cellset = new CellsetQuery().ExecuteView(mdxview, client);
 
-            var c = new CellsetHelper(val);
+            var helper = new CellsetHelper(cellset);
 
             // Starts the count before the first MoveNext because the helper starts on the first
             // cell; a do-while counts it once even if MoveNext returns false straight away.
@@ -44,11 +44,11 @@ namespace Integration.Services.Tests.Data
             do
             {
                 sum++;
-            } while (c.MoveNext());
+            } while (helper.MoveNext());
 
             // An empty cell set still gives a count of one, so it fails here. With five cells,
             // four successful MoveNext calls make the count five.
-            if (sum == val.Cells.Count())
+            if (sum == cellset.Cells.Count())
             {
                 Assert.Pass();
             }

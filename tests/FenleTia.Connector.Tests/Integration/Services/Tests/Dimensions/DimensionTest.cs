@@ -27,7 +27,7 @@ namespace Integration.Services.Tests.Dimensions
             });
 
             // Asks only for names and hierarchies, with each hierarchy's subsets expanded too.
-            var cubes =
+            var dimensions =
                 new DimensionQuery()
                     .Select(DimensionProperties.Name, DimensionProperties.Hierarchies)
                     .ExpandHierarchies(x => x
@@ -36,7 +36,7 @@ namespace Integration.Services.Tests.Dimensions
 
             // Passes on any non-empty result, so an empty server fails even when the call itself
             // succeeded.
-            if (cubes.Any())
+            if (dimensions.Any())
             {
                 Assert.Pass();
             }
