@@ -69,11 +69,11 @@ namespace LogFileSearchAnalysisLib.Logstash
                 // With no stored delta token the query falls back to a TimeStamp filter of 365
                 // days back, formatted as "u" with the space swapped for 'T', e.g.
                 // "2020-01-02T03:04:05Z"; otherwise it resumes from the stored token.
-                var url = new Integration.Services.Clients.v1.Logs.AuditLogQuery().ExpandAuditDetails(x => x)
+                var query = new Integration.Services.Clients.v1.Logs.AuditLogQuery().ExpandAuditDetails(x => x)
                 .If(_connection.AuditLogDeltaUrl == null || _connection.AuditLogDeltaUrl == "", x => x.AddParameter(ODataParameter.Filter, string.Format("TimeStamp gt {0}", (DateTime.Now.AddDays(-365.00)).ToString("u").Replace(' ', 'T'))), x => x.Delta("'" + _connection.AuditLogDeltaUrl + "'"));
 
 
-                string tempurl = url.Build(true);
+                string tempurl = query.Build(true);
 
                 // The tail query is run before the main query so the new token never lies past
                 // entries written in between; such entries may be read again on the next run.
@@ -82,13 +82,13 @@ namespace LogFileSearchAnalysisLib.Logstash
                 Integration.Services.Clients.v1.Logs.TailAuditLogQuery tailQuery = new Integration.Services.Clients.v1.Logs.TailAuditLogQuery();
                 string temptailurl = tailQuery.Build(false);
 
-                Integration.Services.Api.Messages.TailMessageLog deltaUrl = tailQuery.Execute(tailClient);
+                Integration.Services.Api.Messages.TailMessageLog tailMessageLog = tailQuery.Execute(tailClient);
 
-                var messages = url.Execute(client);
+                var messages = query.Execute(client);
                 // The token is the text between the first parentheses of the returned value with
                 // quotes stripped, e.g. "...('abc')" gives "abc"; a value without parentheses
                 // throws here.
-                _connection.AuditLogDeltaUrl = deltaUrl.Value.Split('(', ')')[1].Replace("'", "");
+                _connection.AuditLogDeltaUrl = tailMessageLog.Value.Split('(', ')')[1].Replace("'", "");
                 if (messages != null)
                 {
                     List<AuditLogEntries> details = new List<AuditLogEntries>();
@@ -124,9 +124,9 @@ namespace LogFileSearchAnalysisLib.Logstash
                     };
 
                     ConfigRepository repository = new ConfigRepository();
-                    string config = CacheExtensions.GetFromCache("LogstashAuditLogUrl", () => repository.GetServerConfigValue<string>("LogstashAuditLogUrl"));
+                    string auditLogUrl = CacheExtensions.GetFromCache("LogstashAuditLogUrl", () => repository.GetServerConfigValue<string>("LogstashAuditLogUrl"));
 
-                    LogstashClient logstashClient = new LogstashClient(config, _logger);
+                    LogstashClient logstashClient = new LogstashClient(auditLogUrl, _logger);
                     if (!await logstashClient.Post(messageLog))
                     {
                         return;

@@ -56,9 +56,9 @@ namespace LogFileSearchAnalysisLib.Logstash
                     };
 
                     ConfigRepository repository = new ConfigRepository();
-                    string config = CacheExtensions.GetFromCache("LogstashSeverLogUrl", () => repository.GetServerConfigValue<string>("LogstashSeverLogUrl"));
+                    string serverLogUrl = CacheExtensions.GetFromCache("LogstashSeverLogUrl", () => repository.GetServerConfigValue<string>("LogstashSeverLogUrl"));
 
-                    LogstashClient logstashClient = new LogstashClient(config, _logger);
+                    LogstashClient logstashClient = new LogstashClient(serverLogUrl, _logger);
                     if (!await logstashClient.Post(messageLog))
                     {
                         return;
@@ -84,13 +84,13 @@ namespace LogFileSearchAnalysisLib.Logstash
             MessageLogClient client = new MessageLogClient(auth);
             // Exactly one of the two conditions holds, so either the 7-day TimeStamp filter or the
             // delta token is applied, never both.
-            MessageLogEntryQuery url = new MessageLogEntryQuery()
+            MessageLogEntryQuery query = new MessageLogEntryQuery()
                 .If(_connection.MessageLogDeltaUrl == null || _connection.MessageLogDeltaUrl == "", x => x.AddParameter(ODataParameter.Filter, string.Format("TimeStamp gt {0}", (DateTime.Now.AddDays(-7.00)).ToString("u").Replace(' ', 'T'))))
                 .If(!(_connection.MessageLogDeltaUrl == null || _connection.MessageLogDeltaUrl == ""), x => x.Delta("'" + _connection.MessageLogDeltaUrl + "'"));
 
-            string tempurl = url.Build(false);
+            string tempurl = query.Build(false);
 
-            return url.Execute(client);
+            return query.Execute(client);
         }
 
         public string CreateNewDeltaUrl(Integration.Services.Api.AuthenticationDetails auth)
@@ -100,10 +100,10 @@ namespace LogFileSearchAnalysisLib.Logstash
             TailMessageLogQuery tailQuery = new TailMessageLogQuery();
             string temptailurl = tailQuery.Build(false);
 
-            Integration.Services.Api.Messages.TailMessageLog deltaUrl = tailQuery.Execute(tailClient);
+            Integration.Services.Api.Messages.TailMessageLog tailMessageLog = tailQuery.Execute(tailClient);
             // Takes the text inside the first parentheses with quotes removed; a value without
             // parentheses throws IndexOutOfRangeException.
-            string newUrl = deltaUrl.Value.Split('(', ')')[1].Replace("'", "");
+            string newUrl = tailMessageLog.Value.Split('(', ')')[1].Replace("'", "");
             return newUrl;
         }
     }

@@ -73,9 +73,9 @@ namespace LogFileSearchAnalysisLib.Logstash
             _logger = logger;
 
             ConfigRepository repository = new ConfigRepository();
-            string config = CacheExtensions.GetFromCache("LogstashSeverLogUrl", () => repository.GetServerConfigValue<string>("LogstashSeverLogUrl"));
+            string serverLogUrl = CacheExtensions.GetFromCache("LogstashSeverLogUrl", () => repository.GetServerConfigValue<string>("LogstashSeverLogUrl"));
 
-            _client = new LogstashClient(config, _logger);
+            _client = new LogstashClient(serverLogUrl, _logger);
         }
 
         public async Task SendToLogstash()
@@ -123,9 +123,9 @@ namespace LogFileSearchAnalysisLib.Logstash
             };
 
             ConfigRepository repository = new ConfigRepository();
-            string config = CacheExtensions.GetFromCache("LogstashProcessErrorLogUrl", () => repository.GetServerConfigValue<string>("LogstashProcessErrorLogUrl"));
+            string processErrorLogUrl = CacheExtensions.GetFromCache("LogstashProcessErrorLogUrl", () => repository.GetServerConfigValue<string>("LogstashProcessErrorLogUrl"));
 
-            using (ProcessErrorLogClient processLogClient = new ProcessErrorLogClient(config, _logger))
+            using (ProcessErrorLogClient processLogClient = new ProcessErrorLogClient(processErrorLogUrl, _logger))
             {
                 await processLogClient.Post(processError);
             }
