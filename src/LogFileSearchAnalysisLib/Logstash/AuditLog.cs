@@ -73,14 +73,11 @@ namespace LogFileSearchAnalysisLib.Logstash
                 .If(_connection.AuditLogDeltaUrl == null || _connection.AuditLogDeltaUrl == "", x => x.AddParameter(ODataParameter.Filter, string.Format("TimeStamp gt {0}", (DateTime.Now.AddDays(-365.00)).ToString("u").Replace(' ', 'T'))), x => x.Delta("'" + _connection.AuditLogDeltaUrl + "'"));
 
 
-                string tempurl = query.Build(true);
-
                 // The tail query is run before the main query so the new token never lies past
                 // entries written in between; such entries may be read again on the next run.
                 Integration.Services.Clients.v1.Logs.TailAuditLogClient tailClient = new Integration.Services.Clients.v1.Logs.TailAuditLogClient(auth);
 
                 Integration.Services.Clients.v1.Logs.TailAuditLogQuery tailQuery = new Integration.Services.Clients.v1.Logs.TailAuditLogQuery();
-                string temptailurl = tailQuery.Build(false);
 
                 Integration.Services.Api.Messages.TailMessageLog tailMessageLog = tailQuery.Execute(tailClient);
 

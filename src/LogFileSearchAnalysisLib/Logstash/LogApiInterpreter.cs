@@ -88,8 +88,6 @@ namespace LogFileSearchAnalysisLib.Logstash
                 .If(_connection.MessageLogDeltaUrl == null || _connection.MessageLogDeltaUrl == "", x => x.AddParameter(ODataParameter.Filter, string.Format("TimeStamp gt {0}", (DateTime.Now.AddDays(-7.00)).ToString("u").Replace(' ', 'T'))))
                 .If(!(_connection.MessageLogDeltaUrl == null || _connection.MessageLogDeltaUrl == ""), x => x.Delta("'" + _connection.MessageLogDeltaUrl + "'"));
 
-            string tempurl = query.Build(false);
-
             return query.Execute(client);
         }
 
@@ -98,13 +96,11 @@ namespace LogFileSearchAnalysisLib.Logstash
             TailMessageLogClient tailClient = new TailMessageLogClient(auth);
 
             TailMessageLogQuery tailQuery = new TailMessageLogQuery();
-            string temptailurl = tailQuery.Build(false);
 
             Integration.Services.Api.Messages.TailMessageLog tailMessageLog = tailQuery.Execute(tailClient);
             // Takes the text inside the first parentheses with quotes removed; a value without
             // parentheses throws IndexOutOfRangeException.
-            string newUrl = tailMessageLog.Value.Split('(', ')')[1].Replace("'", "");
-            return newUrl;
+            return tailMessageLog.Value.Split('(', ')')[1].Replace("'", "");
         }
     }
 }

@@ -9,7 +9,7 @@ namespace LogFileSearchAnalysisLib.Logstash
         {
             // ConnectorType 0 reads files (from a package when UseQDPackage is true), 3 reads
             // through the server API; any other value throws.
-            if (c.ConnectorType == 0)
+            if (c.ConnectorType == (int)Fenletia.Connections.ConnectionType.File)
             {
                 if (c.UseQDPackage == true)
                 {
@@ -20,7 +20,7 @@ namespace LogFileSearchAnalysisLib.Logstash
                     return new LogFileInterpreter(c, logger);
                 }
             }
-            else if (c.ConnectorType == 3)
+            else if (c.ConnectorType == (int)Fenletia.Connections.ConnectionType.PlanningAnalytics)
             {
                 return new LogApiInterpreter(c, logger);
             }
