@@ -18,14 +18,14 @@ namespace FenleTia.Connector.Tests.Tm1Doc
     /// comparison, the deployment file diff and the ecosystem diagram.
     /// </summary>
     [TestFixture]
-    public class LeftoverTests
+    public class ComparisonAndDiagramTests
     {
         private string _dir;
 
         [SetUp]
         public void SetUp()
         {
-            _dir = Path.Combine(Path.GetTempPath(), "leftovers-" + Guid.NewGuid().ToString("N"));
+            _dir = Path.Combine(Path.GetTempPath(), "comparison-and-diagram-" + Guid.NewGuid().ToString("N"));
         }
 
         [TearDown]
