@@ -140,8 +140,11 @@ namespace Hyperion.Owin.Web.Jobs
 
                 var logApiInterpreter = new LogApiInterpreter(connectionForLogfiles, Program.Logger);
 
+                // The new token is taken before the read, so messages logged during the read are
+                // read again on the next run rather than skipped.
+                var newDeltaUrl = logApiInterpreter.CreateNewDeltaUrl(auth);
                 logfileEntries = (List<MessageLogEntry>)logApiInterpreter.GetLogfiles(auth);
-                connection.PlanningAnalyticsConnection.MessageLogDeltaUrl = logApiInterpreter.CreateNewDeltaUrl(auth);
+                connection.PlanningAnalyticsConnection.MessageLogDeltaUrl = newDeltaUrl;
 
                 connectionRepository.Update(connection);
             }
