@@ -84,8 +84,6 @@ namespace RALVIFEN.Search
         {
             Object retVal = GetPropValue(obj, name);
             if (retVal == null) { return default(T); }
-            // Yields null when the value's type is not generic, such as an array.
-            Type list_Type = retVal.GetType().GetGenericArguments().FirstOrDefault();
             // Need to cast the object representing a list - It might be a dynamic list
             return (T)(object)((IList)retVal).Cast<Object>().ToList();
         }
