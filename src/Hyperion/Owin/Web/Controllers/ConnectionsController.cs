@@ -56,7 +56,7 @@ namespace Hyperion.Owin.Web.Controllers
         {
             var updatedConnection = _connectionRepository.Create(connection);
             UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.Schedule);
-            if (updatedConnection.LfsaSchedule != null) UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
+            UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
 
             return updatedConnection;
         }
@@ -67,7 +67,7 @@ namespace Hyperion.Owin.Web.Controllers
         {
             var updatedConnection = _connectionRepository.Update(connection);
             UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.Schedule);
-            if (updatedConnection.LfsaSchedule != null) UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
+            UpdateSchedule(updatedConnection.ConnectionId, updatedConnection.Name, updatedConnection.LfsaSchedule);
 
             return updatedConnection;
         }
@@ -170,10 +170,13 @@ namespace Hyperion.Owin.Web.Controllers
 
 
         /// <summary>
-        /// Update the recurring job for a schedule, with the time converted to UTC
+        /// Update the recurring job for a schedule, with the time converted to UTC; a connection
+        /// saved without that schedule has none to update
         /// </summary>
         private void UpdateSchedule(int connectionId, string connectionName, Schedule schedule)
         {
+            if (schedule == null) return;
+
             if (schedule.Enabled)
             {
                 var dt = new DateTime(2020, 3, 1, schedule.Hour, schedule.Minute, 0);

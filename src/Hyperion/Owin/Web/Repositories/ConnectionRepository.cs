@@ -116,11 +116,14 @@ namespace Hyperion.Owin.Web.Repositories
                 _planningAnalyticsConnectionRepository.Update(from.PlanningAnalyticsConnection, c.PlanningAnalyticsConnection);
                 _essbaseServerConfigurationRepository.Update(from.EssbaseServerConfigurations, c.EssbaseServerConfigurations, c.ConnectionId);
                 _scheduleRepository.Update(c.Schedule);
-                if (c.LfsaSchedule != null && !IsAllowedLFSASchedule(c))
+                if (c.LfsaSchedule != null)
                 {
-                    c.LfsaSchedule.Enabled = false;
+                    if (!IsAllowedLFSASchedule(c))
+                    {
+                        c.LfsaSchedule.Enabled = false;
+                    }
+                    _scheduleRepository.Update(c.LfsaSchedule);
                 }
-                if (c.LfsaSchedule != null) _scheduleRepository.Update(c.LfsaSchedule);
 
                 connection.Update(c);
             }
