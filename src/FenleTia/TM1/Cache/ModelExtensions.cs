@@ -47,9 +47,7 @@ namespace FenleTia.TM1.Cache
             // wait on each other.
             lock (Lock)
             {
-                // The key combines the context ID, profile and permission level, so each profile
-                // gets its own snapshot.
-                var cacheKey = contextId.ToString() + "_" + profile + "_" + hasSpecialPermissions.ToString();
+                var cacheKey = SnapshotCacheKey(contextId, profile, hasSpecialPermissions);
                 var cache = HttpRuntime.Cache[cacheKey];
                 if (cache != null)
                 {
@@ -110,7 +108,7 @@ namespace FenleTia.TM1.Cache
         public static Model GetModel(Guid contextId, IPersistance db, IQDLogger logger, bool includeExternalMappings, bool hasSpecialPermissions, string profile, bool reloadAttributes = true)
         {
             Model model;
-            var cacheKey = contextId.ToString() + "_" + profile + "_" + hasSpecialPermissions.ToString();
+            var cacheKey = SnapshotCacheKey(contextId, profile, hasSpecialPermissions);
             var cache = HttpRuntime.Cache[cacheKey];
            
             if (cache == null)
@@ -533,6 +531,15 @@ namespace FenleTia.TM1.Cache
         /// </summary>
         /// <param name="value">The value.</param>
         /// <returns></returns>
+        /// <summary>
+        /// The cache key of a model snapshot: the context ID, profile and permission level, so
+        /// each profile gets its own snapshot. Populate and GetModel share it.
+        /// </summary>
+        private static string SnapshotCacheKey(Guid contextId, string profile, bool hasSpecialPermissions)
+        {
+            return contextId.ToString() + "_" + profile + "_" + hasSpecialPermissions.ToString();
+        }
+
         private static string EscapeSqlLiteral(string value)
         {
             // Doubling single quotes keeps the value inside the quoted SQL literal; null passes
