@@ -85,15 +85,16 @@ namespace RalroRex.Diagrams
         {
             //This would make an object far more plug-able if we set the base properties for an object with the tooltip
             PropertyInfo pDescription = Node.GetType().GetProperty( "Description" );
-            if( pDescription == null )
-            {
-                return Node.Name.Replace( "\"", "\\\"" );
-            }
-            else if( string.IsNullOrEmpty( pDescription.GetValue( Node )?.ToString() ) )
-                return Node.Name.Replace( "\"", "\\\"" );
             // Quotes are escaped because the tooltip is placed inside a quoted DOT attribute. Name
             // is escaped as well, here and in the label.
-            return Node.Name.Replace( "\"", "\\\"" ) + ": " + pDescription.GetValue( Node ).ToString().Replace( "\"", "\\\"" );
+            var name = Node.Name.Replace( "\"", "\\\"" );
+            if( pDescription == null )
+            {
+                return name;
+            }
+            else if( string.IsNullOrEmpty( pDescription.GetValue( Node )?.ToString() ) )
+                return name;
+            return name + ": " + pDescription.GetValue( Node ).ToString().Replace( "\"", "\\\"" );
         }
         public string ToDot()
         {
