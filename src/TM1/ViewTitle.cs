@@ -33,6 +33,7 @@ namespace TM1
         /// <param name="Dimension">Dimension to relationship with this Title</param>
         public ViewTitle(Dimension Dimension)
         {
+            Context = Dimension?.Context;
             if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
         }
 
@@ -43,6 +44,7 @@ namespace TM1
         /// <param name="Element">if provided, Element to relationship with this Title</param>
         public ViewTitle(Dimension Dimension, Element Element = null)
         {
+            Context = Dimension?.Context;
             if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
             if (Element != null) AddRelationship(typeof(Relationship), Element);
         }
@@ -54,6 +56,7 @@ namespace TM1
         /// <param name="Subset">if provided, Subset to relationship with this Title</param>
         public ViewTitle(Dimension Dimension, Subset Subset = null)
         {
+            Context = Dimension?.Context;
             if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
             if (Subset != null) AddRelationship(typeof(ViewElementSubset), Subset);
         }
