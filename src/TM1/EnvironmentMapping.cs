@@ -140,9 +140,8 @@ namespace TM1
                 objDataRow["MappingType"] = this.MappingType;
                 objDataRow["MappingFile"] = this.MappingFile;
                 objDataRow["MappingState"] = this.MappingState;
-                // CreateDate is stamped with the current UTC time on every call. The CreateDate
-                // property value is not written.
-                objDataRow["CreateDate"] = DateTime.UtcNow;
+                // The row gets this.CreateDate when it is set, and otherwise the current UTC time.
+                objDataRow["CreateDate"] = this.CreateDate ?? DateTime.UtcNow;
 
 
                 objDataTable.Rows.Add(objDataRow);

@@ -651,9 +651,9 @@ namespace Fenletia.Connections
                 row1["FileFilteringExpression"] = FileFilteringExpression;
                 row1["Description"] = Description;
                 row1["IncludeUserDefinedVariables"] = IncludeUserDefinedVariables;
-                // The row always gets the current UTC time, not the CreateDate property. Each
-                // conversion therefore stamps a new creation time.
-                row1["CreateDate"] = DateTime.UtcNow;
+                // The row gets the CreateDate property when it is set, and otherwise the current
+                // UTC time.
+                row1["CreateDate"] = CreateDate == default(DateTime) ? DateTime.UtcNow : CreateDate;
                 row1["EnvironmentID_FK"] = EnvironmentID_FK;
                 row1["ConnectorType"] = ConnectorType;
                 row1["AuthenticationType"] = AuthenticationType;
