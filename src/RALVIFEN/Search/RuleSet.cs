@@ -143,7 +143,7 @@ namespace RALVIFEN.Search
 
                 row["RuleSetID"] = this.RuleSetID;
                 // A null RuleFamilyID becomes DBNull in the row.
-                row["RuleFamilyID"] = this.RuleFamilyID;
+                row["RuleFamilyID"] = (object)this.RuleFamilyID ?? DBNull.Value;
                 row["Name"] = Name;
                 row["Description"] = this.Description;
                 row["DataType"] = this.DataType;
