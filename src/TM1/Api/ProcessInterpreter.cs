@@ -302,7 +302,7 @@ namespace TM1.Api
 
         public void Populate()
         {
-            // Runs only when "PRO" is enabled. _processes is never assigned in this class, so the
+            // Runs only when "PRO" is enabled. _processes stays null until Load has run, so the
             // final log line reports zero if it is still null.
             if (!_settings.Contains("PRO")) return;
 
