@@ -31,14 +31,14 @@ namespace DordaTix.Interpreters
                 // Depth rises for '{' and '(' and falls for '}' and ')', and the bracket itself is
                 // kept in the term. Unbalanced input can leave depth nonzero, so everything after
                 // it joins one term. A name in square brackets is not split either; it is a flag,
-                // not depth, so an escaped "]]" inside a name cannot drive the depth negative.
+                // not depth, and each ']' turns it over, so an escaped "]]" keeps the name open.
                 if (ch == '{' || ch == '(') brackets++;
 
                 if (ch == '}' || ch == ')') brackets--;
 
                 if (ch == '[') inName = true;
 
-                if (ch == ']') inName = false;
+                if (ch == ']') inName = !inName;
 
                 sb.Append(ch);
             }
