@@ -527,11 +527,6 @@ namespace FenleTia.TM1.Cache
         }
 
         /// <summary>
-        /// Escapes a value for use inside a quoted SQL string literal.
-        /// </summary>
-        /// <param name="value">The value.</param>
-        /// <returns></returns>
-        /// <summary>
         /// The cache key of a model snapshot: the context ID, profile and permission level, so
         /// each profile gets its own snapshot. Populate and GetModel share it.
         /// </summary>
@@ -540,6 +535,11 @@ namespace FenleTia.TM1.Cache
             return contextId.ToString() + "_" + profile + "_" + hasSpecialPermissions.ToString();
         }
 
+        /// <summary>
+        /// Escapes a value for use inside a quoted SQL string literal.
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <returns></returns>
         private static string EscapeSqlLiteral(string value)
         {
             // Doubling single quotes keeps the value inside the quoted SQL literal; null passes
