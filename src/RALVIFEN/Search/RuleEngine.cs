@@ -33,9 +33,6 @@ namespace RALVIFEN.Search
             Expression conj = (Expression)method.Invoke(null, new object[] { r, param });
             Type funcType = typeof(Func<,>).MakeGenericType(TargetType, typeof(Boolean));
 
-            // A tag rule always compares a string. Any other rule needs MemberName to be a
-            // property of TargetType.
-            Type PropertyType = r.IsTag ? typeof(string) : TargetType.GetProperty(r.MemberName).PropertyType;
             // Collection and navigation rules yield an inner lambda rather than a boolean
             // body, so it must be invoked with the parameter.
             if (conj is LambdaExpression)
