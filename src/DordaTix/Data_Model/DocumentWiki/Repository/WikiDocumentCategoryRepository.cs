@@ -68,7 +68,7 @@ namespace DordaTix.Data_Model.DocumentWiki.Repository
 
                         sqlParameters.Add(new SqlParameter("@ID" + i, categories.ElementAt(i).ID));
                         sqlParameters.Add(new SqlParameter("@Name" + i, categories.ElementAt(i).Name));
-                        sqlParameters.Add(new SqlParameter("@Description" + i, categories.ElementAt(i).Description));
+                        sqlParameters.Add(new SqlParameter("@Description" + i, (object)categories.ElementAt(i).Description ?? DBNull.Value));
                         sqlParameters.Add(new SqlParameter("@Icon" + i, categories.ElementAt(i).Icon));
                         if (profile.IsNullOrEmpty())
                         {
@@ -123,7 +123,7 @@ namespace DordaTix.Data_Model.DocumentWiki.Repository
                         sql += String.Format("UPDATE DocumentCategories SET Name = {0}, Description = {1}, Icon = {2} WHERE ID = {3} \r\n", "@Name" + i, "@Description" + i, "@Icon" + i, "@ID" + i);
                         sqlParameters.Add(new SqlParameter("@ID" + i, categories.ElementAt(i).ID));
                         sqlParameters.Add(new SqlParameter("@Name" + i, categories.ElementAt(i).Name));
-                        sqlParameters.Add(new SqlParameter("@Description" + i, categories.ElementAt(i).Description));
+                        sqlParameters.Add(new SqlParameter("@Description" + i, (object)categories.ElementAt(i).Description ?? DBNull.Value));
                         sqlParameters.Add(new SqlParameter("@Icon" + i, categories.ElementAt(i).Icon));
                     }
 

@@ -110,7 +110,7 @@ namespace DordaTix.Data_Model.Repository.Attributes
                     values.Add(new SqlParameter("@ID",  attribute.ID));
                     values.Add(new SqlParameter("@ConnectionID", attribute.ConnectionID));
                     values.Add(new SqlParameter("@Name", attribute.Name));
-                    values.Add(new SqlParameter("@Description", attribute.Description));
+                    values.Add(new SqlParameter("@Description", (object)attribute.Description ?? DBNull.Value));
 
                     using (var command = new SqlCommand(newItemQuery, (SqlConnection)connection))
                     {
@@ -145,7 +145,7 @@ namespace DordaTix.Data_Model.Repository.Attributes
                     string queryFormat = "UPDATE attribute.Attributes SET Description = {0} WHERE ID = {1}";
                     var newItemQuery = string.Format(queryFormat, "@Description", "@ID");
                     values.Add(new SqlParameter("@ID", attribute.ID));
-                    values.Add(new SqlParameter("@Description", attribute.Description));
+                    values.Add(new SqlParameter("@Description", (object)attribute.Description ?? DBNull.Value));
 
                     using (var command = new SqlCommand(newItemQuery, (SqlConnection)connection))
                     {
