@@ -125,9 +125,10 @@ namespace FenleTia.Connector.Tests.Web
         }
 
         [Test]
-        public void ConnectionWithoutLogfileScheduleOrListsIsCreatedAndUpdated()
+        public void ConnectionWithoutSchedulesOrListsIsCreatedAndUpdated()
         {
             var body = JObject.FromObject(NewConnection(Unique("Bare"), "key", 3, Tm1.Url));
+            body.Remove("schedule");
             body.Remove("lfsaSchedule");
             var id = (int)Post("api/connections", body)["connectionId"];
 

@@ -115,7 +115,7 @@ namespace Hyperion.Owin.Web.Repositories
                 _planningConfigurationRepository.Update(from.PlanningConfigurations, c.PlanningConfigurations, c.ConnectionId);
                 _planningAnalyticsConnectionRepository.Update(from.PlanningAnalyticsConnection, c.PlanningAnalyticsConnection);
                 _essbaseServerConfigurationRepository.Update(from.EssbaseServerConfigurations, c.EssbaseServerConfigurations, c.ConnectionId);
-                _scheduleRepository.Update(c.Schedule);
+                if (c.Schedule != null) _scheduleRepository.Update(c.Schedule);
                 if (c.LfsaSchedule != null)
                 {
                     if (!IsAllowedLFSASchedule(c))
