@@ -30,7 +30,8 @@ public static class FileExtensions
             throw new Exception("Process timed out.");
         }
 
-        if (process.ExitCode != 0)
+        // 7-Zip's exit code 1 is a warning; 2 and above are errors.
+        if (process.ExitCode > 1)
         {
             throw new Exception("Extraction failed with exit code " + process.ExitCode + ".");
         }

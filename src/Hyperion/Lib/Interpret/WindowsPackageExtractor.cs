@@ -24,13 +24,14 @@ namespace Hyperion.Lib.Interpret
                 Arguments = "x \"" + source + "\" -o\"" + destination + "\""
             };
 
-            // The process is started directly and a non-zero exit code is raised as an exception.
+            // The process is started directly and an error exit code is raised as an exception;
+            // 7-Zip's code 1 is a warning, 2 and above are errors.
             var process = Process.Start(processStartInfo);
 
             // Waits at most 7,200,000 ms, that is two hours, then kills the process and throws.
             if (process.WaitForExit(7200000) == true)
             {
-                if (process.ExitCode != 0) throw new Exception("Process exited with code " + process.ExitCode + ".");
+                if (process.ExitCode > 1) throw new Exception("Process exited with code " + process.ExitCode + ".");
                 return;
             }
             process.Kill();
