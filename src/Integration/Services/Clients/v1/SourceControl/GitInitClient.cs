@@ -34,9 +34,7 @@ namespace Integration.Services.Clients.v1.SourceControl
             request.AddParameter("application/json", json, ParameterType.RequestBody);
             var response = RestClient.Execute(request);
 
-            if ((int)response.StatusCode < 200 || (int)response.StatusCode >= 300)
-                throw new InvalidOperationException(
-                    "GitInit request failed with status " + response.StatusCode + ": " + response.Content);
+            CheckResponseCode(response);
 
             return JsonConvert.DeserializeObject<GitStatusResponse>(
                 response.Content
