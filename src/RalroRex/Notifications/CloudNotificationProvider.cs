@@ -25,7 +25,8 @@ namespace RalroRex.Notifications
             {
                 lock (Lock)
                 {
-                    _hubConnection = new HubConnection(url);
+                    if (_hubConnection == null)
+                        _hubConnection = new HubConnection(url);
                 }
             }
 
