@@ -42,10 +42,8 @@ namespace TM1
         /// </summary>
         /// <param name="Dimension">Dimension to relationship with this Title</param>
         /// <param name="Element">if provided, Element to relationship with this Title</param>
-        public ViewTitle(Dimension Dimension, Element Element = null)
+        public ViewTitle(Dimension Dimension, Element Element = null) : this(Dimension)
         {
-            Context = Dimension?.Context;
-            if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
             if (Element != null) AddRelationship(typeof(Relationship), Element);
         }
 
@@ -54,10 +52,8 @@ namespace TM1
         /// </summary>
         /// <param name="Dimension">Dimension to relationship with this Title</param>
         /// <param name="Subset">if provided, Subset to relationship with this Title</param>
-        public ViewTitle(Dimension Dimension, Subset Subset = null)
+        public ViewTitle(Dimension Dimension, Subset Subset = null) : this(Dimension)
         {
-            Context = Dimension?.Context;
-            if (Dimension != null) AddRelationship(typeof(ViewElementDimension), Dimension);
             if (Subset != null) AddRelationship(typeof(ViewElementSubset), Subset);
         }
 
