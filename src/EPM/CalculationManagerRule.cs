@@ -572,7 +572,7 @@ namespace EPM
         /// </summary>
         [FlattenXmlAttribute(Property="ComponentId")]
         [XmlElement(ElementName="component")]
-        public Component Component{get;set;}
+        public List<Component> Component{get;set;}
     }
 
     [CoreClassObject(IsComparable = true)]

@@ -59,6 +59,10 @@ namespace RalroRex
                 }
             }
 
+            // Children push their name parts and indexes onto the stack, so a call without one
+            // starts them on an empty stack.
+            currentContext = currentContext ?? new Stack<string>();
+
             var properties = GetType().GetProperties().Where(prop => prop.IsDefined(typeof(FlattenXmlAttribute), false));
 
             foreach (var prop in properties)

@@ -109,19 +109,19 @@ namespace EPMLib.Comparison
             }
             else if (baseline != null)
             {
-                // Only the baseline exists. The object is kept as the source and the result is
-                // marked unequal.
+                // Only the baseline exists, so the revised side removed it. The object is kept as
+                // the source and the result is marked unequal.
                 result.AreEqual = false;
                 result.Properties.SourceObject = baseline;
-                result.Properties.ComparisonStatus = xCompareStatusObject.Added;
+                result.Properties.ComparisonStatus = xCompareStatusObject.Removed;
             }
             else if (revised != null)
             {
-                // Only the revised object exists. It is kept as the target and the result is
-                // marked unequal.
+                // Only the revised object exists, so it was added. It is kept as the target and
+                // the result is marked unequal.
                 result.AreEqual = false;
                 result.Properties.TargetObject = revised;
-                result.Properties.ComparisonStatus = xCompareStatusObject.Removed;
+                result.Properties.ComparisonStatus = xCompareStatusObject.Added;
             }
 
             return result;

@@ -132,11 +132,7 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
             Assert.AreEqual("Workforce", model.GetObjects<PlanningApplication>().Single().PlanningAppType);
         }
 
-        [Test]
-        public void CalculationManagerRuleGoesToItsPlanType()
-        {
-            WritePlanType();
-            Write("CALC-Rules/resource/Planning/Plan/Plan1/Rules/AggAll.xml", @"
+        private const string AggAllRule = @"
 <?xml version=""1.0"" encoding=""UTF-8""?>
 <HBRRepo version=""1.0"">
   <variables/>
@@ -146,8 +142,17 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
       <property name=""plantype"">Plan1</property>
     </rule>
   </rules>
-  <components/>
-</HBRRepo>");
+  <components>
+    <component id=""11"" name=""Clear"" product=""Planning""/>
+    <component id=""12"" name=""Aggregate"" product=""Planning""/>
+  </components>
+</HBRRepo>";
+
+        [Test]
+        public void CalculationManagerRuleGoesToItsPlanType()
+        {
+            WritePlanType();
+            Write("CALC-Rules/resource/Planning/Plan/Plan1/Rules/AggAll.xml", AggAllRule);
             // Folders of applications that were not loaded are passed over (nine, so the file system very likely lists one before "Plan")
             foreach (var other in "ABCDEFGHI")
                 Directory.CreateDirectory(Path.Combine(Dir, "CALC-Rules/resource/Planning/Other" + other));
@@ -157,6 +162,34 @@ Rates, Main, EUR, USD, Multiply, 1, 1, FY26, Jan, 1.1, 1.2");
             var rule = model.GetObjects<CalculationManagerBusinessRule>().Single();
             Assert.IsTrue(Linked<PlanTypeCalculationManagerBusinessRule>(model, model.GetObjects<PlanType>().Single(), rule));
             Assert.AreEqual("AggAll", model.GetObjects<CalculationManagerRule>().Single().Name);
+            Assert.That(model.GetObjects<Component>().Select(x => x.Name), Is.EquivalentTo(new[] { "Clear", "Aggregate" }));
+        }
+
+        [Test]
+        public void RuleFlattenedWithoutANameStackGivesItsComponents()
+        {
+            var rule = (CalculationManagerBusinessRule)new System.Xml.Serialization.XmlSerializer(typeof(CalculationManagerBusinessRule)).Deserialize(new StringReader(AggAllRule.Trim()));
+            rule.Context = new Model();
+
+            rule.Flatten();
+
+            Assert.That(rule.Context.GetObjects<Component>().Select(x => x.Name), Is.EquivalentTo(new[] { "Clear", "Aggregate" }));
+        }
+
+        [Test]
+        public void ComparisonOfPlanTypesGivesRemovedAndAddedForms()
+        {
+            WritePlanType();
+            var baseline = Load("HP-Plan").GetObjects<PlanType>().Single();
+            var revenue = Path.Combine(Dir, "HP-Plan/resource/Plan Type/Plan1/Data Forms/Forms/Revenue.xml");
+            File.WriteAllText(revenue.Replace("Revenue", "Costs"), File.ReadAllText(revenue).Replace("Revenue", "Costs"));
+            File.Delete(revenue);
+            var revised = Load("HP-Plan").GetObjects<PlanType>().Single();
+
+            var forms = new EPMLib.Comparison.EPMCompare().Compare(baseline, revised).Children.Values.SelectMany(x => x).Select(x => x.Properties).ToList();
+
+            Assert.That(forms.Single(x => x.SourceObject?.Name == "Revenue").ComparisonStatus, Is.EqualTo(RalroRex.xCompareStatusObject.Removed));
+            Assert.That(forms.Single(x => x.TargetObject?.Name == "Costs").ComparisonStatus, Is.EqualTo(RalroRex.xCompareStatusObject.Added));
         }
 
         [Test]
