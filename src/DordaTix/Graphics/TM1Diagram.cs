@@ -38,14 +38,14 @@ namespace DordaTix.Graphics
         /// <returns></returns>
         public new string ToDot()
         {
-            // This flow filter keeps a flow unless both ends are control objects, unlike
-            // ApplyFilters, which drops a flow if either end is one.
+            // As in ApplyFilters, a flow is dropped if either end is a control object, so no flow
+            // points at a node that is hidden.
             if (!ControlObjectsON)
             {
                 // Every node is cast to xTransport, so a node of another type throws
                 // InvalidCastException here.
                 this.Nodes = Nodes.Where(p => !((xTransport)p.Node).Name.StartsWith("}"));
-                this.Flows = this.Flows.Where(y => !((xTransport)y.SourceNode.Node).Name.StartsWith("}") || !((xTransport)y.TargetNode.Node).Name.StartsWith("}")).ToList();
+                this.Flows = this.Flows.Where(y => !((xTransport)y.SourceNode.Node).Name.StartsWith("}") && !((xTransport)y.TargetNode.Node).Name.StartsWith("}")).ToList();
             }
 
             // Declared with 'new', so this filtering runs only when the call is made through a
@@ -130,7 +130,7 @@ namespace DordaTix.Graphics
                     {
                         // A connector already in the diagram is reused, so many mappings to one
                         // server share one node.
-                        ConnectorNode = GetNode(externalMapping.sConnectionID);
+                        ConnectorNode = GetNode(externalMapping.tConnectionID);
 
                         if (ConnectorNode == null)
                         {
@@ -157,9 +157,9 @@ namespace DordaTix.Graphics
                 {
                     if ((TargetNode.Node is IProcessDataSource) || (TargetNode.Node is TextFile))
                     {
-                        // Looks up the connector by tConnectionID but builds a new one from the
-                        // s-connection fields.
-                        ConnectorNode = GetNode(externalMapping.tConnectionID);
+                        // The connector stands for the source server, so it is looked up and built
+                        // by the s-connection fields.
+                        ConnectorNode = GetNode(externalMapping.sConnectionID);
 
                         if (ConnectorNode == null)
                         {

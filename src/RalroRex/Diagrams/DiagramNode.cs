@@ -73,10 +73,13 @@ namespace RalroRex.Diagrams
             Flow dFlow = new Flow( this, dTargetNode, RelationshipFlow ) { Diagram = _diagram, FlowCategory = FlowCategory, GroupName = GroupName };
             if( Style != null )
                 dFlow.ElementStyle = Style;
-            // The diagram keeps its own flow instance. The dFlow returned here, which carries
-            // FlowCategory, is not the one stored.
-            _diagram.AddFlow( this, dTargetNode, RelationshipFlow, Style, GroupName );
-            return dFlow;
+            // The diagram keeps its own flow instance, so the category is set on that one, and it
+            // is returned unless the diagram held the same flow already.
+            Flow storedFlow = _diagram.AddFlow( this, dTargetNode, RelationshipFlow, Style, GroupName );
+            if( storedFlow == null )
+                return dFlow;
+            storedFlow.FlowCategory = FlowCategory;
+            return storedFlow;
         }
         #endregion
 

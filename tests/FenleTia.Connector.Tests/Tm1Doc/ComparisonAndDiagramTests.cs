@@ -4,8 +4,10 @@ using System.Linq;
 using DordaTix.Comparison;
 using DordaTix.Deployment;
 using DordaTix.Deployment.TM1.Comparison;
+using DordaTix.Graphics;
 using Fenletia.Connections;
 using NUnit.Framework;
+using RalroRex.Diagrams;
 using RalroRex.Notifications;
 using TM1;
 using TM1.Environments.Diagrams;
@@ -31,7 +33,8 @@ namespace FenleTia.Connector.Tests.Tm1Doc
         [TearDown]
         public void TearDown()
         {
-            Directory.Delete(_dir, true);
+            if (Directory.Exists(_dir))
+                Directory.Delete(_dir, true);
         }
 
         private static void Write(string folder, string name, params string[] lines)
@@ -111,6 +114,26 @@ namespace FenleTia.Connector.Tests.Tm1Doc
             var dot = diagram.Diagram.ToDot();
 
             Assert.That(dot, Does.StartWith("digraph").And.Contain("Dev").And.Contain("Prod").And.Contain("->"), dot);
+        }
+
+        [Test]
+        public void Tm1DiagramSharesOneConnectorPerServerAndHidesControlObjects()
+        {
+            var diagram = new TM1Diagram { ControlObjectsON = false };
+            var clients = new Cube { Name = "}Clients" };
+            diagram.SetFocusNode(new DiagramNode(new Cube { Name = "Sales" }));
+            diagram.AddFlowNodeToList(new[] { clients });
+            Assert.That(diagram.Flows.Single().FlowCategory, Is.EqualTo(FlowCategory.FromFocusNode));
+
+            var files = new[] { new TextDataSource { Name = "a.csv" }, new TextDataSource { Name = "b.csv" } };
+            foreach (var file in files)
+                diagram.AddNode(new DiagramNode(file));
+            var remote = Guid.NewGuid();
+            diagram.AddExternalMappingToDiagram(files.Select(x => new EnvironmentByAppMapping { MappingType = "Automatic", sConnectionID = Guid.NewGuid(), sDataSourceID = x.ID, tConnectionID = remote, tConnectionName = "Prod" }).ToList());
+            Assert.That(diagram.Flows.Where(x => x.SourceNode.Node is TextDataSource).Select(x => x.TargetNode), Is.All.SameAs(diagram.GetNode(remote)));
+
+            var dot = diagram.ToDot();
+            Assert.That(dot, Does.Not.Contain(clients.ID.ToString()), dot);
         }
     }
 }
