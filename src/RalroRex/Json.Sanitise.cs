@@ -36,9 +36,13 @@ namespace RalroRex
                     // so an encoded colon or quote takes part in the split and the escaping.
                     string ms = System.Uri.UnescapeDataString(m.Groups[0].ToString());
 
+                    // A match with no colon, such as an array element, has no value to quote
+                    // and is kept as it is.
+                    if (!ms.Contains(":"))
+                        return m.Value;
+
                     // Splits on the first colon only, so colons inside the value stay in the
-                    // value; a match with no colon makes the [1] index below throw
-                    // IndexOutOfRangeException.
+                    // value.
                     string elementName = ms.Split(new char[] { ':' }, 2)[0];
                     // Surrounding whitespace, quotes and commas are trimmed before escaping, so
                     // existing delimiters are not escaped into the value.

@@ -64,6 +64,10 @@ namespace RalroRex.Helpers
         public T JObjectToContext<T>( JObject jsonObj ) where T : xContext
         {
             ContextToReturn = Activator.CreateInstance<T>();
+            // The context's own values stand at the top level beside Objects and Relationships, as
+            // WriteJson writes them.
+            foreach( JProperty contextValue in jsonObj.Properties().Where( x => x.Name != "Objects" && x.Name != "Relationships" ) )
+                ContextToReturn.SetData( contextValue.Name, ( (JValue)contextValue.Value ).Value );
             //Turn existing objects into relational objects
             IEnumerable<JToken> objectsToPopulate = jsonObj.GetValue( "Objects", StringComparison.InvariantCultureIgnoreCase );
             foreach( JToken objToPopulate in objectsToPopulate )

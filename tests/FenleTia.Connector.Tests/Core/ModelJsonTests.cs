@@ -103,9 +103,10 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That((Guid)written["ID"], Is.EqualTo(model.ID));
             Assert.That((string)written["Name"], Is.EqualTo("Finance"));
 
-            // The reader rebuilds the objects and relationships (the context's own values are
-            // not read back).
+            // The reader rebuilds the context's own values, its objects and its relationships.
             var back = new JsonContextConverter().JsonStringToContext<TestModel>(json);
+
+            Assert.That((back.ID, back.Name), Is.EqualTo((model.ID, "Finance")));
 
             Assert.That(ObjectNames(back), Is.EqualTo(ObjectNames(model)));
             Assert.That(back.Objects.Select(o => o.ID).OrderBy(g => g), Is.EqualTo(model.Objects.Select(o => o.ID).OrderBy(g => g)));
@@ -165,6 +166,12 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That(model.Objects.Count, Is.EqualTo(4));
             Assert.That(model.Relationships.Count, Is.EqualTo(3));
             Assert.That(model.GetObject<TestCube>("Sales").Description, Is.EqualTo("Sales by \"region\""));
+        }
+
+        [Test]
+        public void SanitiseJson_KeepsAMatchWithoutAColon()
+        {
+            Assert.That(Json.SanitiseJson("[\"a\", \"b\"]"), Is.EqualTo("[\"a\", \"b\"]"));
         }
     }
 }
