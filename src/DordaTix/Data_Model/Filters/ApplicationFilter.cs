@@ -71,9 +71,9 @@ namespace DordaTix.Data_Model.Filters
         /// <summary>
         /// The chained assignment also sets this instance's ConnectionID to the row's value.
         /// </summary>
-        public ConnectionFilter FromDataRowToObject(DataRow row)
+        public ApplicationFilter FromDataRowToObject(DataRow row)
         {
-            ConnectionFilter applicationFilter = new ConnectionFilter
+            ApplicationFilter applicationFilter = new ApplicationFilter
             {
                 FilterID = Guid.Parse(row["FilterID"].ToString()),
                 ConnectionID = ConnectionID = Guid.Parse(row["ConnectionID"].ToString()),
@@ -87,7 +87,7 @@ namespace DordaTix.Data_Model.Filters
         /// </summary>
         public object FromDataSet(DataSet dataset)
         {
-            List<ConnectionFilter> applicationFilters = new List<ConnectionFilter>();
+            List<ApplicationFilter> applicationFilters = new List<ApplicationFilter>();
 
             DataTable applicationFilterTable = dataset.Tables[0];
 
