@@ -87,47 +87,47 @@ namespace FenleTia.TM1.Cache
 
            
 
-            // The key has only the environment ID, so the mappingState and mappingType arguments
-            // never change what is cached or returned.
-            if (HttpRuntime.Cache["EnvironmentMappings_" + environmentId.ToString()] == null)
+            // Each state and type asked for is cached under its own key.
+            var cacheKey = "EnvironmentMappings_" + environmentId.ToString() + "_" + mappingState + "_" + mappingType;
+            if (HttpRuntime.Cache[cacheKey] == null)
             {
 
                 // The lock covers only the recheck; the load below runs outside it, so concurrent
                 // misses can each query the database.
                 lock (Lock)
                 {
-                    if (HttpRuntime.Cache["EnvironmentMappings_" + environmentId.ToString()] != null)
+                    if (HttpRuntime.Cache[cacheKey] != null)
                         {
-                    return HttpRuntime.Cache["EnvironmentMappings_" + environmentId.ToString()] as IQueryable<EnvironmentMapping>;
+                    return HttpRuntime.Cache[cacheKey] as IQueryable<EnvironmentMapping>;
 
                         }
                 }
 
-                // Always loads "Valid" mappings of every type, whatever the caller passed.
-                var currentEnviromentMappings = await Task.Factory.StartNew(() => db.GetMappings<EnvironmentMapping>(environmentId, "Valid", "All").AsQueryable());
+                var currentEnviromentMappings = await Task.Factory.StartNew(() => db.GetMappings<EnvironmentMapping>(environmentId, mappingState, mappingType).AsQueryable());
 
                
 
                 // Cache.Add keeps the first entry if another caller stored one meanwhile; this
                 // caller still returns its own copy.
-                HttpRuntime.Cache.Add("EnvironmentMappings_" + environmentId.ToString(), currentEnviromentMappings, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(CacheExtensions.CacheLength), CacheItemPriority.Normal, null);
+                HttpRuntime.Cache.Add(cacheKey, currentEnviromentMappings, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(CacheExtensions.CacheLength), CacheItemPriority.Normal, null);
 
                 return currentEnviromentMappings;
             }
             else
             {
-                return HttpRuntime.Cache["EnvironmentMappings_" + environmentId.ToString()] as IQueryable<EnvironmentMapping>;
+                return HttpRuntime.Cache[cacheKey] as IQueryable<EnvironmentMapping>;
             }
         }
 
 
         public static void ClearEnvironmentMappingsCache(Guid EnvironmentID)
         {
-            if (HttpRuntime.Cache["EnvironmentMappings_" + EnvironmentID.ToString()] != null)
+            // Every state and type cached for the environment is removed.
+            foreach (var cacheKey in HttpRuntime.Cache.Cast<System.Collections.DictionaryEntry>().Select(x => (string)x.Key).Where(x => x.StartsWith("EnvironmentMappings_" + EnvironmentID.ToString() + "_")).ToList())
             {
                 lock (Lock)
                 {
-                    HttpRuntime.Cache.Remove("EnvironmentMappings_" + EnvironmentID.ToString());
+                    HttpRuntime.Cache.Remove(cacheKey);
                 }
             }
         }
