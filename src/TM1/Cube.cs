@@ -1051,7 +1051,7 @@ namespace TM1
                                 if (( sFlowNode.Node is IProcessDataSource || sFlowNode.Node is TextFile)
                                     || (!(sFlowNode.Node is IProcessDataSource) && !(sFlowNode.Node is TextFile) && sFlowNode.Node.ID == lDotGraph.FocusNode.Node.ID))
                                 {
-                                    mFlowNode = lDotGraph.GetNode(item.sConnectionID);
+                                    mFlowNode = lDotGraph.GetNode(item.tConnectionID);
                                     // The connection node is created only once. Later mappings
                                     // that use the same connection ID reuse the node already in
                                     // the graph.
@@ -1072,7 +1072,7 @@ namespace TM1
                                 if ((tFlowNode.Node is IProcessDataSource || tFlowNode.Node is TextFile)
                                     || (!(tFlowNode.Node is IProcessDataSource) && !(tFlowNode.Node is TextFile) && tFlowNode.Node.ID == lDotGraph.FocusNode.Node.ID))
                                 {
-                                    mFlowNode = lDotGraph.GetNode(item.tConnectionID);
+                                    mFlowNode = lDotGraph.GetNode(item.sConnectionID);
                                     if (mFlowNode == null)
                                     {
                                         var lObject = new Application() { ID = item.sConnectionID, Name = item.sConnectionName, ContextID = item.sConnectionID };
