@@ -17,7 +17,8 @@ namespace FenleTia.Connector.Tests.Tm1Doc
 {
     /// <summary>
     /// Classes nothing in the program calls, run on two TM1 data folders made here: the snapshot
-    /// comparison, the deployment file diff and the ecosystem diagram.
+    /// comparison, the deployment file diff and the ecosystem diagram; and a TM1 diagram of
+    /// objects made here.
     /// </summary>
     [TestFixture]
     public class ComparisonAndDiagramTests
