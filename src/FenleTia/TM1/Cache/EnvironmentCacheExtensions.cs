@@ -123,12 +123,10 @@ namespace FenleTia.TM1.Cache
         public static void ClearEnvironmentMappingsCache(Guid EnvironmentID)
         {
             // Every state and type cached for the environment is removed.
-            foreach (var cacheKey in HttpRuntime.Cache.Cast<System.Collections.DictionaryEntry>().Select(x => (string)x.Key).Where(x => x.StartsWith("EnvironmentMappings_" + EnvironmentID.ToString() + "_")).ToList())
+            lock (Lock)
             {
-                lock (Lock)
-                {
+                foreach (var cacheKey in HttpRuntime.Cache.Cast<System.Collections.DictionaryEntry>().Select(x => (string)x.Key).Where(x => x.StartsWith("EnvironmentMappings_" + EnvironmentID.ToString() + "_")).ToList())
                     HttpRuntime.Cache.Remove(cacheKey);
-                }
             }
         }
 
