@@ -16,8 +16,8 @@ namespace RALVIFEN.Search
     {
         public RuleSet() {
             Rules = new List<SearchRule>();
-            // New sets default to joining rules with AND; ValidateRules below always requires
-            // every compiled rule to pass whatever this holds.
+            // New sets default to joining rules with AND; ValidateRules below lets a value through
+            // when any rule passes under OR, and only when every rule passes otherwise.
             RulesOperator = "AND";
         }
 
@@ -41,7 +41,7 @@ namespace RALVIFEN.Search
         /// <summary>
         /// Each compiled rule is invoked dynamically on each value, so a rule not callable with
         /// that value fails at run time, not compile time. An empty CompiledRules list passes every
-        /// value.
+        /// value under AND and none under OR.
         /// </summary>
         public IList ValidateRules(List<object> CompiledRules, IList values)
         {
@@ -50,7 +50,9 @@ namespace RALVIFEN.Search
             // Iterate through the list provided
             foreach (var value in values)
             {
-                if (CompiledRules.All(rule => ((dynamic)rule)(value)))
+                if ("OR".Equals(RulesOperator, StringComparison.OrdinalIgnoreCase)
+                    ? CompiledRules.Any(rule => ((dynamic)rule)((dynamic)value))
+                    : CompiledRules.All(rule => ((dynamic)rule)((dynamic)value)))
                     validatedValues.Add(value);
             }
             return validatedValues;
