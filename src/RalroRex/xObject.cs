@@ -167,9 +167,9 @@ namespace RalroRex
         {
             get
             {
-                // The getter returns Name while the setter writes the "UniqueName" slot, so a
-                // value set here is not what the getter reads back.
-                return this.Name;
+                // An object given no unique name goes by its Name.
+                string s = ValueString("UniqueName");
+                return string.IsNullOrEmpty(s) ? this.Name : s;
             }
             set
             {

@@ -79,10 +79,11 @@ namespace FenleTia.Connector.Tests.Tm1Doc
 
             var result = new TM1Compare().Compare(baseline.Cubes.Single(), revised.Cubes.Single(), true);
 
+            // Views are matched by their unique names, cube@view.
             var views = result.Differences["Views"];
-            Assert.That(views.Keys, Is.EquivalentTo(new[] { "Default", "Budget" }));
-            Assert.That(views["Default"].ResultStatus, Is.EqualTo(TM1Compare.ComparisonStatus.Equal));
-            Assert.That(views["Budget"].ResultStatus, Is.EqualTo(TM1Compare.ComparisonStatus.Added));
+            Assert.That(views.Keys, Is.EquivalentTo(new[] { "Sales@Default", "Sales@Budget" }));
+            Assert.That(views["Sales@Default"].ResultStatus, Is.EqualTo(TM1Compare.ComparisonStatus.Equal));
+            Assert.That(views["Sales@Budget"].ResultStatus, Is.EqualTo(TM1Compare.ComparisonStatus.Added));
             Assert.That(result.AreEqual, Is.False);
         }
 
