@@ -151,9 +151,8 @@ namespace RalroRex
             }
             catch (Exception exc)
             {
-                // On failure the exception text is returned in place of XML, so the result cannot
-                // be told apart by type alone.
-                return (exc.InnerException ?? exc).ToString();
+                // A failure reaches the caller, which would otherwise take its text for XML.
+                throw;
             }
         }
 

@@ -265,9 +265,8 @@ namespace TM1
             }
             catch (Exception ex)
             {
-                // Failures come back as the exception text in place of XML, so callers must not
-                // assume the result parses.
-                return ex.InnerException != null ? ex.InnerException.ToString() : ex.ToString();
+                // A failure reaches the caller, which would otherwise take its text for XML.
+                throw;
             }
 
         }
@@ -293,7 +292,7 @@ namespace TM1
 
             StringReader reader = new StringReader(aMessage);
 
-            // Invalid XML or a type mismatch throws; no catch here, unlike SerializeToString.
+            // Invalid XML or a type mismatch throws, as a failure in SerializeToString does.
             return serializer.Deserialize(reader);
         }
     }

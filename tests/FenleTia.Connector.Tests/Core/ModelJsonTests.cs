@@ -173,5 +173,12 @@ namespace FenleTia.Connector.Tests.Core
         {
             Assert.That(Json.SanitiseJson("[\"a\", \"b\"]"), Is.EqualTo("[\"a\", \"b\"]"));
         }
+
+        [Test]
+        public void XmlSerializationOfAnUnsupportedTypeFails()
+        {
+            // XmlSerializer can't write a dictionary; the failure is not handed back as XML text.
+            Assert.That(() => global::TM1.Serialization.SerializeToString(new System.Collections.Generic.Dictionary<string, string>()), Throws.Exception);
+        }
     }
 }
