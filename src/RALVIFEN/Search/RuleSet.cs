@@ -173,7 +173,7 @@ namespace RALVIFEN.Search
         }
 
         /// <summary>
-        /// One table for the set plus one single-row "SearchRules" table per rule, in rule order.
+        /// One table for the set plus one "SearchRules" table with a row per rule, in rule order.
         /// </summary>
         public DataSet ToDataSet(bool IncludeData = true)
         {
@@ -184,7 +184,7 @@ namespace RALVIFEN.Search
 
             // Now the rules datatable
             foreach (var rule in this.Rules)
-                ruleSetDataSet.Tables.Add(rule.ToDataTable(IncludeData));
+                ruleSetDataSet.Merge(rule.ToDataTable(IncludeData));
 
             return ruleSetDataSet;
         }
@@ -211,7 +211,10 @@ namespace RALVIFEN.Search
         /// <returns>A generic list containing items of matching type T</returns>
         public IList<T> ValidateRules(IList values)
         {
-            return RALVIFEN.Search.RuleEngine.ValidateRules<T>(values, this.CompileRules());
+            Func<T, bool>[] rules = this.CompileRules();
+            // Under OR a value passes when any rule does, as in RuleSet.ValidateRules.
+            return RALVIFEN.Search.RuleEngine.ValidateRules<T>(values, "OR".Equals(RulesOperator, StringComparison.OrdinalIgnoreCase)
+                ? new Func<T, bool>[] { value => rules.Any(rule => rule(value)) } : rules);
         }
 
     }

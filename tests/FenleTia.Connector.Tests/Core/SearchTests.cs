@@ -25,6 +25,22 @@ namespace FenleTia.Connector.Tests.Core
             Assert.That(kept, Is.EquivalentTo(new[] { "Sales", "Costs" }));
             ruleSet.RulesOperator = "AND";
             Assert.That(ruleSet.ValidateRules(compiled, cubes), Is.Empty);
+
+            // The typed set compiles its own rules and joins them the same way.
+            var typed = new RuleSet<TestCube> { RulesOperator = "OR", Rules = ruleSet.Rules };
+            Assert.That(typed.ValidateRules(cubes).Select(c => c.Name), Is.EquivalentTo(new[] { "Sales", "Costs" }));
+        }
+
+        [Test]
+        public void RuleSetWithTwoRulesGivesOneRuleTableOfTwoRows()
+        {
+            var ruleSet = new RuleSet { Name = "Cubes", DataType = "TestCube" };
+            ruleSet.AddRule(new SearchRule("Name", "Equal", "Sales"));
+            ruleSet.AddRule(new SearchRule("Name", "StartsWith", "Co"));
+
+            var dataSet = ruleSet.ToDataSet();
+
+            Assert.That(dataSet.Tables["SearchRules"].Rows.Cast<System.Data.DataRow>().Select(r => (string)r["TargetValue"]), Is.EqualTo(new[] { "Sales", "Co" }));
         }
     }
 }
