@@ -293,9 +293,8 @@ namespace RalroRex
         /// <returns></returns>
         public T GetRelationshipTarget<T>() where T : xObject
         {
-            // The target must equal this object itself, so only a relationship from this object
-            // back to itself can match.
-            return (from r in this.Relationships where r.Target.GetType() == typeof(T) && (object)r.Target == (object)this select (T)r.Target).FirstOrDefault();
+            // Only relationships from this object count, not those that point at it.
+            return (from r in this.Relationships where r.Target.GetType() == typeof(T) && (object)r.Source == (object)this select (T)r.Target).FirstOrDefault();
         }
 
 

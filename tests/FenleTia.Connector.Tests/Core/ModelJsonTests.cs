@@ -136,6 +136,16 @@ namespace FenleTia.Connector.Tests.Core
         }
 
         [Test]
+        public void GetRelationshipTarget_GivesATargetOfTheObjectsOwnRelationships()
+        {
+            var model = new TestModel();
+            Assert.That(Json.JsonImport(null, model, WriteModelFile(SmallModel())), Is.Empty);
+
+            Assert.That(model.GetObject<TestCube>("Costs").GetRelationshipTarget<TestDimension>().Name, Is.EqualTo("Month"));
+            Assert.That(model.GetObject<TestDimension>("Month").GetRelationshipTarget<TestDimension>(), Is.Null);
+        }
+
+        [Test]
         public void GetByTypes_KeepsLikeTypedRelationshipsOfDifferentTypesApart()
         {
             var model = new TestModel();
