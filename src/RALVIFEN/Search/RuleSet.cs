@@ -33,6 +33,11 @@ namespace RALVIFEN.Search
         public IList<SearchRule> Rules { get; set; }
         public string RulesOperator { get; set; }
 
+        /// <summary>
+        /// True when RulesOperator is OR (in any case): a value then needs to pass only one rule.
+        /// </summary>
+        protected bool RulesJoinedWithOr => "OR".Equals(RulesOperator, StringComparison.OrdinalIgnoreCase);
+
         public void AddRule(SearchRule rule)
         {
             Rules.Add(rule);
@@ -50,7 +55,7 @@ namespace RALVIFEN.Search
             // Iterate through the list provided
             foreach (var value in values)
             {
-                if ("OR".Equals(RulesOperator, StringComparison.OrdinalIgnoreCase)
+                if (RulesJoinedWithOr
                     ? CompiledRules.Any(rule => ((dynamic)rule)((dynamic)value))
                     : CompiledRules.All(rule => ((dynamic)rule)((dynamic)value)))
                     validatedValues.Add(value);
@@ -213,7 +218,7 @@ namespace RALVIFEN.Search
         {
             Func<T, bool>[] rules = this.CompileRules();
             // Under OR a value passes when any rule does, as in RuleSet.ValidateRules.
-            return RALVIFEN.Search.RuleEngine.ValidateRules<T>(values, "OR".Equals(RulesOperator, StringComparison.OrdinalIgnoreCase)
+            return RALVIFEN.Search.RuleEngine.ValidateRules<T>(values, RulesJoinedWithOr
                 ? new Func<T, bool>[] { value => rules.Any(rule => rule(value)) } : rules);
         }
 
